@@ -1,0 +1,14 @@
+namespace MILATOR.Normerex.View.Toolbox.Converters
+{
+    /// <summary>
+    /// Undefined comes first, so it is the default value of this enum.
+    /// </summary>
+    public enum SelectionEnum
+    {
+        Undefined,
+        None,
+        Single,
+        Multi,
+        SingleOrMulti
+    }
+}

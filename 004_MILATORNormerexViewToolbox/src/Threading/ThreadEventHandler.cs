@@ -1,0 +1,18 @@
+using System.Windows.Threading;
+
+namespace MILATOR.Normerex.View.Toolbox.Threading
+{
+    /// <summary>
+    /// SingleWorkerSTA differs from SingleWorker only by the STA apartment its name gives.
+    /// </summary>
+    public enum ThreadEnum
+    {
+        SingleWorker,
+        SingleWorkerSTA,
+        MultipleWorker,
+        DispatchToMain
+    }
+
+    public delegate void ThreadEventHandler(object sender, ThreadEventArgs e);
+
+}

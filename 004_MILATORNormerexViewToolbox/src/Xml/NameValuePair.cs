@@ -1,0 +1,19 @@
+using System;
+
+namespace MILATOR.Normerex.View.Toolbox.Xml
+{
+    public class NameValuePair
+    {
+        public NameValuePair()
+        {
+        }
+
+        public NameValuePair(String name, String value)
+        {
+            Name = name;
+            Value = value;
+        }
+        public String Name { get; set; }
+        public String Value { get; set; }
+    }
+}

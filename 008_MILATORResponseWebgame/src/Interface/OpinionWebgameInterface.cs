@@ -1,0 +1,21 @@
+using MILATOR.Webgames.Shared;
+
+namespace MILATOR.Response.Webgame.Interface
+{
+    /// <summary>
+    /// Webgame id 60, sending option dropunsorted = 0; submissions are read as choice lists.
+    /// </summary>
+    public class OpinionWebgameInterface : WebgameInterface
+    {
+        public OpinionWebgameInterface()
+            : base(60)
+        {
+            this.AddOption("dropunsorted", 0);
+        }
+
+        public override void OnWebgameDeviceEventSubmissions(Submission[] submissions)
+        {
+            ProcessChoicesSubmissions(submissions);
+        }
+    }
+}

@@ -1,0 +1,27 @@
+using MILATOR.Wordwall.Core.ObjectDatas.Tile;
+using MILATOR.Wordwall.Core.View;
+
+namespace MILATOR.Wordwall.Core.Behaviours.Build
+{
+    /// <summary>
+    /// Starts the front bottom counter of every tile at zero, so the theme must support bottom
+    /// text.
+    /// </summary>
+    class ZeroOnFrontBottomBuildBehaviour : SilentBehaviour, IBuildBehaviour
+    {
+        #region IBuildBehaviour Members
+        public override ThemeCapabilities GetThemeRequirements()
+        {
+            return new MILATOR.Wordwall.Core.View.ThemeCapabilities { TileBottomText = true };
+        }
+        public void Build(MILATOR.Wordwall.Core.View.ThemeCapabilities themeCapabilities, int pageIndex)
+        {
+            foreach (TileData tile in Game.ViewModel.Tiles)
+            {
+                // ObjectDatas called '0' - Not translatable.
+                tile.PrimaryBottomText = "0";
+            }
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,50 @@
+using MILATOR.Wordwall.Core.Grid;
+using MILATOR.Wordwall.Core.ObjectDatas.Tile;
+using MILATOR.Wordwall.Core.Planes;
+using MILATOR.Wordwall.Core.Planes.Grid;
+using MILATOR.Wordwall.Core.Planes.Grid.WordGridClasses;
+using MILATOR.Wordwall.Core.Planes.SpawningPlanes;
+using MILATOR.Wordwall.Core.Progression;
+using MILATOR.Wordwall.Core.View;
+using MILATOR.Wordwall.Localization;
+using Wordwall.Db.Classes;
+using Wordwall.Wordpad.Classes;
+using Wordwall.Wordpad.Enums;
+
+namespace MILATOR.Wordwall.Core.Behaviours.Input.Keyboard
+{
+    class TileEditKeyboardInputBehaviour : KeyboardInputBehaviour
+    {
+        public TileEditKeyboardInputBehaviour(ActionOnEnterEnum actionOnEnter, ActionOnEmptyEnum actionOnEmpty, CapsLockEnum capsLock) : base(actionOnEnter, actionOnEmpty, capsLock) { }
+
+        public override void OnGameCommandKeyboardText(char text)
+        {
+            // Keystrokes that arrive while no tile has focus are dropped.
+            if (FocusObject != null)
+            {
+                AddOrInsertTextToTileWithFocus(text);
+            }
+        }
+
+        public override string Instruction { get { return Resources.ControlTypeToEdit; } }
+
+        public override void Initialize()
+        {
+        }
+
+        public override void SetFocus(TileData tile)
+        {
+            base.SetFocus(tile);
+            // Reads FocusObject after base.SetFocus has run, so the icon follows whatever focus
+            // the base settled on; a null focus hides the icon.
+            Game.InvokeGameEventKeyboardIcon(FocusObject == null ? KeyboardIconEnum.Hidden : KeyboardIconEnum.Focusing);
+        }
+
+        protected override void EndFocus()
+        {
+            base.EndFocus();
+            // Losing focus always hides the keyboard icon.
+            Game.InvokeGameEventKeyboardIcon(KeyboardIconEnum.Hidden);
+        }
+    }
+}

@@ -1,0 +1,25 @@
+using MILATOR.Wordwall.Core.Behaviours.Tool;
+using MILATOR.Wordwall.Core.Games;
+using MILATOR.Wordwall.Core.Interface.Wordpad2;
+using MILATOR.Wordwall.Core.View;
+using MILATOR.Wordwall.Core.Properties;
+
+namespace MILATOR.Wordwall.Core.Behaviours.Response.Wordpad.Interface
+{
+    /// <summary>
+    /// Builds the category text interface, with chips placed at absolute positions.
+    /// </summary>
+    class CategoryTextWordpadInterfaceBehaviour : SilentBehaviour, IWordpadInterfaceBehaviour
+    {
+        public WordwallWordpadInterface CreateInterface()
+        {
+            var wordpadGame = new CategoryTextWordpadInterface();
+            return wordpadGame;
+        }
+
+        public ChipPanelEnum ChipPanelMode
+        {
+            get { return ChipPanelEnum.Absolute; }
+        }
+    }
+}

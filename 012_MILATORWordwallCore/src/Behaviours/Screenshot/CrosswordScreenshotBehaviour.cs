@@ -1,0 +1,18 @@
+using MILATOR.Wordwall.Core.Behaviours.CustomToolbar;
+using MILATOR.Wordwall.Core.Views;
+using MILATOR.Wordwall.Core.ObjectPanel;
+using MILATOR.Wordwall.Core.Gaming.Crossword;
+
+namespace MILATOR.Wordwall.Core.Behaviours.Screenshot
+{
+    /// <summary>
+    /// Fills in the answers so the screenshot shows a completed crossword.
+    /// </summary>
+    class CrosswordScreenshotBehaviour : SilentBehaviour, IScreenshotBehaviour
+    {
+        public void PrepareForScreenshot()
+        {
+            Game.RevealAnswers();
+        }
+    }
+}

@@ -1,0 +1,23 @@
+using MILATOR.Wordwall.Core.Behaviours.CustomToolbar;
+using MILATOR.Wordwall.Core.ObjectDatas.Tile;
+using MILATOR.Wordwall.Core.Views;
+using MILATOR.Wordwall.Core.ObjectPanel;
+using MILATOR.Wordwall.Core.Settings;
+
+namespace MILATOR.Wordwall.Core.Behaviours.Screenshot
+{
+    /// <summary>
+    /// Turns every tile face up so the screenshot shows the content.
+    /// </summary>
+    class MatchingPairsScreenshotBehaviour : SilentBehaviour, IScreenshotBehaviour
+    {
+        public void PrepareForScreenshot()
+        {
+            Game.ViewModel.Tiles.ForEach(t =>
+            {
+                t.FaceShown = Enumerations.FaceEnum.Front;
+            });
+            Game.InvokeObjectEventUpdateAll();
+        }
+    }
+}

@@ -1,0 +1,20 @@
+namespace MILATOR.Wordwall.Core.Behaviours.SharedObjects
+{
+	internal class ChipPositionTracker
+	{
+        public ChipPositionTracker(ChipPositionEnum initialStatus)
+		{
+			Status = initialStatus;
+		}
+
+		/// <summary>
+		/// Any state other than Left becomes Left.
+		/// </summary>
+		public void Toggle()
+		{
+			Status = Status == ChipPositionEnum.Left ? ChipPositionEnum.Right : ChipPositionEnum.Left;
+		}
+
+		public ChipPositionEnum Status { get; set; }
+	}
+}

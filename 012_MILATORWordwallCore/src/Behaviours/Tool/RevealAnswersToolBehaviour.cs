@@ -1,0 +1,32 @@
+using System;
+using MILATOR.Wordwall.Core.Behaviours.Tool;
+using MILATOR.Wordwall.Core.Layout;
+using MILATOR.Wordwall.Core.Games;
+using MILATOR.Wordwall.Core.Menu;
+using MILATOR.Wordwall.Localization;
+
+namespace MILATOR.Wordwall.Core.Behaviours.Tool
+{
+    /// <summary>
+    /// Base for reveal tools; the menu entry is enabled only when no tool is running, a pick has
+    /// been made, and the subclass allows it.
+    /// </summary>
+    abstract class RevealAnswersToolBehaviour : ToolBehaviour, IRevealAnswersToolBehaviour
+    {
+        public override MenuCommand MenuCommand
+        {
+            get
+            {
+                return new MenuCommand(this, Resources.GameMenuRevealAnswers, AlwaysVisible, IsMenuEnabled,1);
+            }
+        }
+        private bool IsMenuEnabled()
+        {
+            // Relies on DisplayProgressEnum ordering, treating every value from SomePickersPicked
+            // upward as enough progress.
+            return !Game.IsToolRunning && Game.Progress >= DisplayProgressEnum.SomePickersPicked && IsRevealAnswersAllowed();
+        }
+
+        protected abstract bool IsRevealAnswersAllowed();
+    }
+}

@@ -1,0 +1,30 @@
+using MILATOR.Response.Wordpad.Interface;
+using MILATOR.Response.Wordpad.Interface.Image;
+using MILATOR.Response.Wordpad.Interface.Units;
+
+namespace MILATOR.Wordwall.Core.Interface.Wordpad2.Units.Joypad
+{
+    public class GridLinesBottomLeftWordpadInterfaceUnit : WordpadInterfaceUnit
+    {
+        private const int gridGap = 3;
+
+
+        public GridLinesBottomLeftWordpadInterfaceUnit(int x1, int y1, int x2, int y2, int x3, int y3, int x4, int y4)
+        {
+            CreateBroadcasts(1);
+            Broadcast.BeginPolyLine(base.Sprite(null), ColourEnum.Grey);
+
+            // L-shaped corner mark whose bend sits gridGap outside the bottom-left corner, at
+            // (17,91) with the page values.
+            Broadcast.AddPolyLinePoint(x1, y3 + gridGap);
+            Broadcast.AddPolyLinePoint(x2 - gridGap, y3 + gridGap);
+            Broadcast.AddPolyLineTerminus(x2 - gridGap, y4);
+
+            Broadcast.EndPolyLine();
+
+            Broadcast.DebugName = "gridLines";
+
+            AddMainEntryCall(Broadcast);
+        }
+    }
+}

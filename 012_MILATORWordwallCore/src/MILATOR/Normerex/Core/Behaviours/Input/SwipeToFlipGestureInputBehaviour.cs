@@ -1,0 +1,57 @@
+using MILATOR.Normerex.Core.Behaviours.Helpers;
+using MILATOR.Normerex.Core.ObjectDatas;
+using MILATOR.Normerex.Core.ObjectDatas.Tile;
+using MILATOR.Normerex.Core.Sound;
+using MILATOR.Normerex.Core.View;
+using MILATOR.Normerex.Localization;
+
+namespace MILATOR.Normerex.Core.Behaviours.Input
+{
+    /// <summary>
+    /// Tile flick that turns a tile over and can tell connected web devices about it.
+    /// </summary>
+    class SwipeToFlipGestureInputBehaviour : SwipeGestureInputBehaviour
+    {
+        private readonly bool informWebgame;
+
+        /// <summary>
+        /// Web devices are told only when this is true.
+        /// </summary>
+        public SwipeToFlipGestureInputBehaviour(bool informWebgame = false)
+        {
+            this.informWebgame = informWebgame;
+        }
+
+		public override void OnObjectCommandGestureInput(ObjectData obj, GestureInfo gesture)
+        {
+			if (gesture.IsGestureFlick() && obj is TileData)
+			{
+				// The sound plays before the face changes.
+				Game.InvokeObjectEventSound(SoundEnum.TileFlip, obj);
+
+                obj.AsTile.FaceShown = obj.AsTile.FaceShown == Enumerations.FaceEnum.Front
+						   ? Enumerations.FaceEnum.Back
+						   : Enumerations.FaceEnum.Front;
+
+                Game.InvokeObjectEventAdornerRemove(obj);
+                Game.InvokeObjectEventUpdate(obj.AsTile);
+
+                // The cast assumes flickable tiles are grid tiles when web reporting is on.
+                if (informWebgame && Game.WebgameInterface != null)
+                {
+                    // The status sent names the face the tile has after the flip.
+                    Game.WebgameInterface.OnWebgameEventGameObjectStatus(
+                        ((GridTileData)obj.AsTile).Position,
+                        obj.AsTile.FaceShown == Enumerations.FaceEnum.Front
+                        ? Webgames.Shared.ObjectStatusEnum.HoverTowardFront
+                        : Webgames.Shared.ObjectStatusEnum.HoverTowardBack);
+                }
+			}
+		}
+
+        public override string Instruction
+        {
+            get { return Resources.ControlSwipeToFlip; }
+        }
+    }
+}

@@ -1,0 +1,21 @@
+using MILATOR.Response.Core;
+using MILATOR.Normerex.Core.ObjectDatas;
+
+namespace MILATOR.Normerex.Core.Behaviours.Response.Shared.PlayerStart
+{
+	/// <summary>
+	/// Starts nobody; players stay hidden and nothing happens at game start.
+	/// </summary>
+	class HiddenPlayerStartBehaviour : InGamePlayerStartBehaviour
+	{
+        public HiddenPlayerStartBehaviour()
+            : base(StartOfGameEnum.DoNothing, false)
+		{
+
+        }
+
+        public override void Start(Player player)
+        {
+        }
+    }
+}

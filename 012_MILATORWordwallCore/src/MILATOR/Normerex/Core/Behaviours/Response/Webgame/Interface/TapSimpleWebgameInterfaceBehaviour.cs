@@ -1,0 +1,21 @@
+using MILATOR.Response.Webgame.Interface;
+using MILATOR.Normerex.Core.View;
+
+namespace MILATOR.Normerex.Core.Behaviours.Response.Webgame.Interface
+{
+    /// <summary>
+    /// Simple tap web interface with relatively laid out chips.
+    /// </summary>
+    class TapSimpleWebgameInterfaceBehaviour : SilentBehaviour, IWebgameInterfaceBehaviour
+    {
+        public WebgameInterface CreateInterface()
+        {
+            return new TapSimpleWebgameInterface();
+        }
+
+        public ChipPanelEnum ChipPanelMode
+        {
+            get { return ChipPanelEnum.Relative; }
+        }
+    }
+}

@@ -1,0 +1,22 @@
+using MILATOR.Response.Webgame.Interface;
+using MILATOR.Normerex.Core.Behaviours.Tool;
+
+namespace MILATOR.Normerex.Core.Behaviours.Response.Webgame.Tool
+{
+    /// <summary>
+    /// Also tells web devices that all tiles turned to their fronts.
+    /// </summary>
+    class ShowFrontsToolForWebgameBehaviour : ShowFrontsToolBehaviour
+    {
+        public override void Run()
+        {
+            base.Run();
+
+            if (Game.WebgameInterface != null)
+            {
+                // -1 addresses all objects at once.
+                Game.WebgameInterface.OnWebgameEventGameObjectStatus(-1, Webgames.Shared.ObjectStatusEnum.HoverTowardFront);
+            }
+        }
+    }
+}

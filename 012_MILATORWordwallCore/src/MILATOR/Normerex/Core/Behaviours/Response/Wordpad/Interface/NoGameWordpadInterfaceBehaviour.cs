@@ -1,0 +1,21 @@
+using MILATOR.Normerex.Core.Interface.Wordpad2;
+using MILATOR.Normerex.Core.View;
+
+namespace MILATOR.Normerex.Core.Behaviours.Response.Wordpad.Interface
+{
+    /// <summary>
+    /// Pad interface used when no game is running; it shows the power-off screen and no chip panel.
+    /// </summary>
+    class NoGameWordpadInterfaceBehaviour : SilentBehaviour, IWordpadInterfaceBehaviour
+    {
+        public NormerexWordpadInterface CreateInterface()
+        {
+            return new PowerOffWordpadInterface();
+        }
+
+        public ChipPanelEnum ChipPanelMode
+        {
+            get { return ChipPanelEnum.None; }
+        }
+    }
+}

@@ -1,0 +1,21 @@
+using MILATOR.Normerex.Core.Interface.Wordpad2;
+using MILATOR.Normerex.Core.View;
+
+namespace MILATOR.Normerex.Core.Behaviours.Response.Wordpad.Interface
+{
+    /// <summary>
+    /// Gives poll players the poll pad interface, with chips laid out relative to the tiles.
+    /// </summary>
+    class PollWordpadInterfaceBehaviour : SilentBehaviour, IWordpadInterfaceBehaviour
+    {
+        public NormerexWordpadInterface CreateInterface()
+        {
+            return new PollWordpadInterface();
+        }
+
+        public ChipPanelEnum ChipPanelMode
+        {
+            get { return ChipPanelEnum.Relative; }
+        }
+    }
+}

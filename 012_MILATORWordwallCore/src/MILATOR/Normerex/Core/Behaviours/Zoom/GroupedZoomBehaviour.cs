@@ -1,0 +1,26 @@
+using System;
+using System.Linq;
+using MILATOR.Normerex.Core.ObjectDatas;
+using MILATOR.Normerex.Core.View;
+
+namespace MILATOR.Normerex.Core.Behaviours.Zoom
+{
+    internal class GroupedZoomBehaviour : ZoomBehaviour
+    {
+        public override void ZoomToObject(ObjectData obj, Action onAnimationFinished = null)
+        {
+            // Picking nothing, the current object, or another member of the current group zooms
+            // out.
+            if (obj == null || obj == zoomToObject || zoomToObject != null && zoomToObject.ZoomGroup != null && zoomToObject.ZoomGroup == obj.ZoomGroup)
+                ZoomOut(onAnimationFinished);
+            else if (obj.ZoomGroup != null)
+            {
+                zoomToObject = obj;
+                zoomToPlayer = null;
+                // Takes every object in the group, not just tiles.
+                var zoomToObjectGroup = Game.ViewModel.GetAllObjects().Where(v => v.ZoomGroup == obj.ZoomGroup);
+                Game.InvokeObjectEventZoom(zoomToObjectGroup, null, AnimationEnum.Animated, onAnimationFinished);
+            }
+        }
+    }
+}

@@ -1,0 +1,41 @@
+using MILATOR.Normerex.Core.ContentDatas;
+using MILATOR.Normerex.Core.ObjectDatas.Tile.Enumerations;
+using MILATOR.Normerex.Toolbox.Xml;
+
+namespace MILATOR.Normerex.Core.ObjectDatas.Tile
+{
+    /// <summary>
+    /// Card ranked by the number parsed from Text1. Values are shown on the card only when
+    /// showValues is set.
+    /// </summary>
+    public class HigherOrLowerTileData : TileData
+    {
+        public HigherOrLowerTileData(Item item, int startingPosition, FaceEnum frontOrBack, bool showValues)
+        {
+            PaletteIndex = null;
+            PrimaryText = item.Text;
+            Shape = TileShapeEnum.Square;
+            Position = startingPosition;
+            PrimaryImage = item.Image;
+            FaceShown = frontOrBack;
+            Rank = item.Text1.ConvertNormerexXmlToFloat();
+            if (showValues)
+                PrimaryBottomText = item.Text1.StripTags();
+        }
+
+        /// <summary>
+        /// The starting slot doubles as the zoom group, so each card zooms alone.
+        /// </summary>
+        public int Position { get; private set; }
+
+        public double Rank { get; private set; }
+
+        public override int? ZoomGroup
+        {
+            get
+            {
+                return Position;
+            }
+        }
+    }
+}

@@ -1,0 +1,69 @@
+using MILATOR.Normerex.Core.ContentDatas;
+using MILATOR.Normerex.Core.ObjectDatas.Object.Interfaces;
+using MILATOR.Normerex.Core.ObjectDatas.Tile.Enumerations;
+
+namespace MILATOR.Normerex.Core.ObjectDatas.Tile
+{
+    /// <summary>
+    /// Tile placed on an opinion scale in a row, which is also its zoom group.
+    /// </summary>
+    public class OpinionTileData : TileData, IRestartableObjectData
+    {
+        public OpinionTileData(Item item, int initialPosition, int row, TileShapeEnum shape)
+        {
+            PrimaryText = item.Text;
+            Shape = shape;
+            Row = row;
+            InitialPositionOnScale = PositionOnScale = initialPosition;
+            PaletteIndex = item.Index;
+            PrimaryImage = item.Image;
+            FaceShown = FaceEnum.Front;
+        }
+
+        public int InitialPositionOnScale { get; set; }
+
+        public int PositionOnScale { get; set; }
+
+        public int Row { get; set; }
+
+        public override int? ZoomGroup
+        {
+            get
+            {
+                return Row;
+            }
+        }
+
+        /// <summary>
+        /// Trades both scale position and row.
+        /// </summary>
+        public override bool Swap(TileData otherTile)
+        {
+            var otherOpinionTile = (OpinionTileData)otherTile;
+            var position = this.PositionOnScale;
+            this.PositionOnScale = otherOpinionTile.PositionOnScale;
+            otherOpinionTile.PositionOnScale = position;
+            var row = this.Row;
+            this.Row = otherOpinionTile.Row;
+            otherOpinionTile.Row = row;
+            return true;
+        }
+
+        #region IRestartableObjectData Members
+        /// <summary>
+        /// Resets the scale position but not the row, so a swapped tile keeps its new row.
+        /// </summary>
+        public void Restart()
+        {
+            PrimaryGlyph = GlyphEnum.Collapsed;
+
+            PositionOnScale = InitialPositionOnScale;
+        }
+
+        public bool IsRestartAvailable
+        {
+            get { return InitialPositionOnScale != PositionOnScale; }
+        }
+        #endregion
+    }
+}
