@@ -2,7 +2,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
 
-namespace MILATOR.Normerex.View.Play
+namespace MILATOR.Wordwall.View.Play
 {
     public static class ThemeProperties
     {

@@ -2,7 +2,7 @@ using System;
 using System.Windows.Data;
 using System.Globalization;
 
-namespace MILATOR.Normerex.View.Play.Themes.Whiteboard
+namespace MILATOR.Wordwall.View.Play.Themes.Whiteboard
 {
     public class WhiteboardCrossConverter : IValueConverter
     {

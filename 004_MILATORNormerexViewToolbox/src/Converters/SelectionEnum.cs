@@ -1,4 +1,4 @@
-namespace MILATOR.Normerex.View.Toolbox.Converters
+namespace MILATOR.Wordwall.View.Toolbox.Converters
 {
     /// <summary>
     /// Undefined comes first, so it is the default value of this enum.

@@ -1,4 +1,4 @@
-namespace MILATOR.Normerex.View.Toolbox.Document
+namespace MILATOR.Wordwall.View.Toolbox.Document
 {
     using System.Windows;
     using System.Windows.Controls;

@@ -1,4 +1,4 @@
-namespace MILATOR.Normerex.View.Toolbox.Maths
+namespace MILATOR.Wordwall.View.Toolbox.Maths
 {
     using System;
     using System.Windows;

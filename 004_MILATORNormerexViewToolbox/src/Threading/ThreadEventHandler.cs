@@ -1,6 +1,6 @@
 using System.Windows.Threading;
 
-namespace MILATOR.Normerex.View.Toolbox.Threading
+namespace MILATOR.Wordwall.View.Toolbox.Threading
 {
     /// <summary>
     /// SingleWorkerSTA differs from SingleWorker only by the STA apartment its name gives.

@@ -1,11 +1,11 @@
-namespace MILATOR.Normerex.View.Toolbox.Threading
+namespace MILATOR.Wordwall.View.Toolbox.Threading
 {
     using System;
     using System.Collections.Generic;
     using System.Threading;
     using System.Windows;
     using System.Windows.Threading;
-    using MILATOR.Normerex.Toolbox.Threading;
+    using MILATOR.Wordwall.Toolbox.Threading;
 
     public class ThreadEventArgs : EventArgs
     {
@@ -25,7 +25,7 @@ namespace MILATOR.Normerex.View.Toolbox.Threading
         private static List<ThreadManager> globalThreadManagers = new List<ThreadManager>();
         private int localAbortedTicker;
 
-        private MILATOR.Normerex.Toolbox.Threading.ThreadProtectionEnum protection;
+        private MILATOR.Wordwall.Toolbox.Threading.ThreadProtectionEnum protection;
         private bool isProtected;
 
         private ThreadEnum threadMode;
@@ -76,7 +76,7 @@ namespace MILATOR.Normerex.View.Toolbox.Threading
             waitHandle.WaitOne();
         }
 
-        public ThreadManager(ThreadEnum threadMode, int delay = 0, int repeats = 1, MILATOR.Normerex.Toolbox.Threading.ThreadProtectionEnum protection = MILATOR.Normerex.Toolbox.Threading.ThreadProtectionEnum.None)
+        public ThreadManager(ThreadEnum threadMode, int delay = 0, int repeats = 1, MILATOR.Wordwall.Toolbox.Threading.ThreadProtectionEnum protection = MILATOR.Wordwall.Toolbox.Threading.ThreadProtectionEnum.None)
         {
             isProtected = true;
 
@@ -102,7 +102,7 @@ namespace MILATOR.Normerex.View.Toolbox.Threading
             }
         }
 
-        public static void AbortThreads(MILATOR.Normerex.Toolbox.Threading.ThreadProtectionEnum abortAtProtection)
+        public static void AbortThreads(MILATOR.Wordwall.Toolbox.Threading.ThreadProtectionEnum abortAtProtection)
         {
             foreach (ThreadManager t in globalThreadManagers)
             {

@@ -1,4 +1,4 @@
-namespace MILATOR.Normerex.View.Toolbox.UI
+namespace MILATOR.Wordwall.View.Toolbox.UI
 {
     using System.Windows;
     using System.Windows.Media;

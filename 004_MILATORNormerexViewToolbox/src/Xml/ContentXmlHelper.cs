@@ -1,4 +1,4 @@
-namespace MILATOR.Normerex.View.Toolbox.Xml
+namespace MILATOR.Wordwall.View.Toolbox.Xml
 {
     using System;
     using System.Collections.Generic;
@@ -10,7 +10,7 @@ namespace MILATOR.Normerex.View.Toolbox.Xml
     using System.Windows.Documents;
     using System.Windows.Markup;
     using System.Xml;
-    using MILATOR.Normerex.View.Toolbox.UI;
+    using MILATOR.Wordwall.View.Toolbox.UI;
 
     public static class ContentXmlHelper
     {

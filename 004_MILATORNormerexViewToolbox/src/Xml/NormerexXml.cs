@@ -3,9 +3,9 @@ using System.Globalization;
 using System.Text;
 using System.Windows.Documents;
 using System.Windows.Markup;
-using MILATOR.Normerex.Toolbox.Xml;
+using MILATOR.Wordwall.Toolbox.Xml;
 
-namespace MILATOR.Normerex.View.Toolbox.Xml
+namespace MILATOR.Wordwall.View.Toolbox.Xml
 {
     public enum NormerexXmlEnum
     {

@@ -1,6 +1,6 @@
 using System;
 
-namespace MILATOR.Normerex.View.Toolbox.Xml
+namespace MILATOR.Wordwall.View.Toolbox.Xml
 {
     public class ResourceItem
     {

@@ -1,9 +1,9 @@
-using MILATOR.Normerex.Core.ObjectDatas;
-using MILATOR.Normerex.Core.ObjectDatas.Place;
-using MILATOR.Normerex.Core.View;
-using MILATOR.Normerex.Toolbox.Data;
+using MILATOR.Wordwall.Core.ObjectDatas;
+using MILATOR.Wordwall.Core.ObjectDatas.Place;
+using MILATOR.Wordwall.Core.View;
+using MILATOR.Wordwall.Toolbox.Data;
 
-namespace MILATOR.Normerex.Core.Behaviours.Build
+namespace MILATOR.Wordwall.Core.Behaviours.Build
 {
     /// <summary>
     /// Adds one chip bay on each side, left then right, whatever the page index.

@@ -1,11 +1,11 @@
-using MILATOR.Normerex.Core.Behaviours.Helpers;
-using MILATOR.Normerex.Core.ObjectDatas;
-using MILATOR.Normerex.Core.ObjectDatas.Tile;
-using MILATOR.Normerex.Core.Sound;
-using MILATOR.Normerex.Core.View;
-using MILATOR.Normerex.Localization;
+using MILATOR.Wordwall.Core.Behaviours.Helpers;
+using MILATOR.Wordwall.Core.ObjectDatas;
+using MILATOR.Wordwall.Core.ObjectDatas.Tile;
+using MILATOR.Wordwall.Core.Sound;
+using MILATOR.Wordwall.Core.View;
+using MILATOR.Wordwall.Localization;
 
-namespace MILATOR.Normerex.Core.Behaviours.Input
+namespace MILATOR.Wordwall.Core.Behaviours.Input
 {
     /// <summary>
     /// Tile flick that turns a tile over and can tell connected web devices about it.

@@ -1,9 +1,9 @@
-using MILATOR.Normerex.Core.Games;
-using MILATOR.Normerex.Core.Menu;
-using MILATOR.Normerex.Core.View;
-using MILATOR.Normerex.Localization;
+using MILATOR.Wordwall.Core.Games;
+using MILATOR.Wordwall.Core.Menu;
+using MILATOR.Wordwall.Core.View;
+using MILATOR.Wordwall.Localization;
 
-namespace MILATOR.Normerex.Core.Behaviours.Tool
+namespace MILATOR.Wordwall.Core.Behaviours.Tool
 {
 	class ShowBacksToolBehaviour : ToolBehaviour
 	{

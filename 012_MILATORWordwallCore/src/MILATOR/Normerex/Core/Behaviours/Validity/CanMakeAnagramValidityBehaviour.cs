@@ -1,10 +1,10 @@
 using System.Collections.Generic;
 using System.Linq;
-using MILATOR.Normerex.Core.ContentDatas;
-using MILATOR.Normerex.Localization;
-using MILATOR.Normerex.Toolbox.Xml;
+using MILATOR.Wordwall.Core.ContentDatas;
+using MILATOR.Wordwall.Localization;
+using MILATOR.Wordwall.Toolbox.Xml;
 
-namespace MILATOR.Normerex.Core.Behaviours.Validity
+namespace MILATOR.Wordwall.Core.Behaviours.Validity
 {
     internal class CanMakeAnagramValidityBehaviour : SilentBehaviour, IValidityBehaviour
     {

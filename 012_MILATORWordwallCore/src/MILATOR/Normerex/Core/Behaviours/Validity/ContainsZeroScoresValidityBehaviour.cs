@@ -1,8 +1,8 @@
 using System.Collections.Generic;
-using MILATOR.Normerex.Core.ContentDatas;
-using MILATOR.Normerex.Localization;
+using MILATOR.Wordwall.Core.ContentDatas;
+using MILATOR.Wordwall.Localization;
 
-namespace MILATOR.Normerex.Core.Behaviours.Validity
+namespace MILATOR.Wordwall.Core.Behaviours.Validity
 {
     internal class ContainsZeroScoresValidityBehaviour : SilentBehaviour, IValidityBehaviour
     {

@@ -1,6 +1,6 @@
-using MILATOR.Normerex.Core.ContentDatas;
+using MILATOR.Wordwall.Core.ContentDatas;
 
-namespace MILATOR.Normerex.Core.Behaviours.Validity
+namespace MILATOR.Wordwall.Core.Behaviours.Validity
 {
     internal enum ItemsValidityEnum
     {

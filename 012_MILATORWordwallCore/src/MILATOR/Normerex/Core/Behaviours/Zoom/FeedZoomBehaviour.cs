@@ -1,13 +1,13 @@
 using System;
 using System.Collections.Generic;
-using MILATOR.Normerex.Core.Behaviours.SharedObjects.Feed;
-using MILATOR.Normerex.Core.Games;
-using MILATOR.Normerex.Core.ObjectDatas;
-using MILATOR.Normerex.Core.ObjectDatas.Place;
-using MILATOR.Normerex.Core.ObjectDatas.Tile;
-using MILATOR.Normerex.Core.View;
+using MILATOR.Wordwall.Core.Behaviours.SharedObjects.Feed;
+using MILATOR.Wordwall.Core.Games;
+using MILATOR.Wordwall.Core.ObjectDatas;
+using MILATOR.Wordwall.Core.ObjectDatas.Place;
+using MILATOR.Wordwall.Core.ObjectDatas.Tile;
+using MILATOR.Wordwall.Core.View;
 
-namespace MILATOR.Normerex.Core.Behaviours.Zoom
+namespace MILATOR.Wordwall.Core.Behaviours.Zoom
 {
     internal class FeedZoomBehaviour : ZoomBehaviour
     {

@@ -1,9 +1,9 @@
 using System;
 using System.Linq;
-using MILATOR.Normerex.Core.ObjectDatas;
-using MILATOR.Normerex.Core.View;
+using MILATOR.Wordwall.Core.ObjectDatas;
+using MILATOR.Wordwall.Core.View;
 
-namespace MILATOR.Normerex.Core.Behaviours.Zoom
+namespace MILATOR.Wordwall.Core.Behaviours.Zoom
 {
     internal class GroupedZoomBehaviour : ZoomBehaviour
     {

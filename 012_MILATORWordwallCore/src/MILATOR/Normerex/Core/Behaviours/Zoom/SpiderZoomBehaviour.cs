@@ -1,10 +1,10 @@
 using System;
 using System.Collections.Generic;
-using MILATOR.Normerex.Core.ObjectDatas;
-using MILATOR.Normerex.Core.ObjectDatas.Tile;
-using MILATOR.Normerex.Core.View;
+using MILATOR.Wordwall.Core.ObjectDatas;
+using MILATOR.Wordwall.Core.ObjectDatas.Tile;
+using MILATOR.Wordwall.Core.View;
 
-namespace MILATOR.Normerex.Core.Behaviours.Zoom
+namespace MILATOR.Wordwall.Core.Behaviours.Zoom
 {
     internal class SpiderZoomBehaviour : ZoomBehaviour
     {

@@ -1,8 +1,8 @@
-using MILATOR.Normerex.Core.ContentDatas;
-using MILATOR.Normerex.Core.ObjectDatas.Object.Interfaces;
-using MILATOR.Normerex.Core.ObjectDatas.Tile.Enumerations;
+using MILATOR.Wordwall.Core.ContentDatas;
+using MILATOR.Wordwall.Core.ObjectDatas.Object.Interfaces;
+using MILATOR.Wordwall.Core.ObjectDatas.Tile.Enumerations;
 
-namespace MILATOR.Normerex.Core.ObjectDatas.Tile
+namespace MILATOR.Wordwall.Core.ObjectDatas.Tile
 {
     /// <summary>
     /// Tile to be dropped into a container; container 0 is the unsorted starting place.

@@ -1,7 +1,7 @@
-using MILATOR.Normerex.Core.ContentDatas;
-using MILATOR.Normerex.Core.ObjectDatas.Tile.Enumerations;
+using MILATOR.Wordwall.Core.ContentDatas;
+using MILATOR.Wordwall.Core.ObjectDatas.Tile.Enumerations;
 
-namespace MILATOR.Normerex.Core.ObjectDatas.Tile
+namespace MILATOR.Wordwall.Core.ObjectDatas.Tile
 {
     /// <summary>
     /// Card in a deck. The deck number is both the colour and the zoom group.

@@ -1,11 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using MILATOR.Normerex.Core.ObjectDatas.Object.Interfaces;
-using MILATOR.Normerex.Core.ObjectDatas.Tile.Enumerations;
-using MILATOR.Normerex.Core.ObjectDatas.Tile.Interfaces;
+using MILATOR.Wordwall.Core.ObjectDatas.Object.Interfaces;
+using MILATOR.Wordwall.Core.ObjectDatas.Tile.Enumerations;
+using MILATOR.Wordwall.Core.ObjectDatas.Tile.Interfaces;
 
-namespace MILATOR.Normerex.Core.ObjectDatas.Tile
+namespace MILATOR.Wordwall.Core.ObjectDatas.Tile
 {
     /// <summary>
     /// Letter tile for the guess-the-word game. A tile is correct when it sits at any position held

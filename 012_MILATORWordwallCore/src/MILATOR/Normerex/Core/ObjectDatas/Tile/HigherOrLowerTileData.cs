@@ -1,8 +1,8 @@
-using MILATOR.Normerex.Core.ContentDatas;
-using MILATOR.Normerex.Core.ObjectDatas.Tile.Enumerations;
-using MILATOR.Normerex.Toolbox.Xml;
+using MILATOR.Wordwall.Core.ContentDatas;
+using MILATOR.Wordwall.Core.ObjectDatas.Tile.Enumerations;
+using MILATOR.Wordwall.Toolbox.Xml;
 
-namespace MILATOR.Normerex.Core.ObjectDatas.Tile
+namespace MILATOR.Wordwall.Core.ObjectDatas.Tile
 {
     /// <summary>
     /// Card ranked by the number parsed from Text1. Values are shown on the card only when

@@ -1,11 +1,11 @@
 using System;
-using MILATOR.Normerex.Core.ObjectDatas.Object.Interfaces;
-using MILATOR.Normerex.Core.ObjectDatas.Place;
-using MILATOR.Normerex.Core.ObjectDatas.Tile.Enumerations;
-using MILATOR.Normerex.Core.ObjectDatas.Tile.Interfaces;
-using MILATOR.Normerex.Core.ObjectDatas.Spoke;
+using MILATOR.Wordwall.Core.ObjectDatas.Object.Interfaces;
+using MILATOR.Wordwall.Core.ObjectDatas.Place;
+using MILATOR.Wordwall.Core.ObjectDatas.Tile.Enumerations;
+using MILATOR.Wordwall.Core.ObjectDatas.Tile.Interfaces;
+using MILATOR.Wordwall.Core.ObjectDatas.Spoke;
 
-namespace MILATOR.Normerex.Core.ObjectDatas.Tile
+namespace MILATOR.Wordwall.Core.ObjectDatas.Tile
 {
     /// <summary>
     /// Label either dragged onto a place (Drag) or pinned at coordinates (Pin).

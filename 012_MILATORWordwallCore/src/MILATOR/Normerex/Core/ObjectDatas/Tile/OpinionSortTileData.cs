@@ -1,10 +1,10 @@
-using MILATOR.Normerex.Core.ContentDatas;
-using MILATOR.Normerex.Core.ObjectDatas.Label.Interfaces;
-using MILATOR.Normerex.Core.ObjectDatas.Object.Interfaces;
-using MILATOR.Normerex.Core.ObjectDatas.Tile.Enumerations;
-using MILATOR.Normerex.Core.ObjectDatas.Tile.Interfaces;
+using MILATOR.Wordwall.Core.ContentDatas;
+using MILATOR.Wordwall.Core.ObjectDatas.Label.Interfaces;
+using MILATOR.Wordwall.Core.ObjectDatas.Object.Interfaces;
+using MILATOR.Wordwall.Core.ObjectDatas.Tile.Enumerations;
+using MILATOR.Wordwall.Core.ObjectDatas.Tile.Interfaces;
 
-namespace MILATOR.Normerex.Core.ObjectDatas.Tile
+namespace MILATOR.Wordwall.Core.ObjectDatas.Tile
 {
     /// <summary>
     /// Opinion tile that starts unsorted. Row -1 and scale -1 mean not placed.

@@ -1,12 +1,12 @@
 using System.Collections.Generic;
-using MILATOR.Normerex.Core.ContentDatas;
-using MILATOR.Normerex.Core.ObjectDatas.Object.Interfaces;
-using MILATOR.Normerex.Core.ObjectDatas.Spoke;
-using MILATOR.Normerex.Core.ObjectDatas.Tile.Enumerations;
-using MILATOR.Normerex.Core.ObjectDatas.Tile.Interfaces;
-using MILATOR.Normerex.Toolbox.Xml;
+using MILATOR.Wordwall.Core.ContentDatas;
+using MILATOR.Wordwall.Core.ObjectDatas.Object.Interfaces;
+using MILATOR.Wordwall.Core.ObjectDatas.Spoke;
+using MILATOR.Wordwall.Core.ObjectDatas.Tile.Enumerations;
+using MILATOR.Wordwall.Core.ObjectDatas.Tile.Interfaces;
+using MILATOR.Wordwall.Toolbox.Xml;
 
-namespace MILATOR.Normerex.Core.ObjectDatas.Tile
+namespace MILATOR.Wordwall.Core.ObjectDatas.Tile
 {
     /// <summary>
     /// Node in a mind-map tree. Each tile keeps links to both its parent and its children, and

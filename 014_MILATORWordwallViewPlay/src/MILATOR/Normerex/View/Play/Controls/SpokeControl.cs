@@ -2,14 +2,14 @@
 
 using System.Windows;
 using System.Windows.Media;
-using MILATOR.Normerex.Core.ObjectDatas;
-using MILATOR.Normerex.Core.ObjectDatas.Spoke;
+using MILATOR.Wordwall.Core.ObjectDatas;
+using MILATOR.Wordwall.Core.ObjectDatas.Spoke;
 using System;
-using MILATOR.Normerex.View.Play.Controls.Helpers;
+using MILATOR.Wordwall.View.Play.Controls.Helpers;
 
 #endregion
 
-namespace MILATOR.Normerex.View.Play.Controls
+namespace MILATOR.Wordwall.View.Play.Controls
 {
     /// <summary>
     /// An ObjectControl that displays a lines between two others.

@@ -3,14 +3,14 @@ using System.Linq;
 
 using System.Windows;
 using Normerex.Core.Object;
-using MILATOR.Normerex.Core.View;
-using MILATOR.Normerex.View.Play.Controls;
-using MILATOR.Normerex.Core.ObjectPanel;
-using MILATOR.Normerex.Core.ObjectDatas.Tile;
-using MILATOR.Normerex.Core.ObjectDatas.Label;
-using MILATOR.Normerex.Core.ObjectDatas.Place;
+using MILATOR.Wordwall.Core.View;
+using MILATOR.Wordwall.View.Play.Controls;
+using MILATOR.Wordwall.Core.ObjectPanel;
+using MILATOR.Wordwall.Core.ObjectDatas.Tile;
+using MILATOR.Wordwall.Core.ObjectDatas.Label;
+using MILATOR.Wordwall.Core.ObjectDatas.Place;
 using System.Text.RegularExpressions;
-namespace MILATOR.Normerex.View.Play.Panels.Object
+namespace MILATOR.Wordwall.View.Play.Panels.Object
 {
     // MODE.GROUP_LIST_SORT
     public class GroupListSortObjectPanel : ObjectPanel, IGroupListSortObjectPanel

@@ -1,4 +1,4 @@
-namespace MILATOR.Normerex.Core.Behaviours.SharedObjects.WordFinder {
+namespace MILATOR.Wordwall.Core.Behaviours.SharedObjects.WordFinder {
     /// <summary>
     /// Immutable; default(LetterPosition) is position (0, 0).
     /// </summary>

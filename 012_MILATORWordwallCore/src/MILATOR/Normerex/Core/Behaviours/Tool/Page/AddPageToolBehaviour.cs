@@ -1,8 +1,8 @@
-using MILATOR.Normerex.Core.Games;
-using MILATOR.Normerex.Core.Menu;
-using MILATOR.Normerex.Localization;
+using MILATOR.Wordwall.Core.Games;
+using MILATOR.Wordwall.Core.Menu;
+using MILATOR.Wordwall.Localization;
 
-namespace MILATOR.Normerex.Core.Behaviours.Tool.Page
+namespace MILATOR.Wordwall.Core.Behaviours.Tool.Page
 {
     internal class AddPageToolBehaviour : ToolBehaviour
     {

@@ -1,22 +1,22 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
-using MILATOR.Normerex.Core.ContentDatas;
-using MILATOR.Normerex.Core.Games;
-using MILATOR.Normerex.Core.ObjectDatas;
-using MILATOR.Normerex.Core.ObjectDatas.Place;
-using MILATOR.Normerex.Core.ObjectDatas.Tile;
-using MILATOR.Normerex.Core.ObjectDatas.Tile.Enumerations;
-using MILATOR.Normerex.Core.ObjectDatas.Tile.Interfaces;
-using MILATOR.Normerex.Core.Sound;
-using MILATOR.Normerex.Core.Threading;
-using MILATOR.Normerex.Core.View;
-using MILATOR.Normerex.Toolbox.Data;
-using MILATOR.Normerex.Toolbox.Extensions.Linq;
-using MILATOR.Normerex.Toolbox.Threading;
-using MILATOR.Normerex.Toolbox.View;
+using MILATOR.Wordwall.Core.ContentDatas;
+using MILATOR.Wordwall.Core.Games;
+using MILATOR.Wordwall.Core.ObjectDatas;
+using MILATOR.Wordwall.Core.ObjectDatas.Place;
+using MILATOR.Wordwall.Core.ObjectDatas.Tile;
+using MILATOR.Wordwall.Core.ObjectDatas.Tile.Enumerations;
+using MILATOR.Wordwall.Core.ObjectDatas.Tile.Interfaces;
+using MILATOR.Wordwall.Core.Sound;
+using MILATOR.Wordwall.Core.Threading;
+using MILATOR.Wordwall.Core.View;
+using MILATOR.Wordwall.Toolbox.Data;
+using MILATOR.Wordwall.Toolbox.Extensions.Linq;
+using MILATOR.Wordwall.Toolbox.Threading;
+using MILATOR.Wordwall.Toolbox.View;
 
-namespace MILATOR.Normerex.Core.Behaviours.Tool.RevealAnswers
+namespace MILATOR.Wordwall.Core.Behaviours.Tool.RevealAnswers
 {
     /// <summary>
     /// Reveals unmarked tiles one per step in marking order, then plays a final success or failure

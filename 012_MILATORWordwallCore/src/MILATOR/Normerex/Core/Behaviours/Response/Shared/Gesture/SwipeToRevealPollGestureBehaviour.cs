@@ -1,17 +1,17 @@
-using MILATOR.Normerex.Core.Behaviours.Input;
-using MILATOR.Normerex.Core.Behaviours.SharedObjects.Response.Poll;
-using MILATOR.Normerex.Core.Behaviours.Helpers;
-using MILATOR.Normerex.Core.Games;
-using MILATOR.Normerex.Core.Graph;
-using MILATOR.Normerex.Core.Library;
-using MILATOR.Normerex.Core.ObjectDatas;
-using MILATOR.Normerex.Core.ObjectDatas.Tile;
-using MILATOR.Normerex.Core.Sound;
-using MILATOR.Normerex.Core.View;
-using MILATOR.Normerex.Localization;
+using MILATOR.Wordwall.Core.Behaviours.Input;
+using MILATOR.Wordwall.Core.Behaviours.SharedObjects.Response.Poll;
+using MILATOR.Wordwall.Core.Behaviours.Helpers;
+using MILATOR.Wordwall.Core.Games;
+using MILATOR.Wordwall.Core.Graph;
+using MILATOR.Wordwall.Core.Library;
+using MILATOR.Wordwall.Core.ObjectDatas;
+using MILATOR.Wordwall.Core.ObjectDatas.Tile;
+using MILATOR.Wordwall.Core.Sound;
+using MILATOR.Wordwall.Core.View;
+using MILATOR.Wordwall.Localization;
 using MILATOR.Webgames.Shared;
 
-namespace MILATOR.Normerex.Core.Behaviours.Response.Shared.Gesture
+namespace MILATOR.Wordwall.Core.Behaviours.Response.Shared.Gesture
 {
 	/// <summary>
 	/// Tile flick that ends any running poll and flips the tile between its front and back.

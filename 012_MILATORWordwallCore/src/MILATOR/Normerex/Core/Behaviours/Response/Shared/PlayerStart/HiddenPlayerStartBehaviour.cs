@@ -1,7 +1,7 @@
 using MILATOR.Response.Core;
-using MILATOR.Normerex.Core.ObjectDatas;
+using MILATOR.Wordwall.Core.ObjectDatas;
 
-namespace MILATOR.Normerex.Core.Behaviours.Response.Shared.PlayerStart
+namespace MILATOR.Wordwall.Core.Behaviours.Response.Shared.PlayerStart
 {
 	/// <summary>
 	/// Starts nobody; players stay hidden and nothing happens at game start.

@@ -1,9 +1,9 @@
 using MILATOR.Response.Core;
 using MILATOR.Response.Webgame.Game;
 using MILATOR.Response.Wordpad.Game;
-using MILATOR.Normerex.Core.ObjectDatas;
+using MILATOR.Wordwall.Core.ObjectDatas;
 
-namespace MILATOR.Normerex.Core.Behaviours.Response.Shared.PlayerStart
+namespace MILATOR.Wordwall.Core.Behaviours.Response.Shared.PlayerStart
 {
     /// <summary>
     /// Marks pad players as being in no game and places them at the map start; web players need

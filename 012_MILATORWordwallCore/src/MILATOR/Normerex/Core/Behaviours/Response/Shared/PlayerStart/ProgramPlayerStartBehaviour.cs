@@ -1,9 +1,9 @@
 using MILATOR.Response.Core;
 using MILATOR.Response.Wordpad.Game;
-using MILATOR.Normerex.Core.ObjectDatas;
+using MILATOR.Wordwall.Core.ObjectDatas;
 
 
-namespace MILATOR.Normerex.Core.Behaviours.Response.Shared.PlayerStart
+namespace MILATOR.Wordwall.Core.Behaviours.Response.Shared.PlayerStart
 {
     /// <summary>
     /// Puts pad players into the first zone and ignores web players.

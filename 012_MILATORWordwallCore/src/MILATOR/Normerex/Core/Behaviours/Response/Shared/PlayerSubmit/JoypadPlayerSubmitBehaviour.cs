@@ -1,9 +1,9 @@
 using MILATOR.Response.Webgame.Game;
 using MILATOR.Response.Wordpad.Game;
-using MILATOR.Normerex.Core.Behaviours.Input.Keyboard.Navigation;
-using MILATOR.Normerex.Core.Games;
+using MILATOR.Wordwall.Core.Behaviours.Input.Keyboard.Navigation;
+using MILATOR.Wordwall.Core.Games;
 
-namespace MILATOR.Normerex.Core.Behaviours.Response.Shared.PlayerSubmit
+namespace MILATOR.Wordwall.Core.Behaviours.Response.Shared.PlayerSubmit
 {
 	/// <summary>
 	/// Moves joypad chips between linked zones, with no voting.

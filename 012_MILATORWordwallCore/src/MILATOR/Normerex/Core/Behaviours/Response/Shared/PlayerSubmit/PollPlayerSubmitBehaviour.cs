@@ -1,14 +1,14 @@
 using MILATOR.Response.Webgame.Game;
 using MILATOR.Response.Wordpad.Game;
 using MILATOR.Response.Wordpad.Interface.Font;
-using MILATOR.Normerex.Core.Behaviours.SharedObjects.Response.Poll;
-using MILATOR.Normerex.Core.Behaviours.Helpers;
-using MILATOR.Normerex.Core.Behaviours.Log.SubmitInterfaces;
-using MILATOR.Normerex.Core.Games;
-using MILATOR.Normerex.Core.ObjectDatas.Tile;
-using MILATOR.Normerex.Toolbox.TextAndNumber;
+using MILATOR.Wordwall.Core.Behaviours.SharedObjects.Response.Poll;
+using MILATOR.Wordwall.Core.Behaviours.Helpers;
+using MILATOR.Wordwall.Core.Behaviours.Log.SubmitInterfaces;
+using MILATOR.Wordwall.Core.Games;
+using MILATOR.Wordwall.Core.ObjectDatas.Tile;
+using MILATOR.Wordwall.Toolbox.TextAndNumber;
 
-namespace MILATOR.Normerex.Core.Behaviours.Response.Shared.PlayerSubmit
+namespace MILATOR.Wordwall.Core.Behaviours.Response.Shared.PlayerSubmit
 {
 	/// <summary>
 	/// Records poll votes from web devices and pads, one selection per player.

@@ -1,6 +1,6 @@
 using MILATOR.Response.Wordpad.Game;
 
-namespace MILATOR.Normerex.Core.Behaviours.Response.Shared.PlayerSubmit
+namespace MILATOR.Wordwall.Core.Behaviours.Response.Shared.PlayerSubmit
 {
     /// <summary>
     /// Sends lobby entrants straight into the activity, with no lobby wait.

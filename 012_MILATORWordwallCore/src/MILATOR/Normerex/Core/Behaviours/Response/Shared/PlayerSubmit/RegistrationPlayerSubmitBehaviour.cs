@@ -1,10 +1,10 @@
 using MILATOR.Response.Wordpad.Game;
-using MILATOR.Normerex.Core.Behaviours.Response.Registration;
-using MILATOR.Normerex.Core.Games;
+using MILATOR.Wordwall.Core.Behaviours.Response.Registration;
+using MILATOR.Wordwall.Core.Games;
 using MILATOR.Webgames.Shared;
 using MILATOR.Response.Core;
 
-namespace MILATOR.Normerex.Core.Behaviours.Response.Shared.PlayerSubmit
+namespace MILATOR.Wordwall.Core.Behaviours.Response.Shared.PlayerSubmit
 {
 	/// <summary>
 	/// Handles lobby registration: naming, warm-start identity lookup and paging through

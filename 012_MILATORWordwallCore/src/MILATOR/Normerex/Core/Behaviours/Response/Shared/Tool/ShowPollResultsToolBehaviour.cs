@@ -1,14 +1,14 @@
-using MILATOR.Normerex.Core.Behaviours.SharedObjects.Response.Poll;
-using MILATOR.Normerex.Core.Behaviours.Tool;
-using MILATOR.Normerex.Core.Behaviours.Helpers;
-using MILATOR.Normerex.Core.Games;
-using MILATOR.Normerex.Core.Menu;
-using MILATOR.Normerex.Core.Sound;
-using MILATOR.Normerex.Core.View;
-using MILATOR.Normerex.Localization;
+using MILATOR.Wordwall.Core.Behaviours.SharedObjects.Response.Poll;
+using MILATOR.Wordwall.Core.Behaviours.Tool;
+using MILATOR.Wordwall.Core.Behaviours.Helpers;
+using MILATOR.Wordwall.Core.Games;
+using MILATOR.Wordwall.Core.Menu;
+using MILATOR.Wordwall.Core.Sound;
+using MILATOR.Wordwall.Core.View;
+using MILATOR.Wordwall.Localization;
 using MILATOR.Webgames.Shared;
 
-namespace MILATOR.Normerex.Core.Behaviours.Response.Shared.Tool
+namespace MILATOR.Wordwall.Core.Behaviours.Response.Shared.Tool
 {
 	/// <summary>
 	/// Menu tool that stops a running poll, shows every tile back and moves chips according to the

@@ -1,12 +1,12 @@
-using MILATOR.Normerex.Core.Behaviours.SharedObjects.Response.Poll;
-using MILATOR.Normerex.Core.Behaviours.Tool;
-using MILATOR.Normerex.Core.Behaviours.SharedObjects;
-using MILATOR.Normerex.Core.Behaviours.Helpers;
+using MILATOR.Wordwall.Core.Behaviours.SharedObjects.Response.Poll;
+using MILATOR.Wordwall.Core.Behaviours.Tool;
+using MILATOR.Wordwall.Core.Behaviours.SharedObjects;
+using MILATOR.Wordwall.Core.Behaviours.Helpers;
 
-using MILATOR.Normerex.Core.Menu;
-using MILATOR.Normerex.Localization;
+using MILATOR.Wordwall.Core.Menu;
+using MILATOR.Wordwall.Localization;
 
-namespace MILATOR.Normerex.Core.Behaviours.Response.Shared.Tool
+namespace MILATOR.Wordwall.Core.Behaviours.Response.Shared.Tool
 {
 	/// <summary>
 	/// Menu tool that switches chips between their choices and the result graph.

@@ -1,7 +1,7 @@
 using MILATOR.Response.Webgame.Interface;
-using MILATOR.Normerex.Core.View;
+using MILATOR.Wordwall.Core.View;
 
-namespace MILATOR.Normerex.Core.Behaviours.Response.Webgame.Interface
+namespace MILATOR.Wordwall.Core.Behaviours.Response.Webgame.Interface
 {
     /// <summary>
     /// Web interface used when no game is running; it shows no chip panel.

@@ -1,7 +1,7 @@
 using MILATOR.Response.Webgame.Interface;
-using MILATOR.Normerex.Core.View;
+using MILATOR.Wordwall.Core.View;
 
-namespace MILATOR.Normerex.Core.Behaviours.Response.Webgame.Interface
+namespace MILATOR.Wordwall.Core.Behaviours.Response.Webgame.Interface
 {
     /// <summary>
     /// Simple tap web interface with relatively laid out chips.

@@ -1,7 +1,7 @@
-using MILATOR.Normerex.Core.Renderer;
-using MILATOR.Normerex.Core.View;
+using MILATOR.Wordwall.Core.Renderer;
+using MILATOR.Wordwall.Core.View;
 
-namespace MILATOR.Normerex.Core.Behaviours.Response.Webgame.Render
+namespace MILATOR.Wordwall.Core.Behaviours.Response.Webgame.Render
 {
     /// <summary>
     /// Tiles have two faces, where the back is not unique, using the web background and foreground

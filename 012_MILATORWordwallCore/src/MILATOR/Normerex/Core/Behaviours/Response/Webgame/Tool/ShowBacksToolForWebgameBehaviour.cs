@@ -1,7 +1,7 @@
 using MILATOR.Response.Webgame.Interface;
-using MILATOR.Normerex.Core.Behaviours.Tool;
+using MILATOR.Wordwall.Core.Behaviours.Tool;
 
-namespace MILATOR.Normerex.Core.Behaviours.Response.Webgame.Tool
+namespace MILATOR.Wordwall.Core.Behaviours.Response.Webgame.Tool
 {
     /// <summary>
     /// Also tells web devices that all tiles turned to their backs.

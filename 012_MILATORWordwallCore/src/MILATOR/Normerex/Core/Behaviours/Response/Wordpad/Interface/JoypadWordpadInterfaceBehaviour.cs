@@ -1,7 +1,7 @@
-using MILATOR.Normerex.Core.Interface.Wordpad2;
-using MILATOR.Normerex.Core.View;
+using MILATOR.Wordwall.Core.Interface.Wordpad2;
+using MILATOR.Wordwall.Core.View;
 
-namespace MILATOR.Normerex.Core.Behaviours.Response.Wordpad.Interface
+namespace MILATOR.Wordwall.Core.Behaviours.Response.Wordpad.Interface
 {
     /// <summary>
     /// Gives joypad players the joypad pad interface, with chips laid out relative to the tiles.

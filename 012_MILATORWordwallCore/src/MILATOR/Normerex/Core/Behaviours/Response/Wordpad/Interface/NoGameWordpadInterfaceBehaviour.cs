@@ -1,7 +1,7 @@
-using MILATOR.Normerex.Core.Interface.Wordpad2;
-using MILATOR.Normerex.Core.View;
+using MILATOR.Wordwall.Core.Interface.Wordpad2;
+using MILATOR.Wordwall.Core.View;
 
-namespace MILATOR.Normerex.Core.Behaviours.Response.Wordpad.Interface
+namespace MILATOR.Wordwall.Core.Behaviours.Response.Wordpad.Interface
 {
     /// <summary>
     /// Pad interface used when no game is running; it shows the power-off screen and no chip panel.
