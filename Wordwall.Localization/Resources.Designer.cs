@@ -321,7 +321,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Group default {0}.
+        ///   Looks up a localized string similar to Group {0}.
         /// </summary>
         public static string ContentGroupDefault
         {
@@ -425,7 +425,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Item {0}.
+        ///   Looks up a localized string similar to 1 item.
         /// </summary>
         public static string ContentItem
         {
@@ -433,7 +433,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Item paste.
+        ///   Looks up a localized string similar to Paste 1 item.
         /// </summary>
         public static string ContentItemPaste
         {
@@ -441,7 +441,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Items {0}.
+        ///   Looks up a localized string similar to {0} items.
         /// </summary>
         public static string ContentItems
         {
@@ -449,7 +449,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Items paste {0}.
+        ///   Looks up a localized string similar to Paste {0} items.
         /// </summary>
         public static string ContentItemsPaste
         {
@@ -577,7 +577,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Opinion agreement descriptor.
+        ///   Looks up a localized string similar to Agreement.
         /// </summary>
         public static string ContentOpinionAgreementDescriptorTitle
         {
@@ -585,7 +585,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Opinion agreement descriptors10.
+        ///   Looks up a localized string similar to Totally disagree,Completely disagree,Strongly disagree,Disagree,Slightly disagree,Slightly agree,Agree,Strongly agree,Completely agree,Totally agree.
         /// </summary>
         public static string ContentOpinionAgreementDescriptors10
         {
@@ -593,7 +593,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Opinion agreement descriptors2.
+        ///   Looks up a localized string similar to Disagree,Agree.
         /// </summary>
         public static string ContentOpinionAgreementDescriptors2
         {
@@ -601,7 +601,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Opinion agreement descriptors3.
+        ///   Looks up a localized string similar to Disagree,Neutral,Agree.
         /// </summary>
         public static string ContentOpinionAgreementDescriptors3
         {
@@ -609,7 +609,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Opinion agreement descriptors4.
+        ///   Looks up a localized string similar to Strongly disagree,Disagree,Agree,Strongly agree.
         /// </summary>
         public static string ContentOpinionAgreementDescriptors4
         {
@@ -617,7 +617,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Opinion agreement descriptors5.
+        ///   Looks up a localized string similar to Strongly disagree,Disagree,Neutral,Agree,Strongly agree.
         /// </summary>
         public static string ContentOpinionAgreementDescriptors5
         {
@@ -625,7 +625,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Opinion agreement descriptors6.
+        ///   Looks up a localized string similar to Strongly disagree,Disagree,Slightly disagree,Slightly agree,Agree,Strongly agree.
         /// </summary>
         public static string ContentOpinionAgreementDescriptors6
         {
@@ -633,7 +633,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Opinion agreement descriptors7.
+        ///   Looks up a localized string similar to Strongly disagree,Disagree,Slightly disagree,Neutral,Slightly agree,Agree,Strongly agree.
         /// </summary>
         public static string ContentOpinionAgreementDescriptors7
         {
@@ -641,7 +641,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Opinion agreement descriptors8.
+        ///   Looks up a localized string similar to Completely disagree,Strongly disagree,Disagree,Slightly disagree,Slightly agree,Agree,Strongly agree,Completely agree.
         /// </summary>
         public static string ContentOpinionAgreementDescriptors8
         {
@@ -649,7 +649,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Opinion agreement descriptors9.
+        ///   Looks up a localized string similar to Completely disagree,Strongly disagree,Disagree,Slightly disagree,Neutral,Slightly agree,Agree,Strongly agree,Completely agree.
         /// </summary>
         public static string ContentOpinionAgreementDescriptors9
         {
@@ -665,7 +665,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Opinion good bad descriptor.
+        ///   Looks up a localized string similar to Good or bad.
         /// </summary>
         public static string ContentOpinionGoodBadDescriptorTitle
         {
@@ -673,7 +673,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Opinion good bad descriptors10.
+        ///   Looks up a localized string similar to Dreadful,Awful,Terrible,Very bad,Bad,Good,Very good,Excellent,Outstanding,Perfect.
         /// </summary>
         public static string ContentOpinionGoodBadDescriptors10
         {
@@ -681,7 +681,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Opinion good bad descriptors2.
+        ///   Looks up a localized string similar to Bad,Good.
         /// </summary>
         public static string ContentOpinionGoodBadDescriptors2
         {
@@ -689,7 +689,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Opinion good bad descriptors3.
+        ///   Looks up a localized string similar to Bad,Average,Good.
         /// </summary>
         public static string ContentOpinionGoodBadDescriptors3
         {
@@ -697,7 +697,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Opinion good bad descriptors4.
+        ///   Looks up a localized string similar to Very bad,Bad,Good,Very good.
         /// </summary>
         public static string ContentOpinionGoodBadDescriptors4
         {
@@ -705,7 +705,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Opinion good bad descriptors5.
+        ///   Looks up a localized string similar to Very bad,Bad,Average,Good,Very good.
         /// </summary>
         public static string ContentOpinionGoodBadDescriptors5
         {
@@ -713,7 +713,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Opinion good bad descriptors6.
+        ///   Looks up a localized string similar to Terrible,Very bad,Bad,Good,Very good,Excellent.
         /// </summary>
         public static string ContentOpinionGoodBadDescriptors6
         {
@@ -721,7 +721,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Opinion good bad descriptors7.
+        ///   Looks up a localized string similar to Terrible,Very bad,Bad,Average,Good,Very good,Excellent.
         /// </summary>
         public static string ContentOpinionGoodBadDescriptors7
         {
@@ -729,7 +729,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Opinion good bad descriptors8.
+        ///   Looks up a localized string similar to Awful,Terrible,Very bad,Bad,Good,Very good,Excellent,Outstanding.
         /// </summary>
         public static string ContentOpinionGoodBadDescriptors8
         {
@@ -737,7 +737,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Opinion good bad descriptors9.
+        ///   Looks up a localized string similar to Awful,Terrible,Very bad,Bad,Average,Good,Very good,Excellent,Outstanding.
         /// </summary>
         public static string ContentOpinionGoodBadDescriptors9
         {
@@ -753,7 +753,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Opinion like dislike descriptor.
+        ///   Looks up a localized string similar to Like or dislike.
         /// </summary>
         public static string ContentOpinionLikeDislikeDescriptorTitle
         {
@@ -761,7 +761,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Opinion like dislike descriptors10.
+        ///   Looks up a localized string similar to Loathe,Really hate,Hate,Strongly dislike,Dislike,Like,Strongly like,Love,Really love,Adore.
         /// </summary>
         public static string ContentOpinionLikeDislikeDescriptors10
         {
@@ -769,7 +769,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Opinion like dislike descriptors2.
+        ///   Looks up a localized string similar to Dislike,Like.
         /// </summary>
         public static string ContentOpinionLikeDislikeDescriptors2
         {
@@ -777,7 +777,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Opinion like dislike descriptors3.
+        ///   Looks up a localized string similar to Dislike,Not sure,Like.
         /// </summary>
         public static string ContentOpinionLikeDislikeDescriptors3
         {
@@ -785,7 +785,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Opinion like dislike descriptors4.
+        ///   Looks up a localized string similar to Strongly dislike,Dislike,Like,Strongly like.
         /// </summary>
         public static string ContentOpinionLikeDislikeDescriptors4
         {
@@ -793,7 +793,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Opinion like dislike descriptors5.
+        ///   Looks up a localized string similar to Strongly dislike,Dislike,Not sure,Like,Strongly like.
         /// </summary>
         public static string ContentOpinionLikeDislikeDescriptors5
         {
@@ -801,7 +801,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Opinion like dislike descriptors6.
+        ///   Looks up a localized string similar to Hate,Strongly dislike,Dislike,Like,Strongly like,Love.
         /// </summary>
         public static string ContentOpinionLikeDislikeDescriptors6
         {
@@ -809,7 +809,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Opinion like dislike descriptors7.
+        ///   Looks up a localized string similar to Hate,Strongly dislike,Dislike,Not sure,Like,Strongly like,Love.
         /// </summary>
         public static string ContentOpinionLikeDislikeDescriptors7
         {
@@ -817,7 +817,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Opinion like dislike descriptors8.
+        ///   Looks up a localized string similar to Really hate,Hate,Strongly dislike,Dislike,Like,Strongly like,Love,Really love.
         /// </summary>
         public static string ContentOpinionLikeDislikeDescriptors8
         {
@@ -825,7 +825,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Opinion like dislike descriptors9.
+        ///   Looks up a localized string similar to Really hate,Hate,Strongly dislike,Dislike,Not sure,Like,Strongly like,Love,Really love.
         /// </summary>
         public static string ContentOpinionLikeDislikeDescriptors9
         {
@@ -833,7 +833,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Opinion likelihood descriptor.
+        ///   Looks up a localized string similar to Likelihood.
         /// </summary>
         public static string ContentOpinionLikelihoodDescriptorTitle
         {
@@ -841,7 +841,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Opinion likelihood descriptors10.
+        ///   Looks up a localized string similar to Impossible,Almost impossible,Very unlikely,Unlikely,Slightly unlikely,Slightly likely,Likely,Very likely,Almost certain,Certain.
         /// </summary>
         public static string ContentOpinionLikelihoodDescriptors10
         {
@@ -849,7 +849,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Opinion likelihood descriptors2.
+        ///   Looks up a localized string similar to Unlikely,Likely.
         /// </summary>
         public static string ContentOpinionLikelihoodDescriptors2
         {
@@ -857,7 +857,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Opinion likelihood descriptors3.
+        ///   Looks up a localized string similar to Unlikely,Possible,Likely.
         /// </summary>
         public static string ContentOpinionLikelihoodDescriptors3
         {
@@ -865,7 +865,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Opinion likelihood descriptors4.
+        ///   Looks up a localized string similar to Very unlikely,Unlikely,Likely,Very likely.
         /// </summary>
         public static string ContentOpinionLikelihoodDescriptors4
         {
@@ -873,7 +873,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Opinion likelihood descriptors5.
+        ///   Looks up a localized string similar to Impossible,Unlikely,Even chance,Likely,Certain.
         /// </summary>
         public static string ContentOpinionLikelihoodDescriptors5
         {
@@ -881,7 +881,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Opinion likelihood descriptors6.
+        ///   Looks up a localized string similar to Impossible,Very unlikely,Unlikely,Likely,Very likely,Certain.
         /// </summary>
         public static string ContentOpinionLikelihoodDescriptors6
         {
@@ -889,7 +889,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Opinion likelihood descriptors7.
+        ///   Looks up a localized string similar to Impossible,Very unlikely,Unlikely,Even chance,Likely,Very likely,Certain.
         /// </summary>
         public static string ContentOpinionLikelihoodDescriptors7
         {
@@ -897,7 +897,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Opinion likelihood descriptors8.
+        ///   Looks up a localized string similar to Impossible,Almost impossible,Very unlikely,Unlikely,Likely,Very likely,Almost certain,Certain.
         /// </summary>
         public static string ContentOpinionLikelihoodDescriptors8
         {
@@ -905,7 +905,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Opinion likelihood descriptors9.
+        ///   Looks up a localized string similar to Impossible,Almost impossible,Very unlikely,Unlikely,Even chance,Likely,Very likely,Almost certain,Certain.
         /// </summary>
         public static string ContentOpinionLikelihoodDescriptors9
         {
@@ -913,7 +913,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Opinion numbered descriptor.
+        ///   Looks up a localized string similar to Numbered.
         /// </summary>
         public static string ContentOpinionNumberedDescriptorTitle
         {
@@ -921,7 +921,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Opinion quality descriptor.
+        ///   Looks up a localized string similar to Quality.
         /// </summary>
         public static string ContentOpinionQualityDescriptorTitle
         {
@@ -929,7 +929,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Opinion quality descriptors10.
+        ///   Looks up a localized string similar to Terrible,Very poor,Poor,Below average,Average,Above average,Good,Very good,Excellent,Outstanding.
         /// </summary>
         public static string ContentOpinionQualityDescriptors10
         {
@@ -937,7 +937,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Opinion quality descriptors2.
+        ///   Looks up a localized string similar to Poor,Good.
         /// </summary>
         public static string ContentOpinionQualityDescriptors2
         {
@@ -945,7 +945,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Opinion quality descriptors3.
+        ///   Looks up a localized string similar to Poor,Fair,Good.
         /// </summary>
         public static string ContentOpinionQualityDescriptors3
         {
@@ -953,7 +953,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Opinion quality descriptors4.
+        ///   Looks up a localized string similar to Poor,Fair,Good,Excellent.
         /// </summary>
         public static string ContentOpinionQualityDescriptors4
         {
@@ -961,7 +961,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Opinion quality descriptors5.
+        ///   Looks up a localized string similar to Very poor,Poor,Fair,Good,Excellent.
         /// </summary>
         public static string ContentOpinionQualityDescriptors5
         {
@@ -969,7 +969,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Opinion quality descriptors6.
+        ///   Looks up a localized string similar to Very poor,Poor,Fair,Good,Very good,Excellent.
         /// </summary>
         public static string ContentOpinionQualityDescriptors6
         {
@@ -977,7 +977,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Opinion quality descriptors7.
+        ///   Looks up a localized string similar to Very poor,Poor,Below average,Average,Above average,Good,Excellent.
         /// </summary>
         public static string ContentOpinionQualityDescriptors7
         {
@@ -985,7 +985,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Opinion quality descriptors8.
+        ///   Looks up a localized string similar to Very poor,Poor,Below average,Fair,Good,Very good,Excellent,Outstanding.
         /// </summary>
         public static string ContentOpinionQualityDescriptors8
         {
@@ -993,7 +993,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Opinion quality descriptors9.
+        ///   Looks up a localized string similar to Very poor,Poor,Below average,Average,Above average,Good,Very good,Excellent,Outstanding.
         /// </summary>
         public static string ContentOpinionQualityDescriptors9
         {
@@ -1001,7 +1001,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Quiz question abbreviation.
+        ///   Looks up a localized string similar to Q.
         /// </summary>
         public static string ContentQuizQuestionAbbreviation
         {
@@ -1417,7 +1417,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Boolean false.
+        ///   Looks up a localized string similar to False.
         /// </summary>
         public static string GameBooleanFalse
         {
@@ -1425,7 +1425,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Boolean true.
+        ///   Looks up a localized string similar to True.
         /// </summary>
         public static string GameBooleanTrue
         {

@@ -35,7 +35,7 @@ namespace MILATOR.Response.Core
         /// </summary>
         /// <param name="player">The player to check.</param>
         /// <returns>Returns true if the specified player has neither forname nor surname, otherwise false.</returns>
-        public static bool IsAnonymous(Player player)
+        public static bool IsAnonymous(this Player player)
         {
             // Whitespace-only names count as absent; player must not be null, as this dereferences
             // it without a check.
@@ -75,7 +75,7 @@ namespace MILATOR.Response.Core
         /// </summary>
         /// <param name="player">The player to get the full name of.</param>
         /// <returns>Returns the full name the specified player.</returns>
-        public static string GetFullName(Player player)
+        public static string GetFullName(this Player player)
         {
             // A null player gives null rather than throwing, unlike IsAnonymous.
             if (player == null)
@@ -126,7 +126,7 @@ namespace MILATOR.Response.Core
         /// </summary>
         /// <param name="player">The player to check.</param>
         /// <returns>Returns true if the player not null and has a surname, otherwise false.</returns>
-        public static bool HasSurname(Player player)
+        public static bool HasSurname(this Player player)
         {
             if (player == null)
             {                
@@ -143,7 +143,7 @@ namespace MILATOR.Response.Core
         /// </summary>
         /// <param name="player">The player to check.</param>
         /// <returns>Returns true if the player not null and has a forename, otherwise false.</returns>
-        public static bool HasForename(Player player)
+        public static bool HasForename(this Player player)
         {
             if (player == null)
             {
@@ -160,7 +160,7 @@ namespace MILATOR.Response.Core
         /// </summary>
         /// <param name="player">The player to check.</param>
         /// <returns>Returns true if the player not null and has a forename and a surname, otherwise false.</returns>
-        public static bool HasForenameAndSurname(Player player)
+        public static bool HasForenameAndSurname(this Player player)
         {
             if (player == null)
             {
@@ -179,7 +179,7 @@ namespace MILATOR.Response.Core
         /// </summary>
         /// <param name="player">The player to check.</param>
         /// <returns>Returns true if the player not null and has a forename or a surname, otherwise false.</returns>
-        public static bool HasForenameOrSurname(Player player)
+        public static bool HasForenameOrSurname(this Player player)
         {
             if (player == null)
             {

@@ -56,13 +56,13 @@ namespace MILATOR.Webgames.Shared
     public enum ObjectStatusEnum
     {
         /// <summary>
-        /// Values are implicit, from Visible = 0 to Obscured = 3. Adding a member anywhere but the
+        /// Values are implicit, from HoverTowardFront = 0 to Obscure = 3. Adding a member anywhere but the
         /// end shifts the later values.
         /// </summary>
-        Visible,
+        HoverTowardFront,
         Hidden, // Disappear with no animation
-        Flipped, // To conceal the answer or simply open
-        Obscured // Cross out with a line
+        HoverTowardBack, // To conceal the answer or simply open
+        Obscure // Cross out with a line
     }
 
     public static class WebgameIds
@@ -107,10 +107,10 @@ namespace MILATOR.Webgames.Shared
     public enum SketchEnum
     {
         /// <summary>
-        /// Redraw is 0 and Update is 1 by declaration order.
+        /// White is 0 and Black is 1 by declaration order.
         /// </summary>
-        Redraw, // Drawn from scratch
-        Update // Continue old reinterpretation
+        White, // Drawn from scratch
+        Black // Continue old reinterpretation
     }
 
     public interface IThemeSetter

@@ -1,4 +1,3 @@
-using Wordwall.Localization;
 
 namespace MILATOR.Webgames.Shared
 {

@@ -62,7 +62,7 @@ namespace MILATOR.Wordwall.Services
                     // Devices are matched on the simplified id, ignoring case. Two lines with the
                     // same simplified id in one call are both added, because the query only sees
                     // rows already saved, not ones added in this loop.
-                    var found = context.Devices.Where(u => u.System.Equals(system, StringComparison.OrdinalIgnoreCase));
+                    var found = context.Devices.Where(u => u.System.ToUpper() == system.ToUpper());
                     if (found.Count() == 0)
                     {
                         // If this device is not yet known, store it. 
@@ -410,7 +410,7 @@ namespace MILATOR.Wordwall.Services
             var keysFound = context.Keys.Where(
                 k => k.Value == keyText &&
                     !k.IsBlocked &&
-                    (k.KeyTypeId == (int)KeyTypeEnum.ClassInvite || k.KeyTypeId == (int)KeyTypeEnum.SchoolInvite));
+                    (k.KeyTypeId == (int)KeyTypeEnum.PersonalInvite || k.KeyTypeId == (int)KeyTypeEnum.GroupInvite));
 
             // First throws when nothing matches, which is how a missing invite reaches the false
             // result with default out values.

@@ -8,26 +8,38 @@ namespace MILATOR.Wordwall.Services
 		///<summary>
 		///Expree needs to send to server what you do on client
 		///</summary>
-		UsageTracking = 1,
+		Feedback = 1,
 		///<summary>
 		///Use backend for processing certain features
 		///</summary>
-		Wordpad2 = 2,
+		Wordpad = 2,
 		///<summary>
 		///Enables search by locale from this studio
 		///</summary>
-		SearchByLocale = 3,
+		CommunityByLocale = 3,
 		///<summary>
 		///Enables search by subject from this studio
 		///</summary>
-		SearchBySubject = 4,
+		CommunityBySubject = 4,
 		///<summary>
 		///Enables search by age band from this studio
 		///</summary>
-		SearchByAgeBand = 5,
+		CommunityByAgeBand = 5,
 		///<summary>
 		///Keep games.xml etc for use from studio to backend
 		///</summary>
 		Webgames = 6,
+		///<summary>
+		///Shows the Wordpad filter on the template page
+		///</summary>
+		RichText = 7,
+		///<summary>
+		///Enables the games of the classic player mode
+		///</summary>
+		Classic = 8,
+		///<summary>
+		///Enables the games of the modern player mode
+		///</summary>
+		Modern = 9,
 	}
 }

@@ -128,6 +128,14 @@ namespace MILATOR.Wordwall.Services
         [WebInvoke(Method = "GET", ResponseFormat = WebMessageFormat.Json, UriTemplate = "/activity/usefulness/get/?activityId={activityId}&userId={userId}&security={securityToken}")]
         bool? RequestActivityGetUsefulness(int activityId, int userId, string securityToken);
 
+        [OperationContract]
+        [WebInvoke(Method = "GET", ResponseFormat = WebMessageFormat.Json, UriTemplate = "/activity/list/?start={startId}&range={range}&security={securityToken}")]
+        ActivityListResponse RequestActivityList(int startId, int range, string securityToken);
+
+        [OperationContract]
+        [WebInvoke(Method = "POST", ResponseFormat = WebMessageFormat.Json, RequestFormat = WebMessageFormat.Json, BodyStyle = WebMessageBodyStyle.WrappedRequest, UriTemplate = "/activity/screenshot/")]
+        bool RequestActivityUploadScreenshotAndThumbnail(int activityId, string screen, string thumb, string securityToken);
+
         //////////////////////////////
         // Comment messages
         [OperationContract]
@@ -148,6 +156,7 @@ namespace MILATOR.Wordwall.Services
 
         //////////////////////////////
         // Report messages
+        [OperationContract]
         [WebInvoke(Method = "POST", ResponseFormat = WebMessageFormat.Json, BodyStyle = WebMessageBodyStyle.WrappedRequest, UriTemplate = "/report/error/", RequestFormat = WebMessageFormat.Json)]
         bool RequestReportError(int userId, string exception, string OSversion, string appVersion, int gameId, int templateId, int themeId, bool isTerminating, string securityToken);
 

@@ -23,7 +23,12 @@ namespace MILATOR.Wordwall.Services
         /// <summary>
         /// Item goes at right
         /// </summary>
-        Right = 3
+        Right = 3,
+
+        /// <summary>
+        /// Item is the image alone
+        /// </summary>
+        ImageOnly = 4
     }
 
     /// <summary>
@@ -39,12 +44,12 @@ namespace MILATOR.Wordwall.Services
         /// <summary>
         /// No user found matching login
         /// </summary>
-        UserForFound = 1,
+        InvalidEmail = 1,
 
         /// <summary>
         /// User id known, but password incorrect
         /// </summary>
-        PasswordIncorrect = 2,
+        BadLogin = 2,
 
         /// <summary>
         /// Their licence blocked
@@ -54,6 +59,11 @@ namespace MILATOR.Wordwall.Services
         /// <summary>
         /// Don't remember
         /// </summary>
-        DontRememberMe = 4
+        DontRememberMe = 4,
+
+        /// <summary>
+        /// User known, but the email address is not verified yet
+        /// </summary>
+        UnverifiedEmailAddress = 5
     }
 }

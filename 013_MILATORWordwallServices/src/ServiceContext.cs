@@ -6,14 +6,14 @@ namespace MILATOR.Wordwall.Services
     public enum KeyLookupEnum
     {
         /// <summary>
-        /// Do not lookup
+        /// Do not lookup: the key's licence needs nothing more
         /// </summary>
-        Skip = 0,
+        Ok = 0,
 
         /// <summary>
-        /// Allow edit
+        /// Allow edit of the licence's school details
         /// </summary>
-        Edit = 1,
+        CreateLicence = 1,
 
         /// <summary>
         /// Allow review
@@ -21,14 +21,14 @@ namespace MILATOR.Wordwall.Services
         Review = 2,
 
         /// <summary>
-        /// Lookup
+        /// Lookup a school for the key
         /// </summary>
-        Lookup = 3,
+        CreateSchool = 3,
 
         /// <summary>
-        /// Block
+        /// Block: the key is refused
         /// </summary>
-        Block = 4
+        Error = 4
     }
 
     /// <summary>
@@ -80,37 +80,37 @@ namespace MILATOR.Wordwall.Services
         /// <summary>
         /// Not been defined
         /// </summary>
-        Undefined = 0,
+        Unknown = 0,
 
         /// <summary>
         /// From a search result list
         /// </summary>
-        SearchResults = 1,
+        SearchLink = 1,
 
         /// <summary>
         /// From a search result document
         /// </summary>
-        SearchDocument = 2,
+        Search = 2,
 
         /// <summary>
         /// From a news feed document
         /// </summary>
-        News = 3,
+        NewsFeed = 3,
 
         /// <summary>
         /// From a news document
         /// </summary>
-        Document = 4,
+        Page = 4,
 
         /// <summary>
-        /// From the old version activities list
+        /// From the already uploaded version of an activity
         /// </summary>
-        OldVersion = 5,
+        Recent = 5,
 
         /// <summary>
         /// Posting to the server
         /// </summary>
-        PostUpload = 6,
+        Upload = 6,
 
         /// <summary>
         /// Reviewing

@@ -517,6 +517,35 @@ namespace MILATOR.Wordwall.Services
 		}
 		
 		///<summary>
+		///Lists the activities whose ids lie in a range, with their file addresses
+		///</summary>
+		///<param name="startId">First activity id</param>
+		///<param name="range">How many ids from the first one</param>
+		///<returns>The activities found</returns>
+		public ActivityListResponse RequestActivityList(int startId, int range)
+		{
+			string securityToken = 
+				SecurityHelper.GetSecurityToken(startId, range);
+			return Channel.RequestActivityList(startId, range, securityToken);
+		}
+
+		///<summary>
+		///Replaces the screenshot and thumbnail of an activity in the library
+		///</summary>
+		///<param name="activityId">The activity</param>
+		///<param name="screenData">File data for the screenshot</param>
+		///<param name="thumbData">File data for the thumbnail</param>
+		///<returns>Operation success</returns>
+		public bool RequestActivityUploadScreenshotAndThumbnail(int activityId, byte[] screenData, byte[] thumbData)
+		{
+			string screen = Convert.ToBase64String(screenData);
+			string thumb = Convert.ToBase64String(thumbData);
+			string securityToken = 
+				SecurityHelper.GetSecurityToken(activityId, screen, thumb);
+			return Channel.RequestActivityUploadScreenshotAndThumbnail(activityId, screen, thumb, securityToken);
+		}
+
+		///<summary>
 		///Gets list of comments for specified activity
 		///</summary>
 		///<param name="activityId">activity the comments are for</param>

@@ -69,7 +69,7 @@ namespace MILATOR.Wordwall.Toolbox.Xml
         /// Read Wordwall XML as an integer.
         /// Strips all tags and removes any commas used to group digits.
         /// </summary>
-        public static int ConvertWordwallXmlToInteger(string input)
+        public static int ConvertWordwallXmlToInteger(this string input)
         {
             // Empty or whitespace input reads as 0, which matches the <i>0</i> that is written for
             // empty input.
@@ -98,7 +98,7 @@ namespace MILATOR.Wordwall.Toolbox.Xml
         /// Read Wordwall XML as a double (float).
         /// Strips all tags and removes any commas used to group digits.
         /// </summary>
-        public static double ConvertWordwallXmlToFloat(string input)
+        public static double ConvertWordwallXmlToFloat(this string input)
         {
             if (string.IsNullOrWhiteSpace(input))
             {
@@ -153,7 +153,7 @@ namespace MILATOR.Wordwall.Toolbox.Xml
         /// <summary>
         /// Converts input to valid Wordwall Integer XML.
         /// </summary>
-        public static string ConvertIntegerToWordwallXml(int input)
+        public static string ConvertIntegerToWordwallXml(this int input)
         {
             return @"<i>" + input + @"</i>";
         }

@@ -76,7 +76,7 @@ namespace MILATOR.Wordwall.View.Toolbox.Threading
             waitHandle.WaitOne();
         }
 
-        public ThreadManager(ThreadEnum threadMode, int delay = 0, int repeats = 1, MILATOR.Wordwall.Toolbox.Threading.ThreadProtectionEnum protection = MILATOR.Wordwall.Toolbox.Threading.ThreadProtectionEnum.None)
+        public ThreadManager(ThreadEnum threadMode = ThreadEnum.SingleWorker, int delay = 0, int repeats = 1, MILATOR.Wordwall.Toolbox.Threading.ThreadProtectionEnum protection = MILATOR.Wordwall.Toolbox.Threading.ThreadProtectionEnum.Page)
         {
             isProtected = true;
 
@@ -104,6 +104,8 @@ namespace MILATOR.Wordwall.View.Toolbox.Threading
 
         public static void AbortThreads(MILATOR.Wordwall.Toolbox.Threading.ThreadProtectionEnum abortAtProtection)
         {
+            lock (globalThreadManagers)
+            {
             foreach (ThreadManager t in globalThreadManagers)
             {
                 if (t.protection <= abortAtProtection)
@@ -111,6 +113,7 @@ namespace MILATOR.Wordwall.View.Toolbox.Threading
                     t.Stop();
                     t.isProtected = false;
                 }
+            }
             }
 
             globalThreadsAbortedTicker++;

@@ -5,7 +5,7 @@ namespace MILATOR.Wordwall.View.Toolbox.UI
 
     public static class DependencyObjectHelper
     {
-        public static T FindAncestorOrSelf<T>(DependencyObject obj)
+        public static T FindAncestorOrSelf<T>(this DependencyObject obj)
             where T : DependencyObject
         {
             do

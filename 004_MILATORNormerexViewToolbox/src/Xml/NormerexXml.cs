@@ -18,7 +18,7 @@ namespace MILATOR.Wordwall.View.Toolbox.Xml
         Integer
     }
 
-    public static class NormerexXml
+    public static class WordwallXml
     {
         /// <summary>
         /// Matched as substrings, so "sup&gt;" also catches &lt;bsup&gt; and &lt;/sup&gt;. Runs
@@ -34,7 +34,7 @@ namespace MILATOR.Wordwall.View.Toolbox.Xml
         /// <summary>
         /// Reads the markup type back from the run properties set in SubstituteTags. Size 16 means
         /// a full-size run; anything else counts as a small run. Italic 16pt runs, from &lt;i&gt;
-        /// or &lt;f&gt;, map to Integer, which ToNormerexXml does not write out.
+        /// or &lt;f&gt;, map to Integer, which ToWordwallXml does not write out.
         /// </summary>
         public static NormerexXmlEnum GetFormatType(Run run)
         {
@@ -168,7 +168,7 @@ namespace MILATOR.Wordwall.View.Toolbox.Xml
             return parsedDocument;
         }
 
-        public static string ToNormerexXml(FlowDocument flowDocument)
+        public static string ToWordwallXml(FlowDocument flowDocument)
         {
             var buffer = new StringBuilder();
 
@@ -189,7 +189,7 @@ namespace MILATOR.Wordwall.View.Toolbox.Xml
                         text = text.Replace("<", "&lt;");
                         text = text.Replace(">", "&gt;");
 
-                        var formatType = NormerexXml.GetFormatType(run);
+                        var formatType = WordwallXml.GetFormatType(run);
                         // Integer runs fall through the switch and are dropped.
                         switch (formatType)
                         {

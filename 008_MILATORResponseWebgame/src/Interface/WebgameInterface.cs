@@ -146,7 +146,7 @@ namespace MILATOR.Response.Webgame.Interface
                 // this one already sees the preload as running.
                 this.IsPreloading = true;
 
-                var thread = new ThreadManager(ThreadEnum.Forever, 0, 1, MILATOR.Wordwall.Toolbox.Threading.ThreadProtectionEnum.Protected);
+                var thread = new ThreadManager(ThreadEnum.SingleWorker, 0, 1, MILATOR.Wordwall.Toolbox.Threading.ThreadProtectionEnum.Application);
                 thread.Execute += delegate(object s, ThreadEventArgs e)
                 {
                     // Worker threads do not take on the caller's UI culture, so each one sets it
@@ -179,7 +179,7 @@ namespace MILATOR.Response.Webgame.Interface
         /// </summary>
         private void InvokeWebgameDeviceCommandGameStart()
         {
-            var thread = new ThreadManager(ThreadEnum.Forever, 0, 1, MILATOR.Wordwall.Toolbox.Threading.ThreadProtectionEnum.Protected);
+            var thread = new ThreadManager(ThreadEnum.SingleWorker, 0, 1, MILATOR.Wordwall.Toolbox.Threading.ThreadProtectionEnum.Application);
             thread.Execute += delegate(object s, ThreadEventArgs e)
             {
                 Thread.CurrentThread.CurrentUICulture = CultureInfo.GetCultureInfo(RequestManager.LocaleId);
@@ -222,7 +222,7 @@ namespace MILATOR.Response.Webgame.Interface
 
         private void InvokeWebgameDeviceCommandGameReview(PlayerOptionValue[] data)
         {
-            var thread = new ThreadManager(ThreadEnum.Forever, 0, 1, MILATOR.Wordwall.Toolbox.Threading.ThreadProtectionEnum.Protected);
+            var thread = new ThreadManager(ThreadEnum.SingleWorker, 0, 1, MILATOR.Wordwall.Toolbox.Threading.ThreadProtectionEnum.Application);
             thread.Execute += delegate(object s, ThreadEventArgs e)
             {
                 Thread.CurrentThread.CurrentUICulture = CultureInfo.GetCultureInfo(RequestManager.LocaleId);
@@ -273,7 +273,7 @@ namespace MILATOR.Response.Webgame.Interface
 
         private void InvokeWebgameDeviceCommandGameStatus(GameStatusEnum status, WebgamePlayer player)
         {
-            var thread = new ThreadManager(ThreadEnum.Forever, 0, 1, MILATOR.Wordwall.Toolbox.Threading.ThreadProtectionEnum.Protected);
+            var thread = new ThreadManager(ThreadEnum.SingleWorker, 0, 1, MILATOR.Wordwall.Toolbox.Threading.ThreadProtectionEnum.Application);
             thread.Execute += delegate(object s, ThreadEventArgs e)
             {
                 Thread.CurrentThread.CurrentUICulture = CultureInfo.GetCultureInfo(RequestManager.LocaleId);
@@ -291,7 +291,7 @@ namespace MILATOR.Response.Webgame.Interface
 
         private void InvokeWebgameDeviceCommandGameObjectStatus(int index, ObjectStatusEnum status)
         {
-            var thread = new ThreadManager(ThreadEnum.Forever, 0, 1, MILATOR.Wordwall.Toolbox.Threading.ThreadProtectionEnum.Protected);
+            var thread = new ThreadManager(ThreadEnum.SingleWorker, 0, 1, MILATOR.Wordwall.Toolbox.Threading.ThreadProtectionEnum.Application);
             thread.Execute += delegate(object s, ThreadEventArgs e)
             {
                 Thread.CurrentThread.CurrentUICulture = CultureInfo.GetCultureInfo(RequestManager.LocaleId);
@@ -435,11 +435,11 @@ namespace MILATOR.Response.Webgame.Interface
         
         
         /// <summary>
-        /// Connection changes are reported through the error path, as Connected or NoConnection.
+        /// Connection changes are reported through the error path, as UpdateReconnect or UpdateDisconnect.
         /// </summary>
         public void OnWebgameDeviceEventError(bool isConnected)
         {
-            this.InvokeWebgameCommandError(isConnected ? WebgameErrorEnum.Connected : WebgameErrorEnum.NoConnection);
+            this.InvokeWebgameCommandError(isConnected ? WebgameErrorEnum.UpdateReconnect : WebgameErrorEnum.UpdateDisconnect);
         }
 
         /// <summary>
@@ -502,7 +502,7 @@ namespace MILATOR.Response.Webgame.Interface
         /// </summary>
         public void OnWebgameEventGameStop()
         {
-            var thread = new ThreadManager(ThreadEnum.Forever, 0, 1, MILATOR.Wordwall.Toolbox.Threading.ThreadProtectionEnum.Protected);
+            var thread = new ThreadManager(ThreadEnum.SingleWorker, 0, 1, MILATOR.Wordwall.Toolbox.Threading.ThreadProtectionEnum.Application);
             thread.Execute += delegate(object s, ThreadEventArgs e)
             {
                 if (this.Device != null)

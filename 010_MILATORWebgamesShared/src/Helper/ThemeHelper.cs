@@ -1,5 +1,4 @@
 using System;
-using Wordwall.Localization;
 
 namespace MILATOR.Webgames.Shared.Helper
 {

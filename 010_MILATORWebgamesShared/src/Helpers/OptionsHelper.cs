@@ -12,7 +12,7 @@ namespace MILATOR.Webgames.Shared.Helpers
         /// Reads groups split by GroupDelimiter and skips blank ones. A present tag with no usable
         /// groups gives an empty list, not defaultValue.
         /// </summary>
-        public static List<ObjectData> ReadAsObjectDataList(OptionValue[] options, string tag, List<ObjectData> defaultValue)
+        public static List<ObjectData> ReadAsObjectDataList(OptionValue[] options, string tag, List<ObjectData> defaultValue = null)
         {
             string value = FindOption(tag, options);
             if (value != null)
@@ -101,7 +101,7 @@ namespace MILATOR.Webgames.Shared.Helpers
         /// Items that fail to parse stay 0 at their position, so the result length always equals
         /// the item count.
         /// </summary>
-        public static int[] ReadAsIntArray(OptionValue[] options, string tag, int[] defaultValue)
+        public static int[] ReadAsIntArray(OptionValue[] options, string tag, int[] defaultValue = null)
         {
             string strValue = FindOption(tag, options);
             if (strValue != null)
@@ -123,7 +123,7 @@ namespace MILATOR.Webgames.Shared.Helpers
             return defaultValue;
         }
 
-        public static string ReadAsString(OptionValue[] options, string tag, string defaultValue)
+        public static string ReadAsString(this OptionValue[] options, string tag, string defaultValue = null)
         {
             string value = FindOption(tag, options);
             if (value != null)
@@ -136,7 +136,7 @@ namespace MILATOR.Webgames.Shared.Helpers
         /// With sortList, item n is placed at index sortList[n]. Example: items a, b, c with
         /// sortList {2, 0, 1} give {b, c, a}.
         /// </summary>
-        public static string[] ReadAsStringArray(OptionValue[] options, string tag, string[] defaultValue, int[] sortList = null)
+        public static string[] ReadAsStringArray(OptionValue[] options, string tag, string[] defaultValue = null, int[] sortList = null)
         {
             string value = FindOption(tag, options);
             if (value != null)

@@ -448,7 +448,7 @@ namespace MILATOR.Wordwall.Application
 			{
 				WordwallDocument document = DocumentManager.TheDocument;
 
-				ThreadManager threadManager = new ThreadManager(ThreadEnum.Normal, 0, 1, ThreadProtectionEnum.Normal);
+				ThreadManager threadManager = new ThreadManager(ThreadEnum.SingleWorker, 0, 1, ThreadProtectionEnum.Page);
 
 				threadManager.Execute += (s, e) =>
 				{

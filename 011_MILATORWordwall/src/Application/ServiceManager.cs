@@ -98,7 +98,7 @@ namespace MILATOR.Wordwall.Application
                 waiting.IsWaiting = true;
             }
 
-            ThreadManager tm = new ThreadManager(View.Toolbox.Threading.ThreadEnum.QueueButDiscardInterim);
+            ThreadManager tm = new ThreadManager(View.Toolbox.Threading.ThreadEnum.SingleWorker);
             // The response is cleared before starting, so a failed or discarded call hands null to
             // the callback rather than a stale list.
             commentListResponse = null;
@@ -152,7 +152,7 @@ namespace MILATOR.Wordwall.Application
                 waiting.IsWaiting = true;
             }
 
-            ThreadManager tm = new ThreadManager(View.Toolbox.Threading.ThreadEnum.QueueButDiscardInterim);
+            ThreadManager tm = new ThreadManager(View.Toolbox.Threading.ThreadEnum.SingleWorker);
             commentAddCallback = callback;
             // This is reset so that a failure reports false rather than the result of the previous
             // add.
@@ -369,7 +369,7 @@ namespace MILATOR.Wordwall.Application
         {
             rememberUserId = WordwallApp.UserId;
             rememberSid = sid;
-            ThreadManager tm = new ThreadManager(View.Toolbox.Threading.ThreadEnum.QueueButDiscardInterim);
+            ThreadManager tm = new ThreadManager(View.Toolbox.Threading.ThreadEnum.SingleWorker);
             tm.Execute += delegate
             {
                 try
@@ -394,7 +394,7 @@ namespace MILATOR.Wordwall.Application
         {
             rememberUserId = WordwallApp.UserId;
             rememberSid = sid;
-            ThreadManager tm = new ThreadManager(View.Toolbox.Threading.ThreadEnum.QueueButDiscardInterim);
+            ThreadManager tm = new ThreadManager(View.Toolbox.Threading.ThreadEnum.SingleWorker);
             tm.Execute += delegate
             {
                 try
@@ -543,7 +543,7 @@ namespace MILATOR.Wordwall.Application
                 waiting.IsWaiting = true;
             }
 
-            ThreadManager tm = new ThreadManager(View.Toolbox.Threading.ThreadEnum.QueueButDiscardInterim);
+            ThreadManager tm = new ThreadManager(View.Toolbox.Threading.ThreadEnum.SingleWorker);
             activityLikeResponse = false;
             activityLikeActivityId = activityId;
             tm.Execute = delegate
@@ -592,7 +592,7 @@ namespace MILATOR.Wordwall.Application
                 waiting.IsWaiting = true;
             }
 
-            ThreadManager tm = new ThreadManager(View.Toolbox.Threading.ThreadEnum.QueueButDiscardInterim);
+            ThreadManager tm = new ThreadManager(View.Toolbox.Threading.ThreadEnum.SingleWorker);
             tm.Execute = delegate
             {
                 try
@@ -639,7 +639,7 @@ namespace MILATOR.Wordwall.Application
         static Services.SourceEnum downloadSource;
         public static void RequestDownloadActivityService(int activityId, int searchId, Services.SourceEnum source)
         {
-            ThreadManager tm = new ThreadManager(View.Toolbox.Threading.ThreadEnum.QueueButDiscardInterim);
+            ThreadManager tm = new ThreadManager(View.Toolbox.Threading.ThreadEnum.SingleWorker);
             downloadActivityId = activityId;
             downloadSearchId = searchId;
             downloadSource = source;
@@ -679,7 +679,7 @@ namespace MILATOR.Wordwall.Application
                 waiting.IsWaiting = true;
             }
 
-            ThreadManager tm = new ThreadManager(View.Toolbox.Threading.ThreadEnum.QueueButDiscardInterim);
+            ThreadManager tm = new ThreadManager(View.Toolbox.Threading.ThreadEnum.SingleWorker);
             activityResponse = null;
             tm.Execute = delegate
                 {
@@ -743,7 +743,7 @@ namespace MILATOR.Wordwall.Application
                 waiting.IsWaiting = true;
             }
 
-            ThreadManager tm = new ThreadManager(View.Toolbox.Threading.ThreadEnum.QueueButDiscardInterim);
+            ThreadManager tm = new ThreadManager(View.Toolbox.Threading.ThreadEnum.SingleWorker);
             searchResponse = null;
 
             searchQueryText = queryText;
@@ -801,7 +801,7 @@ namespace MILATOR.Wordwall.Application
                 waiting.IsWaiting = true;
             }
 
-            ThreadManager tm = new ThreadManager(View.Toolbox.Threading.ThreadEnum.QueueButDiscardInterim);
+            ThreadManager tm = new ThreadManager(View.Toolbox.Threading.ThreadEnum.SingleWorker);
 
             tm.Execute = delegate
                 {
@@ -868,7 +868,7 @@ namespace MILATOR.Wordwall.Application
         static int[] activityEditAgeBandIds;
         public static void RequestActivityEdit(int activityId, string title, string description, int[] subjectIds, int[] ageBandIds, View.Edit.Controls.Waiting.IWaitingFeedback waiting = null)
         {
-            ThreadManager tm = new ThreadManager(View.Toolbox.Threading.ThreadEnum.QueueButDiscardInterim);
+            ThreadManager tm = new ThreadManager(View.Toolbox.Threading.ThreadEnum.SingleWorker);
   
             if (waiting != null)
             {
@@ -924,8 +924,8 @@ namespace MILATOR.Wordwall.Application
             // Two managers split the upload into a revision check and the upload itself. The
             // second one is started only from the first one's completion, after any conflict
             // choice has been made.
-            ThreadManager tm = new ThreadManager(View.Toolbox.Threading.ThreadEnum.QueueButDiscardInterim, 0, 1, Toolbox.Threading.ThreadProtectionEnum.ProtectOperation);
-            ThreadManager tmUpload = new ThreadManager(View.Toolbox.Threading.ThreadEnum.QueueButDiscardInterim, 0, 1, Toolbox.Threading.ThreadProtectionEnum.ProtectOperation);
+            ThreadManager tm = new ThreadManager(View.Toolbox.Threading.ThreadEnum.SingleWorker, 0, 1, Toolbox.Threading.ThreadProtectionEnum.Application);
+            ThreadManager tmUpload = new ThreadManager(View.Toolbox.Threading.ThreadEnum.SingleWorker, 0, 1, Toolbox.Threading.ThreadProtectionEnum.Application);
 
             if (waiting != null)
             {
@@ -1127,7 +1127,7 @@ namespace MILATOR.Wordwall.Application
         #region User Usefulness Rating
         public static void RequestActivitySetUsefulness(int activityId, int userId, bool isUseful)
         {
-            ThreadManager tm = new ThreadManager(View.Toolbox.Threading.ThreadEnum.QueueButDiscardInterim);
+            ThreadManager tm = new ThreadManager(View.Toolbox.Threading.ThreadEnum.SingleWorker);
 
             tm.Execute += delegate(object sender, ThreadEventArgs args)
             {
@@ -1182,7 +1182,7 @@ namespace MILATOR.Wordwall.Application
         {
             reportIssueText = issue;
             // This manager is created with an extra argument of 500, unlike the others here.
-            ThreadManager tm = new ThreadManager(View.Toolbox.Threading.ThreadEnum.QueueButDiscardInterim, 500);
+            ThreadManager tm = new ThreadManager(View.Toolbox.Threading.ThreadEnum.SingleWorker, 500);
 
             tm.Execute = delegate
             {
@@ -1207,7 +1207,7 @@ namespace MILATOR.Wordwall.Application
 
         public static void RequestReportUsage()
         {
-            ThreadManager tm = new ThreadManager(View.Toolbox.Threading.ThreadEnum.QueueButDiscardInterim);
+            ThreadManager tm = new ThreadManager(View.Toolbox.Threading.ThreadEnum.SingleWorker);
 
             tm.Execute = delegate
             {
@@ -1250,7 +1250,7 @@ namespace MILATOR.Wordwall.Application
                 return;
             }
 
-            ThreadManager tm = new ThreadManager(View.Toolbox.Threading.ThreadEnum.QueueButDiscardInterim);
+            ThreadManager tm = new ThreadManager(View.Toolbox.Threading.ThreadEnum.SingleWorker);
             // The stack appended is that of this calling thread, under a STACK marker, not the
             // stack of the reported exception.
             exceptionText = exceptionText + Environment.NewLine + Environment.NewLine + "STACK" + Environment.NewLine + Environment.StackTrace;
@@ -1329,7 +1329,7 @@ namespace MILATOR.Wordwall.Application
         public static void RequestUserOptions(UserOptionsUpdated callback)
         {
             userOptionsCallback = callback;
-            ThreadManager tm = new ThreadManager(View.Toolbox.Threading.ThreadEnum.QueueButDiscardInterim);
+            ThreadManager tm = new ThreadManager(View.Toolbox.Threading.ThreadEnum.SingleWorker);
             userOptionsResponse = null;
             tm.Execute = delegate
             {
@@ -1372,7 +1372,7 @@ namespace MILATOR.Wordwall.Application
             if (executeOnBackground)
             {
                 userOptionsEdit = options;
-                ThreadManager tm = new ThreadManager(View.Toolbox.Threading.ThreadEnum.QueueButDiscardInterim);
+                ThreadManager tm = new ThreadManager(View.Toolbox.Threading.ThreadEnum.SingleWorker);
                 tm.Execute = delegate
                 {
                     try
@@ -1545,7 +1545,7 @@ namespace MILATOR.Wordwall.Application
             }
 
             communityNewsCallback = callback;
-            ThreadManager tm = new ThreadManager(View.Toolbox.Threading.ThreadEnum.QueueButDiscardInterim);
+            ThreadManager tm = new ThreadManager(View.Toolbox.Threading.ThreadEnum.SingleWorker);
             communityNewsResponse = null;
             tm.Execute = delegate
                         {
@@ -1595,7 +1595,7 @@ namespace MILATOR.Wordwall.Application
                 waiting.IsWaiting = true;
             }
 
-            ThreadManager tm = new ThreadManager(View.Toolbox.Threading.ThreadEnum.QueueButDiscardInterim);
+            ThreadManager tm = new ThreadManager(View.Toolbox.Threading.ThreadEnum.SingleWorker);
             communityDocumentResponse = null;
             tm.Execute = delegate
                         {
@@ -1651,7 +1651,7 @@ namespace MILATOR.Wordwall.Application
                 return;
             }
 
-            ThreadManager tm = new ThreadManager(View.Toolbox.Threading.ThreadEnum.QueueButDiscardInterim);
+            ThreadManager tm = new ThreadManager(View.Toolbox.Threading.ThreadEnum.SingleWorker);
             feedTemplateName = templateName;
             feedResponse = null;
             feedCallback = callback;

@@ -225,7 +225,7 @@ namespace MILATOR.Wordwall.Application
             DocumentManager.TheDocument.TheGame.IsPreloading = true;
             ImageBuilder.FreezeImages(DocumentManager.TheDocument.TheTemplate.ContentData);
 
-            ThreadManager preloadTm = new ThreadManager(ThreadEnum.Background, 0, 1, ThreadProtectionEnum.None);
+            ThreadManager preloadTm = new ThreadManager(ThreadEnum.SingleWorkerSTA, 0, 1, ThreadProtectionEnum.Page);
             preloadTm.Execute += (sender, e) =>
             {
                 // The document, game or theme can change while this background thread runs, so
@@ -371,7 +371,7 @@ namespace MILATOR.Wordwall.Application
                 // the list that the running timer will send.
                 if (editNameListTm == null)
                 {
-                    editNameListTm = new ThreadManager(ThreadEnum.Foreground, 500, int.MaxValue, ThreadProtectionEnum.None);
+                    editNameListTm = new ThreadManager(ThreadEnum.SingleWorker, 500, int.MaxValue, ThreadProtectionEnum.Page);
                     editNameListTm.Execute += (s, e) =>
                     {
                         lock (editNameListLock)

@@ -496,7 +496,7 @@ namespace MILATOR.Wordwall.Application
 
         private void SingleInstanceCallback(object sender, InstanceCallbackEventArgs e)
         {
-            new ThreadManager(ThreadEnum.Reference, 0, 1, ThreadProtectionEnum.Minimal)
+            new ThreadManager(ThreadEnum.DispatchToMain, 0, 1, ThreadProtectionEnum.Page)
             {
                 Execute = delegate(object s2, ThreadEventArgs e2)
                 {
@@ -1598,25 +1598,25 @@ namespace MILATOR.Wordwall.Application
 
             try
             {
-                if (tag == MILATOR.Wordwall.Application.Properties.Xml.TemplateIconsOption)
+                if (tag == MILATOR.Wordwall.Properties.Xml.TemplateIconsOption)
                 {
                     TemplatePage.IsSmallTemplateIcons = bool.Parse(value);
                     return;
                 }
 
-                if (tag == MILATOR.Wordwall.Application.Properties.Xml.ExtendedDesktopOption)
+                if (tag == MILATOR.Wordwall.Properties.Xml.ExtendedDesktopOption)
                 {
                     ScreenManager.IsExtendedRequested = bool.Parse(value);
                     return;
                 }
 
-                if (tag == MILATOR.Wordwall.Application.Properties.Xml.SwitchDesktopOption)
+                if (tag == MILATOR.Wordwall.Properties.Xml.SwitchDesktopOption)
                 {
                     ScreenManager.IsSwitched = bool.Parse(value);
                     return;
                 }
 
-                if (tag == MILATOR.Wordwall.Application.Properties.Xml.PornFilterOption)
+                if (tag == MILATOR.Wordwall.Properties.Xml.PornFilterOption)
                 {
                     return;
                 }
@@ -1653,9 +1653,9 @@ namespace MILATOR.Wordwall.Application
         {
             List<OptionValue> options = new List<OptionValue>();
 
-            AddSaveOption(options, MILATOR.Wordwall.Application.Properties.Xml.TemplateIconsOption, TemplatePage.IsSmallTemplateIcons, false);
-            AddSaveOption(options, MILATOR.Wordwall.Application.Properties.Xml.ExtendedDesktopOption, ScreenManager.IsExtendedRequested, false);
-            AddSaveOption(options, MILATOR.Wordwall.Application.Properties.Xml.SwitchDesktopOption, ScreenManager.IsSwitched, false);
+            AddSaveOption(options, MILATOR.Wordwall.Properties.Xml.TemplateIconsOption, TemplatePage.IsSmallTemplateIcons, false);
+            AddSaveOption(options, MILATOR.Wordwall.Properties.Xml.ExtendedDesktopOption, ScreenManager.IsExtendedRequested, false);
+            AddSaveOption(options, MILATOR.Wordwall.Properties.Xml.SwitchDesktopOption, ScreenManager.IsSwitched, false);
 
             if (options.Count != 0)
             {
@@ -2170,10 +2170,10 @@ namespace MILATOR.Wordwall.Application
 
             SoundManager.Dispose();
 
-            AbortWorkers(ThreadProtectionEnum.Destroy);
+            AbortWorkers(ThreadProtectionEnum.Application);
         }
 
-        public static void AbortWorkers(ThreadProtectionEnum abortAtProtection)
+        public static void AbortWorkers(ThreadProtectionEnum abortAtProtection = ThreadProtectionEnum.Game)
         {
             PublicThreadManager.AbortThreads(abortAtProtection);
             ThreadManager.AbortThreads(abortAtProtection);

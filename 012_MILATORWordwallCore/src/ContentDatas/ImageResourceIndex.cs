@@ -1,6 +1,5 @@
 using System.IO;
 using MILATOR.Response.Wordpad.Interface.Image;
-using MILATOR.Wordwall.Core.Binary;
 using MILATOR.Wordwall.Toolbox.Maths;
 
 namespace MILATOR.Wordwall.Core.ContentDatas

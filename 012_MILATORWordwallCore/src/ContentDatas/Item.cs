@@ -2,7 +2,6 @@ using System;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using System.Xml;
-using Response.Webgame.Core;
 
 using MILATOR.Wordwall.Core.ObjectDatas.Object.Entities;
 using MILATOR.Wordwall.Core.Properties;

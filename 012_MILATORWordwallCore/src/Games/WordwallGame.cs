@@ -1923,7 +1923,7 @@ namespace MILATOR.Wordwall.Core.Games {
             ThreadManager mgr = null;
             switch (trigger) {
                 case RandomEnum.Regular: {
-                    mgr = new ThreadManager(duration, int.MaxValue, ThreadProtectionEnum.AllowQueuing) {
+                    mgr = new ThreadManager(duration, int.MaxValue, ThreadProtectionEnum.Page) {
                         Object = index
                     };
                     mgr.Execute += delegate(object s, ThreadEventArgs e) {
@@ -1932,7 +1932,7 @@ namespace MILATOR.Wordwall.Core.Games {
                     break;
                 }
                 case RandomEnum.Random: {
-                    mgr = new ThreadManager(duration, int.MaxValue, ThreadProtectionEnum.AllowQueuing) {
+                    mgr = new ThreadManager(duration, int.MaxValue, ThreadProtectionEnum.Page) {
                         Object = index
                     };
                     mgr.Execute += delegate(object s, ThreadEventArgs e) {
@@ -2124,7 +2124,7 @@ namespace MILATOR.Wordwall.Core.Games {
             if (this != null) {
                 if (IsPaused) {
                     if (Progress == ProgressEnum.Play) {
-                        InvokeWebgameCommandGameStatus(GameStatusEnum.Paused);
+                        InvokeWebgameCommandGameStatus(GameStatusEnum.Pause);
                     }
                     IgnoreWebgameNextResume = false;
                 }
@@ -2133,7 +2133,7 @@ namespace MILATOR.Wordwall.Core.Games {
                         IgnoreWebgameNextResume = false;
                     }
                     else {
-                        InvokeWebgameCommandGameStatus(GameStatusEnum.Resumed);
+                        InvokeWebgameCommandGameStatus(GameStatusEnum.Resume);
                     }
                 }
             }
@@ -2965,7 +2965,7 @@ namespace MILATOR.Wordwall.Core.Games {
 			// The first tile is shown straight away, so n-1 firings remain, using index+1. The
 			// interval is 2000/(n-1) ms, capped at 500. For example, 5 tiles give min(500, 500) =
 			// 500 ms, and 11 tiles give 200 ms, about 2 s in total.
-			var thread = new ThreadManager(Math.Min(500, 2000 / (eliminatedTiles.Count - 1)), eliminatedTiles.Count - 1, ThreadProtectionEnum.AllowQueuing);
+			var thread = new ThreadManager(Math.Min(500, 2000 / (eliminatedTiles.Count - 1)), eliminatedTiles.Count - 1, ThreadProtectionEnum.Page);
 			thread.Execute += delegate(object sender, ThreadEventArgs e) {
 				var tile = eliminatedTiles[e.Index + 1];
                 if (playMode == PlaySoundEnum.Play) {

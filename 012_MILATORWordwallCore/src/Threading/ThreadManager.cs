@@ -35,7 +35,7 @@ namespace MILATOR.Wordwall.Core.Threading
         private readonly int delay;
         private readonly int repeats;
 
-        public ThreadManager(int delay = 0, int repeats = 1, ThreadProtectionEnum protection = ThreadProtectionEnum.None)
+        public ThreadManager(int delay = 0, int repeats = 1, ThreadProtectionEnum protection = ThreadProtectionEnum.Page)
         {
             this.localAbortedTicker = globalAbortedTicker;
             this.delay = delay;

@@ -5,7 +5,6 @@ using System.Reflection;
 using System.Text;
 using MILATOR.Wordwall.Core.ContentDatas;
 using MILATOR.Wordwall.Core.ObjectDatas;
-using MILATOR.Wordwall.Core.Themes;
 using MILATOR.Wordwall.Core.View;
 
 namespace MILATOR.Wordwall.Core.View

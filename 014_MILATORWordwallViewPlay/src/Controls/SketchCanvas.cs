@@ -242,7 +242,7 @@ namespace MILATOR.Wordwall.View.Play.Controls
                 // by that same timer.
                 if (updates.Count == 1)
                 {
-                    var tm = new ThreadManager(ThreadEnum.ProgressId, updates[0].Delay, mouseDeviceId);
+                    var tm = new ThreadManager(ThreadEnum.DispatchToMain, updates[0].Delay, mouseDeviceId);
 
                     tm.Execute += (s, e) => ProcessUpdates((ThreadManager)s);
                     tm.Start();
@@ -365,7 +365,7 @@ namespace MILATOR.Wordwall.View.Play.Controls
 
             // The timer callback reads isHoldAborted, so lifting or drifting before HoldDuration
             // keeps the press as a drawing stroke.
-            var timer = new ThreadManager(ThreadEnum.ProgressId, HoldDuration, 1);
+            var timer = new ThreadManager(ThreadEnum.DispatchToMain, HoldDuration, 1);
 
             timer.Object = new EraserStartData() { Id = deviceId, Point = position, Stroke = path };
             holdDownPosition[path.DeviceId] = position;

@@ -110,7 +110,7 @@ namespace MILATOR.Wordwall.View.Play.Rendering
         {
             this.measureCallback = callback;
 
-            var thread = new ThreadManager(ThreadEnum.Custom, 0, 1);
+            var thread = new ThreadManager(ThreadEnum.SingleWorkerSTA, 0, 1);
             thread.Execute += (s, e) =>
             {
                 bool response = Measure(data, cursorPosition, shape, fontFamily, brush, stroke, maxFontSize, alignment);

@@ -81,7 +81,7 @@ namespace MILATOR.Response.Webfeed.Device
 
 			// A polling time of zero runs the request once; any other value repeats it
 			// indefinitely.
-			workerThread = new ThreadManager(ThreadEnum.ThreadPool, 0, (pollingTime == 0 ? 1 : int.MaxValue), ThreadProtectionEnum.NoNesting);
+			workerThread = new ThreadManager(ThreadEnum.SingleWorker, 0, (pollingTime == 0 ? 1 : int.MaxValue), ThreadProtectionEnum.Application);
 			workerThread.Execute = delegate
 			{
 				DoRequest();

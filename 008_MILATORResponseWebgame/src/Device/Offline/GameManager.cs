@@ -157,7 +157,7 @@ namespace MILATOR.Response.Webgame.Device.Offline {
             // may share an id.
             PlayerUpdate playerUpdate = new PlayerUpdate {
                 PlayerUpdateId = playerUpdateId++,
-                Action = PlayerUpdate.ActionEnum.JOIN,
+                Action = PlayerUpdate.ActionEnum.Join,
                 PlayerId = player.PlayerId
             };
             InvokeWebgameDeviceEventPlayerUpdates(playerUpdate);
@@ -178,7 +178,7 @@ namespace MILATOR.Response.Webgame.Device.Offline {
 
             PlayerUpdate playerUpdate = new PlayerUpdate {
                 PlayerUpdateId = playerUpdateId++,
-                Action = PlayerUpdate.ActionEnum.REGISTER,
+                Action = PlayerUpdate.ActionEnum.Name,
                 Forename = forename,
                 Surname = surname,
                 PlayerId = playerId
@@ -216,7 +216,7 @@ namespace MILATOR.Response.Webgame.Device.Offline {
                 player.PickGuid = guid;
                 PlayerUpdate playerUpdate = new PlayerUpdate {
                     PlayerUpdateId = playerUpdateId++,
-                    Action = PlayerUpdate.ActionEnum.PICK,
+                    Action = PlayerUpdate.ActionEnum.Pick,
                     PickGuid = guid,
                     PlayerId = playerId
                 };
@@ -243,7 +243,7 @@ namespace MILATOR.Response.Webgame.Device.Offline {
 
             PlayerUpdate playerUpdate = new PlayerUpdate {
                 PlayerUpdateId = playerUpdateId++,
-                Action = PlayerUpdate.ActionEnum.LEAVE,
+                Action = PlayerUpdate.ActionEnum.Leave,
                 PlayerId = playerId
             };
             InvokeWebgameDeviceEventPlayerUpdates(playerUpdate);
@@ -263,7 +263,7 @@ namespace MILATOR.Response.Webgame.Device.Offline {
 
             PlayerUpdate playerUpdate = new PlayerUpdate {
                 PlayerUpdateId = playerUpdateId++,
-                Action = PlayerUpdate.ActionEnum.START,
+                Action = PlayerUpdate.ActionEnum.Start,
                 PlayerId = playerId
             };
             InvokeWebgameDeviceEventPlayerUpdates(playerUpdate);
@@ -571,7 +571,7 @@ namespace MILATOR.Response.Webgame.Device.Offline {
         /// <param name="nameList">The list of participant names if the name mode is Names</param>
         public static void SetNameMode(int nameMode, string nameList) {
             // The list is only parsed in Names mode; any other mode, or a null list, clears it.
-            if (nameList != null && nameMode == (int)MILATOR.Webgames.Shared.NameHelper.NameModeEnum.Names) {
+            if (nameList != null && nameMode == (int)MILATOR.Webgames.Shared.NameModeEnum.Pick) {
                 NameList = MILATOR.Webgames.Shared.NameHelper.ParseNameList(nameList);
             } else {
                 NameList = null;

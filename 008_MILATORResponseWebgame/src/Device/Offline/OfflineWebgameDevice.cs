@@ -16,7 +16,7 @@ namespace MILATOR.Response.Webgame.Device.Offline
     /// Serves the offline quiz on port 80 and port 26057. It announces both addresses by UDP
     /// broadcast every second and forwards teacher commands to GameManager.
     /// </summary>
-    public class OfflineWebgameDevice : MILATOR.Response.Webgame.Interface.IWebgameDevice
+    public class OfflineWebgameDevice : MILATOR.Response.Webgame.Device.IWebgameDevice
     {
         private const int listenerTimeout = 300;
         /// <summary>
@@ -482,7 +482,7 @@ namespace MILATOR.Response.Webgame.Device.Offline
                         });
                     }
                     // Calls SendUdpBroadcast every 1000 ms.
-                    udpThreadManager = new Wordwall.View.Toolbox.Threading.ThreadManager(Wordwall.View.Toolbox.Threading.ThreadEnum.TimeStep, 1000, int.MaxValue, Wordwall.Toolbox.Threading.ThreadProtectionEnum.Interface);
+                    udpThreadManager = new Wordwall.View.Toolbox.Threading.ThreadManager(Wordwall.View.Toolbox.Threading.ThreadEnum.SingleWorker, 1000, int.MaxValue, Wordwall.Toolbox.Threading.ThreadProtectionEnum.Application);
                     udpThreadManager.Execute += (object s, Wordwall.View.Toolbox.Threading.ThreadEventArgs e) =>
                     {
                         SendUdpBroadcast();

@@ -11,7 +11,6 @@ using RazorEngine;
 using MILATOR.Webgames.Shared;
 using MILATOR.Webgames.Shared.Helpers;
 using MILATOR.Webgames.Shared.ViewModels;
-using MILATOR.Webgames.Shared.ViewModels.Review;
 using MILATOR.Wordwall.Localization;
 using MILATOR.Wordwall.Toolbox.TextAndNumber;
 
@@ -182,7 +181,7 @@ namespace MILATOR.Response.Webgame.Device.Offline
 
             if (GameManager.SessionId == session)
             {
-                if (GameManager.NameMode == (int) NameModeEnum.None)
+                if (GameManager.NameMode == (int) NameModeEnum.Anon)
                 {
                     return WebResponse.OK;
                 }
@@ -492,7 +491,7 @@ namespace MILATOR.Response.Webgame.Device.Offline
                     RegistrationViewModel model = new RegistrationViewModel() { Code = GameManager.Password, Teacher = teacher, Identities = GameManager.NameList };
                     switch ((NameModeEnum)GameManager.NameMode)
                     {
-                        case NameModeEnum.None:
+                        case NameModeEnum.Anon:
                             nameCachePage = GetRazorPage("Registration.AnonName.cshtml", model, false);
                             break;
                         case NameModeEnum.Text:
@@ -540,58 +539,58 @@ namespace MILATOR.Response.Webgame.Device.Offline
             switch (status)
             {
                 case null:
-                case GameStatusEnum.NoneActive:
+                case GameStatusEnum.Resume:
                     data.Add("game_message", String.Empty);
                     data.Add("game_state", "unlock");
                     break;
-                case GameStatusEnum.GameComplete:
+                case GameStatusEnum.Success:
                     data.Add("game_message", Resources.WebgameInstructionComplete);
                     data.Add("game_state", "lock");
                     break;
-                case GameStatusEnum.TimedOut:
+                case GameStatusEnum.TimeOut:
                     data.Add("game_message", Resources.WebgameInstructionOver);
                     data.Add("game_state", "lock");
                     break;
-                case GameStatusEnum.OutOfTime:
+                case GameStatusEnum.Failure:
                     data.Add("game_message", Resources.WebgameInstructionOver);
                     data.Add("game_state", "lock");
                     break;
-                case GameStatusEnum.OutOfQuestions:
+                case GameStatusEnum.Neutral:
                     data.Add("game_message", Resources.WebgameInstructionTimeOut);
                     data.Add("game_state", "lock");
                     break;
-                case GameStatusEnum.GamePaused:
+                case GameStatusEnum.Pause:
                     data.Add("game_message", Resources.WebgameInstructionPaused);
                     data.Add("game_state", "lock");
                     break;
-                case GameStatusEnum.PollingStopped:
+                case GameStatusEnum.Stopped:
                     data.Add("game_message", Resources.WebgameInstructionPollingStopped);
                     data.Add("game_state", "lock");
                     break;
-                case GameStatusEnum.BuzzerBuzzedLate:
+                case GameStatusEnum.BuzzLate:
                     data.Add("game_message", Resources.WebgameInstructionBuzzLate);
                     break;
-                case GameStatusEnum.BuzzerBuzzedFirst:
+                case GameStatusEnum.BuzzFirst:
                     data.Add("game_message", Resources.WebgameInstructionBuzzFirst);
                     break;
-                case GameStatusEnum.BuzzerBuzzedWrongAnswer:
+                case GameStatusEnum.BuzzWrong:
                     data.Add("game_message", Resources.WebgameInstructionBuzzWrong);
                     break;
                 case GameStatusEnum.InTheLead:
                     data.Add("game_message", Resources.WebgameInstructionInTheLead);
                     break;
-                case GameStatusEnum.NoLongerInTheLead:
+                case GameStatusEnum.LostTheLead:
                     data.Add("game_message", Resources.WebgameInstructionLostTheLead);
                     break;
-                case GameStatusEnum.GameRestarting:
+                case GameStatusEnum.RestartAll:
                     data.Add("game_message", String.Empty);
                     data.Add("game_state", "restartall");
                     break;
-                case GameStatusEnum.PageRestarting:
+                case GameStatusEnum.RestartPage:
                     data.Add("game_message", String.Empty);
                     data.Add("game_state", "restartpage");
                     break;
-                case GameStatusEnum.GameAbandoned:
+                case GameStatusEnum.Quit:
                     data.Add("game_state", "quit");
                     break;
                 default:

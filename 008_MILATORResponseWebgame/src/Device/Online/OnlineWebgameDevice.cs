@@ -488,7 +488,7 @@ namespace MILATOR.Response.Webgame.Device.Online
             if (workerThread != null)
                 workerThread.Stop();
 
-            workerThread = new ThreadManager(ThreadEnum.OneOffRepeating, 0, int.MaxValue, ThreadProtectionEnum.Protected);
+            workerThread = new ThreadManager(ThreadEnum.SingleWorker, 0, int.MaxValue, ThreadProtectionEnum.Application);
             workerThread.Execute += (s, e) =>
                 {
                     WebgameHostUpdate update = RequestGameUpdate();

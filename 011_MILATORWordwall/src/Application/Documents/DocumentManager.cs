@@ -70,10 +70,10 @@ namespace MILATOR.Wordwall.Application.Documents
 
         // Execute the save routine on a background thread
         ThreadManager autoSaveThread = new ThreadManager(
-          ThreadEnum.Silent,
+          ThreadEnum.SingleWorker,
           20000,
           1,
-          ThreadProtectionEnum.NoConcurrent);
+          ThreadProtectionEnum.Application);
         // The flag is cleared only after the save has run. A ready signal raised during the 20
         // second wait is absorbed by the pending save, and one raised after the save starts a new
         // round.
@@ -523,10 +523,10 @@ namespace MILATOR.Wordwall.Application.Documents
         WordwallDocument document = TheDocument;
         document.ClearScreenshots();
         ThreadManager screenshotManager = new ThreadManager(
-          ThreadEnum.Normal,
+          ThreadEnum.SingleWorker,
           0,
           1,
-          ThreadProtectionEnum.None);
+          ThreadProtectionEnum.Page);
         screenshotManager.Execute +=
           delegate(Object sender, ThreadEventArgs args )
           {

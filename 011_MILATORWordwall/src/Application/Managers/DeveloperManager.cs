@@ -33,7 +33,7 @@ namespace MILATOR.Wordwall.Application.Managers
             // only on an explicit true.
             if (result.HasValue && result.Value)
             {
-                ThreadManager executeBatchTool = new ThreadManager(ThreadEnum.Invoke);
+                ThreadManager executeBatchTool = new ThreadManager(ThreadEnum.SingleWorker);
                 executeBatchTool.Execute = (s, e) => { StartBatchTool(batchInfo); };
                 executeBatchTool.Start();
             }
@@ -65,7 +65,7 @@ namespace MILATOR.Wordwall.Application.Managers
                 #endregion
                 
                 #region We will use one thread to pre-download all activities
-                ThreadManager preDownloadThread = new ThreadManager(ThreadEnum.Invoke, threadCount: 1, threadProtectionEnum: ThreadProtectionEnum.Higher);
+                ThreadManager preDownloadThread = new ThreadManager(ThreadEnum.SingleWorker, repeats: 1, protection: ThreadProtectionEnum.Application);
 
                 bool downloadCompleted = false;
                 preDownloadThread.Execute = (s, e) =>
@@ -98,7 +98,7 @@ namespace MILATOR.Wordwall.Application.Managers
                 #endregion
 
                 #region We will use one thread for screanshots
-                ThreadManager screenshotThread = new ThreadManager(ThreadEnum.Invoke, threadCount: 1, threadProtectionEnum: ThreadProtectionEnum.Higher);
+                ThreadManager screenshotThread = new ThreadManager(ThreadEnum.SingleWorker, repeats: 1, protection: ThreadProtectionEnum.Application);
 
                 
                 bool screenshotsFinished = false;
@@ -120,7 +120,7 @@ namespace MILATOR.Wordwall.Application.Managers
                                 // The document is opened through the UI dispatcher because it
                                 // builds WPF objects. This worker then blocks until the dispatcher
                                 // signals.
-                                ThreadManager openDocumentThread = new ThreadManager(ThreadEnum.UIDispatcher, threadCount: 1, threadProtectionEnum: ThreadProtectionEnum.Higher);
+                                ThreadManager openDocumentThread = new ThreadManager(ThreadEnum.DispatchToMain, repeats: 1, protection: ThreadProtectionEnum.Application);
 
                                 openDocumentThread.Execute += (s2, e2) =>
                                 {
@@ -169,7 +169,7 @@ namespace MILATOR.Wordwall.Application.Managers
                 #endregion
 
                 #region We will use one thread for uploads
-                ThreadManager screenshotUploadThread = new ThreadManager(ThreadEnum.Invoke, threadCount: 1, threadProtectionEnum: ThreadProtectionEnum.Higher);
+                ThreadManager screenshotUploadThread = new ThreadManager(ThreadEnum.SingleWorker, repeats: 1, protection: ThreadProtectionEnum.Application);
                 screenshotUploadThread.Execute = (s, e) =>
                     {
                         while (screenShots.Count > 0 || !screenshotsFinished)

@@ -339,7 +339,7 @@ namespace MILATOR.Wordwall.Application.Sound
                     playRightVolume = volume * balance;
                     playSoundEffect = sound;
 
-                    ThreadManager thread = new ThreadManager(ThreadEnum.OneShotInteractive, sound.Delay);
+                    ThreadManager thread = new ThreadManager(ThreadEnum.SingleWorker, sound.Delay);
                     thread.Execute = (sender, e) =>
                     {
                         this.Play(playSoundEffect, playLeftVolume, playRightVolume);

@@ -587,7 +587,7 @@ namespace MILATOR.Wordwall.View.Play
             {
                 // The selection runs on its own single thread, so the 500 ms wait does not block
                 // the UI thread.
-                ThreadManager manager = new ThreadManager(ThreadEnum.Single, 0, 1, MILATOR.Wordwall.Toolbox.Threading.ThreadProtectionEnum.Default);
+                ThreadManager manager = new ThreadManager(ThreadEnum.SingleWorker, 0, 1, MILATOR.Wordwall.Toolbox.Threading.ThreadProtectionEnum.Page);
                 manager.Execute = (s2, e2) =>
                 {
                     // Exit is sent first and select half a second later, so the game receives the

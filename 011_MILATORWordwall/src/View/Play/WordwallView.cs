@@ -610,7 +610,7 @@ namespace MILATOR.Wordwall.View.Play
                             // A follow thread is created only when none exists. AbortChipFollowing
                             // has already cleared any previous one above, so each Follow request
                             // starts a fresh tracker on the new chip.
-                            this.zoomChipThreadManager = new ThreadManager(ThreadEnum.RapidSyncOnThread, 100, int.MaxValue);
+                            this.zoomChipThreadManager = new ThreadManager(ThreadEnum.DispatchToMain, 100, int.MaxValue);
                             this.zoomChipThreadManager.Execute += delegate
                             {
                                 // Catch changes to position of chip and update camera.
@@ -974,7 +974,7 @@ namespace MILATOR.Wordwall.View.Play
                         }
 
                         // Wait for layer to be ready.
-                        var tm = new ThreadManager(ThreadEnum.RapidSyncOnThread, 100, int.MaxValue);
+                        var tm = new ThreadManager(ThreadEnum.DispatchToMain, 100, int.MaxValue);
                         // Each tick checks layout readiness, shows the objects once, and then
                         // stops its own tracker.
                         tm.Execute += delegate

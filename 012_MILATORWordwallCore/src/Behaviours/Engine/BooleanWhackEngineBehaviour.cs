@@ -110,7 +110,7 @@ namespace MILATOR.Wordwall.Core.Behaviours.Engine
         {
             // Events may be skipped, so a slow tick is dropped rather than queued behind the next
             // one.
-            threadManager = new ThreadManager(500, Int32.MaxValue, Toolbox.Threading.ThreadProtectionEnum.CanSkipEvents);
+            threadManager = new ThreadManager(500, Int32.MaxValue, Toolbox.Threading.ThreadProtectionEnum.Page);
             threadManager.Execute += Tick;
             random = new Random();
             tilesCurrentlyVisible = new VisibleTileCollection<BooleanWhackTileData>(NumberOfTicksUntilEliminated, NumberOfTicksUntilCanReappear);

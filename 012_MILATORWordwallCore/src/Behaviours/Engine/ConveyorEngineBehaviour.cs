@@ -40,7 +40,7 @@ namespace MILATOR.Wordwall.Core.Behaviours.Engine
             }
             // Starting the clock here stops the first frame from seeing a huge elapsed time.
             lastTicks = DateTime.Now.Ticks;
-            tm = new ThreadManager(20, Int32.MaxValue, Toolbox.Threading.ThreadProtectionEnum.CanSkipEvents);
+            tm = new ThreadManager(20, Int32.MaxValue, Toolbox.Threading.ThreadProtectionEnum.Page);
             tm.Execute += (s, e) =>
             {
                 if (Game.Progress != ProgressEnum.Play || Game.ViewModel.Conveyors.Count == 0)

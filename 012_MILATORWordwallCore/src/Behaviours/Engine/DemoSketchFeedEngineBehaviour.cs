@@ -24,7 +24,7 @@ namespace MILATOR.Wordwall.Core.Behaviours.Engine
 
             // One card per second, at most 12 cards and never more than there are places; each
             // index picks a sketch image from 1 to 12.
-            tm = new ThreadManager(1000, Math.Min(Game.ViewModel.Places.Count, 12), Toolbox.Threading.ThreadProtectionEnum.CannotSkipAnyEvents);
+            tm = new ThreadManager(1000, Math.Min(Game.ViewModel.Places.Count, 12), Toolbox.Threading.ThreadProtectionEnum.Game);
             tm.Execute += (s, e) =>
             {
                 var feedItem = new FeedItem();

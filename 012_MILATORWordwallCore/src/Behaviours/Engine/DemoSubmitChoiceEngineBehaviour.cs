@@ -27,7 +27,7 @@ namespace MILATOR.Wordwall.Core.Behaviours.Engine
         {
             // Stops any earlier manager so two cannot submit at once.
             this.StopEngine();
-            tm = new ThreadManager(500, Int32.MaxValue, MILATOR.Wordwall.Toolbox.Threading.ThreadProtectionEnum.None);
+            tm = new ThreadManager(500, Int32.MaxValue, MILATOR.Wordwall.Toolbox.Threading.ThreadProtectionEnum.Page);
             tm.Execute += (s, e) =>
             {
                 // The player list is copied once under the register lock; until players exist each

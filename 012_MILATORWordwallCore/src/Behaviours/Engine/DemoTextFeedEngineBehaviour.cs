@@ -36,7 +36,7 @@ namespace MILATOR.Wordwall.Core.Behaviours.Engine
 
             // The card count is capped by both places and preview texts, so e.Index always stays
             // within previewTexts.
-            tm = new ThreadManager(1000, Math.Min(Game.ViewModel.Places.Count, previewTexts.Length), Toolbox.Threading.ThreadProtectionEnum.CannotSkipAnyEvents);
+            tm = new ThreadManager(1000, Math.Min(Game.ViewModel.Places.Count, previewTexts.Length), Toolbox.Threading.ThreadProtectionEnum.Game);
             tm.Execute += (s, e) =>
             {
                 var feedItem = new FeedItem(){Title = previewTexts[e.Index]};

@@ -52,7 +52,7 @@ namespace MILATOR.Wordwall.Core.Behaviours.Engine
                 {
                     hasStartedTimeout = true;
                     var threadManager = new ThreadManager(2500, 4,
-                        MILATOR.Wordwall.Toolbox.Threading.ThreadProtectionEnum.CannotSkipAnyEvents); //Play timeout sound -> game ends
+                        MILATOR.Wordwall.Toolbox.Threading.ThreadProtectionEnum.Game); //Play timeout sound -> game ends
                     threadManager.Execute += (s, e) =>
                      {
                          if (e.Index == 0)

@@ -30,7 +30,7 @@ namespace MILATOR.Wordwall.Core.Behaviours.Engine
         {
             // Uses dropped events so that a tick arriving while the rewind loop still sleeps is
             // skipped rather than queued.
-            tm = new ThreadManager(3000, Int32.MaxValue, MILATOR.Wordwall.Toolbox.Threading.ThreadProtectionEnum.DroppedEvents);
+            tm = new ThreadManager(3000, Int32.MaxValue, MILATOR.Wordwall.Toolbox.Threading.ThreadProtectionEnum.Page);
             tm.Execute += (s, e) =>
             {
                 TryMoveCarousel();

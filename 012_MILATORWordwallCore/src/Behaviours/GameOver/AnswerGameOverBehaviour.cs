@@ -18,7 +18,7 @@ namespace MILATOR.Wordwall.Core.Behaviours.GameOver
         /// </summary>
         public override void OnThemeEventGameOverComplete()
         {
-            var timer = new ThreadManager(2000, 1, Toolbox.Threading.ThreadProtectionEnum.None);
+            var timer = new ThreadManager(2000, 1, Toolbox.Threading.ThreadProtectionEnum.Page);
             timer.Execute += (s, e) =>
                 {
                     var commands = new List<IMenuCommand>

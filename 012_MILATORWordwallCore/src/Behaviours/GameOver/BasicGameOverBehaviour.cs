@@ -35,7 +35,7 @@ namespace MILATOR.Wordwall.Core.Behaviours.GameOver
 
         public void OnGameFail()
         {
-            OnGameOver(GameStatusEnum.Fail);
+            OnGameOver(GameStatusEnum.Failure);
             Game.StopTimer();
             Game.InvokeObjectEventSound(SoundEnum.GameUnsuccessful, null);
         }
@@ -43,7 +43,7 @@ namespace MILATOR.Wordwall.Core.Behaviours.GameOver
         public void OnGameTimeout()
         {
             // Unlike success and fail, no timer stop or sound here.
-            OnGameOver(GameStatusEnum.Timeout);
+            OnGameOver(GameStatusEnum.TimeOut);
         }
 
         /// <summary>

@@ -15,7 +15,7 @@ namespace MILATOR.Wordwall.Core.Behaviours.GameOver
         public override void OnThemeEventGameOverComplete()
         {
             // One run after 2000 ms, so the menu appears two seconds after the theme finishes.
-            var timer = new ThreadManager(2000, 1, Toolbox.Threading.ThreadProtectionEnum.None);
+            var timer = new ThreadManager(2000, 1, Toolbox.Threading.ThreadProtectionEnum.Page);
             timer.Execute += (s, e) =>
             {
                 var commands = new List<IMenuCommand>

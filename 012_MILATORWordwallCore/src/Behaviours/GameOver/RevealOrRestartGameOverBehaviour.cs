@@ -31,15 +31,15 @@ namespace MILATOR.Wordwall.Core.Behaviours.GameOver
             // With no menu for this outcome, the tool is released at once and progress is left as
             // GameOver.
             if (gameStatus == GameStatusEnum.Success && !showMenuOnSuccess ||
-                gameStatus == GameStatusEnum.Fail && !showMenuOnFailure ||
-                gameStatus == GameStatusEnum.Timeout && !showMenuOnTimeout)
+                gameStatus == GameStatusEnum.Failure && !showMenuOnFailure ||
+                gameStatus == GameStatusEnum.TimeOut && !showMenuOnTimeout)
             {
                 Game.IsToolRunning = false;
                 return;
             }
 
             // One run after 2000 ms, as in the other timed game-over menus.
-            var timer = new ThreadManager(2000, 1, Toolbox.Threading.ThreadProtectionEnum.None);
+            var timer = new ThreadManager(2000, 1, Toolbox.Threading.ThreadProtectionEnum.Page);
             timer.Execute += (s, e) =>
             {
                 var commands = new List<IMenuCommand>

@@ -20,13 +20,13 @@ namespace MILATOR.Wordwall.Core.Behaviours.GameOver
         public void OnGameSuccess()
         {
             Game.InvokeObjectEventSound(SoundEnum.GameSuccessful);
-            OnGameOver(GameStatusEnum.Completed);
+            OnGameOver(GameStatusEnum.Success);
         }
 
         public void OnGameFail()
         {
             Game.InvokeObjectEventSound(SoundEnum.GameUnsuccessful);
-            OnGameOver(GameStatusEnum.FailedEarly);
+            OnGameOver(GameStatusEnum.Failure);
         }
 
         /// <summary>
@@ -34,7 +34,7 @@ namespace MILATOR.Wordwall.Core.Behaviours.GameOver
         /// </summary>
         public void OnGameTimeout()
         {
-            OnGameOver(GameStatusEnum.FailedLate);
+            OnGameOver(GameStatusEnum.TimeOut);
         }
 
         public void OnThemeEventGameOverComplete()

@@ -24,12 +24,12 @@ namespace MILATOR.Wordwall.Core.Behaviours.GameOver
 
         public void OnGameFail()
         {
-            OnGameOver(GameStatusEnum.Fail);
+            OnGameOver(GameStatusEnum.Failure);
         }
 
         public void OnGameTimeout()
         {
-            OnGameOver(GameStatusEnum.Timeout);
+            OnGameOver(GameStatusEnum.TimeOut);
         }
 
         public virtual void OnThemeEventGameOverComplete()

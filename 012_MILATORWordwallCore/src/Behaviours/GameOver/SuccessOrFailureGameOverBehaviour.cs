@@ -27,7 +27,7 @@ namespace MILATOR.Wordwall.Core.Behaviours.GameOver
 
         public void OnGameFail()
         {
-            OnGameOver(GameStatusEnum.Fail);
+            OnGameOver(GameStatusEnum.Failure);
             var commands = new List<IMenuCommand>
                 {
                     new MenuCommand(Resources.GameMenuExit, Game.InvokeGameEventConfirmExit)
@@ -40,7 +40,7 @@ namespace MILATOR.Wordwall.Core.Behaviours.GameOver
         public void OnGameTimeout()
         {
             // Timeout shows no menu, plays no sound and does not stop the timer.
-            OnGameOver(GameStatusEnum.Timeout);
+            OnGameOver(GameStatusEnum.TimeOut);
         }
 
         /// <summary>

@@ -30,19 +30,19 @@ namespace MILATOR.Wordwall.Core.Behaviours.GameOver
         /// </summary>
         public void OnGameSuccess()
         {
-            OnGameOver(GameStatusEnum.Completed);
+            OnGameOver(GameStatusEnum.Success);
             Game.InvokeObjectEventSound(SoundEnum.GameSuccessful);
         }
 
         public void OnGameFail()
         {
-            OnGameOver(GameStatusEnum.FailedEarly);
+            OnGameOver(GameStatusEnum.Failure);
             Game.InvokeObjectEventSound(SoundEnum.GameUnsuccessful);
         }
 
         public void OnGameTimeout()
         {
-            OnGameOver(GameStatusEnum.FailedLate);
+            OnGameOver(GameStatusEnum.TimeOut);
         }
 
         public void OnThemeEventGameOverComplete()

@@ -49,7 +49,7 @@ namespace MILATOR.Wordwall.Core.Behaviours.Helpers
             game.IsToolRunning = true;
             Random random = new Random();
             // The shuffler is constructed with 200 and 20 and stops itself under AutoStop.
-            ThreadManager shuffler = new ThreadManager(200, 20, ThreadProtectionEnum.AutoStop);
+            ThreadManager shuffler = new ThreadManager(200, 20, ThreadProtectionEnum.Page);
             CombinationTileData[] lastTile = new CombinationTileData[numberOfDecks];
             shuffler.Execute += (s, e) =>
             {
@@ -105,7 +105,7 @@ namespace MILATOR.Wordwall.Core.Behaviours.Helpers
             game.InvokePanelEventArrange(AnimationEnum.Animated);
             game.IsToolRunning = true;
             Random random = new Random();
-            ThreadManager shuffler = new ThreadManager(200, 20, ThreadProtectionEnum.AutoStop);
+            ThreadManager shuffler = new ThreadManager(200, 20, ThreadProtectionEnum.Page);
             CombinationTileData lastTile = null;
             shuffler.Execute += (s, e) =>
             {

@@ -1,7 +1,6 @@
 using MILATOR.Wordwall.Core.Behaviours.Helpers;
 using MILATOR.Wordwall.Core.Behaviours.SharedObjects;
 using MILATOR.Wordwall.Core.Behaviours.SharedObjects.Response.Poll;
-using MILATOR.Wordwall.Core.Chip;
 using MILATOR.Wordwall.Core.Games;
 using MILATOR.Wordwall.Core.ObjectDatas;
 using MILATOR.Wordwall.Core.ObjectDatas.Bar;

@@ -490,7 +490,7 @@ namespace MILATOR.Wordwall.Core.Behaviours.Helpers
             game.InvokeGameEventLeaderboard(leaderboardResults);
 
             // Play the leaderboard animation
-            GameStatusEnum animation = GameStatusEnum.DemoWinner;
+            GameStatusEnum animation = GameStatusEnum.Leaderboard1;
             // Positions start at DemoWinner and each entry steps to the next enum value.
             // Non-webgame players also advance it, so each animation matches the entry's place in
             // the sorted list.

@@ -1,6 +1,5 @@
 using System;
 using MILATOR.Wordwall.Core.ObjectDatas;
-using MILATOR.Wordwall.Core.ObjectDatas.Adorner;
 using MILATOR.Wordwall.Core.ObjectDatas.Object.Interfaces;
 using MILATOR.Wordwall.Core.ObjectDatas.Tile;
 using MILATOR.Wordwall.Core.View;

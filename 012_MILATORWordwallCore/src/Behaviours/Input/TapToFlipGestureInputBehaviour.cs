@@ -108,7 +108,7 @@ namespace MILATOR.Wordwall.Core.Behaviours.Input
         /// </summary>
         private void AfterZoomInAction()
         {
-            new ThreadManager(0, 1, Toolbox.Threading.ThreadProtectionEnum.Suspend)
+            new ThreadManager(0, 1, Toolbox.Threading.ThreadProtectionEnum.Page)
             {
                 Execute = (s, e) =>
                 {
@@ -118,7 +118,7 @@ namespace MILATOR.Wordwall.Core.Behaviours.Input
                     Game.InvokeObjectEventUpdate(tile);
 
                     // Wait for the selected delay
-                    new ThreadManager(1000 * delayProperty.Value, 1, Toolbox.Threading.ThreadProtectionEnum.Suspend)
+                    new ThreadManager(1000 * delayProperty.Value, 1, Toolbox.Threading.ThreadProtectionEnum.Page)
                     {
                         Execute = (sss, ee) =>
                         {

@@ -1,4 +1,3 @@
-using MILATOR.Wordwall.Core.Animate;
 using MILATOR.Wordwall.Core.View;
 using MILATOR.Wordwall.Localization;
 using MILATOR.Wordwall.Core.ObjectDatas;

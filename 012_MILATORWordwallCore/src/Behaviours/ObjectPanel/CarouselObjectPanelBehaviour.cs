@@ -4,7 +4,6 @@ using MILATOR.Response.Webgame;
 using MILATOR.Wordwall.Core.Behaviours.Build;
 using MILATOR.Wordwall.Core.Behaviours.Helpers;
 using MILATOR.Wordwall.Core.Behaviours.SharedObjects.Feed;
-using MILATOR.Wordwall.Core.CollisionDetection;
 using MILATOR.Wordwall.Core.ContentDatas;
 using MILATOR.Wordwall.Core.GameOptions;
 using MILATOR.Wordwall.Core.ObjectDatas.Label;

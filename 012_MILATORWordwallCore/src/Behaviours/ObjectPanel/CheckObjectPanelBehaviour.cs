@@ -1,6 +1,5 @@
 using System;
 using MILATOR.Wordwall.Core.Behaviours.Build;
-using MILATOR.Wordwall.Core.CollisionDetection;
 using MILATOR.Wordwall.Core.ContentDatas;
 using MILATOR.Wordwall.Core.ObjectDatas.Check;
 using MILATOR.Wordwall.Core.ObjectDatas.Label;

@@ -67,7 +67,7 @@ namespace MILATOR.Wordwall.Core.Behaviours.ObjectPanel
 
             // The word search runs on a separate thread so Build returns at once; results are not
             // ready when Build ends.
-            var threadManager = new ThreadManager(0, 1, ThreadProtectionEnum.Growable);
+            var threadManager = new ThreadManager(0, 1, ThreadProtectionEnum.Page);
             
             threadManager.Execute += delegate
             {

@@ -1,6 +1,5 @@
 using MILATOR.Wordwall.Core;
 using MILATOR.Wordwall.Core.Behaviours.Build;
-using MILATOR.Wordwall.Core.Behaviours.Feed;
 using MILATOR.Wordwall.Core.Behaviours.Helpers;
 using MILATOR.Wordwall.Core.Behaviours.ObjectPanel;
 using MILATOR.Wordwall.Core.Behaviours.SharedObjects.Feed;

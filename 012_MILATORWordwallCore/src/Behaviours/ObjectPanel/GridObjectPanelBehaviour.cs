@@ -1,5 +1,4 @@
 using MILATOR.Wordwall.Core.Behaviours.Build;
-using MILATOR.Wordwall.Core.Behaviours.Feed;
 using MILATOR.Wordwall.Core.Behaviours.Helpers;
 using MILATOR.Wordwall.Core.ContentDatas.Interfaces;
 using MILATOR.Wordwall.Core.ContentDatas;

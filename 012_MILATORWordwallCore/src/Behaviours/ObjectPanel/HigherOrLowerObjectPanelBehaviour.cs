@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using MILATOR.Wordwall.Core.ContentDatas;
 using MILATOR.Wordwall.Core.Behaviours.Build;
 using MILATOR.Wordwall.Core.Behaviours.Helpers;
-using MILATOR.Wordwall.Core.Behaviours.Override;
 using MILATOR.Wordwall.Core.GameOptions;
 using MILATOR.Wordwall.Core.ObjectDatas.Place;
 using MILATOR.Wordwall.Core.ObjectDatas.Tile;
@@ -12,7 +11,6 @@ using MILATOR.Wordwall.Core.ObjectPanel;
 using MILATOR.Wordwall.Core.Properties;
 using MILATOR.Wordwall.Core.View;
 using MILATOR.Wordwall.Localization;
-using MILATOR.Wordwall.Toolbox.Extension;
 
 namespace MILATOR.Wordwall.Core.Behaviours.ObjectPanel
 {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using MILATOR.Wordwall.Core.ContentDatas;
 using MILATOR.Wordwall.Core.Behaviours.Build;
-using MILATOR.Wordwall.Core.Behaviours.Override;
 using MILATOR.Wordwall.Core.GameOptions;
 using MILATOR.Wordwall.Core.ObjectDatas.Image;
 using MILATOR.Wordwall.Core.ObjectDatas.Tile;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using MILATOR.Wordwall.Core.Behaviours.Build;
 using MILATOR.Wordwall.Core.Behaviours.Helpers;
-using MILATOR.Wordwall.Core.CollisionDetection;
 using MILATOR.Wordwall.Core.ContentDatas;
 using MILATOR.Wordwall.Core.GameOptions;
 using MILATOR.Wordwall.Core.ObjectDatas.Conveyor;
@@ -12,7 +11,6 @@ using MILATOR.Wordwall.Core.ObjectDatas.Tile;
 using MILATOR.Wordwall.Core.ObjectPanel;
 using MILATOR.Wordwall.Core.Properties;
 using MILATOR.Wordwall.Localization;
-using Resources = MILATOR.Wordwall.Core.Properties.Resources;
 
 namespace MILATOR.Wordwall.Core.Behaviours.ObjectPanel
 {

@@ -4,7 +4,6 @@ using System.Linq;
 using MILATOR.Wordwall.Core.ContentDatas;
 using MILATOR.Wordwall.Core.Behaviours.Build;
 using MILATOR.Wordwall.Core.Behaviours.Helpers;
-using MILATOR.Wordwall.Core.Behaviours.Override;
 using MILATOR.Wordwall.Core.GameOptions;
 using MILATOR.Wordwall.Core.ObjectDatas.Tile.Enumerations;
 using MILATOR.Wordwall.Core.ObjectPanel;

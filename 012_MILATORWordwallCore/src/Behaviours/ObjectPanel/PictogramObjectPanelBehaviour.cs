@@ -1,7 +1,6 @@
 using System;
 using MILATOR.Wordwall.Core.Behaviours.Build;
 using MILATOR.Wordwall.Core.Behaviours.Helpers;
-using MILATOR.Wordwall.Core.CollisionDetection;
 using MILATOR.Wordwall.Core.ContentDatas;
 using MILATOR.Wordwall.Core.GameOptions;
 using MILATOR.Wordwall.Core.ObjectDatas.Bar;

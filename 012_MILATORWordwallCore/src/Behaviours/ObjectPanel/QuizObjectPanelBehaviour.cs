@@ -6,7 +6,6 @@ using MILATOR.Wordwall.Core.Behaviours.Build;
 using MILATOR.Wordwall.Core.Behaviours.Helpers;
 using MILATOR.Wordwall.Core.ContentDatas;
 using MILATOR.Wordwall.Core.GameOptions;
-using MILATOR.Wordwall.Core.Model;
 using MILATOR.Wordwall.Core.ObjectDatas;
 using MILATOR.Wordwall.Core.ObjectDatas.Image;
 using MILATOR.Wordwall.Core.ObjectDatas.Label;

@@ -1,5 +1,4 @@
 using MILATOR.Wordwall.Core.Behaviours.Build;
-using MILATOR.Wordwall.Core.Behaviours.Feed;
 using MILATOR.Wordwall.Core.Behaviours.ObjectPanel;
 using MILATOR.Wordwall.Core.ContentDatas;
 using MILATOR.Wordwall.Core.ObjectDatas.Graph;

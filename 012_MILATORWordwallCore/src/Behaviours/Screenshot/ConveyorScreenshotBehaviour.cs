@@ -1,7 +1,5 @@
 using MILATOR.Wordwall.Core.Behaviours.CustomToolbar;
-using MILATOR.Wordwall.Core.Transitions;
 using MILATOR.Wordwall.Core.View;
-using MILATOR.Wordwall.Core.Views;
 
 namespace MILATOR.Wordwall.Core.Behaviours.Screenshot
 {

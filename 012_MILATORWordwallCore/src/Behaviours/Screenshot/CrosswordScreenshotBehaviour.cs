@@ -1,7 +1,5 @@
 using MILATOR.Wordwall.Core.Behaviours.CustomToolbar;
-using MILATOR.Wordwall.Core.Views;
 using MILATOR.Wordwall.Core.ObjectPanel;
-using MILATOR.Wordwall.Core.Gaming.Crossword;
 
 namespace MILATOR.Wordwall.Core.Behaviours.Screenshot
 {

@@ -1,7 +1,5 @@
 using MILATOR.Wordwall.Core.Behaviours.CustomToolbar;
-using MILATOR.Wordwall.Core.Behaviours.Property;
 using MILATOR.Wordwall.Core.ObjectDatas.Graph;
-using MILATOR.Wordwall.Core.Settings;
 using System;
 using MILATOR.Wordwall.Core.Properties;
 using MILATOR.Wordwall.Core.Games;

@@ -1,8 +1,6 @@
 using MILATOR.Wordwall.Core.Behaviours.CustomToolbar;
 using MILATOR.Wordwall.Core.ObjectDatas.Tile;
-using MILATOR.Wordwall.Core.Views;
 using MILATOR.Wordwall.Core.ObjectPanel;
-using MILATOR.Wordwall.Core.Settings;
 
 namespace MILATOR.Wordwall.Core.Behaviours.Screenshot
 {

@@ -80,7 +80,7 @@ namespace MILATOR.Wordwall.Core.Behaviours.Timer
             Stop();
             // Ticks once per 1000 ms with an effectively unlimited repeat count; ticks run under a
             // lock.
-            tm = new ThreadManager(1000, Int32.MaxValue, ThreadProtectionEnum.Lock);
+            tm = new ThreadManager(1000, Int32.MaxValue, ThreadProtectionEnum.Game);
             tm.Execute += delegate { Tick(); };
             tm.Start();
         }

@@ -1,4 +1,3 @@
-using MILATOR.Wordwall.Toolbox.Diagnostics;
 using MILATOR.Wordwall.Core.Behaviours.Helpers;
 using MILATOR.Wordwall.Core.Menu;
 using MILATOR.Wordwall.Core.ObjectDatas.Tile;

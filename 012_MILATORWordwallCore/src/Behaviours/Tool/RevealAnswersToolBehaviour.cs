@@ -1,6 +1,5 @@
 using System;
 using MILATOR.Wordwall.Core.Behaviours.Tool;
-using MILATOR.Wordwall.Core.Layout;
 using MILATOR.Wordwall.Core.Games;
 using MILATOR.Wordwall.Core.Menu;
 using MILATOR.Wordwall.Localization;

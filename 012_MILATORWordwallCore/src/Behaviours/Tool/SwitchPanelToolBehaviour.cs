@@ -1,4 +1,3 @@
-using MILATOR.Wordwall.Toolbox.Diagnostics;
 using MILATOR.Wordwall.Core.Menu;
 
 namespace MILATOR.Wordwall.Core.Behaviours.Tool

@@ -1,4 +1,3 @@
-using MILATOR.Wordwall.Core.Layout;
 using MILATOR.Wordwall.Core.Games;
 using MILATOR.Wordwall.Core.Menu;
 using MILATOR.Wordwall.Localization;

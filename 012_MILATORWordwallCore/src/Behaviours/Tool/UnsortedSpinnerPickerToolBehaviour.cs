@@ -4,8 +4,6 @@ using MILATOR.Wordwall.Core.Games;
 using MILATOR.Wordwall.Core.Menu;
 using MILATOR.Wordwall.Core.ObjectDatas.Label.Interfaces;
 using MILATOR.Response.Core;
-using MILATOR.Wordwall.Core.Layout;
-using MILATOR.Wordwall.Core.ContentDatas.WordList;
 using System.Xml.Serialization;
 using MILATOR.Wordwall.Core.ObjectDatas.Place;
 using MILATOR.Wordwall.Core.ObjectDatas.Tile;

@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using MILATOR.Wordwall.Core.ConversionDatas;
 using MILATOR.Wordwall.Localization;
 using MILATOR.Wordwall.Core.Behaviours.Validity;
 

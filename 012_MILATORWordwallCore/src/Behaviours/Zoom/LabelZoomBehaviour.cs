@@ -1,5 +1,4 @@
 using System;
-using MILATOR.Wordwall.Core.Chip;
 using MILATOR.Wordwall.Core.ObjectDatas;
 using MILATOR.Wordwall.Core.ObjectDatas.Label;
 using MILATOR.Wordwall.Core.ObjectDatas.Place;

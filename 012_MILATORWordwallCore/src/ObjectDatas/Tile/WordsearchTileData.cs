@@ -1,4 +1,3 @@
-using MILATOR.Wordwall.Core.Games.AdvancedOptions;
 using MILATOR.Wordwall.Core.ObjectDatas.Object.Interfaces;
 using MILATOR.Wordwall.Core.ObjectDatas.Tile.Enumerations;
 using MILATOR.Wordwall.Core.ObjectDatas.Tile.Interfaces;

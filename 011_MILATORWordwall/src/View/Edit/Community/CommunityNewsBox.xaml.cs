@@ -8,7 +8,7 @@ namespace MILATOR.Wordwall.View.Edit.Community
   using Application;
   using Services;
   using Localization;
-  using Toolbox.Collections;
+  using MILATOR.Wordwall.Toolbox.Collections;
   using Controls.Waiting;
   
   public partial class CommunityNewsBox : UserControl

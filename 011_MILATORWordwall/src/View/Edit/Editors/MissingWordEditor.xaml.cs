@@ -67,7 +67,7 @@ namespace MILATOR.Wordwall.View.Edit.Editors
 			}
 			else
 			{
-				tm = new MILATOR.Wordwall.View.Toolbox.Threading.ThreadManager(ThreadEnum.Game, 500, 4, ThreadProtectionEnum.Restart);
+				tm = new MILATOR.Wordwall.View.Toolbox.Threading.ThreadManager(ThreadEnum.SingleWorker, 500, 4, ThreadProtectionEnum.Page);
 				tm.Completed += (s2, e2) => this.UpdatePreview();
 				tm.Start(ThreadPriority.Normal);
 			}

@@ -635,7 +635,7 @@ namespace MILATOR.Wordwall.View.Edit.Main
             // Initializing.
             if(newStatus == WordpadStatusEnum.Initializing)
             {
-                ThreadManager manager = new ThreadManager(ThreadEnum.Engine, 200, 100)
+                ThreadManager manager = new ThreadManager(ThreadEnum.DispatchToMain, 200, 100)
                 {
                     Execute = delegate(object s, ThreadEventArgs e)
                     {

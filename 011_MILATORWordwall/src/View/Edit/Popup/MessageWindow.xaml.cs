@@ -139,7 +139,7 @@ namespace MILATOR.Wordwall.View.Edit.Popup
         {
             // Runs the close once, 150 ms after a key press. It is skipped if the window is no
             // longer visible by then, for example when Escape or a click already closed it.
-            ThreadManager tm = new ThreadManager(ThreadEnum.GameViewTimer, 150, 1);
+            ThreadManager tm = new ThreadManager(ThreadEnum.DispatchToMain, 150, 1);
             tm.Execute += (s, e) =>
             {
                 if (this.IsVisible)

@@ -236,7 +236,7 @@ namespace MILATOR.Wordwall.View.Edit.Popup
             // The cooperative worker produces the capture. Only the decode and the assignment to
             // Preview run on the UI thread, because Preview is a UI element.
             ThreadManager thread = new ThreadManager(
-            ThreadEnum.Cooperative,
+            ThreadEnum.SingleWorker,
             0,
             1
             )

@@ -30,7 +30,7 @@ namespace MILATOR.Wordwall.View.Play.Gesture
 			Control = control;
 			// Fires once after 300 ms. A hold is raised only if the gesture has not ended by then
 			// and no recorded point has drifted past the threshold from the first one.
-			var timer = new ThreadManager(ThreadEnum.CommandTimer, 300, 1);
+			var timer = new ThreadManager(ThreadEnum.DispatchToMain, 300, 1);
 			timer.Execute += (s, e) =>
 			{
 				if (IsHoldAborted) return;

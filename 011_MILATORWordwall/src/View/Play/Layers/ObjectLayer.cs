@@ -240,7 +240,7 @@ namespace MILATOR.Wordwall.View.Play.Layers
             this.isPanelChanging = true;
             this.panelChangeFactor = 0;
 
-            ThreadManager tsMoveWithNewPanel = new ThreadManager(ThreadEnum.Foreground, 20, 25);
+            ThreadManager tsMoveWithNewPanel = new ThreadManager(ThreadEnum.DispatchToMain, 20, 25);
             tsMoveWithNewPanel.Execute += (s, e) =>
             {
                 // work out proportions to use for panel (also gets them moving OFF SCREEN again)

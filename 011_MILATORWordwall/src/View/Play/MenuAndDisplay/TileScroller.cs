@@ -64,7 +64,7 @@ namespace MILATOR.Wordwall.View.Play.MenuAndDisplay
 
             // The loop body runs on a 20-tick render thread and reads Mouse and ActualWidth, so it
             // relies on ThreadManager raising Execute where the dispatcher objects may be touched.
-            ThreadManager renderThread = new ThreadManager(ThreadEnum.RenderLoop, 20);
+            ThreadManager renderThread = new ThreadManager(ThreadEnum.DispatchToMain, 20);
             renderThread.Execute += (s, e) =>
                 {
                     // A press above the strip's top edge does not count as dragging, so the

@@ -31,7 +31,7 @@ namespace MILATOR.Wordwall.View.Play.Panels
                 var control = adorner as AdornerControl;
 
                 //Remove after duration
-                var removeClickedAdorner = new ThreadManager(ThreadEnum.RemoveAdorner, 1000, 1, ThreadProtectionEnum.None);
+                var removeClickedAdorner = new ThreadManager(ThreadEnum.DispatchToMain, 1000, 1, ThreadProtectionEnum.Page);
                 removeClickedAdorner.Execute += (s2, e2) =>
                 {
                     Children.Remove(control);

@@ -932,7 +932,7 @@ namespace MILATOR.Wordwall.View.Play.Panels
             // Runs once after 300 ms. The captured start ticks let the callback tell whether a
             // newer press has replaced this one, so a stale timer never sends Pressed for a later
             // gesture.
-            new ThreadManager(ThreadEnum.Quadratic, 300, 1)
+            new ThreadManager(ThreadEnum.DispatchToMain, 300, 1)
             {
                 Execute = (object s2, ThreadEventArgs e2) =>
                 {

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using MILATOR.Wordwall.Core.Enumeration;
 using MILATOR.Wordwall.Core.ObjectDatas.Tile;
 using MILATOR.Wordwall.Core.Sound;
 using MILATOR.Wordwall.Core.View;

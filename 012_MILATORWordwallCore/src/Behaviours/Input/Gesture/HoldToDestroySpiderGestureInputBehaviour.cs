@@ -38,7 +38,7 @@ namespace MILATOR.Wordwall.Core.Behaviours.Input.Gesture
                     {
                         // Zoom out to the parent now and, after a 300 ms single-run delay on the
                         // primary thread, zoom to the removed node.
-                        var threadManager = new ThreadManager(300, 1, ThreadProtectionEnum.SwitchToPrimaryThread);
+                        var threadManager = new ThreadManager(300, 1, ThreadProtectionEnum.Page);
                         threadManager.Execute += delegate(object s, ThreadEventArgs e)
                         {
                             Game.ZoomToObject(spider);

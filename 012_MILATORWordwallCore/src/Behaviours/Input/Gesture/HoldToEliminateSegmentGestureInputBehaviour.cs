@@ -41,7 +41,7 @@ namespace MILATOR.Wordwall.Core.Behaviours.Input.Gesture
 
                 // A single one second tick lets the eliminated segment show before the wheel is
                 // rebuilt.
-                timer = new ThreadManager(1000, 1, Toolbox.Threading.ThreadProtectionEnum.Standard);
+                timer = new ThreadManager(1000, 1, Toolbox.Threading.ThreadProtectionEnum.Page);
                 timer.Execute = (s2, e2) =>
                                     {
                                         Game.InvokeObjectEventRebuildWheel();

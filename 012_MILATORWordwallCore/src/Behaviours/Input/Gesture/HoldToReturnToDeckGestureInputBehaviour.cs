@@ -1,5 +1,4 @@
 using MILATOR.Wordwall.Core.Behaviours.Helpers;
-using MILATOR.Wordwall.Core.Behaviours.SharedObjects.Combination;
 using MILATOR.Wordwall.Core.ObjectDatas;
 using MILATOR.Wordwall.Core.ObjectDatas.Place;
 using MILATOR.Wordwall.Core.ObjectDatas.Tile;

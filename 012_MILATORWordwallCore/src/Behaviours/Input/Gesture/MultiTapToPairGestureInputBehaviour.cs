@@ -49,7 +49,7 @@ namespace MILATOR.Wordwall.Core.Behaviours.Input.Gesture
                         Game.InvokeObjectEventSound(SoundEnum.ChipFail, obj);
                         // For a mismatch, both tiles stay face up for the delay and are then
                         // turned back face down.
-                        ThreadManager threadManager = new ThreadManager(delayProperty.Value * 1000, 1, ThreadProtectionEnum.None);
+                        ThreadManager threadManager = new ThreadManager(delayProperty.Value * 1000, 1, ThreadProtectionEnum.Page);
                         ThreadEventHandler handler = null;
                         // This assigns rather than adds with +=, so any other handler already on
                         // this new manager is replaced.

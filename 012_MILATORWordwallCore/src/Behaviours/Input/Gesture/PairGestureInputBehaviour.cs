@@ -41,7 +41,7 @@ namespace MILATOR.Wordwall.Core.Behaviours.Input.Gesture
                 // delay of 3 that is 3000 ms.
                 case PostPairActionEnum.Eliminate:
                     Game.InvokeObjectEventSound(SoundEnum.ChipMinor, null);
-                    ThreadManager threadManager = new ThreadManager(delayProperty.Value * 1000, 1, Toolbox.Threading.ThreadProtectionEnum.None);
+                    ThreadManager threadManager = new ThreadManager(delayProperty.Value * 1000, 1, Toolbox.Threading.ThreadProtectionEnum.Page);
                     ThreadEventHandler handler = null;
                     threadManager.Execute += handler ?? (handler = delegate(object s, ThreadEventArgs e)
                     {

@@ -54,7 +54,7 @@ namespace MILATOR.Wordwall.Core.Behaviours.Input.Gesture
                             //hide the tile again, clear the variables and games being played again
                             Game.InvokeObjectEventSound(SoundEnum.ChipFail, obj);
 
-                            ThreadManager threadManager = new ThreadManager(delayProperty.Value * 1000, 1, ThreadProtectionEnum.None);
+                            ThreadManager threadManager = new ThreadManager(delayProperty.Value * 1000, 1, ThreadProtectionEnum.Page);
                             ThreadEventHandler handler = null;
                             // The fields are read when the timer fires, so both tiles turn back
                             // and the pending pick is cleared together.

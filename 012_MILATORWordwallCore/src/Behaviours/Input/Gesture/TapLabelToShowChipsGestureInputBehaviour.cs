@@ -1,27 +1,23 @@
 using System;
 using MILATOR.Response.Core;
 using MILATOR.Webgames.Shared;
-using MILATOR.Wordwall.Core.Behaviours.Communication.Common;
 using MILATOR.Wordwall.Core.Behaviours.Helpers;
 using MILATOR.Wordwall.Core.Behaviours.Log.SubmitInterfaces;
 using MILATOR.Wordwall.Core.Behaviours.SharedObjects;
 using MILATOR.Wordwall.Core.Behaviours.SharedObjects.Response;
 using MILATOR.Wordwall.Core.Behaviours.SharedObjects.Response.Poll;
 using MILATOR.Wordwall.Core.Behaviours.SharedObjects.Response.Trackers;
-using MILATOR.Wordwall.Core.Behaviours.Wordwall;
 using MILATOR.Wordwall.Core.Games;
 using MILATOR.Wordwall.Core.ObjectDatas;
 using MILATOR.Wordwall.Core.ObjectDatas.Image;
 using MILATOR.Wordwall.Core.ObjectDatas.Label;
 using MILATOR.Wordwall.Core.ObjectDatas.Object.Interfaces;
-using MILATOR.Wordwall.Core.ObjectDatas.Response;
 using MILATOR.Wordwall.Core.ObjectDatas.Spoke;
 using MILATOR.Wordwall.Core.ObjectDatas.Tile;
 using MILATOR.Wordwall.Core.ObjectDatas.Place;
 using MILATOR.Wordwall.Core.Sound;
 using MILATOR.Wordwall.Core.View;
 using MILATOR.Wordwall.Localization;
-using MILATOR.Wordwall.Core.ObjectDatas.Context;
 
 namespace MILATOR.Wordwall.Core.Behaviours.Input.Gesture
 {
@@ -195,7 +191,7 @@ namespace MILATOR.Wordwall.Core.Behaviours.Input.Gesture
                         // refused by behaviours that check this tracker.
                         inProgress.IsInProgress = false;
                         Game.InvokeGameEventDisplayProgress(Resources.GamePollStopped, DisplayProgressEnum.HighPriorityPermanent);
-                        Game.InvokeWebgameCommandGameStatus(GameStatusEnum.Editable, null);
+                        Game.InvokeWebgameCommandGameStatus(GameStatusEnum.Stopped, null);
                     }
                 }
 

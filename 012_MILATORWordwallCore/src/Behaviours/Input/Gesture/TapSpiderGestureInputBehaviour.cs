@@ -56,12 +56,12 @@ namespace MILATOR.Wordwall.Core.Behaviours.Input.Gesture
                     Game.ZoomToObject(add);
                     // Two chained 300 ms single-run delays: the add tile and keyboard focus return
                     // after the zoom to the old slot, then the view zooms to the new node.
-                    this.zoomThread1 = new ThreadManager(300, 1, ThreadProtectionEnum.SwitchToPrimaryThread);
+                    this.zoomThread1 = new ThreadManager(300, 1, ThreadProtectionEnum.Page);
                     this.zoomThread1.Execute += delegate(object s, ThreadEventArgs e)
                     {
                         SpiderHelper.AddAddTile(Game, parent);
                         Game.SetKeyboardFocus(newTile);
-                        this.zoomThread2 = new ThreadManager(300, 1, ThreadProtectionEnum.SwitchToPrimaryThread);
+                        this.zoomThread2 = new ThreadManager(300, 1, ThreadProtectionEnum.Page);
                         this.zoomThread2.Execute += delegate(object s2, ThreadEventArgs e2)
                         {
                             Game.ZoomToObject(newTile);
@@ -78,7 +78,7 @@ namespace MILATOR.Wordwall.Core.Behaviours.Input.Gesture
                     {
                         Game.SetKeyboardFocus(spider);
                     }
-                    this.zoomThread1 = new ThreadManager(300, 1, ThreadProtectionEnum.SwitchToPrimaryThread);
+                    this.zoomThread1 = new ThreadManager(300, 1, ThreadProtectionEnum.Page);
                     this.zoomThread1.Execute += delegate(object s, ThreadEventArgs e)
                     {
                         Game.ZoomToObject(spider);
@@ -103,7 +103,7 @@ namespace MILATOR.Wordwall.Core.Behaviours.Input.Gesture
                             SpiderHelper.AddAddTile(Game, spider);
                         }
                         Game.SetKeyboardFocus(spider);
-                        this.zoomThread1 = new ThreadManager(300, 1, ThreadProtectionEnum.SwitchToPrimaryThread);
+                        this.zoomThread1 = new ThreadManager(300, 1, ThreadProtectionEnum.Page);
                         this.zoomThread1.Execute += delegate(object s, ThreadEventArgs e)
                         {
                             Game.ZoomToObject(spider);

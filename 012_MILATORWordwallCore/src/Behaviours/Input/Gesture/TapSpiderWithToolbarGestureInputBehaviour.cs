@@ -1,6 +1,5 @@
 using MILATOR.Wordwall.Core.Behaviours.Helpers;
 using MILATOR.Wordwall.Core.Behaviours.SharedObjects.Response;
-using MILATOR.Wordwall.Core.Behaviours.SharedObjects.Shared;
 using MILATOR.Wordwall.Core.ObjectDatas;
 using MILATOR.Wordwall.Core.ObjectDatas.Tile;
 using MILATOR.Wordwall.Core.View;

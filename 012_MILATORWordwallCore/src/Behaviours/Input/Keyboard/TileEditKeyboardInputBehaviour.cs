@@ -1,15 +1,6 @@
-using MILATOR.Wordwall.Core.Grid;
 using MILATOR.Wordwall.Core.ObjectDatas.Tile;
-using MILATOR.Wordwall.Core.Planes;
-using MILATOR.Wordwall.Core.Planes.Grid;
-using MILATOR.Wordwall.Core.Planes.Grid.WordGridClasses;
-using MILATOR.Wordwall.Core.Planes.SpawningPlanes;
-using MILATOR.Wordwall.Core.Progression;
 using MILATOR.Wordwall.Core.View;
 using MILATOR.Wordwall.Localization;
-using Wordwall.Db.Classes;
-using Wordwall.Wordpad.Classes;
-using Wordwall.Wordpad.Enums;
 
 namespace MILATOR.Wordwall.Core.Behaviours.Input.Keyboard
 {

@@ -1,11 +1,8 @@
 using System;
 using MILATOR.Wordwall.Core.Behaviours.Input.Conveyor;
 using MILATOR.Wordwall.Core.ObjectDatas.Object.Interfaces;
-using MILATOR.Wordwall.Core.ObjectDatas.Panel;
 using MILATOR.Wordwall.Core.ObjectDatas.Tile;
 using MILATOR.Wordwall.Core.ObjectDatas.Tile.Enumerations;
-using MILATOR.Wordwall.Core.StyleSheets.Color;
-using MILATOR.Wordwall.Core.StyleSheets.Line;
 using MILATOR.Wordwall.Localization;
 
 namespace MILATOR.Wordwall.Core.Behaviours.Input.Sketch

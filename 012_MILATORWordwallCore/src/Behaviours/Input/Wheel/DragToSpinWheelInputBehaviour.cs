@@ -136,7 +136,7 @@ namespace MILATOR.Wordwall.Core.Behaviours.Input.Wheel
                     // before zooming out, so the selection stays zoomed for about 6 s in total.
                     Game.ObscureAllExcept(highlightedTile);
 
-                    var tm = new ThreadManager(3000, 1, Toolbox.Threading.ThreadProtectionEnum.Suspend);
+                    var tm = new ThreadManager(3000, 1, Toolbox.Threading.ThreadProtectionEnum.Page);
                     tm.Execute += (s2, e2) =>
                     {
                         foreach (var t in Game.ViewModel.Tiles)

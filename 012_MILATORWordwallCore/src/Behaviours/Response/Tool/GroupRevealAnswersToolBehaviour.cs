@@ -41,7 +41,7 @@ namespace MILATOR.Wordwall.Core.Behaviours.Response.Tool
                 Game.InvokeGameEventDisplayProgress(Resources.GamePollStopped, DisplayProgressEnum.HighPriorityPermanent);
                 tracker.IsInProgress = false;
 
-                Game.InvokeWebgameCommandGameStatus(GameStatusEnum.Stop, null);
+                Game.InvokeWebgameCommandGameStatus(GameStatusEnum.Stopped, null);
             }
 
             foreach (GroupListSortTileData tile in Game.ViewModel.Tiles)

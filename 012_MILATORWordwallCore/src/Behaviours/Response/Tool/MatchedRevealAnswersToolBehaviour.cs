@@ -43,7 +43,7 @@ namespace MILATOR.Wordwall.Core.Behaviours.Response.Tool
                 Game.InvokeGameEventDisplayProgress(Resources.GamePollStopped, DisplayProgressEnum.HighPriorityPermanent);
                 tracker.IsInProgress = false;
 
-                Game.InvokeWebgameCommandGameStatus(GameStatusEnum.Stop, null);
+                Game.InvokeWebgameCommandGameStatus(GameStatusEnum.Stopped, null);
             }
 
             // Every tile is given this same value, Count - 1, in ranking mode.

@@ -4,7 +4,6 @@ using MILATOR.Wordwall.Core.Behaviours.Log;
 using MILATOR.Wordwall.Core.Games;
 using MILATOR.Wordwall.Core.ObjectDatas.Tile;
 using MILATOR.Wordwall.Core.ObjectPanel;
-using MILATOR.Wordwall.Core.ObjectPanels;
 using MILATOR.Wordwall.Core.Threading;
 using MILATOR.Wordwall.Core.View;
 using MILATOR.Wordwall.Toolbox.Threading;
@@ -30,7 +29,7 @@ namespace MILATOR.Wordwall.Core.Behaviours.SharedObjects.Feed
 
             // Removal and re-layout run through a one-shot ThreadManager, not inline in the
             // destroy callback.
-            var manager = new ThreadManager(1000, 1, ThreadProtectionEnum.None);
+            var manager = new ThreadManager(1000, 1, ThreadProtectionEnum.Page);
 
             manager.Execute +=
                 (s, e) =>

@@ -1,15 +1,10 @@
 using MILATOR.Wordwall.Core.Behaviours;
-using MILATOR.Wordwall.Core.Behaviours.Render;
 using MILATOR.Wordwall.Core.Behaviours.SharedObjects.Boolean;
 using MILATOR.Wordwall.Core.ContentDatas;
 using MILATOR.Wordwall.Core.Games;
-using MILATOR.Wordwall.Core.GameState;
 using MILATOR.Wordwall.Core.ObjectDatas;
 using MILATOR.Wordwall.Core.ObjectDatas.Tile;
-using MILATOR.Wordwall.Core.ObjectPanels;
-using MILATOR.Wordwall.Core.Render;
 using MILATOR.Wordwall.Core.View;
-using MILATOR.Wordwall.Core.Views.Render;
 using MILATOR.Wordwall.Localization;
 
 namespace MILATOR.Wordwall.Core.Behaviours.SharedObjects.Sketch

@@ -37,7 +37,7 @@ namespace MILATOR.Wordwall.Core.Behaviours.SharedObjects.WordFinder
             if (valid)
             {
                 // Clears the glyph once after 1000 ms, on another thread.
-                var threadManager = new ThreadManager(1000, 1, ThreadProtectionEnum.NotProtected);
+                var threadManager = new ThreadManager(1000, 1, ThreadProtectionEnum.Page);
                 threadManager.Execute += new ThreadEventHandler((s, e) =>
                 {
                     tile.PrimaryGlyph = GlyphEnum.Collapsed;

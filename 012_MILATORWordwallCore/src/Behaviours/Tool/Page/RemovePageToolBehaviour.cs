@@ -1,4 +1,3 @@
-using MILATOR.Wordwall.Toolbox.Diagnostics;
 using MILATOR.Wordwall.Core.Games;
 using MILATOR.Wordwall.Core.Menu;
 using MILATOR.Wordwall.Localization;

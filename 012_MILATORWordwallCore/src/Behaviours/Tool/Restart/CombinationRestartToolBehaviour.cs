@@ -1,5 +1,4 @@
 using MILATOR.Wordwall.Core.Behaviours.Helpers;
-using MILATOR.Wordwall.Core.Common.Enumerations;
 using MILATOR.Wordwall.Core.ObjectDatas;
 using MILATOR.Wordwall.Core.Sound;
 using MILATOR.Wordwall.Core.View;

@@ -1,13 +1,11 @@
 using MILATOR.Response.Core;
 using MILATOR.Response.Wordpad.Interface;
-using MILATOR.Response.Wordpad.Request;
 using MILATOR.Webgames.Shared;
 using MILATOR.Wordwall.Core.Behaviours.Tool;
 using MILATOR.Wordwall.Core.Behaviours.Helpers;
 using MILATOR.Wordwall.Core.Behaviours.SharedObjects.Response;
 using MILATOR.Wordwall.Core.Behaviours.SharedObjects.Response.Poll;
 using MILATOR.Wordwall.Core.Behaviours.SharedObjects.Response.Trackers;
-using MILATOR.Wordwall.Core.Chip;
 using MILATOR.Wordwall.Core.Games;
 using MILATOR.Wordwall.Core.ObjectDatas;
 using MILATOR.Wordwall.Core.ObjectDatas.Place;
@@ -43,7 +41,7 @@ namespace MILATOR.Wordwall.Core.Behaviours.Tool.RevealAnswers
                 Resources.GamePollStopped, 
                 DisplayProgressEnum.HighPriorityPermanent);
 
-            Game.InvokeWebgameCommandGameStatus(GameStatusEnum.Reveal);
+            Game.InvokeWebgameCommandGameStatus(GameStatusEnum.Stopped);
 
             // Update tile properties
             LabelPlaceData area = (LabelPlaceData) Game.ViewModel.Places.Find(p => ((LabelPlaceData) p).Type == LabelPlaceEnum.MainArea);

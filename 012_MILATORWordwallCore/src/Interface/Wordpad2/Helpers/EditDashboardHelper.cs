@@ -1,6 +1,5 @@
 using System;
 using MILATOR.Response.Wordpad.Interface;
-using MILATOR.Wordwall.Core.Games.Helpers;
 using MILATOR.Wordwall.Core.Interface.Wordpad2.Units;
 
 namespace MILATOR.Wordwall.Core.Interface.Wordpad2.Helpers

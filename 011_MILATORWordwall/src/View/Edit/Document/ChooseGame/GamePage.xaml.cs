@@ -142,7 +142,7 @@ namespace MILATOR.Wordwall.View.Edit.Document.ChooseGame
 				// gives the checked state time to show; it is cleared once GameManager.Start
 				// returns.
 				PlayButton.IsChecked = true;
-				ThreadManager tm = new ThreadManager(ThreadEnum.Display,250,1);
+				ThreadManager tm = new ThreadManager(ThreadEnum.DispatchToMain,250,1);
 				tm.Execute += (s2,e2) =>
 				{
 					Preview.Stop();
@@ -623,7 +623,7 @@ namespace MILATOR.Wordwall.View.Edit.Document.ChooseGame
 		void UpdateDemoWithDelay()
 		{
 			ThreadManager demoThread = 
-				new ThreadManager(ThreadEnum.Display,250,1)
+				new ThreadManager(ThreadEnum.DispatchToMain,250,1)
 				{
 					Execute = delegate(object sender, ThreadEventArgs e)
 					{
@@ -669,7 +669,7 @@ namespace MILATOR.Wordwall.View.Edit.Document.ChooseGame
 				// hints, tick index 7 shows hint 7 % 3 = 1. The list is read on each tick, so a
 				// later selection's hints replace it.
 				ThreadManager threadManager = 
-					new ThreadManager(ThreadEnum.Display,3000,int.MaxValue)
+					new ThreadManager(ThreadEnum.DispatchToMain,3000,int.MaxValue)
 					{
 						Execute = delegate(object sender, ThreadEventArgs e)
 						{

@@ -267,7 +267,7 @@ namespace MILATOR.Wordwall.View.Edit.Document.ChooseGame
             {
                 // The demo players are created on a separate managed thread instead of on the UI
                 // thread.
-                ThreadManager threadDemoPlayer = new ThreadManager(ThreadEnum.Other, 500, 1, MILATOR.Wordwall.Toolbox.Threading.ThreadProtectionEnum.None);
+                ThreadManager threadDemoPlayer = new ThreadManager(ThreadEnum.SingleWorker, 500, 1, MILATOR.Wordwall.Toolbox.Threading.ThreadProtectionEnum.Page);
                 threadDemoPlayer.Execute = delegate
                 {
                     temporaryGame.CreateWordpadDemoPlayers();
@@ -277,7 +277,7 @@ namespace MILATOR.Wordwall.View.Edit.Document.ChooseGame
 
             if (temporaryGame.PlayerMode == PlayerModeEnum.Webgame)
             {
-                ThreadManager threadDemoPlayer = new ThreadManager(ThreadEnum.Other, 500, 1, MILATOR.Wordwall.Toolbox.Threading.ThreadProtectionEnum.None);
+                ThreadManager threadDemoPlayer = new ThreadManager(ThreadEnum.SingleWorker, 500, 1, MILATOR.Wordwall.Toolbox.Threading.ThreadProtectionEnum.Page);
                 threadDemoPlayer.Execute = delegate
                 {
                     temporaryGame.CreateWebgameDemoPlayers();

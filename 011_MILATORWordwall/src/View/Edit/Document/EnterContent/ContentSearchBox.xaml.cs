@@ -105,7 +105,7 @@ namespace MILATOR.Wordwall.View.Edit.Document.EnterContent
 			// A new search aborts the running worker first, so an older search cannot finish later
 			// and replace the newer results.
 			if (this.IsInProgress) {
-				WordwallApp.AbortWorkers(ThreadProtectionEnum.NormalJobs);
+				WordwallApp.AbortWorkers(ThreadProtectionEnum.Page);
 				this.IsInProgress = false;
 			}
 			// Text and size are copied into fields so the worker thread never reads WPF controls.
@@ -113,7 +113,7 @@ namespace MILATOR.Wordwall.View.Edit.Document.EnterContent
 			// them.
 			searchText = SearchBox.Text;
 			searchSize = (MILATOR.Wordwall.Application.YQL.ImageSizeEnum) SearchSizes.SelectedIndex;
-			ThreadManager tm = new ThreadManager(ThreadEnum.NormalConcurrencyOne, 0, 1, ThreadProtectionEnum.NormalJobs);
+			ThreadManager tm = new ThreadManager(ThreadEnum.SingleWorker, 0, 1, ThreadProtectionEnum.Page);
 			this.IsInProgress = true;
 
 			tm.Execute = delegate(Object s2, ThreadEventArgs e2) {
@@ -136,7 +136,7 @@ namespace MILATOR.Wordwall.View.Edit.Document.EnterContent
 					// The results are filled in by a second job. Clear happens before the adds, so
 					// the tag line and visibility update on every change and end on the final
 					// count.
-					ThreadManager tm2 = new ThreadManager(ThreadEnum.NormalConcurrencyMany, 0, 1, ThreadProtectionEnum.NormalJobs);
+					ThreadManager tm2 = new ThreadManager(ThreadEnum.DispatchToMain, 0, 1, ThreadProtectionEnum.Page);
 					tm2.Execute = delegate(Object s3, ThreadEventArgs e3) {
 						WordwallApp.SearchResources.Clear();
 						ImageResource ir;

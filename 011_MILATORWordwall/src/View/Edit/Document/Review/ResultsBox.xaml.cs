@@ -66,9 +66,8 @@ namespace MILATOR.Wordwall.View.Edit.Document.Review {
 			if (convertTm != null) convertTm.Stop();
 			// Waits 2000 ms before one run; every further checkbox change within that time stops
 			// this manager and starts the wait again.
-			convertTm = new ThreadManager(ThreadEnum.ThreadPool, 2000, 1, MILATOR.Wordwall.Toolbox.Threading.ThreadProtectionEnum.Running);
-			// Runs on a thread pool thread, so this reaches the review page's graph box from off
-			// the UI thread.
+			convertTm = new ThreadManager(ThreadEnum.DispatchToMain, 2000, 1, MILATOR.Wordwall.Toolbox.Threading.ThreadProtectionEnum.Page);
+			// Runs on the UI thread, since Update rebinds the review page's graph box.
 			convertTm.Execute += (s, e) => DocumentManager.TheDocument.CurrentTab.GetPage<ReviewPage>().ConvertBox.Update();
 			convertTm.Start(System.Threading.ThreadPriority.Normal);
 		}

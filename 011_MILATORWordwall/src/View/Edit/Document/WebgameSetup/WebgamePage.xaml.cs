@@ -49,8 +49,8 @@ namespace MILATOR.Wordwall.View.Edit.Document.WebgameSetup
 
                 // thread play
 
-                ThreadManager threadManager = new ThreadManager(ThreadEnum.Start, 250);
-                // The 250 is passed to ThreadManager along with ThreadEnum.Start; the handler
+                ThreadManager threadManager = new ThreadManager(ThreadEnum.DispatchToMain, 250);
+                // The 250 is passed to ThreadManager along with ThreadEnum.DispatchToMain; the handler
                 // touches PlayButton, so ThreadManager must run it where UI access is allowed.
                 threadManager.Execute += delegate(object s2, ThreadEventArgs e2)
                 {
@@ -120,7 +120,7 @@ namespace MILATOR.Wordwall.View.Edit.Document.WebgameSetup
 
                 // connect thread
 
-                ThreadManager threadManager = new ThreadManager(ThreadEnum.Load);
+                ThreadManager threadManager = new ThreadManager(ThreadEnum.SingleWorker);
                 threadManager.Execute += delegate(object s, ThreadEventArgs e)
                 {
                     WebgameManager.Initialize();

@@ -123,7 +123,7 @@ namespace MILATOR.Wordwall.View.Edit.Document.WordpadSetup
             // thing that stops it.
             if (newStatus == WordpadStatusEnum.Connecting)
             {
-                ThreadManager threadManager = new ThreadManager(ThreadEnum.Occasionally, 200, 100, Wordwall.Toolbox.Threading.ThreadProtectionEnum.None);
+                ThreadManager threadManager = new ThreadManager(ThreadEnum.DispatchToMain, 200, 100, Wordwall.Toolbox.Threading.ThreadProtectionEnum.Page);
                 threadManager.Execute += delegate(object s, ThreadEventArgs e)
                 {
                     if (currentStatus != WordpadStatusEnum.Connecting)

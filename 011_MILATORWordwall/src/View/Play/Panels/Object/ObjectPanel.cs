@@ -652,7 +652,7 @@ namespace MILATOR.Wordwall.View.Play.Panels.Object
             }
 
             // Create a thread to manager this rendering method
-            ThreadManager manager = new ThreadManager(ThreadEnum.UIThreadTaskCallback, millisecondInterval, sequenceTileLists.Count);
+            ThreadManager manager = new ThreadManager(ThreadEnum.DispatchToMain, millisecondInterval, sequenceTileLists.Count);
 
             // Execute each tile using a repetitive timer, must always run on UI thread
             manager.Execute = (object sender, ThreadEventArgs e) =>
@@ -1180,7 +1180,7 @@ namespace MILATOR.Wordwall.View.Play.Panels.Object
             }
             else
             {
-                ThreadManager manager = new ThreadManager(MILATOR.Wordwall.View.Toolbox.Threading.ThreadEnum.UIThreadTaskCallback, 1000, 1);
+                ThreadManager manager = new ThreadManager(MILATOR.Wordwall.View.Toolbox.Threading.ThreadEnum.DispatchToMain, 1000, 1);
 
                 manager.Execute = (object s, ThreadEventArgs e) =>
                 {

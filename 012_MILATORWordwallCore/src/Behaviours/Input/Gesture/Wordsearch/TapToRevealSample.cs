@@ -1,6 +1,5 @@
 using System;
 using MILATOR.Wordwall.Core.ObjectDatas.Object.Interfaces;
-using MILATOR.Wordwall.Core.ObjectDatas.Panel;
 using MILATOR.Wordwall.Core.ObjectDatas.Tile;
 using MILATOR.Wordwall.Core.ObjectDatas.Tile.Enumerations;
 using MILATOR.Wordwall.Core.Threading;

@@ -1,12 +1,10 @@
 using MILATOR.Wordwall.Core.Behaviours.Input;
-using MILATOR.Wordwall.Core.Behaviours.Response.Shared.SpinTileData;
 using MILATOR.Wordwall.Core.Behaviours.SharedObjects.Response;
 using MILATOR.Wordwall.Core.Behaviours.SharedObjects.Response.Poll;
 using MILATOR.Wordwall.Core.ObjectDatas.Object.Interfaces;
 using MILATOR.Wordwall.Core.ObjectDatas.Tile;
 using MILATOR.Wordwall.Core.ObjectDatas.Tile.Enumerations;
 using MILATOR.Wordwall.Core.ObjectDatas.Tile.Interfaces;
-using MILATOR.Wordwall.Core.Toolbox;
 using MILATOR.Wordwall.Localization;
 using MILATOR.Wordwall.Core.Behaviours.Helpers;
 using MILATOR.Wordwall.Core.Games;

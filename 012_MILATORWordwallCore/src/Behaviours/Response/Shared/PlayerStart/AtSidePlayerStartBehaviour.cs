@@ -1,7 +1,6 @@
 using MILATOR.Response.Core;
 using MILATOR.Response.Webgame.Game;
 using MILATOR.Response.Wordpad.Game;
-using MILATOR.Wordwall.Core.Behaviours.Response.Shared.SpiderStartOfRound;
 
 namespace MILATOR.Wordwall.Core.Behaviours.Response.Shared.PlayerStart
 {

@@ -1,6 +1,5 @@
 using MILATOR.Response.Core;
 using MILATOR.Wordwall.Core.Behaviours.Helpers;
-using MILATOR.Wordwall.Core.Behaviours.Response.Shared.SpiderStartOfRound;
 using MILATOR.Wordwall.Core.Games;
 using MILATOR.Wordwall.Core.ObjectDatas;
 using MILATOR.Wordwall.Core.Sound;

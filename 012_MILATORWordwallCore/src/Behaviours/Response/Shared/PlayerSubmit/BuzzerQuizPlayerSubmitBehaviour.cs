@@ -77,7 +77,7 @@ namespace MILATOR.Wordwall.Core.Behaviours.Response.Shared.PlayerSubmit
                     buzzTracker.TrackBuzz(tileData, true);
 
                     Game.ZoomToObject(tileData, null);
-                    Game.InvokeWebgameCommandGameStatus(GameStatusEnum.Done, player);
+                    Game.InvokeWebgameCommandGameStatus(GameStatusEnum.BuzzFirst, player);
                     Game.InvokeGameEventDisplayProgress(string.Format(Resources.WebgameInstructionWhoBuzzFirst, PlayerHelper.GetFullName(player)), DisplayProgressEnum.HighPriorityTemporary);
                     results.SetSelection(player, tileData);
                     // Moving to SumResults makes IsPollingInProgress false, which closes polling
@@ -94,11 +94,11 @@ namespace MILATOR.Wordwall.Core.Behaviours.Response.Shared.PlayerSubmit
                         buzzTracker.TrackBuzz(tileData, false);
                     }
                     Game.InvokeChipEventAnimate(player, ChipAnimateEnum.Penalty);
-                    Game.InvokeWebgameCommandGameStatus(isCorrect ? GameStatusEnum.Correct : GameStatusEnum.Incorrect, player);
+                    Game.InvokeWebgameCommandGameStatus(isCorrect ? GameStatusEnum.BuzzLate : GameStatusEnum.BuzzWrong, player);
 
                     // Two ticks one second apart; the chip moves off on the first tick, after the
                     // penalty animation has started.
-                    var threadManager = new ThreadManager(1000, 2, Toolbox.Threading.ThreadProtectionEnum.Free);
+                    var threadManager = new ThreadManager(1000, 2, Toolbox.Threading.ThreadProtectionEnum.Page);
                     threadManager.Execute += (s, e) => { if (e.Index == 0) { Game.InvokeChipEventMoveOff(player); } };
                     threadManager.Start();
                 }

@@ -1,15 +1,12 @@
 using MILATOR.Response.Core;
-using MILATOR.Wordwall.Core.Behaviours.Communication.Common;
 using MILATOR.Wordwall.Core.Behaviours.Helpers;
 using MILATOR.Wordwall.Core.Behaviours.Log.SubmitInterfaces;
 using MILATOR.Wordwall.Core.Behaviours.SharedObjects;
 using MILATOR.Wordwall.Core.Behaviours.SharedObjects.Response;
 using MILATOR.Wordwall.Core.Behaviours.SharedObjects.Response.Poll;
 using MILATOR.Wordwall.Core.Behaviours.SharedObjects.Response.Trackers;
-using MILATOR.Wordwall.Core.Behaviours.Wordwall;
 using MILATOR.Wordwall.Core.Games;
 using MILATOR.Wordwall.Core.ObjectDatas;
-using MILATOR.Wordwall.Core.ObjectDatas.Character;
 using MILATOR.Wordwall.Core.ObjectDatas.Image;
 using MILATOR.Wordwall.Core.ObjectDatas.Object.Interfaces;
 using MILATOR.Wordwall.Core.ObjectDatas.Tile;

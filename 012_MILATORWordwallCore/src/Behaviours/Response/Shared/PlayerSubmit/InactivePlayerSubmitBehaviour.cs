@@ -1,25 +1,11 @@
 using MILATOR.Response.Wordpad.Game;
-using MILATOR.Wordwall.Core.Behaviours.Agent;
-using MILATOR.Wordwall.Core.Behaviours.Property;
 using MILATOR.Wordwall.Core.Games;
-using MILATOR.Wordwall.Core.Gaming.Response.Wordpad.Pin;
 using MILATOR.Wordwall.Core.View;
 using MILATOR.Wordwall.Core.Interface.Wordpad2;
-using MILATOR.Wordwall.Core.LayoutDatas;
-using MILATOR.Wordwall.Core.Settings;
-using MILATOR.Wordwall.Core.ViewModelData;
-using MILATOR.Wordwall.Response.Wordpad.MobileCommands;
-using MILATOR.Wordwall.Response.Wordpad.Settings;
-using MILATOR.Wordwall.Response.Webgame.Summarising;
-using MILATOR.Response.Webgame.Status;
-using MobileStatusEnum = MILATOR.Response.Webgame.Status.StatusEnum;
 using MILATOR.Webgames.Shared;
 using MILATOR.Response.Webgame;
 using System.Collections.Generic;
 using MILATOR.Response.Webgame.Interface.Sketch;
-using MILATOR.Wordwall.Core.Games.Webgame;
-using MILATOR.Wordwall.Core.ObjectDatas.Pin;
-using MILATOR.Wordwall.Core.Gaming.Response.Common;
 
 namespace MILATOR.Wordwall.Core.Behaviours.Response.Shared.PlayerSubmit
 {

@@ -91,9 +91,9 @@ namespace MILATOR.Wordwall.Core.Behaviours.Response.Shared.PlayerSubmit
                 {
                     if (wasHighScoreTransferred)
                     {
-                        Game.InvokeWebgameCommandGameStatus(GameStatusEnum.HighScoreAcquired, player);
+                        Game.InvokeWebgameCommandGameStatus(GameStatusEnum.InTheLead, player);
                         if (priorLead != null)
-                            Game.InvokeWebgameCommandGameStatus(GameStatusEnum.HighScoreLost, (WebgamePlayer)priorLead);
+                            Game.InvokeWebgameCommandGameStatus(GameStatusEnum.LostTheLead, (WebgamePlayer)priorLead);
                     }
                     isNewHighScorer = true;
                     Game.InvokeGameEventDisplayProgress(string.Format(Resources.GamePlayerInTheLead, PlayerHelper.GetFullName(player), results.HighScore), DisplayProgressEnum.HighPriorityPermanent);
@@ -127,7 +127,7 @@ namespace MILATOR.Wordwall.Core.Behaviours.Response.Shared.PlayerSubmit
                 {
                     results.SetGameOver(player, true);
                     results.GameOverCount++;
-                    Game.InvokeWebgameCommandGameStatus(GameStatusEnum.GameOver, player);
+                    Game.InvokeWebgameCommandGameStatus(GameStatusEnum.Success, player);
                     Game.InvokeChipEventMoveOff(player);
                 }
             }

@@ -4,11 +4,9 @@ using MILATOR.Wordwall.Core.Games;
 using MILATOR.Wordwall.Core.ObjectDatas.Tile;
 using MILATOR.Wordwall.Core.Behaviours.SharedObjects.Response;
 using MILATOR.Wordwall.Core.Behaviours.SharedObjects.Response.Poll;
-using MILATOR.Wordwall.Response.Webgame.Behaviours;
 using System.Collections.Generic;
 using MILATOR.Response.Webgame.Game;
 using MILATOR.Wordwall.Core.ObjectDatas;
-using MILATOR.Wordwall.Core.Behaviours.Response.Shared.GameStateTransition;
 using MILATOR.Wordwall.Core.Behaviours.Helpers;
 
 namespace MILATOR.Wordwall.Core.Behaviours.Response.Shared.PlayerSubmit

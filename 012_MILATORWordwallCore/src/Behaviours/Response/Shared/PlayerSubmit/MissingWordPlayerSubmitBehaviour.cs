@@ -1,11 +1,9 @@
 using System.Collections.Generic;
 using MILATOR.Response.Wordpad.Game;
-using MILATOR.Wordwall.Core.Behaviours.EnterKeys;
 using MILATOR.Wordwall.Core.Behaviours.Helpers;
 using MILATOR.Wordwall.Core.Behaviours.Log.SubmitInterfaces;
 using MILATOR.Wordwall.Core.Behaviours.SharedObjects.Response;
 using MILATOR.Wordwall.Core.Behaviours.SharedObjects.Response.Poll;
-using MILATOR.Wordwall.Core.ConversionDatas;
 using MILATOR.Wordwall.Core.ObjectDatas.Tile;
 using MILATOR.Wordwall.Core.View;
 using MILATOR.Wordwall.Localization;

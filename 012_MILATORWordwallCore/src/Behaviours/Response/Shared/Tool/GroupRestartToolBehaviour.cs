@@ -69,7 +69,7 @@ namespace MILATOR.Wordwall.Core.Behaviours.Response.Shared.Tool
 
         private void RestartWebgames()
         {
-            Game.InvokeWebgameCommandGameStatus(GameStatusEnum.Restart, null);
+            Game.InvokeWebgameCommandGameStatus(GameStatusEnum.RestartAll, null);
 
             foreach (var webgamePlayer in Game.Register.WebgamePlayers)
             {

@@ -19,7 +19,7 @@ namespace MILATOR.Wordwall.Core.Behaviours.Response.Shared.Tool
 
             Game.InvokeGameEventDisplayProgress(Resources.GamePollStopped, DisplayProgressEnum.HighPriorityPermanent);
             Game.InvokeObjectEventSound(SoundEnum.GameReveal);
-            Game.InvokeWebgameCommandGameStatus(GameStatusEnum.Reveal);
+            Game.InvokeWebgameCommandGameStatus(GameStatusEnum.Stopped);
             Game.ShowTileBacks(PlaySoundEnum.Silent);
         }
 

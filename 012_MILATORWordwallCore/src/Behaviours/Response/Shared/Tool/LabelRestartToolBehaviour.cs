@@ -74,7 +74,7 @@ namespace MILATOR.Wordwall.Core.Behaviours.Response.Shared.Tool
 
         private void RestartWebgames()
         {
-            Game.InvokeWebgameCommandGameStatus(GameStatusEnum.Polling, null);
+            Game.InvokeWebgameCommandGameStatus(GameStatusEnum.RestartAll, null);
             foreach (WebgamePlayer player in Game.Register.WebgamePlayers)
             {
                 // Only players that have started have chips on the board to move back.

@@ -78,7 +78,7 @@ namespace MILATOR.Wordwall.Core.Behaviours.Response.Shared.Tool
         private void RestartWebgames()
         {
             // Sent to every device (null player) before chips return to the start.
-            Game.InvokeWebgameCommandGameStatus(GameStatusEnum.Restart, null);
+            Game.InvokeWebgameCommandGameStatus(GameStatusEnum.RestartAll, null);
 
             foreach (var webgamePlayer in Game.Register.WebgamePlayers)
             {

@@ -51,7 +51,7 @@ namespace MILATOR.Wordwall.Core.Behaviours.Response.Shared.Tool
 
         private void RestartWebgames()
         {
-            Game.InvokeWebgameCommandGameStatus(GameStatusEnum.Idle, null);
+            Game.InvokeWebgameCommandGameStatus(GameStatusEnum.RestartAll, null);
             foreach (WebgamePlayer webgamePlayer in Game.Register.WebgamePlayers)
             {
                 if (webgamePlayer.IsStarted)

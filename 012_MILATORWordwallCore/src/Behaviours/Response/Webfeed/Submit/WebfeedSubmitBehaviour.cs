@@ -33,7 +33,7 @@ namespace MILATOR.Wordwall.Core.Behaviours.Response.Webfeed.Submit
             this.log = log;
             // The thread manager is held only by this local; its Execute handler keeps calling
             // Tick at the configured gap.
-            ThreadManager thread = new ThreadManager(minimumSubmissionGapInMillis, Int32.MaxValue, ThreadProtectionEnum.Minimum);
+            ThreadManager thread = new ThreadManager(minimumSubmissionGapInMillis, Int32.MaxValue, ThreadProtectionEnum.Page);
             thread.Execute += (s, e) => this.Tick();
             thread.Start();
         }

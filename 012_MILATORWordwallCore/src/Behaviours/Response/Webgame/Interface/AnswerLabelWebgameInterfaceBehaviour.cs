@@ -1,6 +1,5 @@
 using MILATOR.Response.Webgame.Game;
 using MILATOR.Response.Webgame.Interface;
-using MILATOR.Wordwall.Core.ConversionDatas;
 using MILATOR.Wordwall.Core.ContentDatas;
 using MILATOR.Wordwall.Core.Games;
 using MILATOR.Wordwall.Core.ObjectDatas.Tile;

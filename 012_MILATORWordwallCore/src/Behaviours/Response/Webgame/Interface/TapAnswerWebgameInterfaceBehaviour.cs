@@ -1,9 +1,7 @@
 using MILATOR.Response.Webgame.Interface;
 using MILATOR.Wordwall.Core.Behaviours;
-using MILATOR.Wordwall.Core.Behaviours.Interface;
 using MILATOR.Wordwall.Core.GameOptions;
 using MILATOR.Wordwall.Core.View;
-using MILATOR.Wordwall.Core.Views.Interface;
 using System.Collections.Generic;
 using MILATOR.Wordwall.Toolbox.Xml;
 

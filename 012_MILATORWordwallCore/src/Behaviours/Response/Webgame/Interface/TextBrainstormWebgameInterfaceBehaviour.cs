@@ -1,6 +1,5 @@
 using MILATOR.Response.Webgame.Interface;
 using MILATOR.Wordwall.Core.Behaviours;
-using MILATOR.Wordwall.Core.Views.Interface;
 using MILATOR.Wordwall.Core.GameOptions;
 using MILATOR.Wordwall.Core.View;
 using System.Collections.Generic;

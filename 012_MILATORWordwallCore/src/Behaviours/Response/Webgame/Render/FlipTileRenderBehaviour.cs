@@ -1,5 +1,4 @@
 using MILATOR.Wordwall.Core.Behaviours;
-using MILATOR.Wordwall.Core.Views.Render;
 using MILATOR.Wordwall.Core.View;
 
 namespace MILATOR.Wordwall.Core.Behaviours.Response.Webgame.Render

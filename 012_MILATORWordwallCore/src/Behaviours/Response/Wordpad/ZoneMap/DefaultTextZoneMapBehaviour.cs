@@ -1,4 +1,3 @@
-using MILATOR.Wordwall.Core.Behaviours.Property;
 using MILATOR.Wordwall.Core.Properties;
 using MILATOR.Wordwall.Core.View;
 using MILATOR.Wordvote.View.Child;

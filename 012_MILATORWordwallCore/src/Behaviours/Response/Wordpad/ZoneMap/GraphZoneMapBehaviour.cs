@@ -1,8 +1,6 @@
-using MILATOR.Wordwall.Core.Behaviours.Property;
 #if( GAME_VARIANT_INSTANT )
 using MILATOR.Wordwall.Core.Behaviours.Response.Shared.ZoneMap;
 #else
-using MILATOR.Wordwall.Core.Behaviours.State;
 #endif
 using MILATOR.Wordwall.Core.ObjectDatas.Label;
 using MILATOR.Wordwall.Core.ObjectDatas.Tile;
@@ -10,7 +8,6 @@ using MILATOR.Wordwall.Core.Properties;
 using MILATOR.Wordwall.Core.View;
 using MILATOR.Wordwall.Toolbox.Xml;
 using MILATOR.Wordwall.Core.Interface.Wordpad2.Pages.Poll;
-using MILATOR.Wordwall.Response.Wordpad.Settings;
 using MILATOR.Wordwall.Core.Games;
 
 namespace MILATOR.Wordwall.Core.Behaviours.Response.Wordpad.ZoneMap

@@ -1,8 +1,6 @@
-using MILATOR.Wordwall.Core.Behaviours.Property;
 #if( GAME_VARIANT_INSTANT )
 using MILATOR.Wordwall.Core.Behaviours.Response.Shared.ZoneMap;
 #else
-using MILATOR.Wordwall.Core.Behaviours.State;
 #endif
 using MILATOR.Wordwall.Core.Interface.Wordpad2.Pages.Group;
 using MILATOR.Wordwall.Core.ObjectDatas.Tile;

@@ -1,9 +1,7 @@
 #if( GAME_VARIANT_INSTANT )
 using MILATOR.Wordwall.Core.Behaviours.Response.Shared.ZoneMap;
 #else
-using MILATOR.Wordwall.Core.Behaviours.State;
 #endif
-using MILATOR.Wordwall.Core.Behaviours.Property;
 using MILATOR.Wordwall.Core.ObjectDatas.Tile;
 using MILATOR.Response.Wordpad.Game;
 using MILATOR.Wordwall.Core.Properties;

@@ -1,4 +1,3 @@
-using MILATOR.Wordwall.Core.Behaviours.Property;
 using MILATOR.Wordwall.Core.ContentDatas;
 using MILATOR.Wordwall.Core.Interface.Wordpad2.Pages.Opinion;
 using MILATOR.Wordwall.Core.ObjectDatas.Tile;

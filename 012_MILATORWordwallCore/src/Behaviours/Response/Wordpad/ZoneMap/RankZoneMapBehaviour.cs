@@ -1,4 +1,3 @@
-using MILATOR.Wordwall.Core.Behaviours.Property;
 using MILATOR.Wordwall.Core.Interface.Wordpad2.Pages.Rank;
 using MILATOR.Wordwall.Core.ObjectDatas.Tile;
 using MILATOR.Wordwall.Core.Properties;

@@ -1,7 +1,6 @@
 using MILATOR.Wordwall.Core.ObjectDatas;
 using MILATOR.Wordwall.Core.ObjectDatas.Place;
 using MILATOR.Wordwall.Core.View;
-using MILATOR.Wordwall.Toolbox.Data;
 
 namespace MILATOR.Wordwall.Core.Behaviours.Build
 {

@@ -1,6 +1,5 @@
 using System;
 using MILATOR.Wordwall.Core.ObjectDatas;
-using MILATOR.Wordwall.Core.ObjectDatas.Player;
 using MILATOR.Wordwall.Core.View;
 
 namespace MILATOR.Wordwall.Core.Behaviours.Zoom

@@ -18,7 +18,7 @@ namespace MILATOR.Wordwall.Core.ObjectDatas.Tile
             Position = startingPosition;
             PrimaryImage = item.Image;
             FaceShown = frontOrBack;
-            Rank = item.Text1.ConvertNormerexXmlToFloat();
+            Rank = item.Text1.ConvertWordwallXmlToFloat();
             if (showValues)
                 PrimaryBottomText = item.Text1.StripTags();
         }

@@ -11,10 +11,7 @@ using MILATOR.Wordwall.Core.ObjectDatas.Tile.Interfaces;
 using MILATOR.Wordwall.Core.Sound;
 using MILATOR.Wordwall.Core.Threading;
 using MILATOR.Wordwall.Core.View;
-using MILATOR.Wordwall.Toolbox.Data;
-using MILATOR.Wordwall.Toolbox.Extensions.Linq;
 using MILATOR.Wordwall.Toolbox.Threading;
-using MILATOR.Wordwall.Toolbox.View;
 
 namespace MILATOR.Wordwall.Core.Behaviours.Tool.RevealAnswers
 {

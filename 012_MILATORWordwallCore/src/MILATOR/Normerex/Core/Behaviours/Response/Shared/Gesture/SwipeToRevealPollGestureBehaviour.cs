@@ -2,8 +2,6 @@ using MILATOR.Wordwall.Core.Behaviours.Input;
 using MILATOR.Wordwall.Core.Behaviours.SharedObjects.Response.Poll;
 using MILATOR.Wordwall.Core.Behaviours.Helpers;
 using MILATOR.Wordwall.Core.Games;
-using MILATOR.Wordwall.Core.Graph;
-using MILATOR.Wordwall.Core.Library;
 using MILATOR.Wordwall.Core.ObjectDatas;
 using MILATOR.Wordwall.Core.ObjectDatas.Tile;
 using MILATOR.Wordwall.Core.Sound;
@@ -56,7 +54,7 @@ namespace MILATOR.Wordwall.Core.Behaviours.Response.Shared.Gesture
 			if (isPollingInProgress)
 			{
 				Game.InvokeGameEventDisplayProgress(Resources.GamePollStopped, DisplayProgressEnum.HighPriorityPermanent);
-				Game.InvokeWebgameCommandGameStatus(GameStatusEnum.StopPolling);
+				Game.InvokeWebgameCommandGameStatus(GameStatusEnum.Stopped);
 			}
 
 			// The adorner is removed even on the early return below.

@@ -1,6 +1,5 @@
 using MILATOR.Response.Webgame.Game;
 using MILATOR.Response.Wordpad.Game;
-using MILATOR.Wordwall.Core.Behaviours.Input.Keyboard.Navigation;
 using MILATOR.Wordwall.Core.Games;
 
 namespace MILATOR.Wordwall.Core.Behaviours.Response.Shared.PlayerSubmit

@@ -1,5 +1,4 @@
 using MILATOR.Response.Wordpad.Game;
-using MILATOR.Wordwall.Core.Behaviours.Response.Registration;
 using MILATOR.Wordwall.Core.Games;
 using MILATOR.Webgames.Shared;
 using MILATOR.Response.Core;

@@ -36,7 +36,7 @@ namespace MILATOR.Wordwall.Core.Behaviours.Response.Shared.Tool
 			{
 				Game.InvokeGameEventDisplayProgress(Resources.GamePollStopped, DisplayProgressEnum.HighPriorityPermanent);
 				Game.InvokeObjectEventSound(SoundEnum.GameReveal, null);
-				Game.InvokeWebgameCommandGameStatus(GameStatusEnum.StopPolling);
+				Game.InvokeWebgameCommandGameStatus(GameStatusEnum.Stopped);
 			}
 
 			status.PollStatus = PollEnum.SumResults;
