@@ -113,6 +113,38 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
+        ///   Looks up a localized string similar to {0} comment.
+        /// </summary>
+        public static string CommunityResourceComments
+        {
+            get { return ResourceManager.GetString("CommunityResourceComments", resourceCulture); }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Resource flag.
+        /// </summary>
+        public static string CommunityResourceFlag
+        {
+            get { return ResourceManager.GetString("CommunityResourceFlag", resourceCulture); }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to {0} like.
+        /// </summary>
+        public static string CommunityResourceLikeCount
+        {
+            get { return ResourceManager.GetString("CommunityResourceLikeCount", resourceCulture); }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Resource remove.
+        /// </summary>
+        public static string CommunityResourceRemove
+        {
+            get { return ResourceManager.GetString("CommunityResourceRemove", resourceCulture); }
+        }
+
+        /// <summary>
         ///   Looks up a localized string similar to Resources old format.
         /// </summary>
         public static string CommunityResourcesOldFormat
@@ -1217,6 +1249,14 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
+        ///   Looks up a localized string similar to Swipe to switch.
+        /// </summary>
+        public static string ControlSwipeToSwitch
+        {
+            get { return ResourceManager.GetString("ControlSwipeToSwitch", resourceCulture); }
+        }
+
+        /// <summary>
         ///   Looks up a localized string similar to Tap answer to show letters.
         /// </summary>
         public static string ControlTapAnswerToShowLetters
@@ -1393,7 +1433,39 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Open all files.
+        ///   Looks up a localized string similar to All files.
+        /// </summary>
+        public static string FileImportAllFiles
+        {
+            get { return ResourceManager.GetString("FileImportAllFiles", resourceCulture); }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to {0} could not be imported..
+        /// </summary>
+        public static string FileImportErrorBody
+        {
+            get { return ResourceManager.GetString("FileImportErrorBody", resourceCulture); }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Import problem.
+        /// </summary>
+        public static string FileImportErrorHeading
+        {
+            get { return ResourceManager.GetString("FileImportErrorHeading", resourceCulture); }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Image files.
+        /// </summary>
+        public static string FileImportImageFiles
+        {
+            get { return ResourceManager.GetString("FileImportImageFiles", resourceCulture); }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to All files.
         /// </summary>
         public static string FileOpenAllFiles
         {
@@ -1401,11 +1473,27 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Open csv files.
+        ///   Looks up a localized string similar to CSV files.
         /// </summary>
         public static string FileOpenCsvFiles
         {
             get { return ResourceManager.GetString("FileOpenCsvFiles", resourceCulture); }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Wordwall files.
+        /// </summary>
+        public static string FileOpenWordwallFiles
+        {
+            get { return ResourceManager.GetString("FileOpenWordwallFiles", resourceCulture); }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Recovered activity .
+        /// </summary>
+        public static string FileRecoveryTitle
+        {
+            get { return ResourceManager.GetString("FileRecoveryTitle", resourceCulture); }
         }
 
         /// <summary>
@@ -1433,7 +1521,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Boolean whack correct {0} {1}.
+        ///   Looks up a localized string similar to Correct: {0} is {1}.
         /// </summary>
         public static string GameBooleanWhackCorrect
         {
@@ -1441,7 +1529,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Boolean whack incorrect {0} {1}.
+        ///   Looks up a localized string similar to Wrong: {0} is not {1}.
         /// </summary>
         public static string GameBooleanWhackIncorrect
         {
@@ -1449,7 +1537,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Brainstorm sketches received {0}.
+        ///   Looks up a localized string similar to {0} sketches received.
         /// </summary>
         public static string GameBrainstormSketchesReceived
         {
@@ -1457,11 +1545,35 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Brainstorm texts received {0}.
+        ///   Looks up a localized string similar to {0} answers received.
         /// </summary>
         public static string GameBrainstormTextsReceived
         {
             get { return ResourceManager.GetString("GameBrainstormTextsReceived", resourceCulture); }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Codebreaker style letters.
+        /// </summary>
+        public static string GameCodebreakerStyleLetters
+        {
+            get { return ResourceManager.GetString("GameCodebreakerStyleLetters", resourceCulture); }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Codebreaker style numbers.
+        /// </summary>
+        public static string GameCodebreakerStyleNumbers
+        {
+            get { return ResourceManager.GetString("GameCodebreakerStyleNumbers", resourceCulture); }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Codebreaker style symbols.
+        /// </summary>
+        public static string GameCodebreakerStyleSymbols
+        {
+            get { return ResourceManager.GetString("GameCodebreakerStyleSymbols", resourceCulture); }
         }
 
         /// <summary>
@@ -1481,7 +1593,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Conveyor items remaining {0}.
+        ///   Looks up a localized string similar to {0} items to go.
         /// </summary>
         public static string GameConveyorItemsRemaining
         {
@@ -1489,7 +1601,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Conveyor minimum non zero {0}.
+        ///   Looks up a localized string similar to At least {0} items need a value other than zero..
         /// </summary>
         public static string GameConveyorMinimumNonZero
         {
@@ -1497,7 +1609,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Conveyor need some zeros {0}.
+        ///   Looks up a localized string similar to At least {0}% of the items need a value of zero..
         /// </summary>
         public static string GameConveyorNeedSomeZeros
         {
@@ -1505,7 +1617,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Conveyor player {0}.
+        ///   Looks up a localized string similar to Player {0}.
         /// </summary>
         public static string GameConveyorPlayerLabel
         {
@@ -1537,7 +1649,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Feed submission count {0}.
+        ///   Looks up a localized string similar to {0} submissions.
         /// </summary>
         public static string GameFeedSubmissionCount
         {
@@ -1550,6 +1662,14 @@ namespace MILATOR.Wordwall.Localization
         public static string GameGraphBarGraph
         {
             get { return ResourceManager.GetString("GameGraphBarGraph", resourceCulture); }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to No data yet.
+        /// </summary>
+        public static string GameGraphNoData
+        {
+            get { return ResourceManager.GetString("GameGraphNoData", resourceCulture); }
         }
 
         /// <summary>
@@ -1577,7 +1697,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Guess the word min unique letters {0}.
+        ///   Looks up a localized string similar to Each answer needs at least {0} different letters..
         /// </summary>
         public static string GameGuessTheWordMinUniqueLetters
         {
@@ -1689,7 +1809,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Log answered {0} {1} {2}.
+        ///   Looks up a localized string similar to {0} answered &quot;{1}&quot; with &quot;{2}&quot;.
         /// </summary>
         public static string GameLogAnswered
         {
@@ -1737,7 +1857,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Log lives remaining {0}.
+        ///   Looks up a localized string similar to {0} lives left.
         /// </summary>
         public static string GameLogLivesRemaining
         {
@@ -1753,7 +1873,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Log moves made {0}.
+        ///   Looks up a localized string similar to {0} moves.
         /// </summary>
         public static string GameLogMovesMade
         {
@@ -1793,7 +1913,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Log submitted {0} {1}.
+        ///   Looks up a localized string similar to {0} submitted &quot;{1}&quot;.
         /// </summary>
         public static string GameLogSubmitted
         {
@@ -1961,7 +2081,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Menu score with clock {0} {1}.
+        ///   Looks up a localized string similar to {0} correct in {1}.
         /// </summary>
         public static string GameMenuScoreWithClock
         {
@@ -1977,7 +2097,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Menu solo score {0}.
+        ///   Looks up a localized string similar to Score: {0}.
         /// </summary>
         public static string GameMenuSoloScore
         {
@@ -1993,7 +2113,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Menu versus score {0} {1}.
+        ///   Looks up a localized string similar to {0} : {1}.
         /// </summary>
         public static string GameMenuVersusScore
         {
@@ -2001,7 +2121,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Message players join {0}.
+        ///   Looks up a localized string similar to {0} players have joined.
         /// </summary>
         public static string GameMessagePlayersJoin
         {
@@ -2009,7 +2129,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Message players pick {0}.
+        ///   Looks up a localized string similar to {0} players have picked a name.
         /// </summary>
         public static string GameMessagePlayersPick
         {
@@ -2017,7 +2137,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Message players {0}.
+        ///   Looks up a localized string similar to {0} players have typed a name.
         /// </summary>
         public static string GameMessagePlayersText
         {
@@ -2041,7 +2161,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Player in the lead {0} {1}.
+        ///   Looks up a localized string similar to {0} is in the lead with {1}.
         /// </summary>
         public static string GamePlayerInTheLead
         {
@@ -2065,6 +2185,14 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
+        ///   Looks up a localized string similar to Preview.
+        /// </summary>
+        public static string GamePreview
+        {
+            get { return ResourceManager.GetString("GamePreview", resourceCulture); }
+        }
+
+        /// <summary>
         ///   Looks up a localized string similar to Remove page.
         /// </summary>
         public static string GameRemovePage
@@ -2081,7 +2209,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Seating group {0}.
+        ///   Looks up a localized string similar to Group {0}.
         /// </summary>
         public static string GameSeatingGroup
         {
@@ -2094,6 +2222,14 @@ namespace MILATOR.Wordwall.Localization
         public static string GameSeatingPutIntoGroups
         {
             get { return ResourceManager.GetString("GameSeatingPutIntoGroups", resourceCulture); }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Return to classroom.
+        /// </summary>
+        public static string GameSeatingReturnToClassroom
+        {
+            get { return ResourceManager.GetString("GameSeatingReturnToClassroom", resourceCulture); }
         }
 
         /// <summary>
@@ -2129,7 +2265,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Word finder suggest {0}.
+        ///   Looks up a localized string similar to Suggest {0} words.
         /// </summary>
         public static string GameWordFinderSuggest
         {
@@ -2145,7 +2281,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Wordpad rank {0}.
+        ///   Looks up a localized string similar to You came {0}.
         /// </summary>
         public static string GameWordpadRank
         {
@@ -2193,7 +2329,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Activity issue body suffix.
+        ///   Looks up a localized string similar to Thank you: your report has been sent..
         /// </summary>
         public static string MessageActivityIssueBodySuffix
         {
@@ -2201,7 +2337,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Activity issue.
+        ///   Looks up a localized string similar to Report a problem.
         /// </summary>
         public static string MessageActivityIssueHeading
         {
@@ -2209,7 +2345,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Back to start body.
+        ///   Looks up a localized string similar to Go back to the start? The current content will be lost..
         /// </summary>
         public static string MessageBackToStartBody
         {
@@ -2225,7 +2361,15 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Bad activity.
+        ///   Looks up a localized string similar to This activity could not be opened..
+        /// </summary>
+        public static string MessageBadActivityBodyDefault
+        {
+            get { return ResourceManager.GetString("MessageBadActivityBodyDefault", resourceCulture); }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Activity problem.
         /// </summary>
         public static string MessageBadActivityHeading
         {
@@ -2233,7 +2377,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Bad email.
+        ///   Looks up a localized string similar to Please enter a valid email address..
         /// </summary>
         public static string MessageBadEmail
         {
@@ -2241,7 +2385,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Bad login body.
+        ///   Looks up a localized string similar to The email address or password is not right. Please try again..
         /// </summary>
         public static string MessageBadLoginBody
         {
@@ -2249,7 +2393,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Bad login.
+        ///   Looks up a localized string similar to Log in failed.
         /// </summary>
         public static string MessageBadLoginHeading
         {
@@ -2257,7 +2401,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Blocked body.
+        ///   Looks up a localized string similar to This account has been blocked. Please contact support..
         /// </summary>
         public static string MessageBlockedBody
         {
@@ -2265,7 +2409,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Blocked.
+        ///   Looks up a localized string similar to Account blocked.
         /// </summary>
         public static string MessageBlockedHeading
         {
@@ -2281,7 +2425,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Change locale body.
+        ///   Looks up a localized string similar to The language will change the next time Wordwall starts..
         /// </summary>
         public static string MessageChangeLocaleBody
         {
@@ -2289,7 +2433,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Change locale.
+        ///   Looks up a localized string similar to Change language.
         /// </summary>
         public static string MessageChangeLocaleHeading
         {
@@ -2297,7 +2441,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Clipboard wrong size.
+        ///   Looks up a localized string similar to The clipboard does not fit.
         /// </summary>
         public static string MessageClipboardWrongSizeTitle
         {
@@ -2305,7 +2449,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Community feedback body.
+        ///   Looks up a localized string similar to Thank you for your feedback..
         /// </summary>
         public static string MessageCommunityFeedbackBody
         {
@@ -2313,7 +2457,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Community feedback.
+        ///   Looks up a localized string similar to Feedback.
         /// </summary>
         public static string MessageCommunityFeedbackTitle
         {
@@ -2321,7 +2465,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Connection error body.
+        ///   Looks up a localized string similar to Wordwall could not connect to the internet. Please check your connection..
         /// </summary>
         public static string MessageConnectionErrorBody
         {
@@ -2329,7 +2473,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Connection error.
+        ///   Looks up a localized string similar to Connection problem.
         /// </summary>
         public static string MessageConnectionErrorHeading
         {
@@ -2337,7 +2481,31 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to File error.
+        ///   Looks up a localized string similar to Please choose which items to convert..
+        /// </summary>
+        public static string MessageConversionSelectionRequiredBody
+        {
+            get { return ResourceManager.GetString("MessageConversionSelectionRequiredBody", resourceCulture); }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Choose what to convert.
+        /// </summary>
+        public static string MessageConversionSelectionRequiredHeading
+        {
+            get { return ResourceManager.GetString("MessageConversionSelectionRequiredHeading", resourceCulture); }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to The file could not be opened..
+        /// </summary>
+        public static string MessageFileErrorBody
+        {
+            get { return ResourceManager.GetString("MessageFileErrorBody", resourceCulture); }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to File problem.
         /// </summary>
         public static string MessageFileErrorHeading
         {
@@ -2345,7 +2513,15 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to File licence warning.
+        ///   Looks up a localized string similar to This older Wordwall file could not be opened..
+        /// </summary>
+        public static string MessageFileErrorWwfBody
+        {
+            get { return ResourceManager.GetString("MessageFileErrorWwfBody", resourceCulture); }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to This activity uses templates, games or themes that your licence does not include..
         /// </summary>
         public static string MessageFileLicenceWarning
         {
@@ -2353,7 +2529,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Firmware upgrade {0} {1}.
+        ///   Looks up a localized string similar to Firmware version {0} needs upgrading to version {1}..
         /// </summary>
         public static string MessageFirmwareUpgrade
         {
@@ -2361,7 +2537,23 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Hardware black device warning.
+        ///   Looks up a localized string similar to Report this activity as unsuitable?.
+        /// </summary>
+        public static string MessageFlagBody
+        {
+            get { return ResourceManager.GetString("MessageFlagBody", resourceCulture); }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Report activity.
+        /// </summary>
+        public static string MessageFlagHeading
+        {
+            get { return ResourceManager.GetString("MessageFlagHeading", resourceCulture); }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to This receiver is not supported..
         /// </summary>
         public static string MessageHardwareBlackDeviceWarning
         {
@@ -2369,7 +2561,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Hardware error.
+        ///   Looks up a localized string similar to Receiver problem.
         /// </summary>
         public static string MessageHardwareErrorHeading
         {
@@ -2377,7 +2569,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Hardware error no response body.
+        ///   Looks up a localized string similar to The Wordpad receiver is not answering. Please unplug it and plug it in again..
         /// </summary>
         public static string MessageHardwareErrorNoResponseBody
         {
@@ -2385,7 +2577,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Hardware error overrun body.
+        ///   Looks up a localized string similar to There is too much to send to the Wordpads at once..
         /// </summary>
         public static string MessageHardwareErrorOverrunBody
         {
@@ -2393,7 +2585,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Hardware no device warning.
+        ///   Looks up a localized string similar to No Wordpad receiver is plugged in..
         /// </summary>
         public static string MessageHardwareNoDeviceWarning
         {
@@ -2401,7 +2593,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Key error.
+        ///   Looks up a localized string similar to Licence key problem.
         /// </summary>
         public static string MessageKeyErrorHeading
         {
@@ -2409,7 +2601,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Key validation body.
+        ///   Looks up a localized string similar to Your licence key could not be checked. Please connect to the internet and try again..
         /// </summary>
         public static string MessageKeyValidationBody
         {
@@ -2417,7 +2609,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to No arbitary body.
+        ///   Looks up a localized string similar to Choose at least one item whose order matters..
         /// </summary>
         public static string MessageNoArbitaryBody
         {
@@ -2425,7 +2617,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to No key body.
+        ///   Looks up a localized string similar to No licence key has been found. Please reinstall Wordwall with your key..
         /// </summary>
         public static string MessageNoKeyBody
         {
@@ -2433,7 +2625,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Overwrite body.
+        ///   Looks up a localized string similar to This file already exists. Replace it?.
         /// </summary>
         public static string MessageOverwriteBody
         {
@@ -2441,7 +2633,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Overwrite.
+        ///   Looks up a localized string similar to Replace file.
         /// </summary>
         public static string MessageOverwriteHeading
         {
@@ -2449,7 +2641,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Refused key body.
+        ///   Looks up a localized string similar to Your licence key has been refused..
         /// </summary>
         public static string MessageRefusedKeyBody
         {
@@ -2457,7 +2649,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Registration error body.
+        ///   Looks up a localized string similar to Registration did not succeed. Please try again..
         /// </summary>
         public static string MessageRegistrationErrorBody
         {
@@ -2465,7 +2657,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Registration error.
+        ///   Looks up a localized string similar to Registration problem.
         /// </summary>
         public static string MessageRegistrationErrorHeading
         {
@@ -2473,7 +2665,47 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Sound error body.
+        ///   Looks up a localized string similar to Remove this activity from the community?.
+        /// </summary>
+        public static string MessageRemoveActivityBody
+        {
+            get { return ResourceManager.GetString("MessageRemoveActivityBody", resourceCulture); }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Remove activity.
+        /// </summary>
+        public static string MessageRemoveActivityTitle
+        {
+            get { return ResourceManager.GetString("MessageRemoveActivityTitle", resourceCulture); }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Do you want to save the changes to {0}?.
+        /// </summary>
+        public static string MessageSaveBody
+        {
+            get { return ResourceManager.GetString("MessageSaveBody", resourceCulture); }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Save {0}?.
+        /// </summary>
+        public static string MessageSaveHeading
+        {
+            get { return ResourceManager.GetString("MessageSaveHeading", resourceCulture); }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Share this activity with the community?.
+        /// </summary>
+        public static string MessageSharePromptBody
+        {
+            get { return ResourceManager.GetString("MessageSharePromptBody", resourceCulture); }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Sound could not be started; games will play silently..
         /// </summary>
         public static string MessageSoundErrorBody
         {
@@ -2481,7 +2713,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Sound error.
+        ///   Looks up a localized string similar to Sound problem.
         /// </summary>
         public static string MessageSoundErrorHeading
         {
@@ -2489,7 +2721,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Swap error body.
+        ///   Looks up a localized string similar to These items cannot be swapped..
         /// </summary>
         public static string MessageSwapErrorBody
         {
@@ -2497,7 +2729,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Swap error.
+        ///   Looks up a localized string similar to Swap.
         /// </summary>
         public static string MessageSwapErrorHeading
         {
@@ -2505,7 +2737,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Upload age body.
+        ///   Looks up a localized string similar to Please choose the ages this activity is for..
         /// </summary>
         public static string MessageUploadAgeBody
         {
@@ -2513,7 +2745,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Upload age.
+        ///   Looks up a localized string similar to Ages.
         /// </summary>
         public static string MessageUploadAgeTitle
         {
@@ -2521,7 +2753,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Upload body.
+        ///   Looks up a localized string similar to Share this activity with the community?.
         /// </summary>
         public static string MessageUploadBody
         {
@@ -2529,7 +2761,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Upload clash body.
+        ///   Looks up a localized string similar to This activity has been shared before..
         /// </summary>
         public static string MessageUploadClashBody
         {
@@ -2537,7 +2769,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Upload clash option1 button.
+        ///   Looks up a localized string similar to Update.
         /// </summary>
         public static string MessageUploadClashOption1Button
         {
@@ -2545,7 +2777,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Upload clash option1.
+        ///   Looks up a localized string similar to Replace the shared activity with this one..
         /// </summary>
         public static string MessageUploadClashOption1Text
         {
@@ -2553,7 +2785,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Upload clash option2 button.
+        ///   Looks up a localized string similar to Share new.
         /// </summary>
         public static string MessageUploadClashOption2Button
         {
@@ -2561,7 +2793,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Upload clash option2.
+        ///   Looks up a localized string similar to Share this as a new activity..
         /// </summary>
         public static string MessageUploadClashOption2Text
         {
@@ -2569,7 +2801,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Upload clash option3 button.
+        ///   Looks up a localized string similar to Open.
         /// </summary>
         public static string MessageUploadClashOption3Button
         {
@@ -2577,7 +2809,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Upload clash option3 {0} {1} {2}.
+        ///   Looks up a localized string similar to &quot;{0}&quot; was changed by {1} {2}..
         /// </summary>
         public static string MessageUploadClashOption3Text
         {
@@ -2585,7 +2817,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Upload clash option3 text you {0} {1}.
+        ///   Looks up a localized string similar to &quot;{0}&quot; was changed by you {1}..
         /// </summary>
         public static string MessageUploadClashOption3TextYou
         {
@@ -2593,7 +2825,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Upload clash option4 button.
+        ///   Looks up a localized string similar to Cancel.
         /// </summary>
         public static string MessageUploadClashOption4Button
         {
@@ -2601,7 +2833,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Upload clash option4.
+        ///   Looks up a localized string similar to Do not share..
         /// </summary>
         public static string MessageUploadClashOption4Text
         {
@@ -2609,7 +2841,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Upload clash.
+        ///   Looks up a localized string similar to Already shared.
         /// </summary>
         public static string MessageUploadClashTitle
         {
@@ -2617,7 +2849,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Upload description body.
+        ///   Looks up a localized string similar to Please add a description..
         /// </summary>
         public static string MessageUploadDescriptionBody
         {
@@ -2625,7 +2857,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Upload description.
+        ///   Looks up a localized string similar to Description.
         /// </summary>
         public static string MessageUploadDescriptionTitle
         {
@@ -2633,7 +2865,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Upload.
+        ///   Looks up a localized string similar to Share.
         /// </summary>
         public static string MessageUploadHeading
         {
@@ -2641,7 +2873,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Upload subject body.
+        ///   Looks up a localized string similar to Please choose a subject..
         /// </summary>
         public static string MessageUploadSubjectBody
         {
@@ -2649,7 +2881,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Upload subject.
+        ///   Looks up a localized string similar to Subject.
         /// </summary>
         public static string MessageUploadSubjectTitle
         {
@@ -2657,7 +2889,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Upload title body.
+        ///   Looks up a localized string similar to Please add a title..
         /// </summary>
         public static string MessageUploadTitleBody
         {
@@ -2665,7 +2897,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Upload title.
+        ///   Looks up a localized string similar to Title.
         /// </summary>
         public static string MessageUploadTitleTitle
         {
@@ -2673,7 +2905,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Validation answers per question {0}.
+        ///   Looks up a localized string similar to Each question needs at least {0} answers..
         /// </summary>
         public static string MessageValidationAnswersPerQuestion
         {
@@ -2681,7 +2913,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Validation continuous answers.
+        ///   Looks up a localized string similar to Answers must follow on without gaps..
         /// </summary>
         public static string MessageValidationContinuousAnswers
         {
@@ -2689,7 +2921,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Validation image required.
+        ///   Looks up a localized string similar to An image is required..
         /// </summary>
         public static string MessageValidationImageRequired
         {
@@ -2697,7 +2929,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Validation maximum characters {0}.
+        ///   Looks up a localized string similar to No more than {0} characters..
         /// </summary>
         public static string MessageValidationMaximumCharacters
         {
@@ -2705,7 +2937,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Validation maximum items {0}.
+        ///   Looks up a localized string similar to No more than {0} items..
         /// </summary>
         public static string MessageValidationMaximumItems
         {
@@ -2713,7 +2945,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Validation maximum words {0}.
+        ///   Looks up a localized string similar to No more than {0} words..
         /// </summary>
         public static string MessageValidationMaximumWords
         {
@@ -2721,7 +2953,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Validation minimum categories {0}.
+        ///   Looks up a localized string similar to At least {0} categories are needed..
         /// </summary>
         public static string MessageValidationMinimumCategories
         {
@@ -2729,7 +2961,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Validation minimum descriptors {0}.
+        ///   Looks up a localized string similar to At least {0} descriptors are needed..
         /// </summary>
         public static string MessageValidationMinimumDescriptors
         {
@@ -2737,7 +2969,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Validation minimum groups {0}.
+        ///   Looks up a localized string similar to At least {0} groups are needed..
         /// </summary>
         public static string MessageValidationMinimumGroups
         {
@@ -2745,7 +2977,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Validation minimum item.
+        ///   Looks up a localized string similar to At least one item is needed..
         /// </summary>
         public static string MessageValidationMinimumItem
         {
@@ -2753,7 +2985,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Validation minimum items {0}.
+        ///   Looks up a localized string similar to At least {0} items are needed..
         /// </summary>
         public static string MessageValidationMinimumItems
         {
@@ -2761,7 +2993,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Validation minimum names {0}.
+        ///   Looks up a localized string similar to At least {0} names are needed..
         /// </summary>
         public static string MessageValidationMinimumNames
         {
@@ -2769,7 +3001,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Validation minimum places {0}.
+        ///   Looks up a localized string similar to At least {0} places are needed..
         /// </summary>
         public static string MessageValidationMinimumPlaces
         {
@@ -2777,7 +3009,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Validation missing.
+        ///   Looks up a localized string similar to Something is missing.
         /// </summary>
         public static string MessageValidationMissingHeading
         {
@@ -2785,7 +3017,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Validation names and places {0} {1}.
+        ///   Looks up a localized string similar to There are {0} names and {1} places..
         /// </summary>
         public static string MessageValidationNamesAndPlaces
         {
@@ -2793,7 +3025,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Validation need image.
+        ///   Looks up a localized string similar to Please add an image..
         /// </summary>
         public static string MessageValidationNeedImage
         {
@@ -2801,7 +3033,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Validation no duplicates.
+        ///   Looks up a localized string similar to Items must not repeat..
         /// </summary>
         public static string MessageValidationNoDuplicates
         {
@@ -2809,7 +3041,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Validation none correct.
+        ///   Looks up a localized string similar to Mark at least one answer as correct..
         /// </summary>
         public static string MessageValidationNoneCorrect
         {
@@ -2817,7 +3049,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Validation numeric.
+        ///   Looks up a localized string similar to Please enter a number..
         /// </summary>
         public static string MessageValidationNumeric
         {
@@ -2825,7 +3057,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Validation only letters {0}.
+        ///   Looks up a localized string similar to &quot;{0}&quot; may contain letters only..
         /// </summary>
         public static string MessageValidationOnlyLetters
         {
@@ -2833,7 +3065,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Validation still defaults.
+        ///   Looks up a localized string similar to Some items still hold their default text..
         /// </summary>
         public static string MessageValidationStillDefaults
         {
@@ -2841,7 +3073,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Validation values not the same.
+        ///   Looks up a localized string similar to The values must not all be the same..
         /// </summary>
         public static string MessageValidationValuesNotTheSame
         {
@@ -2849,7 +3081,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Validation values should be different.
+        ///   Looks up a localized string similar to The values should be different..
         /// </summary>
         public static string MessageValidationValuesShouldBeDifferent
         {
@@ -2857,7 +3089,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Wordpad receiver missing body.
+        ///   Looks up a localized string similar to Plug in the Wordpad receiver to play with Wordpads..
         /// </summary>
         public static string MessageWordpadReceiverMissingBody
         {
@@ -2865,7 +3097,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Wordpad receiver missing.
+        ///   Looks up a localized string similar to No receiver.
         /// </summary>
         public static string MessageWordpadReceiverMissingHeading
         {
@@ -3121,6 +3353,30 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
+        ///   Looks up a localized string similar to Please enter the district..
+        /// </summary>
+        public static string RegistrationSchoolMissingDistrict
+        {
+            get { return ResourceManager.GetString("RegistrationSchoolMissingDistrict", resourceCulture); }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Please enter the school name..
+        /// </summary>
+        public static string RegistrationSchoolMissingName
+        {
+            get { return ResourceManager.GetString("RegistrationSchoolMissingName", resourceCulture); }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Please enter the postcode..
+        /// </summary>
+        public static string RegistrationSchoolMissingPostcode
+        {
+            get { return ResourceManager.GetString("RegistrationSchoolMissingPostcode", resourceCulture); }
+        }
+
+        /// <summary>
         ///   Looks up a localized string similar to Stage school.
         /// </summary>
         public static string RegistrationStageSchool
@@ -3217,7 +3473,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Conversion all items {0}.
+        ///   Looks up a localized string similar to All {0} items.
         /// </summary>
         public static string ReviewConversionAllItems
         {
@@ -3225,7 +3481,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Conversion children of {0} {1}.
+        ///   Looks up a localized string similar to Items under {0}.
         /// </summary>
         public static string ReviewConversionChildrenOf
         {
@@ -3233,7 +3489,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Conversion on level {0} {1}.
+        ///   Looks up a localized string similar to Items on level {0}.
         /// </summary>
         public static string ReviewConversionOnLevel
         {
@@ -3246,6 +3502,14 @@ namespace MILATOR.Wordwall.Localization
         public static string ReviewConvertInclude
         {
             get { return ResourceManager.GetString("ReviewConvertInclude", resourceCulture); }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Share with the community.
+        /// </summary>
+        public static string ReviewShareLongTitle
+        {
+            get { return ResourceManager.GetString("ReviewShareLongTitle", resourceCulture); }
         }
 
         /// <summary>
@@ -3345,7 +3609,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Connection error.
+        ///   Looks up a localized string similar to Connection lost.
         /// </summary>
         public static string WebgameConnectionError
         {
@@ -3353,7 +3617,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Connection ok.
+        ///   Looks up a localized string similar to Connected.
         /// </summary>
         public static string WebgameConnectionOk
         {
@@ -3361,7 +3625,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Group instruction.
+        ///   Looks up a localized string similar to Put each item in its group.
         /// </summary>
         public static string WebgameGroupInstruction
         {
@@ -3369,7 +3633,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Instruction buzz first.
+        ///   Looks up a localized string similar to You buzzed first!.
         /// </summary>
         public static string WebgameInstructionBuzzFirst
         {
@@ -3377,7 +3641,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Instruction buzz late.
+        ///   Looks up a localized string similar to Too late.
         /// </summary>
         public static string WebgameInstructionBuzzLate
         {
@@ -3385,7 +3649,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Instruction buzz wrong.
+        ///   Looks up a localized string similar to Wrong answer.
         /// </summary>
         public static string WebgameInstructionBuzzWrong
         {
@@ -3393,7 +3657,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Instruction complete.
+        ///   Looks up a localized string similar to Complete.
         /// </summary>
         public static string WebgameInstructionComplete
         {
@@ -3401,7 +3665,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Instruction in the lead.
+        ///   Looks up a localized string similar to You are in the lead.
         /// </summary>
         public static string WebgameInstructionInTheLead
         {
@@ -3409,7 +3673,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Instruction lost the lead.
+        ///   Looks up a localized string similar to You have lost the lead.
         /// </summary>
         public static string WebgameInstructionLostTheLead
         {
@@ -3417,7 +3681,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Instruction over.
+        ///   Looks up a localized string similar to Game over.
         /// </summary>
         public static string WebgameInstructionOver
         {
@@ -3425,7 +3689,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Instruction paused.
+        ///   Looks up a localized string similar to Paused.
         /// </summary>
         public static string WebgameInstructionPaused
         {
@@ -3433,7 +3697,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Instruction polling stopped.
+        ///   Looks up a localized string similar to Voting has stopped.
         /// </summary>
         public static string WebgameInstructionPollingStopped
         {
@@ -3441,7 +3705,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Instruction quiz.
+        ///   Looks up a localized string similar to Pick the right answer.
         /// </summary>
         public static string WebgameInstructionQuiz
         {
@@ -3449,7 +3713,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Instruction rank.
+        ///   Looks up a localized string similar to Put the items in order.
         /// </summary>
         public static string WebgameInstructionRank
         {
@@ -3457,7 +3721,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Instruction ranking {0}.
+        ///   Looks up a localized string similar to You came {0}.
         /// </summary>
         public static string WebgameInstructionRanking
         {
@@ -3465,7 +3729,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Instruction sketch.
+        ///   Looks up a localized string similar to Draw your answer.
         /// </summary>
         public static string WebgameInstructionSketch
         {
@@ -3473,7 +3737,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Instruction tap flip.
+        ///   Looks up a localized string similar to Tap a card to flip it.
         /// </summary>
         public static string WebgameInstructionTapFlip
         {
@@ -3481,7 +3745,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Instruction tap simple.
+        ///   Looks up a localized string similar to Tap an answer.
         /// </summary>
         public static string WebgameInstructionTapSimple
         {
@@ -3489,7 +3753,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Instruction time out.
+        ///   Looks up a localized string similar to Time is up.
         /// </summary>
         public static string WebgameInstructionTimeOut
         {
@@ -3497,7 +3761,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Instruction who buzz first {0}.
+        ///   Looks up a localized string similar to {0} buzzed first.
         /// </summary>
         public static string WebgameInstructionWhoBuzzFirst
         {
@@ -3505,7 +3769,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Match instruction.
+        ///   Looks up a localized string similar to Match each keyword to its definition.
         /// </summary>
         public static string WebgameMatchInstruction
         {
@@ -3513,7 +3777,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Maximum submits {0}.
+        ///   Looks up a localized string similar to You can send {0} answers.
         /// </summary>
         public static string WebgameMaximumSubmits
         {
@@ -3521,7 +3785,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Message port blocked body {0}.
+        ///   Looks up a localized string similar to Port {0} is in use or blocked; pupils cannot join..
         /// </summary>
         public static string WebgameMessagePortBlockedBody
         {
@@ -3529,7 +3793,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Message port blocked.
+        ///   Looks up a localized string similar to Port blocked.
         /// </summary>
         public static string WebgameMessagePortBlockedTitle
         {
@@ -3537,7 +3801,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Message session restart body.
+        ///   Looks up a localized string similar to Start a new session? Pupils will need to join again..
         /// </summary>
         public static string WebgameMessageSessionRestartBody
         {
@@ -3545,7 +3809,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Message session restart.
+        ///   Looks up a localized string similar to New session.
         /// </summary>
         public static string WebgameMessageSessionRestartTitle
         {
@@ -3553,7 +3817,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Opinion instruction.
+        ///   Looks up a localized string similar to Give your opinion.
         /// </summary>
         public static string WebgameOpinionInstruction
         {
@@ -3561,7 +3825,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Poll simple instruction.
+        ///   Looks up a localized string similar to Vote for an answer.
         /// </summary>
         public static string WebgamePollSimpleInstruction
         {
@@ -3569,7 +3833,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Port block body {0}.
+        ///   Looks up a localized string similar to Port {0} is in use or blocked; pupils cannot join..
         /// </summary>
         public static string WebgamePortBlockBody
         {
@@ -3577,7 +3841,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Port block {0}.
+        ///   Looks up a localized string similar to Port blocked.
         /// </summary>
         public static string WebgamePortBlockTitle
         {
@@ -3585,7 +3849,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Teacher unknown.
+        ///   Looks up a localized string similar to Teacher.
         /// </summary>
         public static string WebgameTeacherUnknown
         {
@@ -3593,7 +3857,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Text instruction.
+        ///   Looks up a localized string similar to Type your answer.
         /// </summary>
         public static string WebgameTextInstruction
         {
@@ -3601,7 +3865,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Command reset.
+        ///   Looks up a localized string similar to Reset.
         /// </summary>
         public static string WordpadCommandReset
         {
@@ -3609,7 +3873,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Handset back.
+        ///   Looks up a localized string similar to Back.
         /// </summary>
         public static string WordpadHandsetBack
         {
@@ -3617,7 +3881,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Handset buzz first.
+        ///   Looks up a localized string similar to First!.
         /// </summary>
         public static string WordpadHandsetBuzzFirst
         {
@@ -3625,7 +3889,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Handset buzz miss.
+        ///   Looks up a localized string similar to Missed.
         /// </summary>
         public static string WordpadHandsetBuzzMiss
         {
@@ -3633,7 +3897,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Handset buzz ready.
+        ///   Looks up a localized string similar to Ready.
         /// </summary>
         public static string WordpadHandsetBuzzReady
         {
@@ -3641,7 +3905,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Handset edit.
+        ///   Looks up a localized string similar to Edit.
         /// </summary>
         public static string WordpadHandsetEdit
         {
@@ -3649,7 +3913,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Handset game over.
+        ///   Looks up a localized string similar to Game over.
         /// </summary>
         public static string WordpadHandsetGameOver
         {
@@ -3657,7 +3921,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Handset group instruction.
+        ///   Looks up a localized string similar to Pick a group.
         /// </summary>
         public static string WordpadHandsetGroupInstruction
         {
@@ -3665,7 +3929,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Handset name entry.
+        ///   Looks up a localized string similar to Type your name.
         /// </summary>
         public static string WordpadHandsetNameEntry
         {
@@ -3673,7 +3937,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Handset name picked.
+        ///   Looks up a localized string similar to Name picked.
         /// </summary>
         public static string WordpadHandsetNamePicked
         {
@@ -3681,7 +3945,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Handset next.
+        ///   Looks up a localized string similar to Next.
         /// </summary>
         public static string WordpadHandsetNext
         {
@@ -3689,7 +3953,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Handset no selection.
+        ///   Looks up a localized string similar to Nothing chosen.
         /// </summary>
         public static string WordpadHandsetNoSelection
         {
@@ -3697,7 +3961,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Handset opinion instruction.
+        ///   Looks up a localized string similar to Give your opinion.
         /// </summary>
         public static string WordpadHandsetOpinionInstruction
         {
@@ -3705,7 +3969,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Handset pick name.
+        ///   Looks up a localized string similar to Pick your name.
         /// </summary>
         public static string WordpadHandsetPickName
         {
@@ -3713,7 +3977,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Handset poll instruction.
+        ///   Looks up a localized string similar to Vote.
         /// </summary>
         public static string WordpadHandsetPollInstruction
         {
@@ -3721,7 +3985,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Handset rank instruction.
+        ///   Looks up a localized string similar to Put in order.
         /// </summary>
         public static string WordpadHandsetRankInstruction
         {
@@ -3729,7 +3993,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Handset restart.
+        ///   Looks up a localized string similar to Restart.
         /// </summary>
         public static string WordpadHandsetRestart
         {
@@ -3737,7 +4001,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Handset search by id.
+        ///   Looks up a localized string similar to Search by number.
         /// </summary>
         public static string WordpadHandsetSearchById
         {
@@ -3745,7 +4009,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Handset search by name.
+        ///   Looks up a localized string similar to Search by name.
         /// </summary>
         public static string WordpadHandsetSearchByName
         {
@@ -3753,7 +4017,15 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Handset select.
+        ///   Looks up a localized string similar to Search:.
+        /// </summary>
+        public static string WordpadHandsetSearchPrompt
+        {
+            get { return ResourceManager.GetString("WordpadHandsetSearchPrompt", resourceCulture); }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Select.
         /// </summary>
         public static string WordpadHandsetSelect
         {
@@ -3761,7 +4033,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Handset special.
+        ///   Looks up a localized string similar to Special.
         /// </summary>
         public static string WordpadHandsetSpecial
         {
@@ -3769,7 +4041,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Handset start.
+        ///   Looks up a localized string similar to Start.
         /// </summary>
         public static string WordpadHandsetStart
         {
@@ -3777,7 +4049,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Handset submit.
+        ///   Looks up a localized string similar to Send.
         /// </summary>
         public static string WordpadHandsetSubmit
         {
@@ -3785,7 +4057,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Handset text limit reached.
+        ///   Looks up a localized string similar to Text is full.
         /// </summary>
         public static string WordpadHandsetTextLimitReached
         {
@@ -3793,7 +4065,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Message reset.
+        ///   Looks up a localized string similar to The Wordpads have been reset..
         /// </summary>
         public static string WordpadMessageReset
         {
@@ -3801,7 +4073,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Name mode anon body.
+        ///   Looks up a localized string similar to Players stay anonymous..
         /// </summary>
         public static string WordpadNameModeAnonBody
         {
@@ -3809,7 +4081,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Name mode anon.
+        ///   Looks up a localized string similar to Anonymous.
         /// </summary>
         public static string WordpadNameModeAnonTitle
         {
@@ -3817,7 +4089,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Name mode pick body.
+        ///   Looks up a localized string similar to Players pick their names from the class list..
         /// </summary>
         public static string WordpadNameModePickBody
         {
@@ -3825,7 +4097,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Name mode pick.
+        ///   Looks up a localized string similar to Pick names.
         /// </summary>
         public static string WordpadNameModePickTitle
         {
@@ -3833,7 +4105,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Name mode text body.
+        ///   Looks up a localized string similar to Players type their names..
         /// </summary>
         public static string WordpadNameModeTextBody
         {
@@ -3841,7 +4113,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Name mode text.
+        ///   Looks up a localized string similar to Type names.
         /// </summary>
         public static string WordpadNameModeTextTitle
         {

@@ -23,7 +23,7 @@ namespace MILATOR.Wordwall.View.Play
 				case 3: sBrush = "CorkBluePin"; break;
 				default: sBrush = "CorkGreyPin"; break;
 			}
-			return Application.Current.FindResource(sBrush);
+			return System.Windows.Application.Current.FindResource(sBrush);
 		}
 
 		public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture) { return null; }

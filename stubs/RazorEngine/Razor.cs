@@ -12,15 +12,16 @@ namespace RazorEngine
 	public static class Razor
 	{
 		/// <summary>
-		/// Parses, compiles and runs a template with the given model and returns the text it writes. A compiled template
-		/// is kept under cacheName (or, when that is null, under its own text) and reused for the same model type.
+		/// Parses, compiles and runs a template with the given model (typed as T) and returns the text it writes. A
+		/// compiled template is kept under cacheName (or, when that is null, under its own text) and reused for the same
+		/// model type.
 		/// </summary>
 		public static string Parse<T>(string razorTemplate, T model, string cacheName)
 		{
-			Type modelType = (model == null) ? typeof(T) : model.GetType();
-			if (!modelType.IsVisible)
+			Type modelType = typeof(T);
+			if (modelType == typeof(object) && model != null && model.GetType().IsVisible)
 			{
-				modelType = typeof(T);
+				modelType = model.GetType();
 			}
 			Type templateType = TemplateCompiler.GetTemplateType(razorTemplate, modelType, cacheName);
 			ITemplate template = (ITemplate)Activator.CreateInstance(templateType);

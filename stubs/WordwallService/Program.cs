@@ -35,7 +35,7 @@ namespace MILATOR.Wordwall.Stubs.WordwallService
             }
 
             string root = "http://127.0.0.1:" + port + "/";
-            Store store = new Store(root, Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "seed.json"), images);
+            Store store = new Store(root, Path.Combine(Path.GetDirectoryName(typeof(Program).Assembly.Location), "seed.json"), images);
             HttpListener listener = new HttpListener();
             listener.Prefixes.Add(root);
             listener.Start();

@@ -61,7 +61,10 @@ namespace MILATOR.Wordwall.Toolbox.TextAndNumber
 
                 if (characterBeforeNextSpace2 != '\0')
                 {
-                    return result.Substring(0, characterBeforeNextSpace2) + addition + result.Substring(characterBeforeNextSpace2 + 1);
+                    // The character's place in the formatted text, where the number stands for "{0}"; a 'y' gives way to "ies".
+                    var position = indexOfNextSpace2 - 1 + result.Length - text.Length;
+                    var kept = characterBeforeNextSpace2 == 'y' ? position : position + 1;
+                    return result.Substring(0, kept) + addition + result.Substring(position + 1);
                 }
                 else
                 {

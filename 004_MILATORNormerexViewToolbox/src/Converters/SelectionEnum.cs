@@ -1,14 +1,19 @@
 namespace MILATOR.Wordwall.View.Toolbox.Converters
 {
     /// <summary>
-    /// Undefined comes first, so it is the default value of this enum.
+    /// Pre comes first, so it is the default value of this enum.
     /// </summary>
     public enum SelectionEnum
     {
-        Undefined,
+        Pre,
         None,
         Single,
         Multi,
-        SingleOrMulti
+        SingleOrMulti,
+        Browse,
+        DragDrop,
+        GameMode,
+        PickOverOnly,
+        SelectedEditMode
     }
 }

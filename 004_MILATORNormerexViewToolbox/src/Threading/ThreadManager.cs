@@ -168,6 +168,22 @@ namespace MILATOR.Wordwall.View.Toolbox.Threading
 
             if (Completed != null)
             {
+                RaiseCompleted();
+            }
+            else
+            {
+                lock (globalThreadManagers)
+                {
+                    globalThreadManagers.Remove(this);
+                }
+            }
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private void RaiseCompleted()
+        {
+            if (Completed != null)
+            {
                 if (Application.Current == null)
                 {
                     lock (globalThreadManagers)
@@ -197,11 +213,9 @@ namespace MILATOR.Wordwall.View.Toolbox.Threading
             }
         }
 
-        private void DoExecute(int index)
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private void DispatchExecute(int index)
         {
-            switch (threadMode)
-            {
-                case ThreadEnum.DispatchToMain:
                     if (Application.Current != null)
                     {
                         Application.Current.Dispatcher.BeginInvoke(DispatcherPriority.Normal, (Action)(() =>
@@ -217,6 +231,15 @@ namespace MILATOR.Wordwall.View.Toolbox.Threading
                             }
                         }));
                     }
+
+        }
+
+        private void DoExecute(int index)
+        {
+            switch (threadMode)
+            {
+                case ThreadEnum.DispatchToMain:
+                    DispatchExecute(index);
                     break;
 
                 case ThreadEnum.SingleWorkerSTA:

@@ -30,9 +30,7 @@ namespace MILATOR.Response.Webgame.Interface
         {
             this.webgameId = webgameId;
             this.gameInstance = Guid.NewGuid();
-            // This self-assignment leaves options null; AddOption or AddOptionArray create the
-            // list on first use.
-            this.options = this.options;
+            this.options = new List<OptionValue>();
             this.IsStarted = false;
           } 
         public bool IsStarted { get; private set; }
@@ -203,8 +201,7 @@ namespace MILATOR.Response.Webgame.Interface
                     }
                     else
                     {
-                        // Without a preload, start sends the real id and options. options is still
-                        // null here if no option was ever added.
+                        // Without a preload, start sends the real id and options.
                         if (this.Device.OnWebgameDeviceCommandGameStart(this.gameInstance, this.webgameId, this.options.ToArray()))
                         {
                             this.IsStarted = true;

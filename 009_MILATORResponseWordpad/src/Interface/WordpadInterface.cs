@@ -9,10 +9,7 @@ using MILATOR.Response.Wordpad.Interface.Image;
 using MILATOR.Response.Wordpad.Interface.Pages;
 using MILATOR.Response.Wordpad.Interface.Units;
 using MILATOR.Wordwall.Toolbox.Error;
-using MILATOR.Wordwall.Toolbox.Framework;
-using MILATOR.Wordwall.Toolbox.Helper;
 using System.Threading;
-using MILATOR.Wordwall.Toolbox.Log;
 
 namespace MILATOR.Response.Wordpad.Interface
 {
@@ -97,6 +94,15 @@ namespace MILATOR.Response.Wordpad.Interface
         public const bool IsOneIndexed = true;
         public const int MaxBroadcastBytesPerPacket = 30;
         public const int MaxBroadcastsCount = 1024;
+
+        // Screen layout of the 160 x 128 handset screen shared by the pages: the content area
+        // spans x 4 to 152 and y 14 to 58, above the answer area; the control panel is the full
+        // screen width.
+        public const int ContentX = 4;
+        public const int ContentY = 14;
+        public const int ContentWidth = 152;
+        public const int ContentHeight = 58;
+        public const int ControlPanelWidth = 160;
         #endregion
 
         #region Constructors
@@ -1646,6 +1652,7 @@ namespace MILATOR.Response.Wordpad.Interface
             Off = 0,
             Active = 1,
             Sleep = 2,
+            Addressing = 3,
         }
 
         public enum OutCodeEnum : byte
@@ -1677,6 +1684,7 @@ namespace MILATOR.Response.Wordpad.Interface
         {
             Boot = 1,
             Main = 2,
+            AnyHandset = 3,
         }
 
         public enum SendPaintEnum : byte

@@ -239,8 +239,8 @@ namespace MILATOR.Response.Wordpad.Interface
 
         public void AppendString(Device.DataPacket data)
         {
-            // Payload bytes start at offset 7 and run up to LengthByte + 1.
-            var length = data.LengthByte + 1;
+            // Payload bytes start at offset 7 and run up to LengthByte + 1 inclusive.
+            var length = data.LengthByte + 2;
             AppendString(data.Data, 7, length); 
         }
 
@@ -250,7 +250,7 @@ namespace MILATOR.Response.Wordpad.Interface
 
             foreach (var packet in packets)
             {
-                var length = packet.LengthByte + 1;
+                var length = packet.LengthByte + 2;
                 // Payloads of several packets are joined first, so a two-byte character that spans
                 // a packet boundary is decoded as one unit.
                 for (int position = 7; position < length; position++ )
@@ -465,7 +465,7 @@ namespace MILATOR.Response.Wordpad.Interface
                     else
                     {
                         var entrySize = (int) FontSize;
-                        var index2 = FontHelper.GetIndexOfCharacter(character, (byte)entrySize);
+                        var index2 = FontHelper.GetIndexOfCharacter(character, (byte)entrySize, true);
                         // Indices 0-95 are sent as one byte from 160 up. Higher indices use escape
                         // byte 159 followed by the index. Negative or out-of-range indices emit
                         // nothing.

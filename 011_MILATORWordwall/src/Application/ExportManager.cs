@@ -344,9 +344,7 @@ namespace MILATOR.Wordwall.Application {
 
 			Mouse.OverrideCursor = System.Windows.Input.Cursors.Wait;
 
-			// Excel is started through COM by its class id rather than by ProgID.
-			Type officeType = Type.GetTypeFromCLSID(new Guid("00024500-0000-0000-C000-000000000046"));
-			excelApplication = (Excel.Application)Activator.CreateInstance(officeType);
+			excelApplication = new Excel.Application();
 
 			// The window stays hidden while the sheets are filled and is shown only at the end.
 			excelApplication.Visible = false;

@@ -29,11 +29,9 @@ using MILATOR.Wordwall.View.Play.Layers;
 using MILATOR.Wordwall.View.Edit;
 using MILATOR.Wordwall.Localization;
 using MILATOR.Response.Wordpad;
-using MILATOR.Response.Wordpad.Core;
 using MILATOR.Wordwall.View.Toolbox.Threading;
 using MILATOR.Wordwall.Services;
 using MILATOR.Wordwall.Toolbox.Threading;
-using MILATOR.Wordwall.Core.View.Capture;
 
 namespace MILATOR.Wordwall.Application
 {
@@ -149,13 +147,13 @@ namespace MILATOR.Wordwall.Application
 			DocumentManager.TheDocument.TheView.ObjectPanel.SoundManager = DocumentManager.TheDocument.TheView.SoundManager =
 				SoundManager.CreateSoundManager(DocumentManager.TheDocument.SelectedTheme);
 
-			DocumentManager.TheDocument.TheView.SoundManager.Play(SoundEnum.Shuffle);
+			DocumentManager.TheDocument.TheView.SoundManager.Play(SoundEnum.GameShuffle, 1, 0.5f);
 
 			// Show the play window
 			WordwallApp.ThePlayWindow.Show();
 
 			// Draw everything onto the screen, ready for the animation
-			View.OnPanelEventArrange(AnimationEnum.Play);
+			View.OnPanelEventArrange(AnimationEnum.Animated);
 
 			// Hide the original editing window
 			WordwallApp.TheMainWindow.Hide();
@@ -183,8 +181,8 @@ namespace MILATOR.Wordwall.Application
 		static Boolean CheckIfGameCanStart()
 		{
 			// Fatal error in game, which has placed the game into a corrupt state
-			if(DocumentManager.TheDocument.TheTemplate.ValidityStatus == ValidityEnum.InvalidError ||
-				DocumentManager.TheDocument.TheTemplate.ValidityStatus == ValidityEnum.InvalidUnrecoverable)
+			if(DocumentManager.TheDocument.TheTemplate.ValidityStatus == ValidityEnum.BlockProgress ||
+				DocumentManager.TheDocument.TheTemplate.ValidityStatus == ValidityEnum.BlockProgressAndConversion)
 			{
 				WordwallApp.ShowMessage(Resources.MessageBadActivityHeading,
 					DocumentManager.TheDocument.TheTemplate.ValidityError, MessageEnum.Stop, false, false);
@@ -339,9 +337,8 @@ namespace MILATOR.Wordwall.Application
 				}
 				catch(WordwallGameBuildException)
 				{
-					// Game still refers to the previous game here, because TheGame was replaced
-					// before the build but Game is not reassigned in this method.
-					Game.OnGameCommandStop();
+					// The new game is stopped: Game is set only by a build that succeeds.
+					game.OnGameCommandStop();
 
 					if(DocumentManager.TheDocument.TheGame.PlayerMode == PlayerModeEnum.Wordpad)
 					{
@@ -413,7 +410,7 @@ namespace MILATOR.Wordwall.Application
 				WordwallApp.ThePlayWindow.ShowStartOverlay(PostStartOverlayActionEnum.Intro);
 
 				// Draw everything onto the screen, ready for the animation
-				View.OnPanelEventArrange(AnimationEnum.Play);
+				View.OnPanelEventArrange(AnimationEnum.Animated);
 
 				if(playerMode == PlayerModeEnum.Wordpad)
 				{
@@ -440,7 +437,7 @@ namespace MILATOR.Wordwall.Application
 					WordwallApp.ThePlayWindow.Activate();
 				};
 
-				DocumentManager.TheDocument.TheView.SoundManager.Play(SoundEnum.GameStart);
+				DocumentManager.TheDocument.TheView.SoundManager.Play(SoundEnum.GameIntro, 1, 0.5f);
 			}
 
 			// If this is not a new activity, and has been loaded by a teacher, then query how useful the activity is upon exit

@@ -6,14 +6,9 @@ using MILATOR.Response.Wordpad.Interface;
 using MILATOR.Response.Wordpad.Interface.Image;
 using MILATOR.Wordwall.Core.ContentDatas;
 using MILATOR.Wordwall.Core.Behaviours;
-using MILATOR.Wordwall.Toolbox.Collection;
-using MILATOR.Response.Graphics;
 using System.IO;
 using MILATOR.Wordwall.Core.ObjectDatas.Object.Entities;
 using MILATOR.Wordwall.View.Toolbox.Image;
-using MILATOR.Wordwall.Core.Behaviours.Renderers;
-using MILATOR.Wordwall.Core.Behaviours.Renderers.CartoonCharacters;
-using MILATOR.Wordwall.Core.Behaviours.Renderers.Sketches;
 using MILATOR.Wordwall.Core.ObjectDatas.Object.Entities;
 
 namespace MILATOR.Wordwall.Application

@@ -519,8 +519,7 @@ namespace MILATOR.Wordwall.Application
                 {
                     ModifyHeaders();
 
-                    // The service is sent WordwallApp.LicenceId, not the licenceId parameter.
-                    response = client.RequestLicenceEdit(WordwallApp.LicenceId, WordwallApp.LocaleId, schoolName, schoolDistrict, schoolPostcode);
+                    response = client.RequestLicenceEdit(licenceId, WordwallApp.LocaleId, schoolName, schoolDistrict, schoolPostcode);
                 }
             }
             catch (Exception ex)
@@ -1245,7 +1244,7 @@ namespace MILATOR.Wordwall.Application
         {
             // Nothing is sent while offline or for blank text, so none of these skipped cases add
             // anything to the connection exception log.
-            if (WordwallApp.Status == ConnectionStatusEnum.Offline || string.IsNullOrWhiteSpace(exceptionText))
+            if (WordwallApp.Status == WordwallApp.StatusEnum.Offline || string.IsNullOrWhiteSpace(exceptionText))
             {
                 return;
             }
@@ -1515,7 +1514,7 @@ namespace MILATOR.Wordwall.Application
 
                     // The salted password is stored only on an explicit success code. Any other
                     // response code leaves the stored value as it was.
-                    if (response != null && response.ResponseCode == Services.LoginResponseCodeEnum.Success)
+                    if (response != null && response.ResponseCode == Services.LoginResponseCodeEnum.Ok)
                     {
                         WordwallApp.SaltedPassword = saltedPassword;
                     }
@@ -1685,6 +1684,58 @@ namespace MILATOR.Wordwall.Application
             };
 
             tm.Start();
+        }
+        #endregion
+
+        #region Developer Batch Screenshots
+        /// <summary>
+        /// Lists the activities with ids from startId up to startId + range, for the developer
+        /// batch screenshot tool. Runs synchronously on the caller's thread; a failure gives an
+        /// empty list.
+        /// </summary>
+        public static List<Services.Structures.ActivityInfo> RequestActivityList(int startId, int range)
+        {
+            try
+            {
+                using (Services.WordwallClient client = new Services.WordwallClient())
+                using (new System.ServiceModel.OperationContextScope(client.InnerChannel))
+                {
+                    ModifyHeaders();
+
+                    Services.ActivityListResponse response = client.RequestActivityList(startId, range);
+                    if (response != null && response.ActivityList != null)
+                    {
+                        return response.ActivityList;
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                connectionExceptionHistory.Add(new ConnectionExceptionLog(ex));
+            }
+            return new List<Services.Structures.ActivityInfo>();
+        }
+
+        /// <summary>
+        /// Replaces the screenshot and thumbnail of an activity in the library. Runs synchronously
+        /// on the caller's thread; a failure is only logged.
+        /// </summary>
+        public static void RequestActivityUploadScreenshotAndThumbnail(int id, MemoryStream screenshot, MemoryStream thumbnail)
+        {
+            try
+            {
+                using (Services.WordwallClient client = new Services.WordwallClient())
+                using (new System.ServiceModel.OperationContextScope(client.InnerChannel))
+                {
+                    ModifyHeaders();
+
+                    client.RequestActivityUploadScreenshotAndThumbnail(id, screenshot.ToArray(), thumbnail.ToArray());
+                }
+            }
+            catch (Exception ex)
+            {
+                connectionExceptionHistory.Add(new ConnectionExceptionLog(ex));
+            }
         }
         #endregion
 

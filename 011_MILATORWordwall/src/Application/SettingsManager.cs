@@ -67,9 +67,9 @@ namespace MILATOR.Wordwall.Application
         {
             try
             {
-                // The first call reads the XML. Later calls only consult the dictionary. The
-                // dictionary is assigned before the file is found, so once a search has failed,
-                // the file is not searched for again.
+                // The first call reads the whole XML file into the dictionary. Later calls only
+                // consult the dictionary. The dictionary is assigned before the file is found, so
+                // once a search has failed, the file is not searched for again.
                 if (registryXmlDictionary == null)
                 {
                     registryXmlDictionary = new Dictionary<string, string>();
@@ -130,26 +130,12 @@ namespace MILATOR.Wordwall.Application
                                     registryXmlDictionary[nameLower] = xmlReader.Value;
                                     AddToLog("read: " + nameLower + "=" + xmlReader.Value);
                                 }
-                                // Parsing stops at the first element after which the name is
-                                // known. Attributes further on are only loaded by later calls if
-                                // they run past this point, so the dictionary may stay partial.
-                                string findNameLower = name.ToLower();
-                                string findNameValue;
-                                if (registryXmlDictionary.TryGetValue(findNameLower, out findNameValue))
-                                {
-                                    AddToLog("retreived: " + findNameLower + "=" + findNameValue);
-                                    xmlReader.Close();
-                                    return findNameValue;
-                                }
                                 break;
                         }
                     }
-                    // The dictionary is now non-null even though the file was not read to the end.
-                    AddToLog("could not retreive: " + name);
                     xmlReader.Close();
-                    return null;
                 }
-                else
+
                 {
                     string findNameLower = name.ToLower();
                     string findNameValue;

@@ -328,7 +328,7 @@ namespace MILATOR.Wordwall.Application
         public static void SetNameMode(NameModeEnum nameMode, List<PlayerIdentity> identities)
         {
             string nameList;
-            if (nameMode == NameModeEnum.NameList)
+            if (nameMode == NameModeEnum.Pick)
             {
                 List<Identity> names = new List<Identity>();
                 foreach (PlayerIdentity identity in identities)
@@ -379,9 +379,9 @@ namespace MILATOR.Wordwall.Application
                             editNameListCounter++;
                             if (editNameListCounter > 10)
                             {
-                                // The list is sent only if the mode is still NameList when the
+                                // The list is sent only if the mode is still Pick when the
                                 // timer expires; otherwise the pending edit is dropped.
-                                if (editNameListMode == NameModeEnum.NameList) SetNameMode(NameModeEnum.NameList, editNameListIdentities);
+                                if (editNameListMode == NameModeEnum.Pick) SetNameMode(NameModeEnum.Pick, editNameListIdentities);
                                 editNameListCounter = 0;
                                 editNameListTm.Stop();
                                 // Cleared under the same lock, so the next edit after this point

@@ -56,7 +56,7 @@ namespace MILATOR.Wordwall.Application
 			// other status blocks the start with a message.
 			switch ((result = WordwallApp.TheWordpadManager.Status))
 			{
-			case WordpadStatusEnum.Available:
+			case WordpadStatusEnum.Active:
 				return true;
 			case WordpadStatusEnum.Sleeping:
 				WakeUpWordpads();

@@ -17,7 +17,6 @@ using MILATOR.Response.Webfeed.Device;
 using MILATOR.Response.Webgame.Device.Offline;
 using MILATOR.Response.Webgame.Device.Online;
 using MILATOR.Response.Wordpad.Device;
-using MILATOR.Response.Wordpad.Scripting;
 using MILATOR.Wordwall.Application.Documents;
 using MILATOR.Wordwall.Application.Sound;
 using MILATOR.Wordwall.Core.Games;
@@ -134,7 +133,7 @@ namespace MILATOR.Wordwall.Application
             catch (ErrorReportException)
             {
                 message = "Wordwall could not send the automated report.\r\n\r\nA detailed description has instead been copied to the clipboard.  Please email this information to our technical support.";
-                Clipboard.SetText(exception.ToString());
+                System.Windows.Clipboard.SetText(exception.ToString());
                 MessageBox.Show(message, "Wordwall", MessageBoxButton.OK, MessageBoxImage.Asterisk);
             }
         }
@@ -154,7 +153,7 @@ namespace MILATOR.Wordwall.Application
                 "Themes.Skyscraper.dll", "Themes.Space.dll", "Themes.Western.dll", "Themes.Whiteboard.dll", "Themes.Wood.dll"
             };
 
-            Version version = System.Reflection.Assembly.GetExecutingAssembly().GetName().Version;
+            System.Version version = System.Reflection.Assembly.GetExecutingAssembly().GetName().Version;
             string baseDirectory = AppDomain.CurrentDomain.BaseDirectory;
             List<string> foundFiles = new List<string>();
 
@@ -218,6 +217,14 @@ namespace MILATOR.Wordwall.Application
             }
 
             return true;
+        }
+
+        /// <summary>
+        /// Why the install check failed, shown by StartupErrorApp.
+        /// </summary>
+        internal static string CorruptInstallDetail
+        {
+            get { return corruptInstallDetail; }
         }
 
         /// <summary>
@@ -575,6 +582,7 @@ namespace MILATOR.Wordwall.Application
             //single instance is determined by assembly name
             if (!ApplicationInstanceManager.CreateSingleInstance(Assembly.GetExecutingAssembly().GetName().Name, SingleInstanceCallback))
             {
+                Shutdown();
                 return;
             }
 
@@ -617,7 +625,7 @@ namespace MILATOR.Wordwall.Application
             }
 
             LicenceType = KeyHelper.GetKeyType(SettingsManager.AppKey);
-            if (LicenceType == KeyTypeEnum.Missing)
+            if (LicenceType == KeyTypeEnum.Viewer)
             {
                 badKeyDetail = "key is blank or has not been found";
                 ShowMessage(MILATOR.Wordwall.Localization.Resources.MessageKeyErrorHeading, MILATOR.Wordwall.Localization.Resources.MessageNoKeyBody, MessageEnum.Stop, false, true, "no-key");
@@ -643,7 +651,7 @@ namespace MILATOR.Wordwall.Application
                 UserId = 0;
                 StartMainWindow();
 
-                if (DocumentManager.TheDocument.TheTemplate != null && DocumentManager.TheDocument.CurrentStage >= MainStageEnum.Preview)
+                if (DocumentManager.TheDocument.TheTemplate != null && DocumentManager.TheDocument.CurrentStage >= MainStageEnum.Game)
                 {
                     GameManager.Start();
                 }
@@ -804,7 +812,7 @@ namespace MILATOR.Wordwall.Application
             doc.Title = null;
             doc.CurrentTab.RefreshStage(true);
             doc.CurrentTab.Stages.ContentStageButton.IsSkipped = template.IsContentEntrySkipped;
-            doc.CurrentStage = (template.IsContentEntrySkipped ? MainStageEnum.Preview : MainStageEnum.Add);
+            doc.CurrentStage = (template.IsContentEntrySkipped ? MainStageEnum.Game : MainStageEnum.Content);
         }
         #endregion
 
@@ -892,7 +900,7 @@ namespace MILATOR.Wordwall.Application
             get
             {
                 string readableVersion = "Version " + ApplicationVersion.Substring(0, ApplicationVersion.LastIndexOf('.'));
-                    if (LicenceType == KeyTypeEnum.School)
+                    if (LicenceType == KeyTypeEnum.SaharaLynx4)
                     {
                         return readableVersion + " - Lynx 4";
                     }
@@ -1111,11 +1119,11 @@ namespace MILATOR.Wordwall.Application
                 }
 
                 game.IsAvailable = IsCapableOfGame(game.GlobalGameId);
-                if (isClassicDenied && game.PlayerMode == PlayerModeEnum.Classic)
+                if (isClassicDenied && game.PlayerMode == PlayerModeEnum.Wordpad)
                 {
                     game.IsAvailable = false;
                 }
-                if (isModernDenied && game.PlayerMode == PlayerModeEnum.Modern)
+                if (isModernDenied && game.PlayerMode == PlayerModeEnum.Webgame)
                 {
                     game.IsAvailable = false;
                 }
@@ -1478,6 +1486,13 @@ namespace MILATOR.Wordwall.Application
         {
             UserId = 0;
 
+            if (SettingsManager.IsBlocked)
+            {
+                ShowMessage(MILATOR.Wordwall.Localization.Resources.MessageBlockedHeading, MILATOR.Wordwall.Localization.Resources.MessageBlockedBody, MessageEnum.Warning, false, false, "account-blocked");
+                OnApplicationExit(false);
+                return;
+            }
+
             if (!string.IsNullOrWhiteSpace(SettingsManager.Features))
             {
                 featureCapabilities = CapabilityStringToArray(SettingsManager.Features);
@@ -1562,6 +1577,57 @@ namespace MILATOR.Wordwall.Application
 
             CommunityTab.Refresh();
             StartMainWindow();
+        }
+
+        /// <summary>
+        /// Runs once the licence capabilities are known, after each log-in: builds the themes (their
+        /// styles merged into the application resources) and the response devices (both once), marks
+        /// the templates, games and themes the licence allows, applies the user's saved options, opens
+        /// the file named on the command line (or a new document) and shows the main window, which then
+        /// hears of USB receivers and the Wordpad status.
+        /// </summary>
+        private void StartMainWindow()
+        {
+            if (Themes == null)
+            {
+                Themes = Theme.CreateThemes();
+                DefaultTheme = FindTheme("Block");
+                foreach (Theme theme in Themes)
+                {
+                    Resources.MergedDictionaries.Add(new ResourceDictionary { Source = new Uri(theme.StylesUri, UriKind.Absolute) });
+                }
+            }
+
+            if (TheWordpadManager == null)
+            {
+                TheWordpadManager = new WordpadDeviceManager();
+                TheOfflineWebgameDevice = new OfflineWebgameDevice(LocaleId) { NetworkId = SettingsManager.SubnetId, UseDefaultPort = SettingsManager.UseDefaultPort };
+                TheOnlineWebgameDevice = new OnlineWebgameDevice();
+
+                TheMainWindow.AttachDeviceChangeListener(TheWordpadManager);
+                TheWordpadManager.AttachDeviceStatusListener(TheMainWindow);
+            }
+
+            InitializeTemplatesGamesAndThemes();
+            UpdateUserGameOptions();
+
+            if (shellFileOpen != null)
+            {
+                DocumentManager.OnFileOpen(shellFileOpen);
+                shellFileOpen = null;
+            }
+            if (DocumentManager.IsAutoSaveRestorable)
+            {
+                // Autosaves left by a session that did not end normally (a normal exit clears them)
+                // are opened again as recovered documents.
+                DocumentManager.RestoreAutoSave();
+            }
+            if (DocumentManager.TheDocument == null)
+            {
+                DocumentManager.OnFileNew();
+            }
+
+            TheMainWindow.Show();
         }
 
         private void UpdateUserGameOptions()
@@ -1690,6 +1756,10 @@ namespace MILATOR.Wordwall.Application
                 {
                     RegistrationEditSchoolWindow editSchoolWindow = new RegistrationEditSchoolWindow(isStaged);
                     editSchoolWindow.ShowDialog();
+                    if (editSchoolWindow.Stage != StageWindowEnum.Next)
+                    {
+                        return editSchoolWindow.Stage;
+                    }
                     response = ServiceManager.RequestSchoolAdd(SettingsManager.AppKey, editSchoolWindow.SchoolName, editSchoolWindow.SchoolDistrict, editSchoolWindow.SchoolPostcode);
                 
                     if (response!=null)
@@ -1996,6 +2066,7 @@ namespace MILATOR.Wordwall.Application
                     }
                     break;
                 case "http":
+                case "https":
                     try
                     {
                         Process.Start(url);

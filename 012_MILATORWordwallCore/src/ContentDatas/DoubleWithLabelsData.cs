@@ -34,7 +34,10 @@ namespace MILATOR.Wordwall.Core.ContentDatas
         public override Item AddItem(int groupIndex = 0)
         {
             // New entries always go into the pair group, never the label group.
-            return AddCompoundItem(1);
+            var newItem = new Item(1);
+            newItem.Index = DoubleItems.Count;
+            DoubleItems.Add(newItem);
+            return newItem;
         }
 
         public override string Achievement => DoubleItems.Count == 1 ?

@@ -80,7 +80,7 @@ namespace MILATOR.Wordwall.Core.ContentDatas
             clone.Text = Text;
             clone.Colour = Colour;
             if (Image != null)
-                clone.Image = Image.Clone();
+                clone.Image = (IImageResource)Image.Clone();
             if (Sketch != null)
                 clone.Sketch = new SketchResource(Sketch.CloneStrokes());
             clone.Items.Clear();

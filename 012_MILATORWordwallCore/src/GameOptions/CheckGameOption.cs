@@ -22,7 +22,7 @@ namespace MILATOR.Wordwall.Core.GameOptions
         /// <param name="forceRebuild">
         /// Whether to force rebuild.
         /// </param>
-        public CheckGameOption(string xmlTag, bool defaultValue, string label, bool forceRebuild)
+        public CheckGameOption(string xmlTag, bool defaultValue, string label, bool forceRebuild = false)
             : base(xmlTag, defaultValue, forceRebuild)
         {
             // The label is set only by this constructor; the tag-only one leaves it null.

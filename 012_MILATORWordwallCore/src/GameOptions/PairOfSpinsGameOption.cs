@@ -43,7 +43,7 @@ namespace MILATOR.Wordwall.Core.GameOptions
         /// <param name="forceRebuild">
         /// Whether or not to force rebuild.
         /// </param>
-        public PairOfSpinsGameOption(string xmlTag, int defaultX, int defaultY, string labelX, string labelY, int minX, int maxX, int minY, int maxY, string specialValue, bool forceRebuild)
+        public PairOfSpinsGameOption(string xmlTag, int defaultX, int defaultY, string labelX, string labelY, int minX, int maxX, int minY, int maxY, string specialValue = null, bool forceRebuild = false)
             : base(xmlTag, new IntPair(defaultX, defaultY), forceRebuild)
         {
             // The bounds are only stored here; the constructor does not check that the defaults

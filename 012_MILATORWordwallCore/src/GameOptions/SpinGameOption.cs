@@ -31,7 +31,7 @@ namespace MILATOR.Wordwall.Core.GameOptions
         /// <param name="forceRebuild">
         /// Whether or not to force rebuild.
         /// </param>
-        public SpinGameOption(string xmlTag, int defaultValue, string label, int minValue, int maxValue, string specialValue, bool forceRebuild)
+        public SpinGameOption(string xmlTag, int defaultValue, string label, int minValue, int maxValue, string specialValue = null, bool forceRebuild = false)
             : base(xmlTag, defaultValue, forceRebuild)
         {
             // The range is stored without being checked, so a default outside MinValue to

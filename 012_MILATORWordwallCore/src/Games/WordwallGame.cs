@@ -58,7 +58,6 @@ namespace MILATOR.Wordwall.Core.Games {
     using System.Collections.Generic;
     using ThreadEventArgs = Threading.ThreadEventArgs;
     using Toolbox.Xml;
-    using ProgressEnum = Games.ProgressEnum;
     using Localization;
     using Webgames.Shared;
     using Response.Core;
@@ -71,11 +70,7 @@ namespace MILATOR.Wordwall.Core.Games {
     using Response.Webgame.Device;
     using Response.Wordpad.Device;
     using Response.Wordpad.Game;
-    using Behaviours.Response.Webfeed.Game;
-    using Behaviours.Response.Webgame.Game;
     using System.Linq;
-    using Graph.Results.ValuePickers;
-    using Templates.ContentEditors.FactorGames;
 
     public abstract class WordwallGame : IWordwallGame, IWebgameGame, IWordwallWordpadGame, IWordpadGame, IWebfeedGame
     {
@@ -264,7 +259,7 @@ namespace MILATOR.Wordwall.Core.Games {
         /// constructor for Activator. ContentData is set before InitializeBehaviours, so subclasses
         /// can read it while choosing behaviours.
         /// </summary>
-        public static WordwallGame Create(Type typeOfGame, ContentData contentData) {
+        public static WordwallGame Create(Type typeOfGame, ContentData contentData = null) {
             var game = (WordwallGame)Activator.CreateInstance(typeOfGame);
             game.ContentData = contentData;
             game.InitializeBehaviours();
@@ -481,7 +476,7 @@ namespace MILATOR.Wordwall.Core.Games {
                 // Normal decides InputMode.
                 InputMode = InputModeEnum.Normal;
                 foreach (var inputBehaviour in inputBehaviours) {
-                    if ((inputBehaviour.Mode != InputModeEnum.None) && (inputBehaviour.Mode != InputModeEnum.Normal)) {
+                    if ((inputBehaviour.Mode != InputModeEnum.Undefined) && (inputBehaviour.Mode != InputModeEnum.Normal)) {
                         InputMode = inputBehaviour.Mode;
                     }
                 }
@@ -640,6 +635,7 @@ namespace MILATOR.Wordwall.Core.Games {
             }
 
             if (activationContext != null) {
+                if (behaviour is IRestartToolBehaviour) { behaviours.Add(new RestartToolBehaviourProxy((IRestartToolBehaviour)behaviour, activationContext)); return; }
                 if (behaviour is IToolBehaviour) {
                     behaviours.Add(new ToolBehaviourProxy((IToolBehaviour)behaviour, activationContext));
                     return;
@@ -1414,7 +1410,7 @@ namespace MILATOR.Wordwall.Core.Games {
             // Start the the engine behaviours that specify game-starts-now
             if (engineBehaviours != null) {
                 foreach (var engineBehaviour in engineBehaviours) {
-                    if (engineBehaviour.StartingCondition == EngineStartEnum.OnCommandStart) {
+                    if (engineBehaviour.StartingCondition == EngineStartEnum.Immediately) {
                         engineBehaviour.StartEngine();
                     }
                 }
@@ -1564,7 +1560,7 @@ namespace MILATOR.Wordwall.Core.Games {
                 View.OnGameEventKeyboardIcon(state);
             }
         }
-        public void InvokeGameEventShowMenu(MenuStyleEnum style, string title, List<IMenuCommand> commands) {
+        public void InvokeGameEventShowMenu(MenuStyleEnum style, string title = null, List<IMenuCommand> commands = null) {
             if (View != null) {
                 View.OnGameEventShowMenu(style, title, commands);
             }
@@ -1617,7 +1613,7 @@ namespace MILATOR.Wordwall.Core.Games {
                 View.OnGameEventRebuildInterface();
             }
         }
-        public void InvokeGameEventPollStatusChanged(PollEnum stage, ObjectData tile) {
+        public void InvokeGameEventPollStatusChanged(PollEnum stage, ObjectData tile = null) {
         }
         public void InvokeGameEventLeaderboard(LeaderboardResults results) {
             if (View != null) {
@@ -1879,7 +1875,7 @@ namespace MILATOR.Wordwall.Core.Games {
                 View.OnPanelEventFlip(animationMode, soundMode);
             }
         }
-        public void InvokePanelEventArrange(AnimationEnum animationMode) {
+        public void InvokePanelEventArrange(AnimationEnum animationMode = AnimationEnum.Animated) {
             if (View != null) {
                 View.OnPanelEventArrange(animationMode);
             }
@@ -2282,12 +2278,12 @@ namespace MILATOR.Wordwall.Core.Games {
         }
         public void OnWebgameCommandError(WebgameErrorEnum error) {
             switch (error) {
-                case WebgameErrorEnum.ConnectionLost:
-                case WebgameErrorEnum.ConnectionFailed:
-                case WebgameErrorEnum.Other:
+                case WebgameErrorEnum.UpdateDisconnect:
+                case WebgameErrorEnum.SetupError:
+                case WebgameErrorEnum.SetupFatal:
                     InvokeGameEventDisplayProgress(Localization.Resources.WebgameConnectionError, DisplayProgressEnum.LowPriority);
                     break;
-                case WebgameErrorEnum.ConnectionSuccess:
+                case WebgameErrorEnum.UpdateReconnect:
                     InvokeGameEventDisplayProgress(Localization.Resources.WebgameConnectionOk, DisplayProgressEnum.LowPriority);
                     break;
             }
@@ -2700,7 +2696,7 @@ namespace MILATOR.Wordwall.Core.Games {
                 foreach (var inputBehaviour2 in inputBehaviours) {
                     // Pairs are tested both ways round. Normal+Normal and Multi+Normal are
                     // allowed; any other pair of non-None modes, including Multi+Multi, clashes.
-                    if (inputBehaviour1 != inputBehaviour2 && (inputBehaviour1.Mode != InputModeEnum.None) && (inputBehaviour2.Mode != InputModeEnum.None)) {
+                    if (inputBehaviour1 != inputBehaviour2 && (inputBehaviour1.Mode != InputModeEnum.Undefined) && (inputBehaviour2.Mode != InputModeEnum.Undefined)) {
                         var inputModesAreCompatible =
                             (inputBehaviour1.Mode == InputModeEnum.Multi && inputBehaviour2.Mode == InputModeEnum.Normal) ||
                             (inputBehaviour2.Mode == InputModeEnum.Multi && inputBehaviour1.Mode == InputModeEnum.Normal) ||

@@ -33,8 +33,8 @@ namespace MILATOR.Wordwall.Core.Templates
             // equations or images.
             twinEditor.EntryMode2 = categoryEntryMode;
             twinEditor.EntryMode1 = itemEntryMode;
-            twinEditor.IndexType1 = IndexEnum.Number;
-            twinEditor.IndexType2 = IndexEnum.Number;
+            twinEditor.IndexType1 = IndexEnum.Ordinal;
+            twinEditor.IndexType2 = IndexEnum.Ordinal;
             twinEditor.AddItemLabel2 = Resources.ContentCategorizeAddCategory;
             twinEditor.AddItemLabel1 = Resources.ContentCategorizeAddItem;
             twinEditor.MaxItemCount2 = maxCategoryCount;

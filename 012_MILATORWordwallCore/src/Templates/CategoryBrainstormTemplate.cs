@@ -7,9 +7,7 @@ namespace MILATOR.Wordwall.Core.Templates
     using MILATOR.Wordwall.Core.Behaviours.ObjectPanel;
     using MILATOR.Wordwall.Core.Behaviours.Page;
     using MILATOR.Wordwall.Core.Behaviours.Response;
-    using MILATOR.Wordwall.Core.Behaviours.Scorings;
     using MILATOR.Wordwall.Core.Behaviours.Timer;
-    using MILATOR.Wordwall.Core.Behaviours.Tool.Mode;
     using MILATOR.Wordwall.Core.Behaviours.Tool.Restart;
     using MILATOR.Wordwall.Core.Behaviours.Tool.RevealAnswers;
     using MILATOR.Wordwall.Core.ContentDatas;

@@ -7,13 +7,10 @@ namespace MILATOR.Wordwall.Core.Templates
     using MILATOR.Wordwall.Core.Behaviours.ObjectPanel;
     using MILATOR.Wordwall.Core.Behaviours.Page;
     using MILATOR.Wordwall.Core.Behaviours.Response;
-    using MILATOR.Wordwall.Core.Behaviours.Scorings;
     using MILATOR.Wordwall.Core.Behaviours.Timer;
-    using MILATOR.Wordwall.Core.Behaviours.Tool.Mode;
     using MILATOR.Wordwall.Core.Behaviours.Tool.Restart;
     using MILATOR.Wordwall.Core.Behaviours.Tool.RevealAnswers;
     using MILATOR.Wordwall.Core.ContentDatas;
-    using MILATOR.Wordwall.Core.Games.Choice;
     using MILATOR.Wordwall.Core.Templates.ContentEditors;
     using MILATOR.Wordwall.Core.Templates.Validity;
     using MILATOR.Wordwall.Localization;

@@ -37,7 +37,7 @@ namespace MILATOR.Wordwall.Core.Templates
 			doubleEditor.MaxItemCount = 100;
 			doubleEditor.Heading1 = MILATOR.Wordwall.Localization.Resources.ContentConveyorItems;
 			doubleEditor.Heading2 = MILATOR.Wordwall.Localization.Resources.ContentConveyorPoints;
-			doubleEditor.IndexType = IndexEnum.Number;
+			doubleEditor.IndexType = IndexEnum.Ordinal;
 			doubleEditor.AddItemLabel = MILATOR.Wordwall.Localization.Resources.ContentSimpleAddItem;
 			doubleEditor.ImageBank = ImageBankEnum.MediumQuality;
 			doubleEditor.Title = MILATOR.Wordwall.Localization.Resources.GameConveyorContentTitle;

@@ -36,7 +36,7 @@ namespace MILATOR.Wordwall.Core.Templates
 			doubleEditor.DoubleItems = base.ContentData.Items;
 			doubleEditor.AddItemLabel = MILATOR.Wordwall.Localization.Resources.ContentCrosswordAddItem;
 			doubleEditor.MaxItemCount = 30;
-			doubleEditor.IndexType = IndexEnum.Letter;
+			doubleEditor.IndexType = IndexEnum.Ordinal;
 			doubleEditor.Title = null;
 		}
 

@@ -41,8 +41,8 @@ namespace MILATOR.Wordwall.Core.Templates
 			groupEditor.Title = MILATOR.Wordwall.Localization.Resources.ContentGroupsOfItems;
 			groupEditor.MaxGroupCount = 8;
 			groupEditor.MaxItemsPerGroupCount = 20;
-			groupEditor.ItemsIndexType = IndexEnum.Number;
-			groupEditor.GroupIndexType = IndexEnum.Number;
+			groupEditor.ItemsIndexType = IndexEnum.Ordinal;
+			groupEditor.GroupIndexType = IndexEnum.Ordinal;
 			groupEditor.ItemsEntryMode = EntryModeEnum.EquationOrTextAndImage;
 			groupEditor.GroupEntryMode = EntryModeEnum.Text;
 			groupEditor.ImageBank = ImageBankEnum.MediumQuality;

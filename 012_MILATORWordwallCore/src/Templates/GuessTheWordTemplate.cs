@@ -35,7 +35,7 @@ namespace MILATOR.Wordwall.Core.Templates
 			doubleEditor.DoubleItems = base.ContentData.Items;
 			doubleEditor.AddItemLabel = MILATOR.Wordwall.Localization.Resources.ContentGuessTheWordAddItem;
 			doubleEditor.MaxItemCount = 30;
-			doubleEditor.IndexType = IndexEnum.Letter;
+			doubleEditor.IndexType = IndexEnum.Ordinal;
 			doubleEditor.Title = MILATOR.Wordwall.Localization.Resources.ContentGuessTheWordTitle;
 		}
 

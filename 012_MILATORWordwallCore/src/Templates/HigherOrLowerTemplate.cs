@@ -35,7 +35,7 @@ namespace MILATOR.Wordwall.Core.Templates
             doubleEditor.MaxItemCount = maxItemCount;
             doubleEditor.Heading1 = Resources.ContentHigherOrLowerItem;
             doubleEditor.Heading2 = Resources.ContentHigherOrLowerValue;
-            doubleEditor.IndexType = IndexEnum.Automatic;
+            doubleEditor.IndexType = IndexEnum.Ordinal;
             doubleEditor.AddItemLabel = Resources.ContentSimpleAddItem;
             doubleEditor.ImageBank = ImageBankEnum.MediumQuality;
             doubleEditor.Title = Resources.ContentHigherOrLowerTitle;

@@ -37,7 +37,7 @@ namespace MILATOR.Wordwall.Core.Templates
 			singleWithImageEditor.MaxItemCount = 50;
 			singleWithImageEditor.AddItemLabel = MILATOR.Wordwall.Localization.Resources.ContentImageRevealAdd;
 			singleWithImageEditor.ImageBank = ImageBankEnum.HighQuality;
-			singleWithImageEditor.IndexType = IndexEnum.Letter;
+			singleWithImageEditor.IndexType = IndexEnum.Ordinal;
 			singleWithImageEditor.EnablePins = false;
 		}
 

@@ -36,7 +36,7 @@ namespace MILATOR.Wordwall.Core.Templates
 			singleWithImageEditor.MaxItemCount = 20;
 			singleWithImageEditor.AddItemLabel = MILATOR.Wordwall.Localization.Resources.ContentLabelAddItem;
 			singleWithImageEditor.ImageBank = ImageBankEnum.HighQuality;
-			singleWithImageEditor.IndexType = IndexEnum.Letter;
+			singleWithImageEditor.IndexType = IndexEnum.Ordinal;
 			// Pins are turned on here, unlike the image reveal template, so labels can carry
 			// positions.
 			singleWithImageEditor.EnablePins = true;

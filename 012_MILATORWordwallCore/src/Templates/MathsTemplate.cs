@@ -38,7 +38,7 @@ namespace MILATOR.Wordwall.Core.Templates
 			doubleEditor.Heading1 = MILATOR.Wordwall.Localization.Resources.ContentMathsQuestion;
 			doubleEditor.Heading2 = MILATOR.Wordwall.Localization.Resources.ContentMathsAnswer;
 			doubleEditor.MaxItemCount = 50;
-			doubleEditor.IndexType = IndexEnum.Number;
+			doubleEditor.IndexType = IndexEnum.Ordinal;
 			doubleEditor.ImageBank = ImageBankEnum.DontUse;
 			doubleEditor.AddItemLabel = MILATOR.Wordwall.Localization.Resources.ContentFlipAddItem;
 		}

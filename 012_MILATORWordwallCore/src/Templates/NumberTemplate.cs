@@ -28,7 +28,7 @@ namespace MILATOR.Wordwall.Core.Templates
             singleEditor.EntryMode = entryMode;
             singleEditor.MaxItemCount = maxItemCount;
             singleEditor.Title = null;
-            singleEditor.IndexType = IndexEnum.Number;
+            singleEditor.IndexType = IndexEnum.Ordinal;
             singleEditor.AddItemLabel = Resources.ContentSimpleAddItem;
             singleEditor.ImageBank = ImageBankEnum.MediumQuality;
         }

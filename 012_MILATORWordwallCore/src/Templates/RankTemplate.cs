@@ -43,7 +43,7 @@ namespace MILATOR.Wordwall.Core.Templates
             ed.Title = null;
             ed.IndexTypeWhenChecked = IndexEnum.None;
             // Items are numbered only when the check is off, showing the order to be marked.
-            ed.IndexTypeWhenUnchecked = IndexEnum.Numbers;
+            ed.IndexTypeWhenUnchecked = IndexEnum.Ordinal;
             ed.AddItemLabel = Resources.ContentRankAddItem;
             ed.ImageBank = ImageBankEnum.MediumQuality;
             ed.ChecksTitle = Resources.ContentRankItemOrder;

@@ -77,7 +77,7 @@ namespace MILATOR.Wordwall.Core.Templates
             seatingEditor.EntryMode = EntryMode;
             seatingEditor.MaxItemCount = MaxItemCount;
             seatingEditor.Title = null;
-            seatingEditor.IndexType = IndexEnum.Number;
+            seatingEditor.IndexType = IndexEnum.Ordinal;
             seatingEditor.AddItemLabel = Resources.ContentSeatingAddItem;
         }
 

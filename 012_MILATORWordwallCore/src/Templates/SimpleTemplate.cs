@@ -46,7 +46,7 @@ namespace MILATOR.Wordwall.Core.Templates
             simpleEditor.MaxItemCount = maxItemCount;
 
             simpleEditor.Title = Resources.ContentSimpleTitle;
-            simpleEditor.IndexType = Toolbox.TextAndNumber.IndexEnum.Index;
+            simpleEditor.IndexType = Toolbox.TextAndNumber.IndexEnum.Ordinal;
             simpleEditor.AddItemLabel = Resources.ContentSimpleAddItem;
             simpleEditor.ImageBank = ImageBankEnum.MediumQuality;
 

@@ -372,7 +372,7 @@ namespace MILATOR.Wordwall.Core.Templates
                 var tt = it.Text != null ? it.Text.StripTags().ToLower() : string.Empty;
                 foreach (var ot in ((ISingleData)this.ContentData).SingleItems)
                 {
-                    var qq = ot != null ? ot.Text.StripTags().ToLower() : string.Empty;
+                    var qq = ot.Text != null ? ot.Text.StripTags().ToLower() : string.Empty;
                     // Reference comparison keeps an item from matching itself while equal text in
                     // two items still does.
                     if (!object.ReferenceEquals(ot, it))

@@ -71,7 +71,7 @@ namespace MILATOR.Wordwall.View.Play.Controls
         {
             // Stored so later chips built without a theme can reuse it.
             lastUsedTheme = theme;
-            ColourHelper.SetTheme(this, theme);
+            ColourHelper.SetTheme(this, theme, null);
 
             // Every chip starts at the standard 50 size, which gives a TargetScale of 1.
             Width = Height = TargetSize = StandardChipSize;

@@ -7,26 +7,13 @@ using System.Windows.Controls;
 using System.Windows.Media;
 using System.Windows.Shapes;
 using System.Windows.Input;
-using MILATOR.Wordwall.Core.SpareParts.Reflection;
 using MILATOR.Wordwall.Core.ObjectDatas.Tile;
 using MILATOR.Wordwall.Core.ObjectDatas.Object;
 using MILATOR.Wordwall.Core.ObjectDatas.Object.Entities;
 using MILATOR.Wordwall.View.Toolbox.Threading;
-using MILATOR.Wordwall.View.Play.Resources.Themes;
-using MILATOR.Wordwall.Core.ObjectDatas.TreeTile;
-using MILATOR.Wordwall.Core.ObjectDatas.ScenarioTile;
-using MILATOR.Wordwall.Core.ObjectDatas.ImageTile;
-using MILATOR.Wordwall.Core.ObjectDatas.FlowTile;
 using MILATOR.Wordwall.Core.Games;
-using MILATOR.Wordwall.Core.ObjectDatas.TreeTile.Entities;
-using MILATOR.Wordwall.Core.ObjectDatas.ScenarioTile.Entities;
-using MILATOR.Wordwall.Core.ObjectDatas.ImageTile.Entities;
 using System.Windows.Documents;
-using MILATOR.Wordwall.View.Play.Controls.Pages;
 using System.Windows.Threading;
-using MILATOR.Wordwall.Core.AutoPlay.Strategies;
-using MILATOR.Wordwall.View.Toolbox.Animation;
-using MILATOR.Wordwall.Core.ObjectDatas.FlowTile.Entities;
 using MILATOR.Wordwall.Core.ObjectDatas.Object.Interfaces;
 using MILATOR.Webgames.Shared.Helper;
 
@@ -192,6 +179,7 @@ namespace MILATOR.Wordwall.View.Play.Controls
             SketchPath.Widths = Widths;
 
             Children.Clear();
+            finishedStrokes.Clear();
 
             if (SketchData.Strokes != null)
             {

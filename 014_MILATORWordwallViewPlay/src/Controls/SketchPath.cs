@@ -42,6 +42,7 @@ namespace MILATOR.Wordwall.View.Play.Controls
             Path.Data = figures;
             // Only the start point is stored normalized here; the figure keeps the pixel value.
             StrokeLine.Points.Add(new StrokePoint() { X = screenStartPoint.X / ActualWidth, Y = screenStartPoint.Y / ActualHeight });            
+            LastPoint = screenStartPoint;
             DeviceId = deviceId;
         }
 
@@ -105,6 +106,7 @@ namespace MILATOR.Wordwall.View.Play.Controls
             // step.
             StrokeLine.Add(screenPoint.X / ActualWidth, screenPoint.Y / ActualHeight);
             figure.Segments.Add(new LineSegment(new Point(screenPoint.X, screenPoint.Y), true));
+            LastPoint = screenPoint;
         }
 
 

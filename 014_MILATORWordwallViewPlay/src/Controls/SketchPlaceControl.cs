@@ -102,7 +102,7 @@ namespace MILATOR.Wordwall.View.Play.Controls
 		public SketchPlaceControl(SketchPlaceData place) : base(place)
 		{
 			// This replaces the line style the base constructor copied from the data.
-			base.LineStyle = LineStyleEnum.Picture;
+			base.LineStyle = LineStyleEnum.Sketch;
 		}
 
 		public override void OnApplyTemplate()
@@ -114,6 +114,7 @@ namespace MILATOR.Wordwall.View.Play.Controls
 			this.canvas.WidthIndex = this.presetWidthIndex;
 			this.canvas.ColourIndex = this.presetColourIndex;
 			this.canvas.IsEraserMode = this.presetIsEraserMode;
+			this.canvas.AppliedTheme = this.AppliedTheme.InternalName;
 			this.canvas.SketchData = (base.ObjectData as ISketchObjectData);
 			this.canvas.Game = ((MILATOR.Wordwall.Core.ObjectPanel.IObjectPanel)base.Parent).Game;
 		}

@@ -117,8 +117,10 @@ namespace MILATOR.Wordwall.View.Play.Controls
         {
             canvas = frontFace.Canvas;
             // Preset values go to the canvas before Instantiate so the first drawing uses them.
+            canvas.WidthIndex = presetWidthIndex;
             canvas.ColourIndex = presetColourIndex;
             canvas.IsEraserMode = presetIsEraserMode;
+            canvas.AppliedTheme = AppliedTheme.InternalName;
             canvas.SketchData = ObjectData as MILATOR.Wordwall.Core.ObjectDatas.Object.Interfaces.ISketchObjectData;
 
             // Assumes the parent is an IObjectPanel; the canvas takes its game from there.

@@ -73,6 +73,7 @@ namespace MILATOR.Wordwall.View.Play.Rendering
                 this.InternalWidth = size;
                 // Unparseable data counts as zero marks, so a cross is drawn.
                 marks = 0;
+                strokePen = new Pen(brush, strokeThickness * maxFontSize);
             }
 
             return true;

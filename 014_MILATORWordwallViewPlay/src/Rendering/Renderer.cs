@@ -173,7 +173,7 @@ namespace MILATOR.Wordwall.View.Play.Rendering
                     // Lays out at four times the requested size so the bitmap has detail before it
                     // is scaled down.
                     renderer.AvailableSize = renderer.FinalSize = new Size((maxWidth) * 4, (maxHeight) * 4);
-                    renderer.Measure(renderer.Data, null, TileShapeEnum.Rectangle, null, Brushes.White, null, 96, TextAlignment.Center);
+                    renderer.Measure(renderer.Data, null, TileShapeEnum.Landscape, null, Brushes.White, null, 96, TextAlignment.Center);
                 
 
                 var bitmapSource = renderer.GetBitmapSource();

@@ -71,17 +71,21 @@ namespace MILATOR.Response.Webfeed.Device
 				return;
 			}
 
-			// Seconds to milliseconds by reusing retryMax (1000): pollingTime 30 gives 30000 ms.
-			pollingTimeInMilliseconds = pollingTime * retryMax;
+			// Seconds to milliseconds: pollingTime 30 gives 30000 ms.
+			pollingTimeInMilliseconds = pollingTime * 1000;
 			webRequestUrl = url;
 			this.pollingTime = pollingTime;
 			// The timeout is the polling interval plus 5000 ms, so 30 s polling allows 35000 ms
 			// per request.
 			timeOutInMilliseconds = timeOutMarginForError + pollingTimeInMilliseconds;
 
-			// A polling time of zero runs the request once; any other value repeats it
-			// indefinitely.
-			workerThread = new ThreadManager(ThreadEnum.SingleWorker, 0, (pollingTime == 0 ? 1 : int.MaxValue), ThreadProtectionEnum.Application);
+			// A new request replaces the poller of the previous one, which is stopped first.
+			if (workerThread != null)
+			{
+				workerThread.Stop();
+			}
+			// The request repeats indefinitely (the interface never asks with a polling time of zero).
+			workerThread = new ThreadManager(ThreadEnum.SingleWorker, 0, int.MaxValue, ThreadProtectionEnum.Application);
 			workerThread.Execute = delegate
 			{
 				DoRequest();

@@ -66,10 +66,6 @@ namespace MILATOR.Response.Webfeed.Interface
 			{
 				feedItem.Description = WebUtility.HtmlDecode(feedItem.Description);
 			}
-			if(feedItem.Title != null)
-			{
-				feedItem.Title = WebUtility.HtmlDecode(feedItem.Title);
-			}
 
 			// An item with a Guid is matched by Guid alone; one without is matched on title,
 			// description and author together.

@@ -224,6 +224,8 @@ namespace MILATOR.Response.Webgame.Device.Offline
         public static void WriteResponse(Stream stream, WebResponse response)
         {
             StreamWriter writer = new StreamWriter(stream);
+            // HTTP header lines end in CR LF whatever the platform's own line end is.
+            writer.NewLine = "\r\n";
             writer.Write("HTTP/1.1 ");
             writer.Write(((int)response.Code).ToString() + " ");
             writer.WriteLine(response.Code.ToString());

@@ -52,7 +52,9 @@ namespace MILATOR.Response.Webgame.Device.Offline
             UseDefaultPort = true;
             UseCustomPort = true;
             CustomPort = wordwallPort;
-            RequestManager.LocaleId = localeId;
+            // Every connection and worker thread looks this id up, so an id the runtime does not know
+            // is replaced by the invariant culture's once, here.
+            RequestManager.LocaleId = System.Globalization.CultureInfo.GetCultures(System.Globalization.CultureTypes.AllCultures).Any(c => c.LCID == localeId) ? localeId : System.Globalization.CultureInfo.InvariantCulture.LCID;
         }
         public void Dispose()
         {

@@ -198,8 +198,7 @@ namespace MILATOR.Response.Webgame.Device.Online
                 using (WebgameClient client = new WebgameClient())
                 using (OperationContextScope scope = new OperationContextScope(client.InnerChannel))
                 {
-                    // No timeout is set here, so this call uses the client's configured timeouts
-                    // rather than standardTimeout.
+                    client.Endpoint.Binding.SendTimeout = client.InnerChannel.OperationTimeout = new TimeSpan(0, 0, standardTimeout);
                     ModifyHeaders();
 
                     return client.RequestGamePreload(sessionId, gameInstance, webgameId, options);
@@ -229,6 +228,7 @@ namespace MILATOR.Response.Webgame.Device.Online
                 using (WebgameClient client = new WebgameClient())
                 using (OperationContextScope scope = new OperationContextScope(client.InnerChannel))
                 {
+                    client.Endpoint.Binding.SendTimeout = client.InnerChannel.OperationTimeout = new TimeSpan(0, 0, standardTimeout);
                     ModifyHeaders();
 
                     return client.RequestGameStart(sessionId, gameInstance, webgameId, options);
@@ -284,6 +284,7 @@ namespace MILATOR.Response.Webgame.Device.Online
                 using (WebgameClient client = new WebgameClient())
                 using (OperationContextScope scope = new OperationContextScope(client.InnerChannel))
                 {
+                    client.Endpoint.Binding.SendTimeout = client.InnerChannel.OperationTimeout = new TimeSpan(0, 0, standardTimeout);
                     ModifyHeaders();
 
                     return client.RequestGameReview(sessionId, data);
@@ -400,7 +401,7 @@ namespace MILATOR.Response.Webgame.Device.Online
 
                     // The session id and url are replaced only when the server answers; a thrown
                     // call leaves the previous values untouched.
-                    SessionHostInfo sessionInfo = client.RequestSessionOpen(appInstance, userId);
+                    SessionHostInfo sessionInfo = client.RequestSessionOpen(appInstance, userId, teacher);
                     if (sessionInfo == null)
                     {
                         sessionId = 0;

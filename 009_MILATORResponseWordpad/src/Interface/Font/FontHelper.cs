@@ -4,7 +4,6 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
-using Wordwall.Toolbox;
 
 namespace MILATOR.Response.Wordpad.Interface.Font
 {

@@ -21,14 +21,14 @@ namespace MILATOR.Response.Wordpad.Interface.Units
 
             // The rectangle sits 14 below the label line, and the textbox starts 2 lower inside
             // it.
-            Broadcast.AddCreateRectangle(Rectangle = Sprite(), 1, v + 14, 158, 20, ColourEnum.DarkGrey);
-            Broadcast.AddCreateText(Sprite(), new WordpadString(label, ColourEnum.LightGrey, FontSizeEnum.Normal, 160), 2, v);
+            Broadcast.AddCreateRectangle(Rectangle = Sprite(), 1, v + 14, 158, 20, ColourEnum.DarkGrey, true);
+            Broadcast.AddCreateText(Sprite(), new WordpadString(label, ColourEnum.White, FontSizeEnum.Medium, 160), 2, v);
 
             TextBox = Textbox();
             TextCursor = Cursor();
 
-            Broadcast.AddCreateTextbox(TextBox, FontSizeEnum.Extended, 3, v + 16, 154, 50, true, true, FontHelper.IsExtendedAllowed,
-                FontHelper.IsExtendedAllowed ? PaintStream.TextboxDefaultEnum.Extended : PaintStream.TextboxDefaultEnum.Standard);
+            Broadcast.AddCreateTextbox(TextBox, FontSizeEnum.Large, 3, v + 16, 154, 50, true, true, FontHelper.IsExtendedAllowed,
+                FontHelper.IsExtendedAllowed ? PaintStream.TextboxDefaultEnum.LowerCaseExtended : PaintStream.TextboxDefaultEnum.LowerCase);
 
             if (addTextMode)
                 Broadcast.AddCreateTextMode(TextMode = Sprite(), 140, v + 2);

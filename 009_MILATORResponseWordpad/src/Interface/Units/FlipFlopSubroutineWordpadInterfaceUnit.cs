@@ -13,7 +13,7 @@ namespace MILATOR.Response.Wordpad.Interface.Units
 
         public override bool IsOptimizable { get { return false; } }
 
-        public FlipFlopSubroutineWordpadInterfaceUnit(PaintStream firstSubroutine, PaintStream secondSubroutine, bool onLeftButton, bool autoFlip)
+        public FlipFlopSubroutineWordpadInterfaceUnit(PaintStream firstSubroutine, PaintStream secondSubroutine, bool onLeftButton = true, bool autoFlip = true)
         {
             this.onLeftButton = onLeftButton;
             this.secondSubroutine = secondSubroutine;

@@ -25,7 +25,7 @@ namespace MILATOR.Response.Wordpad.Interface.Units
         }
 
         /// <summary>
-        /// Call once, after every unit has added its calls. The None call ends the list, so calls
+        /// Call once, after every unit has added its calls. The PaintMax call ends the list, so calls
         /// added later would come after the terminator.
         /// </summary>
         public void CompileCalls()
@@ -38,7 +38,7 @@ namespace MILATOR.Response.Wordpad.Interface.Units
             foreach (var call in Calls)
                 stream.AddCall(call);
 
-            stream.AddCall(PaintStream.PaintEnum.None);
+            stream.AddCall(PaintStream.PaintEnum.PaintMax);
         }
     }
 }

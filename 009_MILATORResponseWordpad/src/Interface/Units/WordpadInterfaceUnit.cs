@@ -207,7 +207,7 @@ namespace MILATOR.Response.Wordpad.Interface.Units
             }
 
             // Consecutive paint ids go only to broadcasts referenced by paint id, e.g. base 5 with
-            // two such broadcasts gives 5 and 6. It throws once an id would pass PaintEnum.Last.
+            // two such broadcasts gives 5 and 6. It throws once an id would pass PaintEnum.PaintUpperLimit.
             set
             {
                 paintOffset = value;
@@ -218,7 +218,7 @@ namespace MILATOR.Response.Wordpad.Interface.Units
 
                     if (broadcast.IsReferencedByPaintId)
                     {
-                        if (id > PaintStream.PaintEnum.Last)
+                        if (id > PaintStream.PaintEnum.PaintUpperLimit)
                             throw new InvalidOperationException("paint id overflow");
 
                         broadcast.ResolvedPaintId = id++;

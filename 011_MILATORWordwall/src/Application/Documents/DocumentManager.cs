@@ -746,7 +746,7 @@ namespace MILATOR.Wordwall.Application.Documents
           {
             // An imported activity whose template is invalid opens on the Content stage for
             // correction. Otherwise it opens ready to play on the Game stage.
-            if (WwfImporter.TheDocument.TheTemplate.ValidityStatus == Core.Templates.Validity.ValidityEnum.Error)
+            if (WwfImporter.TheDocument.TheTemplate.ValidityStatus == Core.Templates.Validity.ValidityEnum.BlockProgress)
             {
               WwfImporter.TheDocument.CurrentStage = MainStageEnum.Content;
             }
@@ -896,8 +896,8 @@ namespace MILATOR.Wordwall.Application.Documents
         // Check if the subtemplate has to be chosen 
         Core.Conversion.ConversionAllowed conversionAllowed = Core.Conversion.ConversionManager.GetConversionAllowed(sourceDocument.TheTemplate, sourceDocument.TheGame, targetTemplate, source);
         int? selectionIndex = null;
-        if (conversionAllowed.Allowed == Core.Templates.Conversion.ConversionAllowedEnum.Inverse ||
-            conversionAllowed.Allowed == Core.Templates.Conversion.ConversionAllowedEnum.InverseAndAlternate)
+        if (conversionAllowed.Allowed == Core.Templates.Conversion.ConversionAllowedEnum.SelectionRequired ||
+            conversionAllowed.Allowed == Core.Templates.Conversion.ConversionAllowedEnum.SelectionAndMoreDataRequired)
         {
 
           ListWindow selectionDialog = new ListWindow();
@@ -921,12 +921,12 @@ namespace MILATOR.Wordwall.Application.Documents
           selectionIndex = selectionDialog.List.SelectedIndex;
           // Marks that the inverse choice has been made, so the converted template uses
           // selectionIndex.
-          conversionAllowed.Allowed = Core.Templates.Conversion.ConversionAllowedEnum.InverseSelected;
+          conversionAllowed.Allowed = Core.Templates.Conversion.ConversionAllowedEnum.NoProblem;
         }
 
         // Check for a message
-        if (conversionAllowed.Allowed == Core.Templates.Conversion.ConversionAllowedEnum.Alternate ||
-            conversionAllowed.Allowed == Core.Templates.Conversion.ConversionAllowedEnum.InverseAndAlternate)
+        if (conversionAllowed.Allowed == Core.Templates.Conversion.ConversionAllowedEnum.MoreDataRequired ||
+            conversionAllowed.Allowed == Core.Templates.Conversion.ConversionAllowedEnum.SelectionAndMoreDataRequired)
         {
           createNewFile = true;
         }
@@ -936,13 +936,13 @@ namespace MILATOR.Wordwall.Application.Documents
 
         // Check the validity
         Core.Templates.Validity.ValidityEnum convertedValidity =
-          convertedTemplate != null ? convertedTemplate.ValidityStatus : Core.Templates.Validity.ValidityEnum.Unknown;
+          convertedTemplate != null ? convertedTemplate.ValidityStatus : Core.Templates.Validity.ValidityEnum.BlockProgressAndConversion;
         string convertedError = convertedTemplate != null ? convertedTemplate.ValidityError : null;
 
         switch (convertedValidity)
         {
-          case Core.Templates.Validity.ValidityEnum.Error:
-          case Core.Templates.Validity.ValidityEnum.Unknown:
+          case Core.Templates.Validity.ValidityEnum.BlockProgress:
+          case Core.Templates.Validity.ValidityEnum.BlockProgressAndConversion:
             MessageWindow messageWindow = new MessageWindow();
             messageWindow.Icon = MessageEnum.Stop;
             messageWindow.Heading = Resources.MessageBadActivityHeading;
@@ -952,7 +952,7 @@ namespace MILATOR.Wordwall.Application.Documents
             // document to the Content stage.
             createNewFile = true; ;
             break;
-          case Core.Templates.Validity.ValidityEnum.Warning:
+          case Core.Templates.Validity.ValidityEnum.RequiresConfirmation:
             messageWindow = new MessageWindow();
             messageWindow.Icon = MessageEnum.Warning;
             messageWindow.IsYesNo = true;
@@ -966,14 +966,14 @@ namespace MILATOR.Wordwall.Application.Documents
               createNewFile = true;
             }
             break;
-          case Core.Templates.Validity.ValidityEnum.Valid:
+          case Core.Templates.Validity.ValidityEnum.OK:
             break;
-          case Core.Templates.Validity.ValidityEnum.DocumentLicenceError:
+          case Core.Templates.Validity.ValidityEnum.OKButBlockConversion:
             break;
         }
 
         // Check the okay flag
-        if (convertedValidity == Core.Templates.Validity.ValidityEnum.Unknown)
+        if (convertedValidity == Core.Templates.Validity.ValidityEnum.BlockProgressAndConversion)
         {
           // No action except to cancel the conversion
           return;

@@ -15,7 +15,6 @@ namespace MILATOR.Wordwall.Application.Documents
     using System.Xml;
     using MILATOR.Wordwall.Core.Behaviours.Log.Data;
     using MILATOR.Wordwall.Core.ContentDatas;
-    using MILATOR.Wordwall.Core.LibraryData;
     using MILATOR.Wordwall.Core.Templates;
     using MILATOR.Wordwall.Core.Templates.Validity;
     using MILATOR.Wordwall.Localization;
@@ -704,7 +703,7 @@ namespace MILATOR.Wordwall.Application.Documents
                 this.TheTemplate.SelectedGame.ReadableName : null;
             this.WordpadAchievement = stages.WordpadStageButton.Achievement = stages.FurthestStage >= MainStageEnum.Wordpad ?
                 ClassManager.Achievement : string.Empty;
-            this.WebgameAchievement = stages.WebStageButton.Achievement = stages.FurthestStage >= MainStageEnum.Wordpad ?
+            this.WebgameAchievement = stages.WebStageButton.Achievement = stages.FurthestStage >= MainStageEnum.Webgame ?
                 webgameUrl : string.Empty;
         }
         #endregion Achievements
@@ -869,8 +868,8 @@ namespace MILATOR.Wordwall.Application.Documents
                 // part, or for null when no part has that index.
                 this.InstantiateResources(this.TheTemplate.ContentData, resources);
                 this.TheTemplate.ContentData.UpdateIndices();
-                if (this.TheTemplate.ValidityStatus == ValidityEnum.IncompleteContent ||
-                     this.TheTemplate.ValidityStatus == ValidityEnum.InvalidContent)
+                if (this.TheTemplate.ValidityStatus == ValidityEnum.BlockProgress ||
+                     this.TheTemplate.ValidityStatus == ValidityEnum.BlockProgressAndConversion)
                 {
                     this.CurrentStage = MainStageEnum.Content;
                 }
@@ -1132,14 +1131,14 @@ namespace MILATOR.Wordwall.Application.Documents
                 xml = null;
                 // Class results are left out of public saves, and an empty log is never written.
                 // In those cases the package has no results part, and Open leaves TheLog unset.
-                if (!isPublic && this.TheGame != null && this.TheGame.Log != null && !this.TheGame.Log.IsEmpty)
+                if (!isPublic && this.TheLog != null && !this.TheLog.IsEmpty)
                 {
                     PackagePart resultsPart = pkg.CreatePart(resultsUri, xmlType, CompressionOption.Normal);
                     Stream resultsStream = resultsPart.GetStream();
                     xml = new XmlTextWriter(resultsStream, new UTF8Encoding(false));
                     xml.Formatting = Formatting.Indented;
                     xml.WriteStartDocument();
-                    this.TheGame.Log.Write(xml);
+                    this.TheLog.Write(xml);
                     xml.WriteEndDocument();
                     xml.Close();
                     xml = null;

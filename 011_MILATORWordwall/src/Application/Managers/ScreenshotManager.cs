@@ -5,7 +5,6 @@ using System.IO;
 using System.Threading;
 using System.Windows;
 using MILATOR.Wordwall.Application.Documents;
-using MILATOR.Wordwall.Application.Library;
 using MILATOR.Wordwall.Application.Print;
 using MILATOR.Wordwall.View.Play.Builders;
 using MILATOR.Wordwall.View.Play.Layers;

@@ -14,7 +14,8 @@ namespace MILATOR.Wordwall.Application.YQL
     {
         private const int ResultsPerPage = 35;
         private const string SubscriptionKey = "YOUR_SUBSCRIPTION_KEY";
-        private const string BaseUrl = "https://api.cognitive.microsoft.com/bing/v5.0/images/search?";
+        // The address comes from the setting ImageSearchUrl of the program's config file when it is there.
+        private static readonly string BaseUrl = System.Configuration.ConfigurationManager.AppSettings["ImageSearchUrl"] ?? "https://api.cognitive.microsoft.com/bing/v5.0/images/search?";
 
         public static string ReadableError { get; private set; }
         public static string DetailedError { get; private set; }

@@ -44,7 +44,7 @@ namespace MILATOR.Wordwall.View.Edit
                     // webgame lists.
                     foreach (WordwallGame game in template.Games)
                     {
-                        if (game.PlayerMode == PlayerModeEnum.MatchUpWordpad)
+                        if (game.PlayerMode == PlayerModeEnum.Wordpad)
                         {
                             wordpadTemplates.Add(template);
                             break;
@@ -53,7 +53,7 @@ namespace MILATOR.Wordwall.View.Edit
 
                     foreach (WordwallGame game in template.Games)
                     {
-                        if (game.PlayerMode == PlayerModeEnum.MatchUpWebgame)
+                        if (game.PlayerMode == PlayerModeEnum.Webgame)
                         {
                             webgameTemplates.Add(template);
                             break;

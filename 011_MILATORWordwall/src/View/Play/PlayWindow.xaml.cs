@@ -8,25 +8,14 @@ using System.Windows.Input;
 using System.Threading;
 using MILATOR.Wordwall.Application;
 using MILATOR.Wordwall.Application.Documents;
-using MILATOR.Wordwall.Core.JavaScript;
-using MILATOR.Wordwall.Core.JavaScript.Commands.GlobalCommands;
-using MILATOR.Wordwall.Core.JavaScript.Commands.ObjectCommands;
 using MILATOR.Wordwall.Core.Games;
-using MILATOR.Wordwall.View.Play.GlobalCommands;
 using MILATOR.Wordwall.View.Play.MenuAndDisplay;
-using MILATOR.Wordwall.View.Play.Objects;
 using MILATOR.Wordwall.View.Play.Overlays;
 using MILATOR.Wordwall.Core;
 using MILATOR.Wordwall.Core.View;
-using MILATOR.Wordwall.Core.Logging;
-using MILATOR.Wordwall.Core.ObjectDatas.Media;
-using MILATOR.Wordwall.Toolbox.Extensions;
-using Colour = MILATOR.Wordwall.Core.Colour;
 using MILATOR.Wordwall.Core.Menu;
 using MILATOR.Wordwall.View.Toolbox.Threading;
 using MILATOR.Wordwall.Core.ObjectDatas.Tile;
-using MILATOR.Wordwall.View.Play.Diagnostics;
-using MILATOR.Wordwall.Core.JavaScript.Request;
 namespace MILATOR.Wordwall.View.Play
 {
 	/// <summary>
@@ -112,9 +101,9 @@ namespace MILATOR.Wordwall.View.Play
 
                 switch (text)
                 {
-                case '\b': Game.OnGameCommandKeyboardControl(KeyboardControlEnum.Back); break;
+                case '\b': Game.OnGameCommandKeyboardControl(KeyboardControlEnum.Backspace); break;
                 case '\r':
-                case '\n': Game.OnGameCommandKeyboardControl(KeyboardControlEnum.Return); break;
+                case '\n': Game.OnGameCommandKeyboardControl(KeyboardControlEnum.Enter); break;
                 default:
                     Game.OnGameCommandKeyboardText(text); break;
                 }
@@ -134,7 +123,7 @@ namespace MILATOR.Wordwall.View.Play
                 // repeated in the other toolbar handlers.
                 if (InputManager.Current.MostRecentInputDevice is KeyboardDevice)
                 {
-                    Game.OnGameCommandKeyboardControl(KeyboardControlEnum.Return);
+                    Game.OnGameCommandKeyboardControl(KeyboardControlEnum.Enter);
                     return;
                 }
                 OnScreenKeyboard.Game = Game;
@@ -147,7 +136,7 @@ namespace MILATOR.Wordwall.View.Play
             {
                 if (InputManager.Current.MostRecentInputDevice is KeyboardDevice)
                 {
-                    Game.OnGameCommandKeyboardControl(KeyboardControlEnum.Return);
+                    Game.OnGameCommandKeyboardControl(KeyboardControlEnum.Enter);
                     return;
                 }   
                 KeyboardShowButton.Visibility = System.Windows.Visibility.Visible;
@@ -159,7 +148,7 @@ namespace MILATOR.Wordwall.View.Play
             {
                 if (InputManager.Current.MostRecentInputDevice is KeyboardDevice)
                 {
-                    Game.OnGameCommandKeyboardControl(KeyboardControlEnum.Return);
+                    Game.OnGameCommandKeyboardControl(KeyboardControlEnum.Enter);
                     return;
                 }
                 Game.OnGameCommandRequestMenu();
@@ -174,7 +163,7 @@ namespace MILATOR.Wordwall.View.Play
             {
                 if (InputManager.Current.MostRecentInputDevice is KeyboardDevice)
                 {
-                    Game.OnGameCommandKeyboardControl(KeyboardControlEnum.Return);
+                    Game.OnGameCommandKeyboardControl(KeyboardControlEnum.Enter);
                     return;
                 }
                 Game.OnGameCommandPreviousPage();
@@ -185,7 +174,7 @@ namespace MILATOR.Wordwall.View.Play
             {
                 if (InputManager.Current.MostRecentInputDevice is KeyboardDevice)
                 {
-                    Game.OnGameCommandKeyboardControl(KeyboardControlEnum.Return);
+                    Game.OnGameCommandKeyboardControl(KeyboardControlEnum.Enter);
                     return;
                 }
                 Game.OnGameCommandNextPage();
@@ -208,6 +197,14 @@ namespace MILATOR.Wordwall.View.Play
             {
                 GameManager.Abort();
             };
+
+            // Leaving the window while the game runs with no overlay up pauses it behind the pause
+            // overlay, which resumes it on a click.
+            Deactivated += (sender, e) =>
+            {
+                if (Game != null && !MILATOR.Wordwall.Application.WordwallApp.TheMainWindow.IsVisible && Toolbar.Visibility == System.Windows.Visibility.Visible)
+                    ShowPauseOverlay();
+            };
             
             // These buttons cannot take focus, so arrow keys and Enter keep reaching the window
             // handlers.
@@ -224,8 +221,8 @@ namespace MILATOR.Wordwall.View.Play
         {
             switch (e.Key)
             {
-            case Key.Left: Game.OnGameCommandKeyboardControl(KeyboardControlEnum.Left); break;
-            case Key.Right: Game.OnGameCommandKeyboardControl(KeyboardControlEnum.Right); break;
+            case Key.Left: Game.OnGameCommandKeyboardControl(KeyboardControlEnum.CursorLeft); break;
+            case Key.Right: Game.OnGameCommandKeyboardControl(KeyboardControlEnum.CursorRight); break;
             case Key.Delete: Game.OnGameCommandKeyboardControl(KeyboardControlEnum.Delete); break;
             case Key.End: Game.OnGameCommandKeyboardControl(KeyboardControlEnum.End); break;
             case Key.Home: Game.OnGameCommandKeyboardControl(KeyboardControlEnum.Home); break;
@@ -336,7 +333,7 @@ namespace MILATOR.Wordwall.View.Play
                 OnScreenKeyboard.Visibility = System.Windows.Visibility.Hidden;
                 break;
 
-            case KeyboardIconEnum.Visible:
+            case KeyboardIconEnum.Disabled:
                 KeyboardShowButton.Visibility = System.Windows.Visibility.Visible;
                 // In the Visible state the show button appears but stays disabled until the state
                 // becomes Active.
@@ -346,7 +343,7 @@ namespace MILATOR.Wordwall.View.Play
                 OnScreenKeyboard.Visibility = System.Windows.Visibility.Hidden;
                 break;
 
-            case KeyboardIconEnum.Active:
+            case KeyboardIconEnum.Enabled:
                 KeyboardShowButton.IsEnabled = true;
                 KeyboardHideButton.IsEnabled = true;
 
@@ -378,16 +375,16 @@ namespace MILATOR.Wordwall.View.Play
             switch (style)
             {
             // MenuCornerClose shows only the quick exit button, with no overlay.
-            case MenuStyleEnum.MenuCornerClose:
+            case MenuStyleEnum.QuickExit:
                 ShowQuickExit();
                 break;
-            case MenuStyleEnum.MenuCorner:
+            case MenuStyleEnum.Corner:
                 ShowCornerMenuOverlay(title, commands, false);
                 break;
-            case MenuStyleEnum.MenuCornerMinimal:
+            case MenuStyleEnum.MinimalCorner:
                 ShowCornerMenuOverlay(title, commands, true);
                 break;
-            case MenuStyleEnum.MenuCentered:
+            case MenuStyleEnum.MinimalCentral:
                 ShowCentralMenuOverlay(title, commands);
                 break;
             }

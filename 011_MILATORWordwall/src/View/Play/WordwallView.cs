@@ -598,7 +598,7 @@ namespace MILATOR.Wordwall.View.Play
                     this.ZoomToArea(area, margin, animationMode);
 
                     // Setup following if required.
-                    if (followMode == ChipZoomEnum.Follow)
+                    if (followMode == ChipZoomEnum.FollowWhenChipMoves)
                     {
                         // Set parameters for following.
                         this.zoomChipTargetPosition = chip.TargetPosition;
@@ -619,7 +619,7 @@ namespace MILATOR.Wordwall.View.Play
                                     Rect area2 = new Rect(this.zoomChip.TargetPosition.X - this.zoomChipMargin, this.zoomChip.TargetPosition.Y - this.zoomChipMargin, this.zoomChip.Width + this.zoomChipMargin * 2d, this.zoomChip.Height + this.zoomChipMargin * 2d);
                                     // Follow updates always animate, whatever mode the first zoom
                                     // used, and they pass no completion callback.
-                                    this.ZoomToArea(area2, margin, AnimationEnum.Animate, null);
+                                    this.ZoomToArea(area2, margin, AnimationEnum.Animated, null);
                                     this.zoomChipTargetPosition = this.zoomChip.TargetPosition;
                                 }
                             };
@@ -677,7 +677,7 @@ namespace MILATOR.Wordwall.View.Play
 
                         // The margin is already built into the rectangle, so a factor of 1 is
                         // passed to avoid enlarging it again.
-                        this.ZoomToArea(area, 1, AnimationEnum.Animate, onAnimationFinished);
+                        this.ZoomToArea(area, 1, AnimationEnum.Animated, onAnimationFinished);
                     }
                     else
                     {
@@ -690,7 +690,7 @@ namespace MILATOR.Wordwall.View.Play
                             2 * margin * this.ObjectPanel.ActualWidth,
                             2 * margin * this.ObjectPanel.ActualHeight);
 
-                        this.ZoomToArea(area, 1, AnimationEnum.Animate, onAnimationFinished);
+                        this.ZoomToArea(area, 1, AnimationEnum.Animated, onAnimationFinished);
                     }
                 }
             });
@@ -777,7 +777,7 @@ namespace MILATOR.Wordwall.View.Play
         private void ZoomOut(AnimationEnum animationMode)
         {
             // Animate back to centre.
-            if (animationMode == AnimationEnum.Jump)
+            if (animationMode == AnimationEnum.Instant)
             {
                 this.ObjectLayer.JumpOut();
             }
@@ -797,7 +797,7 @@ namespace MILATOR.Wordwall.View.Play
             // If area is empty, zoom back.
             if (totalArea.IsEmpty || totalArea.Width == 0 || totalArea.Height == 0)
             {
-                if (animationMode == AnimationEnum.Jump)
+                if (animationMode == AnimationEnum.Instant)
                 {
                     this.ObjectLayer.JumpOut();
                 }
@@ -853,7 +853,7 @@ namespace MILATOR.Wordwall.View.Play
             // Animate the objects between views.
             double layerManagerScale = this.LayerManager.ViewportHeight / zoom;
 
-            if (animationMode == AnimationEnum.Jump)
+            if (animationMode == AnimationEnum.Instant)
             {
                 this.ObjectLayer.JumpTo(objectLayerOffsetX, objectLayerOffsetY, layerManagerScale);
             }
@@ -1089,7 +1089,7 @@ namespace MILATOR.Wordwall.View.Play
                             // re-read from the layer so it points at the switched panel.
                             if (defaultObjectPanel != this.ObjectPanel && defaultObjectPanel != null)
                             {
-                                this.ObjectLayer.SwitchPanel((ObjectPanel)defaultObjectPanel, AnimationEnum.Jump);
+                                this.ObjectLayer.SwitchPanel((ObjectPanel)defaultObjectPanel, AnimationEnum.Instant);
                                 this.ObjectPanel = this.ObjectLayer.ObjectPanel;
                             }
 
@@ -1436,7 +1436,7 @@ namespace MILATOR.Wordwall.View.Play
 
             switch (method)
             {
-                case PickerNearestMethodEnum.EqualWeightVoroni:
+                case PickerNearestMethodEnum.Adjacent:
                     nearestTiles = this.FindNearestTilesUsingAdjacent((TileControl)tile.Control, otherTiles);
                     break;
 
@@ -1956,7 +1956,7 @@ namespace MILATOR.Wordwall.View.Play
             {
                 tileControl.CursorPosition = obj.CursorPosition;
 
-                if (tileControl.FaceShown == FaceEnum.Primary)
+                if (tileControl.FaceShown == FaceEnum.Front)
                 {
                     tileControl.ResetFront();
                 }
@@ -1974,7 +1974,7 @@ namespace MILATOR.Wordwall.View.Play
 
                 // Rectangle tiles are remeasured with unbounded size so they can grow or shrink to
                 // fit the new primary text.
-                if (obj.Shape == TileShapeEnum.Rectangle)
+                if (obj.Shape == TileShapeEnum.ContentDefined)
                     ((ObjectControl)tileControl).ForceMeasure(double.PositiveInfinity, true, double.PositiveInfinity, true);
             }
 
@@ -2246,7 +2246,7 @@ namespace MILATOR.Wordwall.View.Play
                     else
                     {
                         // Ensure tile flip state is reset when resurrected.
-                        ((PositionControl)this.Tile(tile)).SafeRaiseEvent(tile.FaceShown == FaceEnum.Primary ? TileControl.InstantFlipToFrontEvent : TileControl.InstantFlipToBackEvent);
+                        ((PositionControl)this.Tile(tile)).SafeRaiseEvent(tile.FaceShown == FaceEnum.Front ? TileControl.InstantFlipToFrontEvent : TileControl.InstantFlipToBackEvent);
                         ((PositionControl)this.Tile(tile)).SafeRaiseEvent(ObjectControl.AppearOnScreenEvent);
                     }
                 });
@@ -2265,7 +2265,7 @@ namespace MILATOR.Wordwall.View.Play
 
                 ThreadManager.DispatchToMain(delegate
                 {
-                    ((PositionControl)this.Tile(tile)).SafeRaiseEvent(tile.FaceShown == FaceEnum.Primary ? TileControl.FlipToFrontEvent : TileControl.FlipToBackEvent);
+                    ((PositionControl)this.Tile(tile)).SafeRaiseEvent(tile.FaceShown == FaceEnum.Front ? TileControl.FlipToFrontEvent : TileControl.FlipToBackEvent);
                 });
             }
         }

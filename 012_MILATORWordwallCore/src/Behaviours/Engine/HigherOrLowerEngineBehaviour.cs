@@ -57,11 +57,11 @@ namespace MILATOR.Wordwall.Core.Behaviours.Engine
         private void OfferChoice()
         {
             var menuCommands = new List<IMenuCommand>();
-            menuCommands.Add(new MenuCommand(Resources.GameHigherOrLowerHigher, delegate { HigherPressed(); }));
-            menuCommands.Add(new MenuCommand(Resources.GameHigherOrLowerLower, delegate { LowerPressed(); }));
+            menuCommands.Add(new MenuCommand(Resources.GameHigherOrLowerHigher, () => HigherPressed()));
+            menuCommands.Add(new MenuCommand(Resources.GameHigherOrLowerLower, () => LowerPressed()));
             menuCommands.Add(new MenuCommand());
-			menuCommands.Add(new MenuCommand(Resources.GameMenuRestart, delegate { Game.Restart(); }));
-            menuCommands.Add(new MenuCommand(Resources.GameMenuExit, delegate { Game.InvokeGameEventConfirmExit(); }));
+			menuCommands.Add(new MenuCommand(Resources.GameMenuRestart, () => Game.Restart()));
+            menuCommands.Add(new MenuCommand(Resources.GameMenuExit, () => Game.InvokeGameEventConfirmExit()));
             
             Game.InvokeGameEventShowMenu(MenuStyleEnum.MinimalCorner, Resources.GameHigherOrLowerPredictNext, menuCommands);
         }
@@ -145,8 +145,8 @@ namespace MILATOR.Wordwall.Core.Behaviours.Engine
             Thread.Sleep(2000);
 
             var menuCommands = new List<IMenuCommand>();
-            menuCommands.Add(new MenuCommand(Resources.GameMenuRestart, delegate { Game.Restart(); }));
-            menuCommands.Add(new MenuCommand(Resources.GameMenuExit, delegate { Game.InvokeGameEventConfirmExit(); }));
+            menuCommands.Add(new MenuCommand(Resources.GameMenuRestart, () => Game.Restart()));
+            menuCommands.Add(new MenuCommand(Resources.GameMenuExit, () => Game.InvokeGameEventConfirmExit()));
 
             Game.InvokeGameEventShowMenu(MenuStyleEnum.MinimalCentral, Resources.GameMenuGameCompleted, menuCommands);
         }
@@ -157,8 +157,8 @@ namespace MILATOR.Wordwall.Core.Behaviours.Engine
             Thread.Sleep(2000);
 
             var menuCommands = new List<IMenuCommand>();
-            menuCommands.Add(new MenuCommand(Resources.GameMenuRestart, delegate { Game.Restart(); }));
-            menuCommands.Add(new MenuCommand(Resources.GameMenuExit, delegate { Game.InvokeGameEventConfirmExit(); }));
+            menuCommands.Add(new MenuCommand(Resources.GameMenuRestart, () => Game.Restart()));
+            menuCommands.Add(new MenuCommand(Resources.GameMenuExit, () => Game.InvokeGameEventConfirmExit()));
 
             Game.InvokeGameEventShowMenu(MenuStyleEnum.MinimalCentral, Resources.GameMenuGameOver, menuCommands);
         }

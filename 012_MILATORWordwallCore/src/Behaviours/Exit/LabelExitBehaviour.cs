@@ -53,7 +53,7 @@ namespace MILATOR.Wordwall.Core.Behaviours.Exit
             int index = 0;
             foreach (ObjectDatas.Tile.LabelTileData obj in Game.ViewModel.Tiles)
             {
-                if (obj.Type == ObjectDatas.Tile.LabelTileTypeEnum.Free)
+                if (obj.Type == ObjectDatas.Tile.LabelTileEnum.Label)
                 {
                     Item newItem = new Item
                     {
@@ -62,7 +62,7 @@ namespace MILATOR.Wordwall.Core.Behaviours.Exit
                     };
                     // Coordinates are stored only for partners in a simple place; other items keep
                     // the default float values.
-                    if (obj.Partner.Location.Type == ObjectDatas.Place.PlaceTypeEnum.Simple)
+                    if (obj.Partner.Location.Type == ObjectDatas.Place.LabelPlaceEnum.MainArea)
                     {
                         newItem.Float1 = (float)obj.Partner.X;
                         newItem.Float2 = (float)obj.Partner.Y;

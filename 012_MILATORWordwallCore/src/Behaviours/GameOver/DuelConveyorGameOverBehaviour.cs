@@ -119,7 +119,7 @@ namespace MILATOR.Wordwall.Core.Behaviours.GameOver
                     {
                         tile.PrimaryBottomText = null;
                     }
-                    tile.PrimaryGlyph = tile.Points == 0 ? GlyphEnum.Cross : GlyphEnum.Tick;
+                    tile.PrimaryGlyph = tile.Points == 0 ? GlyphEnum.Incorrect : GlyphEnum.Correct;
                     if (tile.Points == 0)
                     {
                         Game.InvokeObjectEventTileBuzz(tile);

@@ -5,13 +5,13 @@ namespace MILATOR.Wordwall.Core.Behaviours.Helpers
 {
     static class GestureHelper
     {
-        public static bool IsGestureHighlight(GestureInfo gesture)
+        public static bool IsGestureHighlight(this GestureInfo gesture)
         {
             // Both turning highlight on and turning it off count as a highlight gesture.
             return gesture.Type == GestureEnum.HighlightOff || gesture.Type == GestureEnum.HighlightOn;
         }
 
-        public static bool IsGestureFlick(GestureInfo gesture)
+        public static bool IsGestureFlick(this GestureInfo gesture)
         {
             // Only the four directional flicks count.
             return gesture.Type == GestureEnum.DownFlick ||

@@ -504,7 +504,7 @@ namespace MILATOR.Wordwall.Core.Behaviours.Helpers
             }
         }
 
-        public static void DisplayPlayerSubmitted(WordwallGame game, Player player)
+        public static void DisplayPlayerSubmitted(this WordwallGame game, Player player)
         {
             game.InvokeGameEventDisplayProgress(String.Format("{0} has submitted", PlayerHelper.GetFullName(player)), DisplayProgressEnum.LowPriority);
         }

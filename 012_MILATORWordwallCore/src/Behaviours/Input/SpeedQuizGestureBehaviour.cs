@@ -43,7 +43,7 @@ namespace MILATOR.Wordwall.Core.Behaviours.Input
 
                 // IsCorrect is compared with true and false, so a tile whose value is neither
                 // plays the fail sound but gets no buzz.
-                Game.InvokeObjectEventSound(quizTile.IsCorrect == true ? SoundEnum.ChipCorrect : SoundEnum.ChipFail, obj);
+                Game.InvokeObjectEventSound(quizTile.IsCorrect == true ? SoundEnum.ChipMajor : SoundEnum.ChipFail, obj);
                 if (quizTile.IsCorrect == false)
                 {
                     Game.InvokeObjectEventTileBuzz(quizTile);

@@ -32,7 +32,7 @@ namespace MILATOR.Wordwall.Core.Behaviours.Input
             {
                 ((CheckData)obj).IsChecked = !((CheckData)obj).IsChecked;
                 // The sound tells checked from unchecked.
-                Game.InvokeObjectEventSound(((CheckData)obj).IsChecked ? SoundEnum.PieceLeft : SoundEnum.PieceRight, obj);
+                Game.InvokeObjectEventSound(((CheckData)obj).IsChecked ? SoundEnum.TilePickup : SoundEnum.TileDrop, obj);
                 Game.InvokeObjectEventAdornerRemove(obj);
                 Game.InvokeObjectEventUpdate(obj);
             }

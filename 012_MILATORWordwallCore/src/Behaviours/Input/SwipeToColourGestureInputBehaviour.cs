@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using MILATOR.Wordwall.Core.GameOptions;
 using MILATOR.Wordwall.Core.ObjectDatas;
 using MILATOR.Wordwall.Core.ObjectDatas.Tile;
-using MILATOR.Wordwall.Core.Properties.Xml;
 using MILATOR.Wordwall.Core.Sound;
 using MILATOR.Wordwall.Core.View;
 using MILATOR.Wordwall.Localization;
@@ -15,9 +14,9 @@ namespace MILATOR.Wordwall.Core.Behaviours.Input
         /// <summary>
         /// Colour count option, default 2.
         /// </summary>
-        private readonly SpinGameOption coloursProperty = new SpinGameOption(ColoursProperty.PROPERTY_NAME, 
+        private readonly SpinGameOption coloursProperty = new SpinGameOption(Properties.Xml.ColoursProperty, 
             2, 
-            Resources.OptionColours);
+            Resources.OptionColours, 2, 12);
 
         /// <summary>
         /// changing a tile's colour by swiping

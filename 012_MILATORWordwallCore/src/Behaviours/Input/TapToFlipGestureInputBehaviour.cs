@@ -137,7 +137,7 @@ namespace MILATOR.Wordwall.Core.Behaviours.Input
                                     tile.FaceShown = FaceEnum.Front;
                                     Game.InvokeObjectEventUpdate(tile);
                                     break;
-                                case PostFlipActionEnum.RemainTurnedOver:
+                                case PostFlipActionEnum.None:
                                     // Do nothing to this tile...
                                     break;
                             }

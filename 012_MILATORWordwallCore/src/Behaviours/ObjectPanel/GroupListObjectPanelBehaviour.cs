@@ -89,7 +89,7 @@ namespace MILATOR.Wordwall.Core.Behaviours.ObjectPanel
 					if (!item.IsEmpty)
 					{
 						int row, column;
-						if (shuffleMode == ObjectDatas.Tile.Enumerations.ShuffleEnum.Shuffled)
+						if (shuffleMode == ObjectDatas.Tile.Enumerations.ShuffleEnum.Shuffle)
 						{
 							// Only as many slots are used as there are tiles, so some cells stay
 							// empty when groups differ in size.

@@ -10,9 +10,6 @@ using MILATOR.Wordwall.Core.View;
 
 namespace MILATOR.Wordwall.Core.Behaviours.ObjectPanel
 {
-	enum AnswerDisplayEnum { DisplayAnswers, DisplayAnswerPlaces, DisplayLikeMultichoice }
-	enum LabelContainerOrientationEnum { VerticalOnly, HorizontalOrVertical }
-	enum PinDisplayEnum { PairedWithImage, NoPins }
 	/// <summary>
 	/// Lays out a labelled diagram: labels split across two containers, with optional pins and
 	/// answer places.
@@ -64,13 +61,13 @@ namespace MILATOR.Wordwall.Core.Behaviours.ObjectPanel
 					var container = containers[index / itemsPerContainerCount];
 
 					LabelPlaceData answerContainer = null;
-					if (displayAnswers == AnswerDisplayEnum.DisplayAnswerPlaces || displayAnswers == AnswerDisplayEnum.DisplayAnswers)
+					if (displayAnswers == AnswerDisplayEnum.DisplayAnswerPlaces || displayAnswers == AnswerDisplayEnum.DisplayAnswerPlacesAndChipAreas)
 					{
 						answerContainer = new LabelPlaceData(item);
 						Game.ViewModel.Places.Add(answerContainer);
 					}
 
-					if (displayAnswers == AnswerDisplayEnum.DisplayAnswers)
+					if (displayAnswers == AnswerDisplayEnum.DisplayAnswerPlacesAndChipAreas)
 					{
 						// Only shown when answers are displayed; it is nested in the answer place
 						// made just above.
@@ -82,7 +79,7 @@ namespace MILATOR.Wordwall.Core.Behaviours.ObjectPanel
 					Game.ViewModel.Tiles.Add(tile);
 
 					// Pin
-					if (displayPins == PinDisplayEnum.PairedWithImage)
+					if (displayPins == PinDisplayEnum.DisplayPins)
 					{
 						var pin = new LabelTileData(item.Text, item.Index, container, pinContainer, index % itemsPerContainerCount, LabelTileEnum.Pin, answerContainer);
 						Game.ViewModel.Tiles.Add(pin);

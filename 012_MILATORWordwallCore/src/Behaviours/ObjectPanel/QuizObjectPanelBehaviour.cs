@@ -112,7 +112,7 @@ namespace MILATOR.Wordwall.Core.Behaviours.ObjectPanel {
                                 SecondaryText = child.Text,
                                 SecondaryGlyph = child.IsChecked ? GlyphEnum.Correct : GlyphEnum.Incorrect,
                                 SecondaryTopText = choice.ToLetter(FontHelper.PollAlphabet),
-                                Shape = twoButtonStyle ? TileShapeEnum.LandscapeTile : TileShapeEnum.PortraitTile,
+                                Shape = twoButtonStyle ? TileShapeEnum.Landscape : TileShapeEnum.Portrait,
                                 Choice = choice,
                                 SecondaryImage = child.Image,
                                 PrimaryImage = child.Image,
@@ -124,7 +124,7 @@ namespace MILATOR.Wordwall.Core.Behaviours.ObjectPanel {
                             quizTileData = new QuizTileData {
                                 PrimaryText = child.Text,
                                 PrimaryTopText = choice.ToLetter(FontHelper.PollAlphabet),
-                                Shape = twoButtonStyle ? TileShapeEnum.LandscapeTile : TileShapeEnum.PortraitTile,
+                                Shape = twoButtonStyle ? TileShapeEnum.Landscape : TileShapeEnum.Portrait,
                                 Choice = choice,
                                 PrimaryImage = child.Image,
                                 IsInteractive = false,

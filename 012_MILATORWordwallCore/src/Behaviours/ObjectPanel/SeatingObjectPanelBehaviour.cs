@@ -122,7 +122,7 @@ namespace MILATOR.Wordwall.Core.Behaviours.ObjectPanel
 		private ContentDatas.Item GetScoreItem(List<ContentDatas.Item> pointsItems, int index)
 		{
 			ContentDatas.Item scoreItem = null;
-			if (gameType != SeatingGameTypeEnum.CollectGame)
+			if (gameType != SeatingGameTypeEnum.PositionGame)
 			{
 				if (pointsItems.Count > index)
 					return pointsItems[index];

@@ -1,6 +1,7 @@
 using MILATOR.Wordwall.Core.Behaviours.Build;
 using MILATOR.Wordwall.Core.Behaviours.Helpers;
 using MILATOR.Wordwall.Core.ContentDatas;
+using MILATOR.Wordwall.Core.Registers;
 using MILATOR.Wordwall.Core.ObjectDatas.Tile;
 using MILATOR.Wordwall.Core.ObjectPanel;
 using MILATOR.Wordwall.Core.View;
@@ -54,7 +55,7 @@ namespace MILATOR.Wordwall.Core.Behaviours.ObjectPanel
 			}
 
 			// A root with no children gets an add tile, but only in edit mode.
-			if (Game.ViewModel.Tiles.Count == 1 && Game.PlayerMode == PlayerModeEnum.Edit)
+			if (Game.ViewModel.Tiles.Count == 1 && Game.PlayerMode == PlayerModeEnum.None)
 			{
 				SpiderHelper.AddAddTile(Game, (SpiderTileData)Game.ViewModel.Tiles[0]);
 			}

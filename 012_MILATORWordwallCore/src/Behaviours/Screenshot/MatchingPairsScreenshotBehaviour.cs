@@ -1,5 +1,6 @@
 using MILATOR.Wordwall.Core.Behaviours.CustomToolbar;
 using MILATOR.Wordwall.Core.ObjectDatas.Tile;
+using MILATOR.Wordwall.Core.ObjectDatas.Tile.Enumerations;
 using MILATOR.Wordwall.Core.ObjectPanel;
 
 namespace MILATOR.Wordwall.Core.Behaviours.Screenshot
@@ -13,7 +14,7 @@ namespace MILATOR.Wordwall.Core.Behaviours.Screenshot
         {
             Game.ViewModel.Tiles.ForEach(t =>
             {
-                t.FaceShown = Enumerations.FaceEnum.Front;
+                t.FaceShown = FaceEnum.Front;
             });
             Game.InvokeObjectEventUpdateAll();
         }

@@ -12,7 +12,7 @@ namespace MILATOR.Wordwall.Core.Behaviours.SharedObjects
 		/// </summary>
 		public void Toggle()
 		{
-			Status = Status == ChipPositionEnum.Left ? ChipPositionEnum.Right : ChipPositionEnum.Left;
+			Status = Status == ChipPositionEnum.InBays ? ChipPositionEnum.OnChoices : ChipPositionEnum.InBays;
 		}
 
 		public ChipPositionEnum Status { get; set; }

@@ -21,9 +21,9 @@ namespace MILATOR.Wordwall.Core.Behaviours.Tool
         }
         private bool IsMenuEnabled()
         {
-            // Relies on DisplayProgressEnum ordering, treating every value from SomePickersPicked
-            // upward as enough progress.
-            return !Game.IsToolRunning && Game.Progress >= DisplayProgressEnum.SomePickersPicked && IsRevealAnswersAllowed();
+            // Relies on ProgressEnum ordering, treating play and every later stage as enough
+            // progress.
+            return !Game.IsToolRunning && Game.Progress >= ProgressEnum.Play && IsRevealAnswersAllowed();
         }
 
         protected abstract bool IsRevealAnswersAllowed();

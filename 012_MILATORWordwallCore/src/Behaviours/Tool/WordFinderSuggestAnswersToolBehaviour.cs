@@ -86,7 +86,7 @@ namespace MILATOR.Wordwall.Core.Behaviours.Tool
             // The cast assumes every tile is a WordFinderTileData; any other tile type throws
             // here.
             return Game.ViewModel.Tiles.Cast<WordFinderTileData>()
-                .Any(t => t.Type != WordFinderEnum.Clue && t.PrimaryText == word);
+                .Any(t => t.Type != WordFinderEnum.LetterTile && t.PrimaryText == word);
         }
 
         public override MenuCommand MenuCommand => new MenuCommand(

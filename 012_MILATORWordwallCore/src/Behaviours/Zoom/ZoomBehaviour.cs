@@ -60,14 +60,14 @@ namespace MILATOR.Wordwall.Core.Behaviours.Zoom
             zoomToObject = null;
             zoomToPlayer = null;
             isZoomedToArea = false;
-            Game.InvokeObjectEventZoom(null, null, AnimationEnum.Animated, onAnimationFinished);
+            Game.InvokeObjectEventZoom((ObjectData)null, null, AnimationEnum.Animated, onAnimationFinished);
         }
         /// <summary>
         /// Starts fully zoomed out with no animation, whatever animationMode is requested.
         /// </summary>
         public virtual void Initialize(AnimationEnum animationMode)
         {
-            Game.InvokeObjectEventZoom(null, null, AnimationEnum.Instant);
+            Game.InvokeObjectEventZoom((ObjectData)null, null, AnimationEnum.Instant);
         }
     }
 }

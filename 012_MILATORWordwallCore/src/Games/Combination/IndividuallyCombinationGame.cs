@@ -1,7 +1,5 @@
-using Model.Core.Response.Types;
 using MILATOR.Wordwall.Core.Behaviours.Input;
 using MILATOR.Wordwall.Core.Behaviours.Input.Gesture;
-using MILATOR.Wordwall.Core.Behaviours.Input.GestureResponse;
 using MILATOR.Wordwall.Core.Behaviours.ObjectPanel;
 
 namespace MILATOR.Wordwall.Core.Games.Combination

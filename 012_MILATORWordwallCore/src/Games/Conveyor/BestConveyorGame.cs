@@ -18,7 +18,7 @@ namespace MILATOR.Wordwall.Core.Games.Conveyor
             base.InitializeBehaviours();   
          
             // No item count limit and a wrapping conveyor, so tiles keep cycling.
-            AddBehaviour(new LeftRightConveyorObjectPanelBehaviour(0, WrappedEnum.Wrapped, ItemLimitEnum.NoLimit));
+            AddBehaviour(new LeftRightConveyorObjectPanelBehaviour(0, WrappedEnum.Wrapped, ItemLimitEnum.NoLimit, 1.5));
             AddBehaviour(new TapConveyorTileToSelectGestureInputBehaviour(), null);
             AddBehaviour(new ScoreWithRestartGameOverBehaviour(), null);
             AddBehaviour(new HardRestartToolBehaviour(), null);

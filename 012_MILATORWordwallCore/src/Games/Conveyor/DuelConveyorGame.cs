@@ -18,7 +18,7 @@ namespace MILATOR.Wordwall.Core.Games.Conveyor
             base.InitializeBehaviours();
 
             // Three items per row on an up and down conveyor that wraps around.
-            AddBehaviour(new UpDownConveyorObjectPanelBehaviour(3, WrappedEnum.Wrapped), null);
+            AddBehaviour(new UpDownConveyorObjectPanelBehaviour(3, WrappedEnum.Wrapped, 1.5), null);
             AddBehaviour(new GridReviewObjectPanelBehaviour(6, 2, 3, BondingAllowedEnum.NoBonding), null);
             
             // Kept in a local because the tap gesture needs this engine instance.

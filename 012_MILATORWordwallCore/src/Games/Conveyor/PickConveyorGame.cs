@@ -18,7 +18,7 @@ namespace MILATOR.Wordwall.Core.Games.Conveyor
         {
             base.InitializeBehaviours();
             // Three items that do not wrap, with the count capped by an option.
-            AddBehaviour(new LeftRightConveyorObjectPanelBehaviour(3, WrappedEnum.NotWrapped, ItemLimitEnum.ItemsLimitedByOption));
+            AddBehaviour(new LeftRightConveyorObjectPanelBehaviour(3, WrappedEnum.NotWrapped, ItemLimitEnum.ItemsLimitedByOption, 1.5));
             AddBehaviour(new GridReviewObjectPanelBehaviour(3, 0, 0, BondingAllowedEnum.BondingAllowed), null);
             // Single pass engine; the tap gesture is tied to this instance.
             var engine = new SinglePassConveyorEngineBehaviour();

@@ -2,6 +2,7 @@ using MILATOR.Wordwall.Core.Behaviours.Response.Shared.PlayerSubmit;
 using MILATOR.Wordwall.Core.Behaviours.Response.Shared.PlayerStart;
 using MILATOR.Wordwall.Core.Behaviours.Response.Webgame.Interface;
 using MILATOR.Wordwall.Core.Behaviours.Response.Webgame.Render;
+using MILATOR.Response.Webgame.Interface;
 
 namespace MILATOR.Wordwall.Core.Games.Flip
 {
@@ -28,7 +29,7 @@ namespace MILATOR.Wordwall.Core.Games.Flip
             // exactly one of these two is active at a time.
             AddBehaviour(new HiddenPlayerStartBehaviour(), ActivateOnNotPreview);
             AddBehaviour(new OnTilePlayerStartBehaviour(), ActivateOnPreview);
-            AddBehaviour(new TapAnswerWebgameInterfaceBehaviour());
+            AddBehaviour(new TapAnswerWebgameInterfaceBehaviour(TapKeyboardEnum.Letters));
             AddBehaviour(new FlipTileRenderBehaviour());
         }
 

@@ -49,7 +49,7 @@ namespace MILATOR.Wordwall.Core.Games.Graph
             // of them.
             base.InitializeBehaviours();
             
-            this.AddBehaviour(new GraphDataBuildBehaviour(this.graphData));
+            this.AddBehaviour(new GraphDataBuildBehaviour(this.graphData, false));
             this.AddBehaviour(new HoverToAdornGestureInputBehaviour());
             this.AddBehaviour(new SwipeToChangeGraphGestureInputBehaviour(this.highlighter));
             // A restart resets both the timer and the graph data.

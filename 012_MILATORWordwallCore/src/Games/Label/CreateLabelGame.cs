@@ -28,8 +28,8 @@ namespace MILATOR.Wordwall.Core.Games.Label
 			AddBehaviour(new HoverToHighlightGestureInputBehaviour());
 			// The keyboard input and tap-to-edit behaviours together let label text be typed after
 			// a label is tapped.
-			AddBehaviour(new LabelKeyboardInputBehaviour());
-			AddBehaviour(new TapToEditGestureInputBehaviour());
+			AddBehaviour(new LabelKeyboardInputBehaviour(20));
+			AddBehaviour(new TapToEditGestureInputBehaviour(true));
 			AddBehaviour(new TapToAreaZoomGestureInputBehaviour());
 			AddBehaviour(new LabelExitBehaviour());
 		}

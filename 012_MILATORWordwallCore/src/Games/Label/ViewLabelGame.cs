@@ -24,7 +24,7 @@ namespace MILATOR.Wordwall.Core.Games.Label
 
 			// Whether answers are displayed depends on hasPins, which must agree with the snap
 			// mode chosen below.
-			AddBehaviour(new LabelObjectPanelBehaviour((hasPins ? Behaviours.ObjectPanel.AnswerDisplayEnum.DisplayAnswers : Behaviours.ObjectPanel.AnswerDisplayEnum.DontDisplayAnswers),
+			AddBehaviour(new LabelObjectPanelBehaviour((hasPins ? Behaviours.ObjectPanel.AnswerDisplayEnum.DisplayAnswerPlacesAndChipAreas : Behaviours.ObjectPanel.AnswerDisplayEnum.DontIncludeAnswers),
 				Behaviours.ObjectPanel.PinDisplayEnum.DisplayPins, Behaviours.ObjectPanel.LabelContainerOrientationEnum.VerticalOnly));
 			if (hasPins)
 			{

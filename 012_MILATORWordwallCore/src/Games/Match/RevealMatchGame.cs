@@ -26,7 +26,7 @@ namespace MILATOR.Wordwall.Core.Games.Match
 
             // Tiles start face down (back face) so the swipe gesture below has something to
             // reveal.
-            AddBehaviour(new Behaviours.ObjectPanel.ListObjectPanelBehaviour(LabelAlignEnum.Right, FaceEnum.Back));
+            AddBehaviour(new Behaviours.ObjectPanel.ListObjectPanelBehaviour(LabelAlignEnum.Right, FaceEnum.Back, ShuffleEnum.DontShuffle));
 
             AddBehaviour(new Behaviours.Build.CorrectOnFrontBuildBehaviour());
 

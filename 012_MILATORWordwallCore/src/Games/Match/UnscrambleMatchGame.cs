@@ -28,7 +28,7 @@ namespace MILATOR.Wordwall.Core.Games.Match
             
             // Stepwise reveal on markable tiles instead of the whole-board reveal used by Reveal
             // and Sort.
-            AddBehaviour(new Behaviours.Tool.RevealAnswers.MarkableStepwiseRevealAnswersToolBehaviour());
+            AddBehaviour(new Behaviours.Tool.RevealAnswers.MarkableStepwiseRevealAnswersToolBehaviour(true));
 
             // Dragging here never marks tiles (DontMark).
             AddBehaviour(new Behaviours.Input.Drag.TileDragInputBehaviour(MarkingEnum.DontMark));

@@ -163,14 +163,14 @@ namespace MILATOR.Wordwall.Core.Games.Maths
 
 			// No answer map is passed here, unlike the pad version, since players join from web
 			// pages.
-			AddBehaviour(new JoypadAnswerPlayerSubmitBehaviour(results, log));
+			AddBehaviour(new JoypadAnswerPlayerSubmitBehaviour(results, log, null));
 			// Hidden start is active outside preview and on-tile start only in preview, so exactly
 			// one start behaviour applies in each mode.
 			AddBehaviour(new HiddenPlayerStartBehaviour(), ActivateOnNotPreview);
 
 			AddBehaviour(new OnTilePlayerStartBehaviour(), ActivateOnPreview);
 
-			AddBehaviour(new TapAnswerWebgameInterfaceBehaviour(TapKeyboardEnum.LowercaseAlpha));
+			AddBehaviour(new TapAnswerWebgameInterfaceBehaviour(TapKeyboardEnum.Letters));
 			AddBehaviour(new FlipTileRenderBehaviour());
 		}
 	}

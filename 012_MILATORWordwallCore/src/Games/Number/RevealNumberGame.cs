@@ -24,7 +24,7 @@ namespace MILATOR.Wordwall.Core.Games.Number
             base.InitializeBehaviours();
             // Timer and restartable restarts joined, so one restart resets both.
             AddBehaviour(new MultiRestartToolBehaviour(new TimerRestartToolBehaviour(), new RestartableRestartToolBehaviour()));
-            AddBehaviour(new TapToFlipGestureInputBehaviour());
+            AddBehaviour(new TapToFlipGestureInputBehaviour(PostFlipActionEnum.None));
         }
     }
 }

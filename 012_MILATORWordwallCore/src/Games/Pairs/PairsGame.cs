@@ -26,7 +26,7 @@ namespace MILATOR.Wordwall.Core.Games.Pairs
             AddBehaviour(new RevealableRevealAnswersToolBehaviour());
             AddBehaviour(new StupidShuffleToolBehaviour());
             // At game over the player chooses between revealing answers and restarting.
-            AddBehaviour(new RevealOrRestartGameOverBehaviour());
+            AddBehaviour(new RevealOrRestartGameOverBehaviour(true, true, true));
             AddBehaviour(new HoverToHighlightGestureInputBehaviour());
             // Screenshot behaviour specific to matching pairs.
             AddBehaviour(new MatchingPairsScreenshotBehaviour());

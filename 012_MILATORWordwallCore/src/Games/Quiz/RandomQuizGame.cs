@@ -3,8 +3,6 @@ namespace MILATOR.Wordwall.Core.Games.Quiz
     using MILATOR.Wordwall.Core.Behaviours.Input;
     using MILATOR.Wordwall.Core.Behaviours.ObjectPanel;
     using MILATOR.Wordwall.Core.Behaviours.Page;
-    using MILATOR.Wordwall.Core.Behaviours.Tool.Mode;
-    using MILATOR.Wordwall.Core.Behaviours.Tool.Toss;
 
     /// <summary>
     /// The random 5 items quiz game.

@@ -6,10 +6,8 @@ namespace MILATOR.Wordwall.Core.Games.Quiz
     using MILATOR.Wordwall.Core.Behaviours.ObjectPanel;
     using MILATOR.Wordwall.Core.Behaviours.Page;
     using MILATOR.Wordwall.Core.Behaviours.Response;
-    using MILATOR.Wordwall.Core.Behaviours.Scorings;
     using MILATOR.Wordwall.Core.Behaviours.Timer;
     using MILATOR.Wordwall.Core.Behaviours.Tool;
-    using MILATOR.Wordwall.Core.Behaviours.Tool.Mode;
     using MILATOR.Wordwall.Core.Behaviours.Tool.Restart;
     using MILATOR.Wordwall.Core.Behaviours.Tool.RevealAnswers;
 

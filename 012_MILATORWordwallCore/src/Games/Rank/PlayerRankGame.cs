@@ -37,10 +37,10 @@ namespace MILATOR.Wordwall.Core.Games.Rank
         protected override void InitializeBehaviours()
         {
             base.InitializeBehaviours();
-            // The host and web game builds get identical list panels; arbitrary lists shuffle by
-            // start, fixed lists by label.
-            AddBehaviour(new ListSortObjectPanelBehaviour(LabelAlignEnum.Left, FaceEnum.Front, (isArbitary ? ShuffleEnum.Start : ShuffleEnum.Label), IndexEnum.Bottom), BuildContextEnum.Host);
-            AddBehaviour(new ListSortObjectPanelBehaviour(LabelAlignEnum.Left, FaceEnum.Front, (isArbitary ? ShuffleEnum.Start : ShuffleEnum.Label), IndexEnum.Bottom), BuildContextEnum.Webgame);
+            // The host and web game builds get identical list panels; arbitrary lists keep their
+            // starting order, fixed lists are shuffled.
+            AddBehaviour(new ListSortObjectPanelBehaviour(LabelAlignEnum.Left, FaceEnum.Front, (isArbitary ? ShuffleEnum.DontShuffle : ShuffleEnum.Shuffle), IndexEnum.Rank), BuildContextEnum.Host);
+            AddBehaviour(new ListSortObjectPanelBehaviour(LabelAlignEnum.Left, FaceEnum.Front, (isArbitary ? ShuffleEnum.DontShuffle : ShuffleEnum.Shuffle), IndexEnum.Rank), BuildContextEnum.Webgame);
             AddBehaviour(new ChipBaysBuildBehaviour(), BuildContextEnum.Host);
 
             AddBehaviour(new TileShapeBuildBehaviour(TileShapeEnum.Square), BuildContextEnum.Host);
@@ -53,7 +53,7 @@ namespace MILATOR.Wordwall.Core.Games.Rank
             AddBehaviour(new SwipeToRevealListGestureBehaviour(this.results, this.tracker));
 
             // Toolbar
-            var revealMode = isArbitary ? MatchedRevealEnum.Star : MatchedRevealEnum.Val;
+            var revealMode = isArbitary ? MatchedRevealEnum.RankingScore : MatchedRevealEnum.Markable;
 
             AddBehaviour(new TimerRestartToolBehaviour());
             AddBehaviour(new MatchedRestartableRestartToolBehaviour(this.results, revealMode));

@@ -24,9 +24,9 @@ namespace MILATOR.Wordwall.Core.Games.Rank
         {
             base.InitializeBehaviours();
 
-            // Face down, kept in order, labels on the left; IndexEnum.Far is passed unlike the
+            // Face down, kept in order, labels on the left; IndexEnum.Rank is passed unlike the
             // match reveal.
-            AddBehaviour(new Behaviours.ObjectPanel.ListObjectPanelBehaviour(LabelAlignEnum.Left, FaceEnum.Back, ShuffleEnum.DontShuffle, IndexEnum.Far));
+            AddBehaviour(new Behaviours.ObjectPanel.ListObjectPanelBehaviour(LabelAlignEnum.Left, FaceEnum.Back, ShuffleEnum.DontShuffle, IndexEnum.Rank));
             
             // Swiping flips a hidden tile to reveal the next ranked item.
             AddBehaviour(new Behaviours.Input.SwipeToFlipGestureInputBehaviour(false));

@@ -25,7 +25,7 @@ namespace MILATOR.Wordwall.Core.Games.Rank
             base.InitializeBehaviours();
 
             // Only an arbitrary ordering is shuffled; otherwise tiles start in order.
-            AddBehaviour(new Behaviours.ObjectPanel.ListSortObjectPanelBehaviour(LabelAlignEnum.Left, FaceEnum.Front, isArbitary == true ? ShuffleEnum.Shuffle  : ShuffleEnum.DontShuffle, IndexEnum.Far));
+            AddBehaviour(new Behaviours.ObjectPanel.ListSortObjectPanelBehaviour(LabelAlignEnum.Left, FaceEnum.Front, isArbitary == true ? ShuffleEnum.Shuffle  : ShuffleEnum.DontShuffle, IndexEnum.Rank));
 
             AddBehaviour(new Behaviours.Tool.Restart.MultiRestartToolBehaviour(
                 new Behaviours.Tool.Restart.RestartableRestartToolBehaviour(),

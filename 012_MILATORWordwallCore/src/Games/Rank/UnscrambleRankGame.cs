@@ -19,7 +19,7 @@ namespace MILATOR.Wordwall.Core.Games.Rank
             base.InitializeBehaviours();
 
             // Shuffled only when isArbitary is set; otherwise tiles keep their given order.
-            AddBehaviour(new Behaviours.ObjectPanel.ListObjectPanelBehaviour(LabelAlignEnum.Left, FaceEnum.Front, isArbitary == true ? ShuffleEnum.Shuffle : ShuffleEnum.DontShuffle, IndexEnum.Far));
+            AddBehaviour(new Behaviours.ObjectPanel.ListObjectPanelBehaviour(LabelAlignEnum.Left, FaceEnum.Front, isArbitary == true ? ShuffleEnum.Shuffle : ShuffleEnum.DontShuffle, IndexEnum.Rank));
 
             AddBehaviour(new Behaviours.Tool.Restart.MultiRestartToolBehaviour(
                 new Behaviours.Tool.Restart.RestartableRestartToolBehaviour(),
@@ -28,7 +28,7 @@ namespace MILATOR.Wordwall.Core.Games.Rank
             // With an arbitrary order the stepwise reveal tool is not added.
             if(!isArbitary)
             {
-                AddBehaviour(new Behaviours.Tool.RevealAnswers.MarkableStepwiseRevealAnswersToolBehaviour());
+                AddBehaviour(new Behaviours.Tool.RevealAnswers.MarkableStepwiseRevealAnswersToolBehaviour(true));
             }
 
             // Dragging never marks tiles in this template, whatever isArbitary is.

@@ -1,8 +1,6 @@
-using Model.Core.ContentData;
 using MILATOR.Wordwall.Core.Behaviours.ObjectPanel;
 using MILATOR.Wordwall.Core.Behaviours.Input;
 using MILATOR.Wordwall.Core.Behaviours.Input.Gesture;
-using MILATOR.Wordwall.Core.Behaviours.Input.GestureResponse;
 using MILATOR.Wordwall.Core.ContentDatas;
 using MILATOR.Wordwall.Core.ObjectDatas.Tile.Enumerations;
 

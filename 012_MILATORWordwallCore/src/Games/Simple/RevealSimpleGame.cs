@@ -35,15 +35,15 @@ namespace MILATOR.Wordwall.Core.Games.Simple
                 BondingAllowedEnum.BondingAllowed,
                 SidedEnum.Single,
                 FaceEnum.Back,
-                isSingle: true,
-                showItemImage: true));
+                true,
+                true));
             // The picker skips tiles already facing front, so it only lands on tiles still hidden.
             ReplaceBehaviour(
                 new SpinnerPickerToolBehaviour(
                     PickerTileModeEnum.ExcludeFrontFacing,
-                    boardReset: true,
-                    initialRotationZoom: SpinnerZoomEnum.ZoomToObjects,
-                    postSpinZoom: SpinnerZoomEnum.ZoomToObjects));
+                    isRevealAllowed: true,
+                    zoomAtStart: SpinnerZoomEnum.ZoomToObjects,
+                    zoomAtEnd: SpinnerZoomEnum.ZoomToObjects));
 
             ReplaceBehaviour(
                 new RoamingPickerToolBehaviour(

@@ -27,7 +27,7 @@ namespace MILATOR.Wordwall.Core.Games.Simple
         {
             AddBehaviour(new GridObjectPanelBehaviour(BondingAllowedEnum.BondingAllowed
                                                       , SidedEnum.Single
-                                                      , FaceEnum.Front));
+                                                      , FaceEnum.Front, true, true));
             AddBehaviour(new SingleObjectZoomBehaviour());
             AddBehaviour(new ShowFrontsToolBehaviour());
             AddBehaviour(new ShowBacksToolBehaviour());
@@ -57,7 +57,7 @@ namespace MILATOR.Wordwall.Core.Games.Simple
                          , BuildContextEnum.Host);
             AddBehaviour(new GridObjectPanelBehaviour(BondingAllowedEnum.NoBonding
                                                       , SidedEnum.Single
-                         ,FaceEnum.Front), BuildContextEnum.Webgame);
+                         ,FaceEnum.Front, true, true), BuildContextEnum.Webgame);
 
 
             RemoveBehaviour(typeof (ShuffleToolBehaviour));
@@ -99,11 +99,11 @@ namespace MILATOR.Wordwall.Core.Games.Simple
             AddBehaviour(new GridObjectPanelBehaviour(BondingAllowedEnum.BondingAllowed
                                                       , SidedEnum.Single
                                                       , FaceEnum.Front
-                                                      , false));
+                                                      , false, true));
             AddBehaviour(new GridObjectPanelBehaviour(BondingAllowedEnum.BondingAllowed
                                                       , SidedEnum.Single
                                                       , FaceEnum.Front
-                                                      , false), BuildContextEnum.Webgame);
+                                                      , false, true), BuildContextEnum.Webgame);
             AddBehaviour(new TopLetterBuildBehaviour(), BuildContextEnum.Webgame);
 
             RemoveBehaviour(typeof (SwipeToFlipGestureInputBehaviour));

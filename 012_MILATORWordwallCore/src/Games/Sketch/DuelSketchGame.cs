@@ -2,7 +2,6 @@ namespace MILATOR.Wordwall.Core.Games.Sketch
 {
 	using MILATOR.Wordwall.Core.Behaviours.Input;
 	using MILATOR.Wordwall.Core.Behaviours.Input.Gesture;
-	using MILATOR.Wordwall.Core.Behaviours.Input.GestureResponse;
 	using MILATOR.Wordwall.Core.Behaviours.Input.Sketch;
 	using MILATOR.Wordwall.Core.Behaviours.ObjectPanel;
 	using MILATOR.Wordwall.Core.Behaviours.ObjectPanel.Secondary;

@@ -37,7 +37,7 @@ namespace MILATOR.Wordwall.Core.Games.Sketch
 			base.InitializeBehaviours();
 
 			// Front face shown first; the swipe-to-flip gesture below turns tiles to the back.
-			AddBehaviour(new SketchGridObjectPanelBehaviour (bondingAllowed: BondingAllowedEnum.BondingAllowed, face: FaceEnum.Front));
+			AddBehaviour(new SketchGridObjectPanelBehaviour (isBondingAllowed: BondingAllowedEnum.BondingAllowed, frontOrBack: FaceEnum.Front));
 			
 			AddBehaviour (new StandardSketchInputBehaviour ());
 

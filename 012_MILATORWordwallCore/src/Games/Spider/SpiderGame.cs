@@ -24,7 +24,7 @@ namespace MILATOR.Wordwall.Core.Games.Spider
         {
             AddBehaviour(new SpiderObjectPanelBehaviour());
             AddBehaviour(new SpiderZoomBehaviour());
-            AddBehaviour(new TileEditKeyboardInputBehaviour());
+            AddBehaviour(new TileEditKeyboardInputBehaviour(ActionOnEnterEnum.EndFocusAndZoomOut, ActionOnEmptyEnum.Ignore, CapsLockEnum.DontChange));
             AddBehaviour(new SpiderDragInputBehaviour());
             AddBehaviour(new TapSpiderGestureInputBehaviour());
             AddBehaviour(new HoldToDestroySpiderGestureInputBehaviour());

@@ -2,11 +2,8 @@ namespace MILATOR.Wordwall.Core.Games.Wordpad
 {
     using MILATOR.Wordwall.Core.Behaviours.Page;
     using MILATOR.Wordwall.Core.Behaviours.Response;
-    using MILATOR.Wordwall.Core.Behaviours.StateMachine;
     using MILATOR.Wordwall.Core.Behaviours.Zoom;
     using MILATOR.Wordwall.Core.ContentDatas;
-    using MILATOR.Wordwall.Core.Games.Tutorial;
-    using MILATOR.Wordwall.Core.Resources;
     using MILATOR.Wordwall.Core.Templates;
     using MILATOR.Wordwall.Core.Behaviours.Response.Webgame.Interface;
     using MILATOR.Wordwall.Core.Behaviours.Response.Shared.PlayerStart;

@@ -5,7 +5,6 @@ using MILATOR.Wordwall.Core.Behaviours.Input.Gesture.Wordsearch;
 using MILATOR.Wordwall.Core.Behaviours.Tool.Restart;
 using MILATOR.Wordwall.Core.Behaviours.Tool.RevealAnswers;
 using MILATOR.Wordwall.Core.Behaviours.Input.Gesture;
-using Model.Core.ContentData;
 using MILATOR.Wordwall.Core.Behaviours.Screenshot;
 
 namespace MILATOR.Wordwall.Core.Games.Wordsearch

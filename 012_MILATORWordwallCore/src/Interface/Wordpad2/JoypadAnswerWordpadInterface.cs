@@ -18,7 +18,7 @@ namespace MILATOR.Wordwall.Core.Interface.Wordpad2
     /// </summary>
     protected override void CreatePageIndependentInterfaceUnits()
     {
-      AddPageIndependentUnit(new GridCursorsWordpadInterfaceUnit());
+      AddPageIndependentUnit(new GridCursorsWordpadInterfaceUnit(true));
       // Only the left key is visible, and it is labelled Submit.
       AddPageIndependentUnit(new DashboardWordpadInterfaceUnit(Resources.WordpadHandsetSubmit, null, null, true, false, false, DashboardWordpadInterfaceUnit.KeyStatusEnum.Visible, DashboardWordpadInterfaceUnit.KeyStatusEnum.Hidden));
       AddPageIndependentUnit(new Units.PowerOff.JustChipWordpadInterfaceUnit());

@@ -15,7 +15,7 @@ namespace MILATOR.Wordwall.Core.Interface.Wordpad2
         protected override void CreatePageIndependentInterfaceUnits()
         {
             this.AddPageIndependentUnit(new GridCursorsWordpadInterfaceUnit(false));
-            this.AddPageIndependentUnit(new DashboardWordpadInterfaceUnit(null, null, null));
+            this.AddPageIndependentUnit(new DashboardWordpadInterfaceUnit(null, null, null, true, false, false, DashboardWordpadInterfaceUnit.KeyStatusEnum.Hidden, DashboardWordpadInterfaceUnit.KeyStatusEnum.Hidden));
             this.AddPageIndependentUnit(new JustChipWordpadInterfaceUnit());
             // Every grid line unit shares the same coordinates, so the lines drawn by each variant
             // line up with one another.

@@ -70,7 +70,7 @@ namespace MILATOR.Wordwall.Core.Interface.Wordpad2
         {
 			abortProgramReceiver = false;
             ProgramHelper.Initialize();
-            SendSectorPacket(SectorEnum.UpdateGroup);
+            SendSectorPacket(SectorEnum.Boot);
             System.Threading.Thread.Sleep(25);
             int index = 0;
             while (index < ProgramHelper.ReceiverPacketCount)
@@ -81,7 +81,7 @@ namespace MILATOR.Wordwall.Core.Interface.Wordpad2
 				}
                 // The connection is reopened inside the loop, so a receiver that drops off the
                 // link while flashing can resume at the same packet.
-                if (base.Device.Status == WordpadStatusEnum.NoDevice)
+                if (base.Device.Status == WordpadStatusEnum.Disconnected)
                 {
                     deviceManager.TryConnection();
                 }
@@ -97,7 +97,7 @@ namespace MILATOR.Wordwall.Core.Interface.Wordpad2
                 }
                 else
                 {
-                    SendSectorPacket(SectorEnum.UpdateGroup);
+                    SendSectorPacket(SectorEnum.Boot);
                     System.Threading.Thread.Sleep(25);
                 }
             }

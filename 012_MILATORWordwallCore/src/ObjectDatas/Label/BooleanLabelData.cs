@@ -7,7 +7,7 @@ namespace MILATOR.Wordwall.Core.ObjectDatas.Label
 	/// </summary>
 	public class BooleanLabelData : LabelData, ISplitLabelData
 	{
-		public BooleanLabelData(string text, bool position, int split)
+		public BooleanLabelData(string text, bool position, int split = 0)
 		{
 			Text = text;
 			Position = position;

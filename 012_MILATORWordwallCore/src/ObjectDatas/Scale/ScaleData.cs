@@ -25,7 +25,7 @@ namespace MILATOR.Wordwall.Core.ObjectDatas.Scale
         private double max;
 
         // Working from data to be given measurements
-        public ScaleData(ScaleOrientation orientation, double max, bool isNumber)
+        public ScaleData(ScaleOrientation orientation, double max, bool isNumber = false)
         {
             Orientation = orientation;
             this.max = max;

@@ -108,8 +108,8 @@ namespace MILATOR.Wordwall.Core.ObjectDatas.Tile
         public bool IsMarked { get { return PrimaryGlyph != GlyphEnum.Hidden; } }
 
         /// <summary>
-        /// An unanswered tile is marked with the unknown glyph rather than wrong.
+        /// An unanswered tile gets the hidden glyph rather than wrong, so it stays unmarked.
         /// </summary>
-        public void Mark() { PrimaryGlyph = IsAnswered ? (IsCorrect ? GlyphEnum.Correct : GlyphEnum.Wrong) : GlyphEnum.Unknown; }
+        public void Mark() { PrimaryGlyph = IsAnswered ? (IsCorrect ? GlyphEnum.Correct : GlyphEnum.Incorrect) : GlyphEnum.Hidden; }
     }
 }

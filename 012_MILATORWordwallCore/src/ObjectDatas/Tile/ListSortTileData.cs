@@ -114,7 +114,7 @@ namespace MILATOR.Wordwall.Core.ObjectDatas.Tile
 				PrimaryGlyph = GlyphEnum.Collapsed;
 				return;
 			}
-			PrimaryGlyph = IsCorrect ? GlyphEnum.Correct : GlyphEnum.Wrong;
+			PrimaryGlyph = IsCorrect ? GlyphEnum.Correct : GlyphEnum.Incorrect;
 		}
 
 		public void Reveal()

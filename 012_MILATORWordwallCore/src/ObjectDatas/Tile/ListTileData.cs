@@ -112,7 +112,7 @@ namespace MILATOR.Wordwall.Core.ObjectDatas.Tile
         public void Mark()
         {
             // The glyph shows whether the tile is in the right place at the time it is marked.
-            PrimaryGlyph = IsCorrect ? GlyphEnum.Correct : GlyphEnum.Wrong;
+            PrimaryGlyph = IsCorrect ? GlyphEnum.Correct : GlyphEnum.Incorrect;
         }
 
         #endregion

@@ -22,8 +22,8 @@ namespace MILATOR.Wordwall.Core.ObjectDatas.Tile
             this.PrimaryText = primaryText.ToUpper();
             this.X = x;
             this.Y = y;
-            // Only AnswerableBigTile gets the big shape; every other type is drawn as a letterbox.
-            if (type == WordFinderEnum.AnswerableBigTile)
+            // Only Solution tiles get the big shape; every other type is drawn as a letterbox.
+            if (type == WordFinderEnum.Solution)
             {
                 Shape = TileShapeEnum.Big;
             }

@@ -77,14 +77,14 @@ namespace MILATOR.Wordwall.View.Play.Controls.Helpers
         /// </summary>
         public static Color[] GetChipPalette(ColourTypeEnum foreOrBack)
 		{
-             String keyname =  foreOrBack == ColourTypeEnum.FORE
+             String keyname =  foreOrBack == ColourTypeEnum.Foreground
              ? "Foreground"
              : "Background";
             
-            Color[] colors = (Color[])Application.Current.TryFindResource(appliedTheme.InternalName + "ChipPalette" + keyname);
+            Color[] colors = (Color[])System.Windows.Application.Current.TryFindResource(appliedTheme.InternalName + "ChipPalette" + keyname);
             if (colors == null)
             {
-                if (foreOrBack == ColourTypeEnum.FORE)
+                if (foreOrBack == ColourTypeEnum.Foreground)
                 {
                     return new[] { Colors.Black };
                 }

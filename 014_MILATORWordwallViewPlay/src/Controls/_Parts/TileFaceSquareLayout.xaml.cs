@@ -7,9 +7,6 @@ using System.Windows.Media;
 using System.ComponentModel;
 using System.Windows.Media.Effects;
 
-using TextContainer = MILATOR.Wordwall.Core.TextContainer;
-using MILATOR.Wordwall.View.Play.Utilities;
-using MILATOR.Wordwall.View.Play.PlayBoards._Parts;
 using System.Windows.Controls.Primitives;
 using System.Windows.Shapes;
 using MILATOR.Wordwall.Core.ObjectDatas;
@@ -122,15 +119,15 @@ namespace MILATOR.Wordwall.View.Play.Controls._Parts
         /// <summary>
         /// Null, empty or whitespace names return early, so the last loaded family stays in place.
         /// Names are resolved against the application's pack base URI, so a relative reference such
-        /// as "./Fonts/#Family" finds a font packaged with the application. This writes the backing
-        /// field, not the FontFamily setter, so it raises no PropertyChanged.
+        /// as "./Fonts/#Family" finds a font packaged with the application. It goes through the
+        /// FontFamily setter, so bound XAML sees the new family.
         /// </summary>
         private void OnFontChanged(string font)
         {
             if (string.IsNullOrWhiteSpace(font))
                 return;
 
-            this.fontFamily = new FontFamily(new Uri("pack://application:,,,/"), font);
+            this.FontFamily = new FontFamily(new Uri("pack://application:,,,/"), font);
         }
         #endregion
 

@@ -1,8 +1,5 @@
 using System;
-using Wordwall.Toolbox.Win32;
 using MILATOR.Wordwall.Toolbox;
-using MILATOR.Wordwall.Application.Support;
-using Wordwall.Toolbox;
 
 namespace MILATOR.Wordwall.Application.Documents.Wwf
 {

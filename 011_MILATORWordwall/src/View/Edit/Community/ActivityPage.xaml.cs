@@ -77,7 +77,9 @@ namespace MILATOR.Wordwall.View.Edit.Community {
               // This reads the id again rather than reusing activityId, but it is the same
               // response object, so the value matches.
               ServiceManager.RequestCommentList(activityId1, (response2) => {
-                UpdateComments(response2.Comments);
+                if (response2 != null) {
+                  UpdateComments(response2.Comments);
+                }
               }, null);
             }
           }, SubmitButton);

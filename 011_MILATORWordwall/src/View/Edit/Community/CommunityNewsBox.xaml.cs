@@ -24,7 +24,7 @@ namespace MILATOR.Wordwall.View.Edit.Community
     public void Refresh()
     {
       // Nothing is requested while logged out, so the list keeps whatever it last showed.
-      if (WordwallApp.Status == WordwallApp.StatusEnum.NotLoggedIn)
+      if (WordwallApp.Status == WordwallApp.StatusEnum.Offline)
         return;
       
       // A fresh list is bound on every refresh, so items from an earlier refresh never mix into a

@@ -22,7 +22,7 @@ namespace MILATOR.Wordwall.View.Edit.Community
       
       // The lists and both search handlers are set up only if the user is logged in when the box
       // is constructed.
-      if (WordwallApp.Status != WordwallApp.StatusEnum.NotLoggedIn)
+      if (WordwallApp.Status != WordwallApp.StatusEnum.Offline)
       {
         ageBandList = new ObservableCollection<IdNamePair>();
         // Id 0 means no filter. The user-box list searches pass 0 for filters they don't use.

@@ -10,7 +10,7 @@ namespace MILATOR.Wordwall.View.Edit.Community
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
             // Converts a news position into a grid row: Top gives 2, Left and ImageOnly give 3,
-            // Right gives 4. Any other value throws.
+            // Right and Bottom give 4. Any other value throws.
             var position = (NewsPositionEnum) value;
             switch (position)
             {
@@ -20,6 +20,7 @@ namespace MILATOR.Wordwall.View.Edit.Community
                 case NewsPositionEnum.ImageOnly:
                     return 3;
                 case NewsPositionEnum.Right:
+                case NewsPositionEnum.Bottom:
                     return 4;
                 default:
                     throw new NotImplementedException();
@@ -40,8 +41,8 @@ namespace MILATOR.Wordwall.View.Edit.Community
     {
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            // Converts a news position into a grid column: Left gives 0, Top and Right give 1,
-            // ImageOnly gives 2. Any other value throws.
+            // Converts a news position into a grid column: Left gives 0, Top, Right and Bottom
+            // give 1, ImageOnly gives 2. Any other value throws.
             var position = (NewsPositionEnum)value;
             switch (position)
             {
@@ -49,6 +50,7 @@ namespace MILATOR.Wordwall.View.Edit.Community
                     return 0;
                 case NewsPositionEnum.Top:
                 case NewsPositionEnum.Right:
+                case NewsPositionEnum.Bottom:
                     return 1;
                 case NewsPositionEnum.ImageOnly:
                     return 2;

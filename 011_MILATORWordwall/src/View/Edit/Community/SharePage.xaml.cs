@@ -80,9 +80,9 @@ namespace MILATOR.Wordwall.View.Edit.Community
             // has generated its item containers.
             AgeBandsList.Loaded += (s, e) =>
             {
-                if (DocumentManager.TheDocument.MetadataAgeBandIds != null)
+                if (((WordwallDocument)DataContext).MetadataAgeBandIds != null)
                 {
-                    foreach (int id in DocumentManager.TheDocument.MetadataAgeBandIds)
+                    foreach (int id in ((WordwallDocument)DataContext).MetadataAgeBandIds)
                     {
                         CheckBox tempCheckBox = GetCheckBoxFromAgeBandId(id);
 
@@ -98,9 +98,9 @@ namespace MILATOR.Wordwall.View.Edit.Community
 
             SubjectsList.Loaded += (s, e) =>
             {
-                if (DocumentManager.TheDocument.MetadataSubjectIds != null)
+                if (((WordwallDocument)DataContext).MetadataSubjectIds != null)
                 {
-                    foreach (int id in DocumentManager.TheDocument.MetadataSubjectIds)
+                    foreach (int id in ((WordwallDocument)DataContext).MetadataSubjectIds)
                     {
                         CheckBox tempCheckBox = GetCheckBoxFromSubjectId(id);
 

@@ -19,10 +19,6 @@ using MILATOR.Wordwall.Toolbox.Collections;
 using MILATOR.Wordwall.View.Edit.Document;
 using MILATOR.Wordwall.Toolbox.Xml;
 using System.Windows.Input;
-using MILATOR.Wordwall.Core.Scheduling;
-using MILATOR.Wordwall.Core.Actions;
-using MILATOR.Wordwall.Events.Generic;
-using MILATOR.Wordwall.View.Edit.Controls.WordGrids;
 
 namespace MILATOR.Wordwall.View.Edit.Editors
 {
@@ -319,9 +315,9 @@ namespace MILATOR.Wordwall.View.Edit.Editors
             // Matches on Item.Index, not position, so the item indices must already be current.
             foreach (Item item in itemList)
                 if (item.Index == index)
-                    SafeSetSelectionMode(item, SelectionEnum.Focus);
+                    SafeSetSelectionMode(item, SelectionEnum.Single);
                 else
-                    SafeSetSelectionMode(item, SelectionEnum.Disabled);
+                    SafeSetSelectionMode(item, SelectionEnum.None);
 
             Item focusedItem = itemList[index];
             ContentBox box = GetContentBoxFromItem(focusedItem);
@@ -391,9 +387,9 @@ namespace MILATOR.Wordwall.View.Edit.Editors
                         }
 
                     if (isInSelectionList)
-                        SafeSetSelectionMode(item, SelectionEnum.Selected);
+                        SafeSetSelectionMode(item, SelectionEnum.Multi);
                     else
-                        SafeSetSelectionMode(item, SelectionEnum.Disabled);
+                        SafeSetSelectionMode(item, SelectionEnum.None);
                 }
             }
 
@@ -428,7 +424,7 @@ namespace MILATOR.Wordwall.View.Edit.Editors
                 {
                     foreach (Item itemToClear in listEditor.Items)
                         if (itemToClear != item)
-                            SafeSetSelectionMode(itemToClear, SelectionEnum.Disabled);
+                            SafeSetSelectionMode(itemToClear, SelectionEnum.None);
                 }
                 else
                     listWithSelection = listIndex;
@@ -440,23 +436,23 @@ namespace MILATOR.Wordwall.View.Edit.Editors
             {
                 case AddModeEnum.Replace:
                     foreach (Item listItem in itemList)
-                        SafeSetSelectionMode(listItem, listItem == item ? SelectionEnum.Focus : SelectionEnum.Disabled);
+                        SafeSetSelectionMode(listItem, listItem == item ? SelectionEnum.Single : SelectionEnum.None);
                     break;
 
                 case AddModeEnum.AddItem:
                     // Toggles the item. Blinking marks it as newly selected until the counts below
                     // decide between Focus and Selected.
-                    SafeSetSelectionMode(item, SafeGetSelectionMode(item) == SelectionEnum.Disabled ? SelectionEnum.Blinking : SelectionEnum.Disabled);
+                    SafeSetSelectionMode(item, SafeGetSelectionMode(item) == SelectionEnum.None ? SelectionEnum.SingleOrMulti : SelectionEnum.None);
 
                     index = GetSelectionCount(itemList);
                     // If the toggle left nothing selected, the clicked item becomes the focus, so
                     // the selection never ends up empty.
                     if (index == 0)
-                        SafeSetSelectionMode(item, SelectionEnum.Focus);
+                        SafeSetSelectionMode(item, SelectionEnum.Single);
                     else
                         foreach (Item itemToCheck in itemList)
-                            if (SafeGetSelectionMode(itemToCheck) != SelectionEnum.Disabled)
-                                SafeSetSelectionMode(itemToCheck, index > 1 ? SelectionEnum.Selected : SelectionEnum.Focus);
+                            if (SafeGetSelectionMode(itemToCheck) != SelectionEnum.None)
+                                SafeSetSelectionMode(itemToCheck, index > 1 ? SelectionEnum.Multi : SelectionEnum.Single);
 
                     listBox.ScrollIntoView(item);
                     break;
@@ -466,7 +462,7 @@ namespace MILATOR.Wordwall.View.Edit.Editors
                     // the shift-click simply selects that one item.
                     index = GetSelectionCount(itemList);
 
-                    SafeSetSelectionMode(item, SelectionEnum.Focus);
+                    SafeSetSelectionMode(item, SelectionEnum.Single);
 
                     if (index != 0)
                     {
@@ -476,7 +472,7 @@ namespace MILATOR.Wordwall.View.Edit.Editors
                         int loIndex = Int32.MaxValue;
                         int hiIndex = Int32.MinValue;
                         foreach (Item itemToCheck in itemList)
-                            if (SafeGetSelectionMode(itemToCheck) != SelectionEnum.Disabled)
+                            if (SafeGetSelectionMode(itemToCheck) != SelectionEnum.None)
                             {
                                 if (itemToCheck.Index < loIndex)
                                     loIndex = itemToCheck.Index;
@@ -486,12 +482,12 @@ namespace MILATOR.Wordwall.View.Edit.Editors
 
                         foreach (Item itemToCheck in itemList)
                             if (itemToCheck.Index >= loIndex && itemToCheck.Index <= hiIndex)
-                                SafeSetSelectionMode(itemToCheck, SelectionEnum.Blinking);
+                                SafeSetSelectionMode(itemToCheck, SelectionEnum.SingleOrMulti);
 
                         index = GetSelectionCount(itemList);
                         foreach (Item itemToCheck in itemList)
-                            if (SafeGetSelectionMode(itemToCheck) == SelectionEnum.Blinking)
-                                SafeSetSelectionMode(itemToCheck, index > 1 ? SelectionEnum.Selected : SelectionEnum.Focus);
+                            if (SafeGetSelectionMode(itemToCheck) == SelectionEnum.SingleOrMulti)
+                                SafeSetSelectionMode(itemToCheck, index > 1 ? SelectionEnum.Multi : SelectionEnum.Single);
                     }
 
                     listBox.ScrollIntoView(item);
@@ -821,7 +817,7 @@ namespace MILATOR.Wordwall.View.Edit.Editors
 
         public void OnEditChangeRenderer(RendererEnum renderer)
         {
-            if (renderer != RendererEnum.Unspecified)
+            if (renderer != RendererEnum.Unknown)
             {
                 List<Item> items = GetSelectedItems();
                 // With one item or none, only the bound box changes. With several, every selected
@@ -1037,7 +1033,7 @@ namespace MILATOR.Wordwall.View.Edit.Editors
         {
             foreach (ListEditor listEditor in listEditors)
                 foreach (Item item in listEditor.Items)
-                    SafeSetSelectionMode(item, SelectionEnum.Disabled);
+                    SafeSetSelectionMode(item, SelectionEnum.None);
         }
 
         /// <summary>
@@ -1146,7 +1142,7 @@ namespace MILATOR.Wordwall.View.Edit.Editors
             if (selectionCount > 1)
             {
                 List<Item> selectedItems = GetSelectedItems();
-                RendererEnum renderer = RendererEnum.Unspecified;
+                RendererEnum renderer = RendererEnum.Unknown;
 
                 // One renderer is reported only when all selected boxes agree. A mix, or a box
                 // that isn't loaded, shows Unspecified.
@@ -1155,11 +1151,11 @@ namespace MILATOR.Wordwall.View.Edit.Editors
                     Item item = selectedItems[index];
                     ContentBox box = GetContentBoxFromItem(item);
                     if(box == null)
-                        renderer = RendererEnum.Unspecified;
+                        renderer = RendererEnum.Unknown;
                     else if(index == 0)
                         renderer = box.Renderer;
                     else if (box.Renderer != renderer)                
-                            renderer = RendererEnum.Unspecified;
+                            renderer = RendererEnum.Unknown;
                 }
 
                 ContentTools.ActiveTools.UpdateRenderer(renderer);
@@ -1167,7 +1163,7 @@ namespace MILATOR.Wordwall.View.Edit.Editors
             else
             {
                 if(boundTextBox == null)
-                    ContentTools.ActiveTools.UpdateRenderer(RendererEnum.Unspecified);
+                    ContentTools.ActiveTools.UpdateRenderer(RendererEnum.Unknown);
                 else
                     ContentTools.ActiveTools.UpdateRenderer(boundTextBox.Renderer);
             }
@@ -1578,7 +1574,7 @@ namespace MILATOR.Wordwall.View.Edit.Editors
             int count = 0;
 
             foreach (Item item in list)
-                if (SafeGetSelectionMode(item) != SelectionEnum.Disabled)
+                if (SafeGetSelectionMode(item) != SelectionEnum.None)
                     count++;
 
             return count;
@@ -1645,7 +1641,7 @@ namespace MILATOR.Wordwall.View.Edit.Editors
                 foreach (Item item in list)
                 {
                     SelectionEnum mode = SafeGetSelectionMode(item);
-                    if (mode == SelectionEnum.Focus || mode == SelectionEnum.Selected || mode == SelectionEnum.Blinking)
+                    if (mode == SelectionEnum.Single || mode == SelectionEnum.Multi || mode == SelectionEnum.SingleOrMulti)
                         selectedItems.Add(item);
                 }
 
@@ -1669,7 +1665,7 @@ namespace MILATOR.Wordwall.View.Edit.Editors
                 foreach (Item item in list)
                 {
                     SelectionEnum mode = SafeGetSelectionMode(item);
-                    if (mode == SelectionEnum.Focus || mode == SelectionEnum.Selected || mode == SelectionEnum.Blinking)
+                    if (mode == SelectionEnum.Single || mode == SelectionEnum.Multi || mode == SelectionEnum.SingleOrMulti)
                     {
                         ContentBox box = GetContentBoxFromItem(item);
                         if (box != null)
@@ -1698,7 +1694,7 @@ namespace MILATOR.Wordwall.View.Edit.Editors
                 foreach (Item item in list)
                 {
                     SelectionEnum mode = SafeGetSelectionMode(item);
-                    if (mode != SelectionEnum.Disabled)
+                    if (mode != SelectionEnum.None)
                         count++;
                 }
 
@@ -1791,15 +1787,15 @@ namespace MILATOR.Wordwall.View.Edit.Editors
             public ListEditor(ListBox list, ObservableList<Item> items, EntryModeEnum entryMode, Item parentItem = null)
             {
                 EntryMode = entryMode;
-                LeftEntryMode = EntryModeEnum.Unspecified;
-                RightEntryMode = EntryModeEnum.Unspecified;
+                LeftEntryMode = EntryModeEnum.None;
+                RightEntryMode = EntryModeEnum.None;
                 List = list;
                 Items = items;
                 ParentItem = parentItem;
             }
             public ListEditor(ListBox list, ObservableList<Item> items, EntryModeEnum leftEntryMode, EntryModeEnum rightEntryMode, Item parentItem = null)
             {
-                EntryMode = EntryModeEnum.Unspecified;
+                EntryMode = EntryModeEnum.None;
                 LeftEntryMode = leftEntryMode;
                 RightEntryMode = rightEntryMode;
                 List = list;

@@ -7,7 +7,6 @@ using MILATOR.Wordwall.Application;
 using MILATOR.Wordwall.Application.Documents;
 using MILATOR.Wordwall.Core.ContentDatas;
 using MILATOR.Wordwall.Core.Templates.ContentEditors;
-using MILATOR.Wordwall.Core.Templates.Renderers;
 using MILATOR.Wordwall.Localization;
 using MILATOR.Wordwall.Toolbox.Collections;
 using MILATOR.Wordwall.Toolbox.TextAndNumber;

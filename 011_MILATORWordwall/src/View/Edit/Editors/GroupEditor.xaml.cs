@@ -8,7 +8,6 @@ using MILATOR.Wordwall.Core.ContentDatas;
 using MILATOR.Wordwall.Core.Templates.ContentEditors;
 using MILATOR.Wordwall.Toolbox.Collections;
 using MILATOR.Wordwall.Toolbox.TextAndNumber;
-using MILATOR.Wordwall.Core.Templates.Renderers;
 using MILATOR.Wordwall.Localization;
 using MILATOR.Wordwall.View.Edit.Controls.ItemBoxes;
 using MILATOR.Wordwall.View.Toolbox.Converters;
@@ -259,7 +258,7 @@ namespace MILATOR.Wordwall.View.Edit.Editors
             var new1stItem = new Item {Index = 0};
             // The first item is pre-registered so that SafeSetRenderer can set it up before it is
             // ever shown.
-            ContentBox.RegisterPreassignedSelectionMode(new1stItem, SelectionEnum.Preassigned); // to allow the SafeSetRenderer below to work
+            ContentBox.RegisterPreassignedSelectionMode(new1stItem, SelectionEnum.Browse); // to allow the SafeSetRenderer below to work
             item.Items.Add(new1stItem);
 
             Groups.Add(item);

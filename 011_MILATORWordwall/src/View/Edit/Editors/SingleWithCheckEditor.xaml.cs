@@ -4,7 +4,6 @@ using System.Windows;
 using System.Windows.Controls;
 using MILATOR.Wordwall.Application;
 using MILATOR.Wordwall.Core.ContentDatas;
-using MILATOR.Wordwall.Core.Language;
 using MILATOR.Wordwall.Core.Templates.ContentEditors;
 using MILATOR.Wordwall.Localization;
 using MILATOR.Wordwall.Toolbox;
@@ -13,11 +12,9 @@ using MILATOR.Wordwall.Toolbox.TextAndNumber;
 using MILATOR.Wordwall.Application.Clipboard;
 using MILATOR.Wordwall.Application.Documents;
 using MILATOR.Wordwall.Core.Games;
-using MILATOR.Wordwall.Toolbox.UI;
 using MILATOR.Wordwall.View.Edit.Popup;
 using MILATOR.Wordwall.View.Edit.Controls.ItemBoxes;
 
-using MilatorCore.Extensions;
 
 namespace MILATOR.Wordwall.View.Edit.Editors
 {
@@ -71,7 +68,7 @@ namespace MILATOR.Wordwall.View.Edit.Editors
             AddButton.Tag = AddItemLabel;
 
             AddButton.Click += (sender, e) => AddItem();
-            PasteButton.Click += (sender, e) => PasteItems();
+            PasteButton.Click += (sender, e) => PasteItems(true);
             // Add availability follows the item collection, so deleting items elsewhere re-enables
             // adding without a separate refresh.
             ContentData.Items.CollectionChanged += (sender, e) => IsAddAllowed = CanAddItem(0);

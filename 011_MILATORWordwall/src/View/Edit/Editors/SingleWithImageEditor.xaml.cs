@@ -1,5 +1,4 @@
 using MILATOR.Wordwall.Core.ContentDatas;
-using MILATOR.Wordwall.Core.Properties.Types;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -61,7 +60,7 @@ namespace MILATOR.Wordwall.View.Edit.Editors
 			this.AddButton.Tag = this.AddItemLabel;
 
 			this.AddButton.Click 		+= ( sender, e ) => this.AddItem(select: true);
-			this.PasteButton.Click 		+= ( sender, e ) => this.PasteItems(clear: true);
+			this.PasteButton.Click 		+= ( sender, e ) => this.PasteItems(true);
 
 			this.BackgroundImage.Image = this.ContentData.Items[0].Image;
 

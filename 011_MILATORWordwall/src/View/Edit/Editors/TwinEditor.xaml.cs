@@ -5,7 +5,6 @@ using System.Windows;
 using System.Windows.Controls;
 using MILATOR.Wordwall.Application;
 using MILATOR.Wordwall.Core.ContentDatas;
-using MILATOR.Wordwall.Core.Language;
 using MILATOR.Wordwall.Core.Templates.ContentEditors;
 using MILATOR.Wordwall.Localization;
 using MILATOR.Wordwall.Toolbox;
@@ -16,11 +15,9 @@ using MILATOR.Wordwall.View.Edit.Controls.ItemBoxes;
 using MILATOR.Wordwall.Application.Clipboard;
 using MILATOR.Wordwall.Application.Documents;
 using MILATOR.Wordwall.Core.Games;
-using MILATOR.Wordwall.Toolbox.UI;
 using MILATOR.Wordwall.View.Edit.Popup;
 
 
-using MilatorCore.Extensions;
 
 namespace MILATOR.Wordwall.View.Edit.Editors 
 {

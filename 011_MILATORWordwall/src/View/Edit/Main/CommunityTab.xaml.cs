@@ -69,7 +69,7 @@ namespace MILATOR.Wordwall.View.Edit.Main
     
     public void GoHome()
     {
-      if (WordwallApp.Status == WordwallApp.StatusEnum.NotLoggedIn)
+      if (WordwallApp.Status == WordwallApp.StatusEnum.Offline)
         return;
       
       ServiceManager.RequestCommunityDocument(string.Empty, (response) => {

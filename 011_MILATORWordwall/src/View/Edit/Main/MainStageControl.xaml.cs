@@ -2,7 +2,6 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using MILATOR.Wordwall.View.Edit.Controls.Stages;
-using MILATOR.Wordwall.View.Toolbox;
 
 namespace MILATOR.Wordwall.View.Edit.Main
 {

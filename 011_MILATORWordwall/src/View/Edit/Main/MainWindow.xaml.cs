@@ -154,7 +154,7 @@ namespace MILATOR.Wordwall.View.Edit.Main
             {
                 if (WordwallApp.TheEditor != null)
                 {
-                    WordwallApp.TheEditor.OnEditSort(SortEnum.Alpha);
+                    WordwallApp.TheEditor.OnEditSort(SortEnum.Alphabetically);
                 }
             };
 
@@ -163,7 +163,7 @@ namespace MILATOR.Wordwall.View.Edit.Main
             {
                 if (WordwallApp.TheEditor != null)
                 {
-                    WordwallApp.TheEditor.OnEditSort(SortEnum.RevAlpha);
+                    WordwallApp.TheEditor.OnEditSort(SortEnum.ReverseAlphabetically);
                 }
             };
 
@@ -172,7 +172,7 @@ namespace MILATOR.Wordwall.View.Edit.Main
             {
                 if (WordwallApp.TheEditor != null)
                 {
-                    WordwallApp.TheEditor.OnEditSort(SortEnum.Number);
+                    WordwallApp.TheEditor.OnEditSort(SortEnum.Numerically);
                 }
             };
 
@@ -181,7 +181,7 @@ namespace MILATOR.Wordwall.View.Edit.Main
             {
                 if (WordwallApp.TheEditor != null)
                 {
-                    WordwallApp.TheEditor.OnEditSort(SortEnum.RevNumber);
+                    WordwallApp.TheEditor.OnEditSort(SortEnum.ReverseNumerically);
                 }
             };
 
@@ -225,6 +225,12 @@ namespace MILATOR.Wordwall.View.Edit.Main
                         DocumentManager.TheDocument.TheEditor.ShowImportedResources();
                     }
                 }
+            };
+
+            // handle export of the results to a spreadsheet
+            ExportFileMenu.Click += delegate(object sender, RoutedEventArgs e)
+            {
+                ExportManager.Export(DocumentManager.TheDocument.TheLog, ExportManager.ExportTargetEnum.Excel);
             };
 
             // handle print
@@ -405,7 +411,7 @@ namespace MILATOR.Wordwall.View.Edit.Main
                     }
 
                     // fully update the game page because its normally done at the very last moment
-                    if (DocumentManager.TheDocument.CurrentTab.GetPage<GamePage>() is Document.ChooseGame.GamePage gamePage)
+                    if (DocumentManager.TheDocument.CurrentTab.GetPage<GamePage>() is GamePage gamePage)
                     {
                         gamePage.Update();
                     }
@@ -617,29 +623,29 @@ namespace MILATOR.Wordwall.View.Edit.Main
             {
                 case WordpadStatusEnum.Active:
                     newSource = radioActive; break;
-                case WordpadStatusEnum.Dumb:
+                case WordpadStatusEnum.Disconnected:
                     // Dumb maps to no image, which hides the Wordpad icon and lets the web game
                     // address show instead. Statuses not listed here also map to no image.
                     newSource = null; break;
                 case WordpadStatusEnum.Error:
-                case WordpadStatusEnum.Timeout:
+                case WordpadStatusEnum.TimedOut:
                     newSource = radioError; break;
                 case WordpadStatusEnum.Sleeping:
                     newSource = radioSleep; break;
-                case WordpadStatusEnum.Initializing:
+                case WordpadStatusEnum.Connected:
                     newSource = radioInitializing; break;
             }
 
             // While initialising, the icon alternates between the sleep and initialising images on
             // each tick. The timer stops itself on the first tick after the status has left
             // Initializing.
-            if(newStatus == WordpadStatusEnum.Initializing)
+            if(newStatus == WordpadStatusEnum.Connected)
             {
                 ThreadManager manager = new ThreadManager(ThreadEnum.DispatchToMain, 200, 100)
                 {
                     Execute = delegate(object s, ThreadEventArgs e)
                     {
-                        if(currentStatus != WordpadStatusEnum.Initializing)
+                        if(currentStatus != WordpadStatusEnum.Connected)
                         {
                             (s as ThreadManager).Stop();
                         }
@@ -846,7 +852,7 @@ namespace MILATOR.Wordwall.View.Edit.Main
 
                 foreach (Template template in WordwallApp.Templates)
                 {
-                    if (ConversionManager.IsConversionAllowed(DocumentManager.TheDocument.TheTemplate, DocumentManager.TheDocument.TheGame, template, ConvertSourceEnum.Save))
+                    if (ConversionManager.IsConversionAllowed(DocumentManager.TheDocument.TheTemplate, DocumentManager.TheDocument.TheGame, template, ConvertSourceEnum.Content))
                     {
                         MenuItem convertItem = new MenuItem()
                         {
@@ -858,7 +864,7 @@ namespace MILATOR.Wordwall.View.Edit.Main
 
                         convertItem.Click += delegate(object sender2, RoutedEventArgs e2)
                         {
-                            DocumentManager.OnFileConvert(DocumentManager.TheDocument, (Template)((MenuItem)sender2).Tag, ConvertSourceEnum.Save);
+                            DocumentManager.OnFileConvert(DocumentManager.TheDocument, (Template)((MenuItem)sender2).Tag, ConvertSourceEnum.Content);
                         };
                     }
                 }
@@ -1062,7 +1068,7 @@ namespace MILATOR.Wordwall.View.Edit.Main
 
                 foreach (Template template in WordwallApp.Templates)
                 {
-                    if (ConversionManager.IsConversionAllowed(DocumentManager.TheDocument.TheTemplate, DocumentManager.TheDocument.TheGame, template, ConvertSourceEnum.Save))
+                    if (ConversionManager.IsConversionAllowed(DocumentManager.TheDocument.TheTemplate, DocumentManager.TheDocument.TheGame, template, ConvertSourceEnum.Content))
                     {
                         MenuItem convertItem = new MenuItem()
                         {
@@ -1077,7 +1083,7 @@ namespace MILATOR.Wordwall.View.Edit.Main
                             // The target template is read from the clicked item's Tag, and the
                             // document is read at click time, so the conversion applies to
                             // whatever document is current then.
-                            DocumentManager.OnFileConvert(DocumentManager.TheDocument, (Template)((MenuItem)sender).Tag, ConvertSourceEnum.Save);
+                            DocumentManager.OnFileConvert(DocumentManager.TheDocument, (Template)((MenuItem)sender).Tag, ConvertSourceEnum.Content);
                         }
                         ;
                     }
@@ -1183,12 +1189,15 @@ namespace MILATOR.Wordwall.View.Edit.Main
             if (WordwallApp.Status != WordwallApp.StatusEnum.Offline)
             {
                 // Community is reachable only while online. Offline, the button is hidden and has
-                // no click handler.
-                CommunityTabButton.Click += delegate(object sender, RoutedEventArgs e)
-                {
-                    ShowCommunity();
-                };
+                // no click handler. The handler is attached once however often this runs.
+                CommunityTabButton.Click -= OnCommunityTabButtonClick;
+                CommunityTabButton.Click += OnCommunityTabButtonClick;
             }
+        }
+
+        private void OnCommunityTabButtonClick(object sender, RoutedEventArgs e)
+        {
+            ShowCommunity();
         }
 
         /// <summary>

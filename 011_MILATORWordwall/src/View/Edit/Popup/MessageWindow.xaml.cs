@@ -116,7 +116,7 @@ namespace MILATOR.Wordwall.View.Edit.Popup
             {
                 // Always the same file name, so each use overwrites the previous details file.
                 // Process.Start opens it with the program associated with .txt.
-                string fileName = Path.GetTempPath() + @"\wordwall_error.txt";
+                string fileName = System.IO.Path.GetTempPath() + @"\wordwall_error.txt";
                 File.WriteAllText(fileName, details);
                 Process.Start(fileName);
             };

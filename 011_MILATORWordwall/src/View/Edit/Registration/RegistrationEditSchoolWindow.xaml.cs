@@ -42,8 +42,11 @@ namespace MILATOR.Wordwall.View.Edit.Registration
 
 			NextButton.Click += (sender, e) =>
 				{
-					Stage = StageWindowEnum.Next;
-					Close();
+					if (ShowValidation())
+					{
+						Stage = StageWindowEnum.Next;
+						Close();
+					}
 				};
 
 			BackButton.Click += (sender, e) =>
@@ -56,8 +59,11 @@ namespace MILATOR.Wordwall.View.Edit.Registration
 				{
 					// OK reports Next, so callers handle both the staged and the standalone window
 					// the same way.
-					Stage = StageWindowEnum.Next;
-					Close();
+					if (ShowValidation())
+					{
+						Stage = StageWindowEnum.Next;
+						Close();
+					}
 				};
 		}
 
@@ -124,6 +130,19 @@ namespace MILATOR.Wordwall.View.Edit.Registration
 				return LocalizationResources.RegistrationSchoolMissingPostcode;
 
 			return null;
+		}
+
+		/// <summary>
+		/// Shows the message of Validate, if any; true when all three fields are filled.
+		/// </summary>
+		bool ShowValidation()
+		{
+			string message = Validate();
+			if (message != null)
+			{
+				WordwallApp.ShowMessage(null, message, Popup.MessageEnum.Stop);
+			}
+			return message == null;
 		}
 
 		public override void OnApplyTemplate()

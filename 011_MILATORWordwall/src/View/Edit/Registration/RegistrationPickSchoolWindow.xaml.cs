@@ -15,7 +15,7 @@ namespace MILATOR.Wordwall.View.Edit.Registration
     /// <summary>
     ///     The user has the option to skip selecting a school, which they can do later.
     /// </summary>
-    public class RegistrationPickSchoolWindow : System.Windows.Window, System.Windows.Markup.IComponentConnector
+    public partial class RegistrationPickSchoolWindow : System.Windows.Window
     {
         public RegistrationPickSchoolWindow(bool isStaged)
         {
@@ -102,86 +102,5 @@ namespace MILATOR.Wordwall.View.Edit.Registration
             SearchResults.Visibility = hasResults ? Visibility.Visible : Visibility.Collapsed;
             SearchError.Visibility = hasResults ? Visibility.Collapsed : Visibility.Visible; 
         }
-
-        #region - Generated Code -
-
-        /// <summary>
-        /// InitializeComponent
-        /// </summary>
-        [System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "4.0.0.0")]
-        [System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        public void InitializeComponent() {
-            if (_contentLoaded) {
-                return;
-            }
-            _contentLoaded = true;
-            System.Uri resourceLocater = new System.Uri("/Wordwall;component/view/edit/registration/registrationpickschoolwindow.xaml" +
-                    "", System.UriKind.Relative);
-            
-            #line 1 "..\..\..\..\View\Edit\Registration\RegistrationPickSchoolWindow.xaml"
-            System.Windows.Application.LoadComponent(this, resourceLocater);
-            
-            #line default
-            #line hidden
-        }
-        
-        [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Never)]
-        [System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "4.0.0.0")]
-        void System.Windows.Markup.IComponentConnector.Connect(int connectionId, object target) {
-            switch (connectionId)
-            {
-            case 1:
-            this.SectionTitle = ((System.Windows.Controls.TextBlock)(target));
-            return;
-            case 2:
-            this.SearchText = ((System.Windows.Controls.TextBox)(target));
-            return;
-            case 3:
-            this.SearchButton = ((System.Windows.Controls.Button)(target));
-            return;
-            case 4:
-            this.SearchResults = ((System.Windows.Controls.ListBox)(target));
-            return;
-            case 5:
-            this.SearchError = ((System.Windows.Controls.TextBlock)(target));
-            return;
-            case 6:
-            this.AddSchool = ((System.Windows.Controls.Button)(target));
-            return;
-            case 7:
-            this.BackButton = ((System.Windows.Controls.Button)(target));
-            return;
-            case 8:
-            this.NextButton = ((System.Windows.Controls.Button)(target));
-            return;
-            case 9:
-            this.OkButton = ((System.Windows.Controls.Button)(target));
-            return;
-            }
-            this._contentLoaded = true;
-        }
-        
-        internal System.Windows.Controls.TextBlock SectionTitle;
-        
-        internal System.Windows.Controls.TextBox SearchText;
-        
-        internal System.Windows.Controls.Button SearchButton;
-        
-        internal System.Windows.Controls.ListBox SearchResults;
-        
-        internal System.Windows.Controls.TextBlock SearchError;
-        
-        internal System.Windows.Controls.Button AddSchool;
-        
-        internal System.Windows.Controls.Button BackButton;
-        
-        internal System.Windows.Controls.Button NextButton;
-        
-        internal System.Windows.Controls.Button OkButton;
-
-        private bool _contentLoaded;
-
-        #endregion
     }
 }

@@ -18,7 +18,7 @@ namespace MILATOR.Wordwall.View.Edit.Registration
     /// <summary>
     /// Captures the forename/surname at the end of a registration process.
     /// </summary>
-    public class RegistrationUserDetailsWindow : System.Windows.Window, System.Windows.Markup.IComponentConnector
+    public partial class RegistrationUserDetailsWindow : System.Windows.Window
     {
         public RegistrationUserDetailsWindow(bool isStaged)
         {
@@ -260,88 +260,5 @@ namespace MILATOR.Wordwall.View.Edit.Registration
                 if (thisCheckBox.IsChecked == true) Subjects.Add(idNamePair.Id);
             }
         }
-
-        #region - Generated Code -
-
-        [DebuggerNonUserCode]
-        [GeneratedCode("PresentationBuildTasks", "4.0.0.0")]
-        public void InitializeComponent()
-        {
-            if (_contentLoaded)
-            {
-                return;
-            }
-            _contentLoaded = true;
-            Uri xamlLocation =
-                new Uri(
-                    "/Wordwall;component/view/edit/registration/registrationuserdetails.xaml",
-                    UriKind.Relative);
-
-            System.Windows.Application.LoadComponent(this, xamlLocation);
-        }
-
-        [DebuggerNonUserCode, EditorBrowsable(EditorBrowsableState.Never),
-         GeneratedCode("PresentationBuildTasks", "4.0.0.0")]
-        void System.Windows.Markup .IComponentConnector.Connect(int connectionId, object target)
-        {
-            switch (connectionId)
-            {
-                case 1:
-                    this.SectionTitle = (System.Windows.Controls.TextBlock) target;
-                    return;
-                case 2:
-                    this.ForenameBox = (System.Windows.Controls.TextBox) target;
-                    return;
-                case 3:
-                    this.SurnameBox = (System.Windows.Controls.TextBox) target;
-                    return;
-                case 4:
-                    this.JobsRoot = (System.Windows.Controls.StackPanel) target;
-                    return;
-                case 5:
-                    this.JobsList = (System.Windows.Controls.ComboBox) target;
-                    return;
-                case 6:
-                    this.SubjectsList = (System.Windows.Controls.ListBox) target;
-                    return;
-                case 7:
-                    this.AgeBandsList = (System.Windows.Controls.ListBox) target;
-                    return;
-                case 8:
-                    this.BackButton = (System.Windows.Controls.Button) target;
-                    return;
-                case 9:
-                    this.NextButton = (System.Windows.Controls.Button) target;
-                    return;
-                case 10:
-                    this.OkButton = (System.Windows.Controls.Button) target;
-                    return;
-            }
-            this._contentLoaded = true;
-        }
-
-        internal TextBlock SectionTitle;
-
-        internal TextBox ForenameBox;
-
-        internal TextBox SurnameBox;
-
-        internal StackPanel JobsRoot;
-
-        internal ComboBox JobsList;
-
-        internal ListBox SubjectsList;
-
-        internal ListBox AgeBandsList;
-
-        internal Button BackButton;
-
-        internal Button NextButton;
-
-        internal Button OkButton;
-
-        private bool _contentLoaded;
-
-        #endregion
     }
 }

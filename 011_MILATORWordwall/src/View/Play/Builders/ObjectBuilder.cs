@@ -6,13 +6,7 @@ using System.Windows.Controls;
 using System.Reflection;
 
 using MILATOR.Wordwall.Application;
-using MILATOR.Wordwall.Core.Behaviors;
-using MILATOR.Wordwall.Core.BehavioralData;
-using MILATOR.Wordwall.Core.Behaviors.Interfaces;
-using MILATOR.Wordwall.Core.BehavioralData.Interfaces;
-using MILATOR.Wordwall.Core.Layout;
 using MILATOR.Wordwall.Core.ObjectDatas;
-using MILATOR.Wordwall.Core.ObjectDatas.Code;
 using MILATOR.Wordwall.Core.ObjectDatas.Spoke;
 using MILATOR.Wordwall.Core.ObjectDatas.Tile;
 using MILATOR.Wordwall.Core.ObjectDatas.Tile.Interfaces;
@@ -23,7 +17,6 @@ using MILATOR.Wordwall.View.Play.Controls.Helpers;
 using MILATOR.Wordwall.View.Play.Layers;
 using MILATOR.Wordwall.View.Play.Panels.Object;
 using MILATOR.Wordwall.View.Play.Themes;
-using MILATOR.Wordwall.View.Play.Controls.Sounds;
 using MILATOR.Wordwall.Core.Games;
 
 namespace MILATOR.Wordwall.View.Play.Builders

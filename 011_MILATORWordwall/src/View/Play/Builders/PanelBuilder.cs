@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
 
-using MILATOR.Wordwall.Core.Behaviors;
 using MILATOR.Wordwall.Core.Games;
-using MILATOR.Wordwall.Core.GameToolbox;
 using MILATOR.Wordwall.Core.ObjectPanel;
 using MILATOR.Wordwall.Core.View;
 
@@ -98,10 +96,10 @@ namespace MILATOR.Wordwall.View.Play.Builders
                 case ChipPanelEnum.None:
                     return null;
 
-                case ChipPanelEnum.Normal:
+                case ChipPanelEnum.Relative:
                     return new ChipPanel(false, tileLayer);
 
-                case ChipPanelEnum.Large:
+                case ChipPanelEnum.Absolute:
                     return new ChipPanel(true, tileLayer);
 
                 default:

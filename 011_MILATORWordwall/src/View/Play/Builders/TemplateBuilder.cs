@@ -282,7 +282,7 @@ namespace MILATOR.Wordwall.View.Play.Builders
             };
 
             // build viewmodel for the game without pooling objects while maintaining the old one
-            template.ViewModel = game.BuildAllPages(theme.Capabilities, editor: false);
+            template.ViewModel = game.BuildAllPages(theme.Capabilities, isWebgameBuild: false);
             // The game and its view model keep the same page index, so later page builds start
             // from the page shown here.
             game.PageIndex = game.ViewModel.PageIndex = pageIndex;
@@ -290,7 +290,7 @@ namespace MILATOR.Wordwall.View.Play.Builders
 
             // build all objects from the viewmodel into the object layer
             // need to build actual objects here, since later we build preview thumbnails
-            ObjectBuilder.CreateObjectsFromViewModel(template.ViewModel, theme, objectLayer, template, editor: false);
+            ObjectBuilder.CreateObjectsFromViewModel(template.ViewModel, theme, objectLayer, template, isWebgame: false);
             return objectLayer;
         }
 
@@ -370,7 +370,7 @@ namespace MILATOR.Wordwall.View.Play.Builders
                 viewModel.ClearPage();
 
                 // add new current page objects to view model
-                DocumentManager.TheDocument.TheGame.BuildPage(pageIndex, lastUsedTheme.Capabilities, editor: false);
+                DocumentManager.TheDocument.TheGame.BuildPage(pageIndex, lastUsedTheme.Capabilities, isWebgameBuild: false);
                 viewModel.SetPageBuilt(pageIndex,true);
             }
 
@@ -379,7 +379,7 @@ namespace MILATOR.Wordwall.View.Play.Builders
             viewModel.PageIndex = pageIndex;
 
             // add new object data in the view model as objects in the objectlayer
-            ObjectBuilder.CreateObjectsFromViewModel(viewModel, lastUsedTheme, objectLayer, DocumentManager.TheDocument.TheTemplate, editor: false);
+            ObjectBuilder.CreateObjectsFromViewModel(viewModel, lastUsedTheme, objectLayer, DocumentManager.TheDocument.TheTemplate, isWebgame: false);
 
             // for multipage games
             objectLayer.ObjectPanel.Invalidate();
@@ -410,7 +410,7 @@ namespace MILATOR.Wordwall.View.Play.Builders
                     // lambdas read game.Register when they run, not the register captured here.
                     register.JoinedChanged = (sender, e) =>
                     {
-                        view.OnGameEventDisplayProgress(Resources.GameMessagePlayersJoin.Replace("{0}", game.Register.Joined.ToString()), DisplayProgressEnum.Text);
+                        view.OnGameEventDisplayProgress(Resources.GameMessagePlayersJoin.Replace("{0}", game.Register.Joined.ToString()), DisplayProgressEnum.HighPriorityPermanent);
                     };
                 }
 
@@ -422,7 +422,7 @@ namespace MILATOR.Wordwall.View.Play.Builders
                     {
                         register1.StartedChanged = (sender, e) =>
                         {
-                            view.OnGameEventDisplayProgress(Resources.GameMessagePlayersPick.Replace("{0}", game.Register.Started.ToString()), DisplayProgressEnum.Text);
+                            view.OnGameEventDisplayProgress(Resources.GameMessagePlayersPick.Replace("{0}", game.Register.Started.ToString()), DisplayProgressEnum.HighPriorityPermanent);
                         };
                     }
                 }
@@ -433,7 +433,7 @@ namespace MILATOR.Wordwall.View.Play.Builders
                     {
                         register2.StartedChanged = (sender, e) =>
                         {
-                            view.OnGameEventDisplayProgress(Resources.GameMessagePlayersText.Replace("{0}", game.Register.Started.ToString()), DisplayProgressEnum.Text);
+                            view.OnGameEventDisplayProgress(Resources.GameMessagePlayersText.Replace("{0}", game.Register.Started.ToString()), DisplayProgressEnum.HighPriorityPermanent);
                         };   
                     }
                 }
@@ -484,13 +484,13 @@ namespace MILATOR.Wordwall.View.Play.Builders
             };
 
             // build viewmodel for the multipage game without pooling objects
-            var editorViewModel = game.BuildAllPages(theme.Capabilities, editor: true);
+            var editorViewModel = game.BuildAllPages(theme.Capabilities, isWebgameBuild: true);
             game.PageIndex = game.ViewModel.PageIndex = pageIndex;
             game.Theme = theme;
 
             // build all objects from the viewmodel into the object layer
             // need to build actual objects here, since later we build preview thumbnails
-            ObjectBuilder.CreateObjectsFromViewModel(editorViewModel, theme, objectLayer, template, editor: true);
+            ObjectBuilder.CreateObjectsFromViewModel(editorViewModel, theme, objectLayer, template, isWebgame: true);
 
             game.ViewModel = viewModel;
             return objectLayer;

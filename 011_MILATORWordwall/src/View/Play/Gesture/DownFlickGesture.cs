@@ -2,14 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.Windows;
 using MILATOR.Wordwall.Core.View;
-using MILATOR.Wordwall.Core.Messaging;
-using MILATOR.Wordwall.Core.Generalisation;
 
 namespace MILATOR.Wordwall.View.Play.Gesture
 {
     public class DownFlickGesture : FlickGesture
     {
-        public override GestureEnum Type { get { return GestureEnum.DragDown; } }
+        public override GestureEnum Type { get { return GestureEnum.DownFlick; } }
         public override double TestGestureMatch(System.Collections.Generic.List<Point> gesturePoints, long durationTicks, double? rotation)
         {
             // Direction π/2 is matched, meaning down in screen coordinates where y grows downward.

@@ -2,14 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.Windows;
 using MILATOR.Wordwall.Core.View;
-using MILATOR.Wordwall.Core.Messaging;
-using MILATOR.Wordwall.Core.Generalisation;
 
 namespace MILATOR.Wordwall.View.Play.Gesture
 {
     public class LeftFlickGesture : FlickGesture
     {
-        public override GestureEnum Type { get { return GestureEnum.DragLeft; } }
+        public override GestureEnum Type { get { return GestureEnum.LeftFlick; } }
         public override double TestGestureMatch(System.Collections.Generic.List<Point> gesturePoints, long durationTicks, double? rotation)
         {
             // Angles are mapped into 0..2π so that leftward angles near -π and +π both compare

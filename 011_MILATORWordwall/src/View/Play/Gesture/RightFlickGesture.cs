@@ -2,14 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.Windows;
 using MILATOR.Wordwall.Core.View;
-using MILATOR.Wordwall.Core.Messaging;
-using MILATOR.Wordwall.Core.Generalisation;
 
 namespace MILATOR.Wordwall.View.Play.Gesture
 {
     public class RightFlickGesture : FlickGesture
     {
-        public override GestureEnum Type { get { return GestureEnum.DragRight; } }
+        public override GestureEnum Type { get { return GestureEnum.RightFlick; } }
         public override double TestGestureMatch(System.Collections.Generic.List<Point> gesturePoints, long durationTicks, double? rotation)
         {
             // Matches angles near 0, which is movement to the right. The same straightness and

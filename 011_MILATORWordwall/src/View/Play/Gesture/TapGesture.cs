@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Windows;
 using MILATOR.Wordwall.Core.View;
-using MILATOR.Wordwall.Core.Messaging;
-using MILATOR.Wordwall.Core.Generalisation;
 
 namespace MILATOR.Wordwall.View.Play.Gesture
 {

@@ -2,14 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.Windows;
 using MILATOR.Wordwall.Core.View;
-using MILATOR.Wordwall.Core.Messaging;
-using MILATOR.Wordwall.Core.Generalisation;
 
 namespace MILATOR.Wordwall.View.Play.Gesture
 {
     public class UpFlickGesture : FlickGesture
     {
-        public override GestureEnum Type { get { return GestureEnum.DragUp; } }
+        public override GestureEnum Type { get { return GestureEnum.UpFlick; } }
         public override double TestGestureMatch(System.Collections.Generic.List<Point> gesturePoints, long durationTicks, double? rotation)
         {
             // Matches -π/2, which is upward on screen because y grows downward.

@@ -196,7 +196,7 @@ namespace MILATOR.Wordwall.View.Play.Layers
         public void SwitchPanel(ObjectPanel toPanel, AnimationEnum animation)
         {
             // no animation?
-            if (animation == AnimationEnum.None)
+            if (animation == AnimationEnum.Instant)
             {
                 ObjectPanel.Visibility = Visibility.Hidden;
                 ObjectPanel = toPanel;
@@ -263,7 +263,7 @@ namespace MILATOR.Wordwall.View.Play.Layers
                 this.InvalidateArrange();
                 
                 // trigger zoom to animate context again
-                this.View.OnObjectEventZoom(null, null, AnimationEnum.LeftToRight, null);
+                this.View.OnObjectEventZoom(null, null, AnimationEnum.Animated, null);
             };
             tsMoveWithNewPanel.Start();
         }
@@ -472,7 +472,7 @@ namespace MILATOR.Wordwall.View.Play.Layers
             // and the caller gets a plain Down.
             if (!gestureRecords.TryGetValue(deviceId, out record))
             {
-                gesture.Type = GestureEnum.Down;
+                gesture.Type = GestureEnum.NotApplicable;
                 return gesture;
             }
 
@@ -484,7 +484,7 @@ namespace MILATOR.Wordwall.View.Play.Layers
             {
                 // A hold that fired HoldDown always gets a matching HoldUp when the pointer lifts,
                 // whatever gesture it turns out to be.
-                this.Game.OnObjectCommandGestureInput(SafeObjectData(record.Control), new GestureInfo(GestureEnum.HoldUp));
+                this.Game.OnObjectCommandGestureInput(SafeObjectData(record.Control), new GestureInfo(GestureEnum.Release));
             }
 
             // get rotation srp tile, if applicable
@@ -504,12 +504,12 @@ namespace MILATOR.Wordwall.View.Play.Layers
             gesture.MultiTapObjects = record.MultiTapObjects;
 
             // keep state of multitap
-            if (type == GestureEnum.MultiTapStart)
+            if (type == GestureEnum.MultiTap)
                 this.multiTapInProgress = true;
 
             // remove any normal taps if multitap is in play
             if (this.multiTapInProgress && type == GestureEnum.Tap)
-                type = GestureEnum.Down; // set to Down because it gets turned to drag later anyway
+                type = GestureEnum.NotApplicable; // set to Down because it gets turned to drag later anyway
             // The multi-tap state lasts only while some device is still down. Once the last record
             // goes, the next gesture starts fresh.
             if (this.gestureRecords.Count == 0)
@@ -521,10 +521,10 @@ namespace MILATOR.Wordwall.View.Play.Layers
             {
                 bool? forceCw;
                 switch (type) {
-                    case GestureEnum.SrpCcw:
+                    case GestureEnum.RotateAntiClockwise:
                         forceCw = false;
                         break;
-                    case GestureEnum.SrpCw:
+                    case GestureEnum.RotateClockwise:
                         forceCw = true;
                         break;
             
@@ -589,7 +589,7 @@ namespace MILATOR.Wordwall.View.Play.Layers
 
             if (!obj.IsHighlighted)
             {
-                this.Game.OnObjectCommandGestureInput(obj.ObjectData, new GestureInfo(GestureEnum.Enter));
+                this.Game.OnObjectCommandGestureInput(obj.ObjectData, new GestureInfo(GestureEnum.HighlightOn));
             }
         }
 
@@ -597,14 +597,14 @@ namespace MILATOR.Wordwall.View.Play.Layers
         {
             if (obj.IsHighlighted)
             {
-                this.Game.OnObjectCommandGestureInput(obj.ObjectData, new GestureInfo(GestureEnum.Leave));
+                this.Game.OnObjectCommandGestureInput(obj.ObjectData, new GestureInfo(GestureEnum.HighlightOff));
             }
         }
 
         private void OnInputHold(Int32 deviceId, ObjectControl obj)
         {
             this.Game.OnGameCommandCounter();
-            this.Game.OnObjectCommandGestureInput(SafeObjectData(obj), new GestureInfo(GestureEnum.HoldDown));
+            this.Game.OnObjectCommandGestureInput(SafeObjectData(obj), new GestureInfo(GestureEnum.Hold));
         }
 
         private void OnInputMove(Int32 deviceId, ObjectControl obj, Point absolutePosition, Point relativePosition)
@@ -617,7 +617,7 @@ namespace MILATOR.Wordwall.View.Play.Layers
 
             switch (GestureMode)
             {
-                case InputModeEnum.Floating:
+                case InputModeEnum.Multi:
                 case InputModeEnum.Normal:
                     // Tiles record their path in window coordinates and other objects in panel
                     // coordinates. This must match the start point that OnInputDown gives
@@ -625,11 +625,11 @@ namespace MILATOR.Wordwall.View.Play.Layers
                     OnInputMove_Normal(deviceId, (obj is TileControl) ? absolutePosition : relativePosition);
                     break;
 
-                case InputModeEnum.Dragging:
+                case InputModeEnum.Drag:
                     OnInputMove_Drag(deviceId, relativePosition);
                     break;
 
-                case InputModeEnum.WheelSpin:
+                case InputModeEnum.Spin:
                     OnInputMove_Spin(deviceId, relativePosition);
                     break;
             }
@@ -711,7 +711,7 @@ namespace MILATOR.Wordwall.View.Play.Layers
 
             switch (GestureMode)
             {
-                case InputModeEnum.Floating:
+                case InputModeEnum.Multi:
                 case InputModeEnum.Normal:
                     if (obj is TileControl)
                     {
@@ -725,12 +725,12 @@ namespace MILATOR.Wordwall.View.Play.Layers
                     }
                     break;
 
-                case InputModeEnum.Dragging:
+                case InputModeEnum.Drag:
                     OnInputDown_Drag(deviceId, obj, relativePosition);
                     StartGesture(deviceId, obj, relativePosition);
                     break;
 
-                case InputModeEnum.WheelSpin:
+                case InputModeEnum.Spin:
                     OnInputDown_Spin(deviceId, obj, relativePosition);
                     StartGesture(deviceId, obj, relativePosition);
                     break;
@@ -787,16 +787,16 @@ namespace MILATOR.Wordwall.View.Play.Layers
 
             switch (GestureMode)
             {
-                case InputModeEnum.Floating:
+                case InputModeEnum.Multi:
                 case InputModeEnum.Normal:
                     OnInputUp_Normal(deviceId, obj);
                     break;
 
-                case InputModeEnum.Dragging:
+                case InputModeEnum.Drag:
                     OnInputUp_Drag(deviceId, obj);
                     break;
 
-                case InputModeEnum.WheelSpin:
+                case InputModeEnum.Spin:
                     OnInputUp_Spin(deviceId, obj);
                     break;
             }
@@ -806,7 +806,7 @@ namespace MILATOR.Wordwall.View.Play.Layers
 
         private void OnInputUp_Normal(Int32 deviceId, ObjectControl obj)
         {
-            var gesture = StopGesture(deviceId, GestureMode == InputModeEnum.Floating, obj);
+            var gesture = StopGesture(deviceId, GestureMode == InputModeEnum.Multi, obj);
 
             this.Game.OnGameCommandCounter();
             this.Game.OnObjectCommandGestureInput(SafeObjectData(obj), gesture);
@@ -843,7 +843,7 @@ namespace MILATOR.Wordwall.View.Play.Layers
             {
                 // If the press ended without a drag, only a Tap or LongPress is sent to the game.
                 // draggedTile is cleared, because AddToDragLayer never ran.
-                if (gesture.Type == GestureEnum.Tap || gesture.Type == GestureEnum.LongPress)
+                if (gesture.Type == GestureEnum.Tap || gesture.Type == GestureEnum.Hold)
                 {
                     this.Game.OnGameCommandCounter();
                     this.Game.OnObjectCommandGestureInput(SafeObjectData(obj), gesture);
@@ -1131,7 +1131,7 @@ namespace MILATOR.Wordwall.View.Play.Layers
                         var childLine = new Vector(child.CurrentCenterX - parent.CurrentCenterX, child.CurrentCenterY - parent.CurrentCenterY);
                         // Star-shaped tiles get Double.MaxValue, so they always sort to the end of
                         // the ring.
-                        var relativeAngle = tileData.Shape == TileShapeEnum.Star ? Double.MaxValue : GetRelativeAngle(childLine, parentLine);
+                        var relativeAngle = tileData.CircularTileType == CircularTileShapeEnum.Add ? Double.MaxValue : GetRelativeAngle(childLine, parentLine);
                         relativeAngles.Add(new Tuple<SpiderTileData, Double>(tileData, relativeAngle));
                     }
                     relativeAngles.Sort(new Comparison<Tuple<SpiderTileData, Double>>((t1, t2) => t1.Item2.CompareTo(t2.Item2)));

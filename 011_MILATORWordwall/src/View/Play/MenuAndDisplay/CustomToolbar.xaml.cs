@@ -36,7 +36,7 @@ namespace MILATOR.Wordwall.View.Play.MenuAndDisplay
             this.Command = (IMenuCommand) ((FrameworkElement) sender).DataContext;
             if (this.ButtonClicked != null)
             {
-                this.soundManager.Play(MILATOR.Wordwall.Core.Sound.SoundEnum.button, 1.0f, 0.5f);
+                this.soundManager.Play(MILATOR.Wordwall.Core.Sound.SoundEnum.GameMenu, 1.0f, 0.5f);
                 this.ButtonClicked(sender, e);
             }
         }

@@ -225,7 +225,7 @@ namespace MILATOR.Wordwall.View.Play.MenuAndDisplay
 
         private void OnLeftClick(Object sender, MouseButtonEventArgs args)
         {
-            this.Game.OnGameCommandKeyboardControl(KeyboardControlEnum.Left);
+            this.Game.OnGameCommandKeyboardControl(KeyboardControlEnum.CursorLeft);
         }
 
         private void OnRightDown(Object sender, TouchEventArgs args)
@@ -243,7 +243,7 @@ namespace MILATOR.Wordwall.View.Play.MenuAndDisplay
 
         private void OnRightClick(Object sender, MouseButtonEventArgs args)
         {
-            this.Game.OnGameCommandKeyboardControl(KeyboardControlEnum.Right);
+            this.Game.OnGameCommandKeyboardControl(KeyboardControlEnum.CursorRight);
         }
 
         #endregion

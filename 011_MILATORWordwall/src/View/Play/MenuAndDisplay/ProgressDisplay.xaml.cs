@@ -24,22 +24,22 @@ namespace MILATOR.Wordwall.View.Play.MenuAndDisplay
         {
             switch (mode)
             {
-                case DisplayProgressEnum.Hide:
+                case DisplayProgressEnum.Clear:
                     // The text is cleared immediately, before the fade-out finishes.
                     Display1.Message = string.Empty;
                     Display1.Hide();
                     Display2.Message = string.Empty;
                     Display2.Hide();
                     break;
-                case DisplayProgressEnum.AppearPersistent:
+                case DisplayProgressEnum.HighPriorityPermanent:
                     Display1.Message = message;
                     Display1.Show(true);
                     break;
-                case DisplayProgressEnum.AppearTransient:
+                case DisplayProgressEnum.HighPriorityTemporary:
                     Display1.Message = message;
                     Display1.Show(false);
                     break;
-                case DisplayProgressEnum.AppearSecond:
+                case DisplayProgressEnum.LowPriority:
                     Display2.Message = message;
                     Display2.Show(false);
                     break;

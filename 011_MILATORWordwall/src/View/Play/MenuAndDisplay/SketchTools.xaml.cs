@@ -3,7 +3,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
 using MILATOR.Wordwall.Application.Documents;
-using MILATOR.Wordwall.View.Toolbox.Theme.Drawing;
 using MILATOR.Wordwall.Core.Games;
 using MILATOR.Webgames.Shared.Helper;
 using System.Globalization;
@@ -99,15 +98,15 @@ namespace MILATOR.Wordwall.View.Play.MenuAndDisplay
                 Dot4.Fill = palette[3];
 
                 // set up the buttons
-                EraseButton.Click += (s, e) => Game.OnGameCommandSketch(true);
-                Width1Button.Click += (s, e) => Game.OnGameCommandSketch(false, widthIndex: 0);
-                Width2Button.Click += (s, e) => Game.OnGameCommandSketch(false, widthIndex: 1);
-                Width3Button.Click += (s, e) => Game.OnGameCommandSketch(false, widthIndex: 2);
-                Width4Button.Click += (s, e) => Game.OnGameCommandSketch(false, widthIndex: 3);
-                Colour1Button.Click += (s, e) => Game.OnGameCommandSketch(false, colourIndex: 0);
-                Colour2Button.Click += (s, e) => Game.OnGameCommandSketch(false, colourIndex: 1);
-                Colour3Button.Click += (s, e) => Game.OnGameCommandSketch(false, colourIndex: 2);
-                Colour4Button.Click += (s, e) => Game.OnGameCommandSketch(false, colourIndex: 3);
+                EraseButton.Click += (s, e) => Game.OnGameCommandSketch(true, null, null);
+                Width1Button.Click += (s, e) => Game.OnGameCommandSketch(false, widthIndex: 0, colourIndex: null);
+                Width2Button.Click += (s, e) => Game.OnGameCommandSketch(false, widthIndex: 1, colourIndex: null);
+                Width3Button.Click += (s, e) => Game.OnGameCommandSketch(false, widthIndex: 2, colourIndex: null);
+                Width4Button.Click += (s, e) => Game.OnGameCommandSketch(false, widthIndex: 3, colourIndex: null);
+                Colour1Button.Click += (s, e) => Game.OnGameCommandSketch(false, widthIndex: null, colourIndex: 0);
+                Colour2Button.Click += (s, e) => Game.OnGameCommandSketch(false, widthIndex: null, colourIndex: 1);
+                Colour3Button.Click += (s, e) => Game.OnGameCommandSketch(false, widthIndex: null, colourIndex: 2);
+                Colour4Button.Click += (s, e) => Game.OnGameCommandSketch(false, widthIndex: null, colourIndex: 3);
             }
             catch (NullReferenceException)
             { }

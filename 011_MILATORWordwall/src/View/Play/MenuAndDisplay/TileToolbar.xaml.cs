@@ -7,13 +7,8 @@ using System.Windows.Controls;
 using System.Windows.Media;
 using MILATOR.Wordwall.Core.Behaviours.Input.Drag;
 using MILATOR.Wordwall.Application;
-using MILATOR.Wordwall.Core.BusinessLogic;
-using MILATOR.Wordwall.Core.BusinessLogic.Rules;
-using MILATOR.Wordwall.Core.Files;
 using MILATOR.Wordwall.Core.ObjectDatas;
 using MILATOR.Wordwall.Core.ObjectDatas.Tile;
-using MILATOR.Wordwall.Core.Render;
-using MILATOR.Wordwall.Core.Structures;
 using MILATOR.Wordwall.Toolbox.Collections;
 using MILATOR.Wordwall.View.Play.Builders;
 using MILATOR.Wordwall.View.Play.Controls;
@@ -134,7 +129,7 @@ namespace MILATOR.Wordwall.View.Play.MenuAndDisplay
             TileControl button = new TileControl(tile);
             // The tile is marked dragging and sent its appear and drag-start events up front, so
             // it shows in drag styling while in the strip.
-            if (tile.Shape == TileShapeEnum.Bug) button.Width = button.Height = defaultTileWidth;
+            if (tile.Shape == TileShapeEnum.Circular) button.Width = button.Height = defaultTileWidth;
 
             Viewbox box = new Viewbox { Width = 90, Height = 90, Stretch = Stretch.UniformToFill };
             box.CacheMode = new BitmapCache(1);

@@ -67,7 +67,7 @@ namespace MILATOR.Wordwall.View.Play.Overlays
 
                 double i = 1.0;
 
-                var tm = new ThreadManager(ThreadEnum.DispatchToMain)
+                var tm = new ThreadManager(ThreadEnum.DispatchToMain, 10, 50)
                 {
                     Execute = (s, e) =>
                     {
@@ -118,7 +118,7 @@ namespace MILATOR.Wordwall.View.Play.Overlays
 
                 double i = 0.0;
 
-                var tm = new ThreadManager(ThreadEnum.DispatchToMain)
+                var tm = new ThreadManager(ThreadEnum.DispatchToMain, 10, 50)
                 {
                     Execute = (s, e) =>
                     {

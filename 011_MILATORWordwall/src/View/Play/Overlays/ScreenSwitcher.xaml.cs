@@ -14,12 +14,14 @@ namespace MILATOR.Wordwall.View.Play.Overlays
             {
                 ScreenManager.IsSwitched = false;
                 UpdateScreenButtons();
+                MovePlayWindow();
             };
 
             Screen2Button.Click += (s, e) =>
             {
                 ScreenManager.IsSwitched = true;
                 UpdateScreenButtons();
+                MovePlayWindow();
             };
 
             UpdateScreenButtons();
@@ -28,6 +30,24 @@ namespace MILATOR.Wordwall.View.Play.Overlays
         public bool IsPositiveContrast { set {  Screen1Button.IsPositiveContrast = Screen2Button.IsPositiveContrast = value; } }
 
         // *** SYSTEM ***
+
+        /// <summary>
+        /// The play screen is chosen when the play window is built, so the game is resumed in a new
+        /// window on the chosen screen and the old window is closed without stopping the game.
+        /// </summary>
+        private void MovePlayWindow()
+        {
+            var oldWindow = WordwallApp.ThePlayWindow;
+            if (oldWindow == null)
+                return;
+
+            oldWindow.DontStopGameOnClose = true;
+            GameManager.Resume();
+            if (WordwallApp.ThePlayWindow != oldWindow)
+                oldWindow.Close();
+            else
+                oldWindow.DontStopGameOnClose = false;
+        }
 
         private void UpdateScreenButtons()
         {

@@ -13,11 +13,9 @@ using System.Windows.Media.Animation;
 using MILATOR.Response.Core;
 using MILATOR.Response.Wordpad.Game;
 using MILATOR.Response.Wordpad.Interface.Image;
-using MILATOR.Wordwall.Core.Games.CommandParams;
 using MILATOR.Wordwall.View.Play.Builders;
 using MILATOR.Wordwall.Core.Games;
 using MILATOR.Wordwall.Core.View;
-using MILATOR.Wordwall.View.Play.Events;
 using MILATOR.Wordwall.View.Toolbox.Threading;
 using MILATOR.Wordwall.Core.ObjectDatas.Place;
 
@@ -377,15 +375,15 @@ namespace MILATOR.Wordwall.View.Play.Panels
 
             switch (mode)
             {
-                case ChipAnimateEnum.Spin:
+                case ChipAnimateEnum.BigReward:
                     c.Spin();
                     break;
 
-                case ChipAnimateEnum.Rock:
+                case ChipAnimateEnum.Penalty:
                     c.Rock();
                     break;
 
-                case ChipAnimateEnum.Jump:
+                case ChipAnimateEnum.SmallReward:
                     c.Jump();
                     break;
             }
@@ -941,7 +939,7 @@ namespace MILATOR.Wordwall.View.Play.Panels
                     if (!this.isHoldGestureAborted && this.gestureStartTicks == startTicks)
                     {
                         this.isHoldGestureSent = true;
-                        ParentObjectLayer.InvokeChipCommandMouseGesture(this.holdPlayer, GetContainer(holdPlayer), GestureEnum.Pressed);
+                        ParentObjectLayer.InvokeChipCommandMouseGesture(this.holdPlayer, GetContainer(holdPlayer), GestureEnum.Hold);
                     }
                 }
             }.Start();
@@ -977,7 +975,7 @@ namespace MILATOR.Wordwall.View.Play.Panels
             // never also as a click.
             if (this.isHoldGestureSent)
             {
-                ParentObjectLayer.InvokeChipCommandMouseGesture(this.holdPlayer, GetContainer(this.holdPlayer), GestureEnum.Released);
+                ParentObjectLayer.InvokeChipCommandMouseGesture(this.holdPlayer, GetContainer(this.holdPlayer), GestureEnum.Release);
                 this.isHoldGestureSent = false;
                 return;
             }
@@ -992,7 +990,7 @@ namespace MILATOR.Wordwall.View.Play.Panels
             // the hold; a slower or farther release raises nothing.
             if ((ticks < TimeSpan.TicksPerMillisecond * 300) && delta < chipMargin)
             {
-                ParentObjectLayer.InvokeChipCommandMouseGesture(chip.Player, GetContainer(chip.Player), GestureEnum.Clicked);
+                ParentObjectLayer.InvokeChipCommandMouseGesture(chip.Player, GetContainer(chip.Player), GestureEnum.Tap);
             }
         }
 

@@ -136,7 +136,7 @@ namespace MILATOR.Wordwall.Core.Behaviours.Input.Drag
             {
                 if (mtile.IsAnswered)
                 {
-                    Game.InvokeObjectEventSound(mtile.IsCorrect ? SoundEnum.CorrectNA : SoundEnum.IncorrectNA, tile);
+                    Game.InvokeObjectEventSound(mtile.IsCorrect ? SoundEnum.ChipMajor : SoundEnum.ChipFail, tile);
                 }
             }
         }

@@ -132,7 +132,7 @@ namespace MILATOR.Wordwall.Core.Behaviours.Input.Drag
             }
             else if (markableTile.IsAnswered)
             {
-                Game.InvokeObjectEventSound(markableTile.IsCorrect ? SoundEnum.CorrectAnswer : SoundEnum.WrongAnswer, tile);
+                Game.InvokeObjectEventSound(markableTile.IsCorrect ? SoundEnum.ChipMajor : SoundEnum.ChipFail, tile);
             }
         }
 

@@ -58,7 +58,7 @@ namespace MILATOR.Wordwall.Core.Behaviours.Input.Drag
                 targetTile.Swap(tile);
                 Game.InvokeObjectEventBringToFront(targetTile);
                 Game.InvokeObjectEventBringToFront(tile);
-                if (markingMode == MarkingEnum.ShowMarkingImmediately)
+                if (markingMode == MarkingEnum.MarkOnDrop)
                 {
                     // Both tiles are marked because the swap changes both answers.
                     TryMarkTile(targetTile);
@@ -155,7 +155,7 @@ namespace MILATOR.Wordwall.Core.Behaviours.Input.Drag
             }
             else if (markableTile.IsAnswered)
             {
-                Game.InvokeObjectEventSound(markableTile.IsCorrect ? SoundEnum.LetterCorrect : SoundEnum.LetterWrong, tile);
+                Game.InvokeObjectEventSound(markableTile.IsCorrect ? SoundEnum.ChipMajor : SoundEnum.ChipFail, tile);
             }
         }
 

@@ -50,7 +50,7 @@ namespace MILATOR.Wordwall.Core.Behaviours.Input.Drag
                 {
                     // The dragged tile is excluded so that hovering over its own current spot does
                     // not count as filled.
-                    bool exclusiveSpaceFilled = exclusiveMode == ExclusivityEnum.ExclusiveSpaces && Game.ViewModel.Tiles.Exists(t => t != tile && !((OpinionSortTileData)t).IsUnsorted && ((OpinionSortTileData)t).PositionOnScale == place.PositionOnScale);
+                    bool exclusiveSpaceFilled = exclusiveMode == ExclusivityEnum.Exclusive && Game.ViewModel.Tiles.Exists(t => t != tile && !((OpinionSortTileData)t).IsUnsorted && ((OpinionSortTileData)t).PositionOnScale == place.PositionOnScale);
                     // This check applies in every exclusivity mode: any other sorted tile already
                     // in the place's row counts as filled.
                     bool exclusiveRowFilled = Game.ViewModel.Tiles.Exists(t => t != tile && !((OpinionSortTileData)t).IsUnsorted && ((OpinionSortTileData)t).Row == place.Row);
@@ -134,7 +134,7 @@ namespace MILATOR.Wordwall.Core.Behaviours.Input.Drag
                     }
                     else if (!Game.ViewModel.Tiles.Exists(t => !((OpinionSortTileData)t).IsUnsorted && ((OpinionSortTileData)t).Row == placeOver.Row && ((OpinionSortTileData)t).PositionOnScale == placeOver.PositionOnScale))
                     {
-                        if (exclusiveMode == ExclusivityEnum.ExclusiveSpaces)
+                        if (exclusiveMode == ExclusivityEnum.Exclusive)
                         {
                             bool spaceTaken = Game.ViewModel.Tiles.Exists(t => (t != groupListSortTile) && !((OpinionSortTileData)t).IsUnsorted && ((OpinionSortTileData)t).PositionOnScale == placeOver.PositionOnScale);
 

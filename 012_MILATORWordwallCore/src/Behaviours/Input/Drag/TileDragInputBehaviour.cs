@@ -135,7 +135,7 @@ namespace MILATOR.Wordwall.Core.Behaviours.Input.Drag
 
                 if (markable.IsAnswered && playSound)
                 {
-                    Game.InvokeObjectEventSound(markable.IsCorrect ? SoundEnum.CorrectResponse : SoundEnum.IncorrectResponse, tile);
+                    Game.InvokeObjectEventSound(markable.IsCorrect ? SoundEnum.ChipMajor : SoundEnum.ChipFail, tile);
                 }
             }
 

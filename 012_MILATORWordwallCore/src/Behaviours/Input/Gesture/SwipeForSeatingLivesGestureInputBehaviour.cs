@@ -41,7 +41,7 @@ namespace MILATOR.Wordwall.Core.Behaviours.Input.Gesture
 
                 // Reaching zero only shows a message and a sound; the tile stays on the board.
                 var eliminated = obj.Score == 0;
-                Game.InvokeObjectEventSound(eliminated ? SoundEnum.Disapprove : SoundEnum.ChipMinor, obj);
+                Game.InvokeObjectEventSound(eliminated ? SoundEnum.ChipFail : SoundEnum.ChipMinor, obj);
 
                 if (eliminated)
                 {

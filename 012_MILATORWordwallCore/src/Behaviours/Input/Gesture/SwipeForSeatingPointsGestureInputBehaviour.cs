@@ -38,7 +38,7 @@ namespace MILATOR.Wordwall.Core.Behaviours.Input.Gesture
                 // exactly one, e.g. scores 5 and 4 after going from 4 to 5; ties and later
                 // increments do not repeat it.
                 var inTheLead = scores.Count >= 2 && scores[0] == obj && obj.Score - scores[1].Score == 1;
-                Game.InvokeObjectEventSound(inTheLead ? SoundEnum.Approve : SoundEnum.ChipMinor, obj);
+                Game.InvokeObjectEventSound(inTheLead ? SoundEnum.ChipMajor : SoundEnum.ChipMinor, obj);
 
                 if (inTheLead)
                 {

@@ -2,6 +2,7 @@ using MILATOR.Wordwall.Core.Behaviours.Helpers;
 using MILATOR.Wordwall.Core.ObjectDatas;
 using MILATOR.Wordwall.Core.ObjectDatas.Tile;
 using MILATOR.Wordwall.Core.ObjectDatas.Tile.Enumerations;
+using MILATOR.Wordwall.Core.View;
 
 namespace MILATOR.Wordwall.Core.Behaviours.Input.Gesture
 {

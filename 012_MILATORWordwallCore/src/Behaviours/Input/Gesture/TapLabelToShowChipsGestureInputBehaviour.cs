@@ -255,7 +255,7 @@ namespace MILATOR.Wordwall.Core.Behaviours.Input.Gesture
             }
         }
 
-        public override string Instruction
+        public string Instruction
         {
             get
             {

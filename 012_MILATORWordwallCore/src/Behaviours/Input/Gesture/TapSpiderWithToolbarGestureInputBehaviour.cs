@@ -39,7 +39,7 @@ namespace MILATOR.Wordwall.Core.Behaviours.Input.Gesture
                     SpiderTileData st = obj as SpiderTileData;
                     if (st is SpiderTileData)
                     {
-                        if (st.CircularTileType == CircularTileShapeEnum.Small)
+                        if (st.CircularTileType == CircularTileShapeEnum.Node)
                         {
                             SpiderHelper.RemoveAddTile(Game);
                             SpiderHelper.AddAddTile(Game, st);

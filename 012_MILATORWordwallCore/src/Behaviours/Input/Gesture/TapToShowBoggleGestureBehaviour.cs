@@ -27,7 +27,7 @@ namespace MILATOR.Wordwall.Core.Behaviours.Input.Gesture
             {
                 var tile = (WordFinderTileData)obj;
                 // Letter tiles do not start a search; only answer tiles do.
-                if (tile.Type != WordFinderEnum.Letter)
+                if (tile.Type != WordFinderEnum.LetterTile)
                 {
                     var word = tile.PrimaryText.StripTags();
                     var path = pathFinder.GetPath(word);
@@ -36,7 +36,7 @@ namespace MILATOR.Wordwall.Core.Behaviours.Input.Gesture
                         // Every tile is cast, so the board must hold only word finder tiles.
                         foreach (WordFinderTileData obj2 in Game.ViewModel.Tiles)
                         {
-                            if (obj2.Type == WordFinderEnum.Letter)
+                            if (obj2.Type == WordFinderEnum.LetterTile)
                             {
                                 var isOnPath = false;
                                 foreach (var item in path)

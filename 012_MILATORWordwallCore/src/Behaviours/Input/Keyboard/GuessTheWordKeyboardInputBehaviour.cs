@@ -42,7 +42,7 @@ namespace MILATOR.Wordwall.Core.Behaviours.Input.Keyboard
                 }
                 Game.InvokeObjectEventUpdate(tile);
                 
-                if (tile.FaceShown == FaceEnum.Back && tile.Type == GuessTheWordTileTypeEnum.Answer)
+                if (tile.FaceShown == FaceEnum.Back && tile.Type == GuessTheWordTileEnum.Letter)
                 {
                     allTrueAnswersFound = false;
                 }

@@ -461,7 +461,7 @@ namespace MILATOR.Wordwall.Core.Behaviours.Input.Keyboard
 
                 // Title tiles affect panel layout, so the panel is rearranged instantly after each
                 // change.
-                if (FocusObject.Shape == ShapeEnum.Title)
+                if (FocusObject.Shape == ObjectDatas.TileShapeEnum.Letterbox)
                 {
                     Game.InvokePanelEventArrange(AnimationEnum.Instant);
                 }

@@ -40,7 +40,7 @@ namespace MILATOR.Wordwall.Core.Behaviours.Input.Keyboard
 
                 // A new title tile changes layout, so the panel is arranged before the tile's
                 // create event.
-                if (tile.Shape == ShapeEnum.Title)
+                if (tile.Shape == ObjectDatas.TileShapeEnum.Letterbox)
                 {
                     Game.InvokePanelEventArrange(AnimationEnum.Instant);
                 }

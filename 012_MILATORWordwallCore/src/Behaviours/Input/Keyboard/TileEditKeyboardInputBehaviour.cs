@@ -28,7 +28,7 @@ namespace MILATOR.Wordwall.Core.Behaviours.Input.Keyboard
             base.SetFocus(tile);
             // Reads FocusObject after base.SetFocus has run, so the icon follows whatever focus
             // the base settled on; a null focus hides the icon.
-            Game.InvokeGameEventKeyboardIcon(FocusObject == null ? KeyboardIconEnum.Hidden : KeyboardIconEnum.Focusing);
+            Game.InvokeGameEventKeyboardIcon(FocusObject == null ? KeyboardIconEnum.Hidden : KeyboardIconEnum.Enabled);
         }
 
         protected override void EndFocus()

@@ -93,5 +93,11 @@ namespace MILATOR.Wordwall.Core.Behaviours.Input.Sketch
         {
             get { return false; }
         }
+        /// <summary>
+        /// The toolbar is hidden, so there are no sketch settings to take.
+        /// </summary>
+        public void OnGameCommandSketch(bool isEraserMode, int? widthIndex, int? colourIndex)
+        {
+        }
     }
 }

@@ -14,7 +14,7 @@ namespace MILATOR.Wordwall.Core.Behaviours.Input.Wheel
     /// A friction-driven wheel divided into one ridge per live tile. The section under the pointer
     /// gets highlighted, and when a fast spin stops, that tile is revealed.
     /// </summary>
-    internal class DragToSpinWheelInputBehaviour : SilentBehaviour, IWheelInputBehaviour
+    internal class DragToSpinWheelInputBehaviour : SilentBehaviour, IWheelInputBehaviour, IEngineBehaviour
     {
         #region Constants
 

@@ -32,7 +32,7 @@ namespace MILATOR.Wordwall.Core.Behaviours.Response.Tool
         public override void Run()
         {
             Game.InvokeObjectEventSound(SoundEnum.GameReveal);
-            Game.InvokeObjectEventZoom(null);
+            Game.InvokeObjectEventZoom((ObjectDatas.ObjectData)null);
 
             // Polling is stopped only if it is running, so repeated reveals do not resend the stop
             // command.

@@ -34,7 +34,7 @@ namespace MILATOR.Wordwall.Core.Behaviours.Response.Tool
         public override void Run()
         {
             Game.InvokeObjectEventSound(SoundEnum.GameReveal);
-            Game.InvokeObjectEventZoom(null);
+            Game.InvokeObjectEventZoom((ObjectDatas.ObjectData)null);
 
             // The stop message and device stop command are sent only once, however many times
             // reveal is run.

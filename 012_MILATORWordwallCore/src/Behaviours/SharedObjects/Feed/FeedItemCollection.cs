@@ -127,7 +127,7 @@ namespace MILATOR.Wordwall.Core.Behaviours.SharedObjects.Feed
                 }
                 startList.RemoveAt(position);
                 //pull items forward from the following pages to fill the gap
-                if (PageConnection == FeedPageConnectionEnum.Attached)
+                if (PageConnection == FeedPageConnectionEnum.Continous)
                 {
                     for (; page < PageCount - 1; page++)
                     {

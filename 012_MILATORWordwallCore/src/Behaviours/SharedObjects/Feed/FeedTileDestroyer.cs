@@ -50,7 +50,7 @@ namespace MILATOR.Wordwall.Core.Behaviours.SharedObjects.Feed
                         position++;
                     }
 
-                    if (feedItems.PageConnection == Pagination.PaginationUpdate)
+                    if (feedItems.PageConnection == FeedPageConnectionEnum.Continous)
                     {
                         var wildcardCount = feedItems.GetCount(game.PageIndex);
 

@@ -1,10 +1,5 @@
 namespace MILATOR.Wordwall.Core.Behaviours.SharedObjects.WordFinder
 {
-    interface IDictionaryValidator
-    {
-        bool IsWordValid(string word);
-    }
-
     /// <summary>
     /// Checks a word against the long list. Matching is case-insensitive because the word is
     /// upper-cased like the list.

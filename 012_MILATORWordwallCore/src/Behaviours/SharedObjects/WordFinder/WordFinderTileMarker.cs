@@ -27,10 +27,10 @@ namespace MILATOR.Wordwall.Core.Behaviours.SharedObjects.WordFinder
             // Tags are stripped from the text before the dictionary lookup, so markup does not
             // affect the result.
             bool valid = dictionaryValidator.IsWordValid(tile.PrimaryText.StripTags());
-            game.InvokeObjectEventSound(valid ? SoundEnum.WordFinderCorrect : SoundEnum.WordFinderWrong, null);
+            game.InvokeObjectEventSound(valid ? SoundEnum.ChipMajor : SoundEnum.ChipFail, null);
             // The cursor is cleared whatever the result.
             tile.CursorPosition = null;
-            tile.PrimaryGlyph = (valid ? GlyphEnum.WordFinderRight : GlyphEnum.WordFinderWrong);
+            tile.PrimaryGlyph = (valid ? GlyphEnum.Correct : GlyphEnum.Incorrect);
             game.InvokeObjectEventUpdate(tile);
             // Only a right glyph is cleared later; a wrong glyph stays until something else
             // changes the tile.

@@ -63,7 +63,7 @@ namespace MILATOR.Wordwall.Core.Behaviours.Tool.RevealAnswers
                     tile.Location = area;
                 }
 
-                if (tile.Type == LabelTileEnum.Text)
+                if (tile.Type == LabelTileEnum.Label)
                 {
                     ResponseHelper.UpdateTileResults(matchedResults, tile);
                     Game.InvokeObjectEventUpdate(tile);

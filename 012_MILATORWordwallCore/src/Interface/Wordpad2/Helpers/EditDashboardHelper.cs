@@ -17,12 +17,12 @@ namespace MILATOR.Wordwall.Core.Interface.Wordpad2.Helpers
         /// </summary>
         public static void AddLeftAction(PaintStream stream, DashboardWordpadInterfaceUnit dashboardUnit)
         {
-            stream.AddKeyAction(KeyEnum.SoftLeft, dashboardUnit.LeftAction, false);
+            stream.AddKeyAction(KeyEnum.LeftSpecial, dashboardUnit.LeftAction, false);
         }
 
         public static void AddRightAction(PaintStream stream, DashboardWordpadInterfaceUnit dashboardUnit)
         {
-            stream.AddKeyAction(KeyEnum.SoftRight, dashboardUnit.RightAction, false);
+            stream.AddKeyAction(KeyEnum.RightSpecial, dashboardUnit.RightAction, false);
         }
 
         public static void AddChangeTopText(PaintStream stream, DashboardWordpadInterfaceUnit dashboardUnit, String topTitle, Boolean redraw)
@@ -31,7 +31,7 @@ namespace MILATOR.Wordwall.Core.Interface.Wordpad2.Helpers
                 throw new InvalidOperationException("dashboard top banner not defined");
             // The title wraps at 156 pixels on a single line in the normal font, with no shrink
             // fallback like the button texts have.
-            WordpadString title = new WordpadString(topTitle, ColourEnum.White, FontSizeEnum.Normal, 156, 1, false);
+            WordpadString title = new WordpadString(topTitle, ColourEnum.White, FontSizeEnum.Medium, 156, 1, false);
             stream.AddChangeText(dashboardUnit.TopTitle, title);
             // Although the visibility is unchanged, this informs Wordpad that the existing sprites are dirty and
             // need to be redrawn
@@ -83,21 +83,21 @@ namespace MILATOR.Wordwall.Core.Interface.Wordpad2.Helpers
             }
         }
 
-        public static void AddChangeLeftText(PaintStream stream, DashboardWordpadInterfaceUnit dashboardUnit, String leftText, Boolean redraw)
+        public static void AddChangeLeftText(PaintStream stream, DashboardWordpadInterfaceUnit dashboardUnit, String leftText, Boolean redraw = true)
         {
             if (dashboardUnit.LeftButton == null || dashboardUnit.LeftText == null)
                 throw new InvalidOperationException("left dashboard button not defined");
             // Tries the double-pixel font first and falls back to the normal font only if the text
             // overruns 60 pixels. The normal font sits 2 pixels lower, at y 114 against 112, so it
             // lines up with the button.
-            WordpadString text = new WordpadString(leftText, ColourEnum.White, FontSizeEnum.DoublePixelSize, 60, 1, false);
+            WordpadString text = new WordpadString(leftText, ColourEnum.White, FontSizeEnum.Huge, 60, 1, false);
             if (text.IsOverrun)
-                text = new WordpadString(leftText, ColourEnum.White, FontSizeEnum.Normal, 60, 1, false);
+                text = new WordpadString(leftText, ColourEnum.White, FontSizeEnum.Medium, 60, 1, false);
             // The font size is prepended after the fallback, so the size marker matches the font
             // actually chosen.
             text.PrependFontSize();
             stream.AddChangeText(dashboardUnit.LeftText, text);
-            stream.AddChangePosition(dashboardUnit.LeftText, 32 - text.Width / 2, text.FontSize == FontSizeEnum.Normal ? 114 : 112, false);
+            stream.AddChangePosition(dashboardUnit.LeftText, 32 - text.Width / 2, text.FontSize == FontSizeEnum.Medium ? 114 : 112, false);
             // Although the visibility is unchanged, this informs Wordpad that the existing sprites are dirty and
             // need to be redrawn
             if (redraw)
@@ -107,18 +107,18 @@ namespace MILATOR.Wordwall.Core.Interface.Wordpad2.Helpers
             }
         }
 
-        public static void AddChangeRightText(PaintStream stream, DashboardWordpadInterfaceUnit dashboardUnit, String rightText, Boolean redraw)
+        public static void AddChangeRightText(PaintStream stream, DashboardWordpadInterfaceUnit dashboardUnit, String rightText, Boolean redraw = true)
         {
             if (dashboardUnit.RightButton == null || dashboardUnit.RightText == null)
                 throw new InvalidOperationException("right dashboard button not defined");
             // Same fit rule as the left button: double-pixel first, normal if it overruns 60
             // pixels, centred on x = 128.
-            WordpadString text = new WordpadString(rightText, ColourEnum.White, FontSizeEnum.DoublePixelSize, 60, 1, false);
+            WordpadString text = new WordpadString(rightText, ColourEnum.White, FontSizeEnum.Huge, 60, 1, false);
             if (text.IsOverrun)
-                text = new WordpadString(rightText, ColourEnum.White, FontSizeEnum.Normal, 60, 1, false);
+                text = new WordpadString(rightText, ColourEnum.White, FontSizeEnum.Medium, 60, 1, false);
             text.PrependFontSize();
             stream.AddChangeText(dashboardUnit.RightText, text);
-            stream.AddChangePosition(dashboardUnit.RightText, 128 - text.Width / 2, text.FontSize == FontSizeEnum.Normal ? 114 : 112, false);
+            stream.AddChangePosition(dashboardUnit.RightText, 128 - text.Width / 2, text.FontSize == FontSizeEnum.Medium ? 114 : 112, false);
             // Although the visibility is unchanged, this informs Wordpad that the existing sprites are dirty and
             // need to be redrawn
             if (redraw)
@@ -134,7 +134,7 @@ namespace MILATOR.Wordwall.Core.Interface.Wordpad2.Helpers
                 throw new InvalidOperationException("dashboard chip not defined");
             // Uses a single colour with no palette remap. AddPlayerChip covers the player's own
             // colours.
-            WordpadString chip = new WordpadString(chipId.ToString(), colour, FontSizeEnum.DoublePixelSize, 160, 1, false);
+            WordpadString chip = new WordpadString(chipId.ToString(), colour, FontSizeEnum.Huge, 160, 1, false);
             stream.AddChangeText(dashboardUnit.ChipText, chip);
             // Although the visibility is unchanged, this informs Wordpad that the existing sprites are dirty and
             // need to be redrawn
@@ -163,7 +163,7 @@ namespace MILATOR.Wordwall.Core.Interface.Wordpad2.Helpers
             else
             {
                 stream.AddChangeVisibility(dashboardUnit.LeftText, false, false);
-                stream.AddChangeColour(dashboardUnit.LeftButton, ColourEnum.Cyan);
+                stream.AddChangeColour(dashboardUnit.LeftButton, ColourEnum.BrightBlue);
                 stream.AddUpdate(dashboardUnit.LeftButton);
             }
         }
@@ -181,7 +181,7 @@ namespace MILATOR.Wordwall.Core.Interface.Wordpad2.Helpers
             else
             {
                 stream.AddChangeVisibility(dashboardUnit.RightText, false, false);
-                stream.AddChangeColour(dashboardUnit.RightButton, ColourEnum.Cyan);
+                stream.AddChangeColour(dashboardUnit.RightButton, ColourEnum.BrightBlue);
                 stream.AddUpdate(dashboardUnit.RightButton);
             }
         }
@@ -239,13 +239,13 @@ namespace MILATOR.Wordwall.Core.Interface.Wordpad2.Helpers
             if (dashboardUnit.ChipArea == null || dashboardUnit.ChipText == null)
                 throw new InvalidOperationException("dashboard chip not defined");
             if (player.ForeColor.IsBlack)
-                paintStream.AddChangeText(dashboardUnit.ChipText, new WordpadString(player.ChipId.ToString(), ColourEnum.Black, FontSizeEnum.Normal, 160, 1, false));
+                paintStream.AddChangeText(dashboardUnit.ChipText, new WordpadString(player.ChipId.ToString(), ColourEnum.Black, FontSizeEnum.Medium, 160, 1, false));
             else if (player.ForeColor.IsWhite)
-                paintStream.AddChangeText(dashboardUnit.ChipText, new WordpadString(player.ChipId.ToString(), ColourEnum.White, FontSizeEnum.Normal, 160, 1, false));
+                paintStream.AddChangeText(dashboardUnit.ChipText, new WordpadString(player.ChipId.ToString(), ColourEnum.White, FontSizeEnum.Medium, 160, 1, false));
             else
             {
-                paintStream.AddChangeSystemPalette(ColourEnum.Remappable1, player.ForeColor);
-                paintStream.AddChangeText(dashboardUnit.ChipText, new WordpadString(player.ChipId.ToString(), ColourEnum.Remappable1, FontSizeEnum.Normal, 160, 1, false));
+                paintStream.AddChangeSystemPalette(ColourEnum.DarkRed, player.ForeColor);
+                paintStream.AddChangeText(dashboardUnit.ChipText, new WordpadString(player.ChipId.ToString(), ColourEnum.DarkRed, FontSizeEnum.Medium, 160, 1, false));
             }
             if (player.BackColor.IsWhite)
                 paintStream.AddChangeColour(dashboardUnit.ChipArea, ColourEnum.White);
@@ -253,8 +253,8 @@ namespace MILATOR.Wordwall.Core.Interface.Wordpad2.Helpers
                 paintStream.AddChangeColour(dashboardUnit.ChipArea, ColourEnum.Black);
             else
             {
-                paintStream.AddChangeSystemPalette(ColourEnum.Remappable0, player.BackColor);
-                paintStream.AddChangeColour(dashboardUnit.ChipArea, ColourEnum.Remappable0);
+                paintStream.AddChangeSystemPalette(ColourEnum.DarkGreen, player.BackColor);
+                paintStream.AddChangeColour(dashboardUnit.ChipArea, ColourEnum.DarkGreen);
             }
         }
 

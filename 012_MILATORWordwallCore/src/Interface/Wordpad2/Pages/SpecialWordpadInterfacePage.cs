@@ -33,13 +33,11 @@ namespace MILATOR.Wordwall.Core.Interface.Wordpad2.Pages
         {
             switch (direction)
             {
+                // Left pages up and right pages down.
                 case GridPageEnum.Left:
-                // The wrapping and plain moves act the same: left pages up and right pages down.
-                case GridPageEnum.LeftWrap:
                     (game as IWordwallWordpadGame).OnPlayerCommandPageUp(node.WordpadPlayer);
                     break;
                 case GridPageEnum.Right:
-                case GridPageEnum.RightWrap:
                     (game as IWordwallWordpadGame).OnPlayerCommandPageDown(node.WordpadPlayer);
                     break;
             }
@@ -71,7 +69,7 @@ namespace MILATOR.Wordwall.Core.Interface.Wordpad2.Pages
         public override void ProcessKeyPress(IWordpadGame game, WordpadDeviceNode node, KeyEnum key)
         {
             // Only the right soft key does anything, acting as next. All other keys are ignored.
-            if (key == KeyEnum.SoftRight)
+            if (key == KeyEnum.RightSpecial)
             {
                 game.OnWordpadCommandNext(node.WordpadPlayer);
             }

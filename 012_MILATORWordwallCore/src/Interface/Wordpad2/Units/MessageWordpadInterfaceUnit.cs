@@ -11,7 +11,7 @@ namespace MILATOR.Wordwall.Core.Interface.Wordpad2.Units
         /// <summary>
         /// Shows one centred line at y 55, blinking if flash is set.
         /// </summary>
-        public MessageWordpadInterfaceUnit(string message, bool flash = false, FontSizeEnum fontSize = FontSizeEnum.Font64thHeight, ColourEnum colour = ColourEnum.Dark5)
+        public MessageWordpadInterfaceUnit(string message, bool flash = false, FontSizeEnum fontSize = FontSizeEnum.Medium, ColourEnum colour = ColourEnum.Black)
         {
             this.CreateBroadcasts(1);
 

@@ -26,8 +26,8 @@ namespace MILATOR.Wordwall.Core.Interface.Wordpad2.Units
 
             // The transparent rectangle is 120 wide from x 20, matching the bar's horizontal span
             // of 20 to 140.
-            Broadcasts[0].AddCreateRectangle(base.Sprite(null), 20, 61, 120, 6, ColourEnum.Transparent, true);
-            Broadcasts[0].AddCreateProgressBar(base.Sprite(null), 20, 61, 140, 66, ColourEnum.ShadeHighest, true,
+            Broadcasts[0].AddCreateRectangle(base.Sprite(null), 20, 61, 120, 6, ColourEnum.Default, true);
+            Broadcasts[0].AddCreateProgressBar(base.Sprite(null), 20, 61, 140, 66, ColourEnum.BrightWhite, true,
                 Broadcasts[1]);
 
             Broadcasts[1].AddAppReport(0);

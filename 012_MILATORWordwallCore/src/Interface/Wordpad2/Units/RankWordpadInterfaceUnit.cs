@@ -27,7 +27,7 @@ namespace MILATOR.Wordwall.Core.Interface.Wordpad2.Units
       // rank label. For 4 tiles that is 2 + 4 + 3 = 9 slots, so 2 + 2 * Count - 1.
       CreateBroadcasts( 2 + 2 * tiles.Count - 1 );
       
-      Broadcast.AddKeyAction( KeyEnum.Per, Broadcasts[ 1 ], true );
+      Broadcast.AddKeyAction( KeyEnum.Return, Broadcasts[ 1 ], true );
       Broadcasts[ 1 ].AddTextboxReturnAll();
       
       Broadcast.DebugName = "rankOrderMain";
@@ -48,25 +48,25 @@ namespace MILATOR.Wordwall.Core.Interface.Wordpad2.Units
         // arrow column at x 151.
         offset = 140;
         w = offset + 10;
-        Broadcast.AddCreateImage( this.Sprite( "scrollUp" ), this.Palette( null ), this.Palette( null ), 151, 13, WordpadInterface.FlatUpCursor, KeyEnum.Minus ); // scroll arrows
-        Broadcast.AddCreateImage( this.Sprite( "scrollDown" ), this.Palette( null ), this.Palette( null ), 151, 96, WordpadInterface.FlatDownCursor, KeyEnum.Zero );
+        Broadcast.AddCreateImage( this.Sprite( "scrollUp" ), this.Palette( null ), this.Palette( null ), 151, 13, WordpadInterface.FlatUpCursor, KeyEnum.Up ); // scroll arrows
+        Broadcast.AddCreateImage( this.Sprite( "scrollDown" ), this.Palette( null ), this.Palette( null ), 151, 96, WordpadInterface.FlatDownCursor, KeyEnum.Down );
         // Frame height fits six rows: 6 * 12 + 10 + 2 * 5 = 92 pixels, fixed whatever the tile
         // count.
-        Broadcast.AddCreateRectangle( this.Sprite( null ), 0, 13, w, ( maxRows * 12 + 10 + 2 * ( maxRows - 1 ) ), ColourEnum.Palette7, false );
-        Broadcast.AddCreateList( List = this.Sprite( null ), hSpacing: 5, vSpacing: 18, width: w - 10, rows: rows, values: tiles.Count, paintStream: Broadcasts[ j ], mode: ListEnum.Vertical, submitKey: KeyEnum.Per, circular: false, firstIndex: 0, x1: 151, y1: 23, x2: 159, y2: 94, colour: ColourEnum.Palette8, redrawAll: true );
+        Broadcast.AddCreateRectangle( this.Sprite( null ), 0, 13, w, ( maxRows * 12 + 10 + 2 * ( maxRows - 1 ) ), ColourEnum.DarkBlue, false );
+        Broadcast.AddCreateList( List = this.Sprite( null ), x: 5, y: 18, width: w - 10, rows: rows, maxItems: tiles.Count, firstItem: Broadcasts[ j ], typeOfList: ListEnum.Selectable, keyPressToCheck: KeyEnum.Return, notifyOnCheck: false, checkCount: 0, xScroll1: 151, yScroll1: 23, xScroll2: 159, yScroll2: 94, scrollColour: ColourEnum.DarkBlue, scrollFill: true );
       }
       else
       {
         offset = 150;
         w = offset + 10;
-        Broadcast.AddCreateRectangle( this.Sprite( null ), 0, 13, 160, ( maxRows * 12 + 10 + 2 * ( maxRows - 1 ) ), ColourEnum.Palette7, false );
-        Broadcast.AddCreateList( List = this.Sprite( null ), hSpacing: 5, vSpacing: 18, width: w - 10, rows: rows, values: tiles.Count, paintStream: Broadcasts[ j ], mode: ListEnum.Vertical, submitKey: KeyEnum.Per, circular: false, firstIndex: 0 );
+        Broadcast.AddCreateRectangle( this.Sprite( null ), 0, 13, 160, ( maxRows * 12 + 10 + 2 * ( maxRows - 1 ) ), ColourEnum.DarkBlue, false );
+        Broadcast.AddCreateList( List = this.Sprite( null ), x: 5, y: 18, width: w - 10, rows: rows, maxItems: tiles.Count, firstItem: Broadcasts[ j ], typeOfList: ListEnum.Selectable, keyPressToCheck: KeyEnum.Return, notifyOnCheck: false, checkCount: 0 );
       }
 
       // One map entry per tile, in tile order, so list index i matches tiles[i].
       Broadcast.BeginListMap();
       foreach ( MILATOR.Wordwall.Core.ObjectDatas.Tile.TileData tileData in tiles )
-        Broadcast.AddListMap( 1, ColourEnum.Palette1, ColourEnum.Palette6 );
+        Broadcast.AddListMap( 1, ColourEnum.Black, ColourEnum.Blue );
       Broadcast.EndListMap();
 
       Broadcast.AddListSelect( 0 );
@@ -84,7 +84,7 @@ namespace MILATOR.Wordwall.Core.Interface.Wordpad2.Units
       // directly after them.
       foreach( MILATOR.Wordwall.Core.ObjectDatas.Tile.TileData tileData in tiles )
       {
-        WordpadString first = new WordpadString( tileData.PrimaryText.StripTags(), ColourEnum.Palette1, FontSizeEnum.Landscape2, offset, 1, false );
+        WordpadString first = new WordpadString( tileData.PrimaryText.StripTags(), ColourEnum.Black, FontSizeEnum.Medium, offset, 1, false );
         Broadcasts[ j ].AddListItem( first, false );
         Broadcasts[ j ].DebugName = "itemContent" + j.ToString();
         j++;
@@ -97,7 +97,7 @@ namespace MILATOR.Wordwall.Core.Interface.Wordpad2.Units
 
       for ( int i = 0; i < ( tiles.Count - 1 ); i++ )
       {
-        MILATOR.Response.Wordpad.Interface.WordpadString rankSubmit = new MILATOR.Response.Wordpad.Interface.WordpadString( string.Format( MILATOR.Wordwall.Localization.Resources.GameWordpadRank, ( i.FormatAsRank() ) ), MILATOR.Response.Wordpad.Interface.ColourEnum.Palette1, MILATOR.Response.Wordpad.Interface.FontSizeEnum.Landscape2, 160, 1, false );
+        MILATOR.Response.Wordpad.Interface.WordpadString rankSubmit = new MILATOR.Response.Wordpad.Interface.WordpadString( string.Format( MILATOR.Wordwall.Localization.Resources.GameWordpadRank, ( i.FormatAsRank() ) ), MILATOR.Response.Wordpad.Interface.ColourEnum.Black, MILATOR.Response.Wordpad.Interface.FontSizeEnum.Medium, 160, 1, false );
         Broadcasts[ j ].AddListItem( rankSubmit, false );
         Broadcasts[ j ].DebugName = "rankSubmit" + j.ToString();
 

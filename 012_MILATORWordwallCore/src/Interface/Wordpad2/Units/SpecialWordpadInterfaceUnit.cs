@@ -101,14 +101,14 @@ namespace MILATOR.Wordwall.Core.Interface.Wordpad2.Units
                     strLine += specialCharacters[specialChar++];
                     strLine += (char)9;//TAB needs to added between chars
                 }
-                WordpadString wordpadString = new WordpadString(strLine, ColourEnum.White, Response.Wordpad.Interface.FontSizeEnum.Size100, 160, 1);
+                WordpadString wordpadString = new WordpadString(strLine, ColourEnum.White, Response.Wordpad.Interface.FontSizeEnum.Huge, 160, 1);
                 Broadcasts[1 + i].AddListItem(wordpadString, false);
             }
             for (int i = 0; i < 4; i++)
             {
                 // Rows are 22 pixels apart starting at y 18, so they line up with the 84 / 4 =
                 // 21-pixel grid cells.
-                Broadcast.AddCreateText(textRow[i] = Sprite(), new WordpadString(string.Empty, ColourEnum.White, Response.Wordpad.Interface.FontSizeEnum.Size100, 160, 1), 20, 18 + i * 22, false, TextAlignEnum.Left);
+                Broadcast.AddCreateText(textRow[i] = Sprite(), new WordpadString(string.Empty, ColourEnum.White, Response.Wordpad.Interface.FontSizeEnum.Huge, 160, 1), 20, 18 + i * 22, false, TextAlignEnum.Left);
                 Broadcast.AddChangeVisibility(textRow[i], false, false);
             }
             Broadcast.AddCreateRectangle(cursorBox, 20, 18, 20, 21, ColourEnum.Black, false);

@@ -1,5 +1,6 @@
 using MILATOR.Wordwall.Core.Behaviours;
 using MILATOR.Wordwall.Core.Behaviours.ObjectPanel;
+using MILATOR.Wordwall.Core.Games;
 using MILATOR.Wordwall.Core.Games.MissingWord;
 using MILATOR.Wordwall.Core.ObjectDatas.Tile.Enumerations;
 

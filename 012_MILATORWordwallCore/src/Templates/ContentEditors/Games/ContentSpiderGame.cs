@@ -1,7 +1,6 @@
 namespace MILATOR.Wordwall.Core.Templates.ContentEditors.Games
 {
     using MILATOR.Wordwall.Core.Behaviours.Input;
-    using MILATOR.Wordwall.Core.Games.Checker;
     using MILATOR.Wordwall.Core.Games.Spider;
 
     /// <summary>

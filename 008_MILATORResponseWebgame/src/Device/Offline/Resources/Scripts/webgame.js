@@ -302,7 +302,7 @@
                 submit([selected]);
             }
         };
-        if (!onSubmit(send) && (kind === 'drag' || answer || !autoSend)) {
+        if (!onSubmit(send) && kind !== 'pin' && (kind === 'drag' || answer || !autoSend)) {
             var button = document.createElement('button');
             button.className = 'submit';
             button.textContent = 'Send';

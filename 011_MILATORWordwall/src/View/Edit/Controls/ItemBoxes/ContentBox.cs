@@ -8,7 +8,6 @@ using MILATOR.Wordwall.Application;
 using MILATOR.Wordwall.Core.ContentDatas;
 using MILATOR.Wordwall.Core.Renderer;
 using MILATOR.Wordwall.Localization;
-using MILATOR.Wordwall.View.Edit.Commands;
 using MILATOR.Wordwall.View.Edit.Document;
 using MILATOR.Wordwall.View.Edit.Document.EnterContent;
 using MILATOR.Wordwall.View.Toolbox.Converters;
@@ -89,12 +88,12 @@ namespace MILATOR.Wordwall.View.Edit.Controls.ItemBoxes
                             SelectionMode = SelectionEnum.Browse;
                         }
 
-                        var renderer = RendererEnum.Null;
+                        var renderer = RendererEnum.Unknown;
                         if (preassignedRenderers.TryGetValue(DataContext, out renderer))
                         {
                             // A registered Null leaves the subclass's current renderer unchanged,
                             // but the entry is still removed.
-                            if (renderer != RendererEnum.Null) Renderer = renderer;
+                            if (renderer != RendererEnum.Unknown) Renderer = renderer;
 
                             preassignedRenderers.Remove(DataContext);
                         }
@@ -328,10 +327,24 @@ namespace MILATOR.Wordwall.View.Edit.Controls.ItemBoxes
             RendererEnum mode;
             if (preassignedRenderers.TryGetValue(dataContext, out mode))
                 return mode;
-            return RendererEnum.Null;
+            return RendererEnum.Unknown;
         }
 
         public abstract bool IsEmpty { get; }
+
+        /// <summary>
+        /// Raised when Delete or Backspace is pressed in an empty text part of the box (its
+        /// RichSubitemBox.Delete); the editor then removes the box's item.
+        /// </summary>
+        public event System.EventHandler Delete;
+
+        protected void OnContentDelete(object sender, System.EventArgs e)
+        {
+            if (Delete != null)
+            {
+                Delete(this, e);
+            }
+        }
 
 
         #region Index Number
@@ -359,17 +372,17 @@ namespace MILATOR.Wordwall.View.Edit.Controls.ItemBoxes
 
         /// <summary>
         /// Formats the label from Index and IndexType. For example, Index 2 shows "3." when
-        /// OneBased, shows "2" when ZeroBased, and shows the quiz abbreviation followed by 3 when
-        /// QuizQuestion.
+        /// Ordinal, shows "2" when Id, and shows the quiz abbreviation followed by 3 when
+        /// Question.
         /// </summary>
         protected void OnIndexChanged(TextBlock textBlock)
         {
             textBlock.TextAlignment = TextAlignment.Center;
             switch (IndexType)
             {
-                case IndexEnum.ZeroBased:
+                case IndexEnum.Id:
                     textBlock.MinWidth = 30;
-                    // ZeroBased hides the label at 0 but keeps its 30-unit width, so boxes stay
+                    // Id hides the label at 0 but keeps its 30-unit width, so boxes stay
                     // lined up.
                     if (Index == 0)
                     {
@@ -382,19 +395,19 @@ namespace MILATOR.Wordwall.View.Edit.Controls.ItemBoxes
                     }
 
                     break;
-                case IndexEnum.OneBased:
+                case IndexEnum.Ordinal:
                     textBlock.Text = (Index + 1) + ".";
                     textBlock.Visibility = Visibility.Visible;
                     textBlock.MinWidth = 30;
                     break;
-                case IndexEnum.OneBasedWithOrdinal:
+                case IndexEnum.Rank:
                     // Index is passed through without adding one, unlike the other one-based
                     // cases.
                     textBlock.Text = Index.FormatAsRank();
                     textBlock.Visibility = Visibility.Visible;
                     textBlock.MinWidth = 40;
                     break;
-                case IndexEnum.QuizQuestion:
+                case IndexEnum.Question:
                     textBlock.Text = MILATOR.Wordwall.Localization.Resources.ContentQuizQuestionAbbreviation + (Index + 1);
                     textBlock.Visibility = Visibility.Visible;
                     textBlock.MinWidth = 40;

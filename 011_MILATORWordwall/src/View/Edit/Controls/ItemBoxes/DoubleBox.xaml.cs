@@ -232,10 +232,10 @@ namespace MILATOR.Wordwall.View.Edit.Controls.ItemBoxes
 		{
 			this.Part_Content1.RetreiveText();
 			this.Text = this.Part_Content1.Text;
-			this.Image = RendererHelper.GetRendererType( this.Text ) != RendererEnum.PLAIN_TEXT ? this.Part_Content1.Image : null;
+			this.Image = RendererHelper.GetRendererType( this.Text ) != RendererEnum.Tally ? this.Part_Content1.Image : null;
 			this.Part_Content2.RetreiveText();
 			this.Text1 = this.Part_Content2.Text;
-			this.Image1 = RendererHelper.GetRendererType( this.Text1 ) != RendererEnum.PLAIN_TEXT ? this.Part_Content2.Image : null;
+			this.Image1 = RendererHelper.GetRendererType( this.Text1 ) != RendererEnum.Tally ? this.Part_Content2.Image : null;
 		}
 
 		public static readonly DependencyProperty TextProperty =
@@ -288,7 +288,7 @@ namespace MILATOR.Wordwall.View.Edit.Controls.ItemBoxes
 			 DependencyProperty.Register("EntryMode1",
 												typeof(EntryModeEnum),
 												typeof(DoubleBox),
-												new FrameworkPropertyMetadata(EntryModeEnum.Word,
+												new FrameworkPropertyMetadata(EntryModeEnum.Text,
 												new PropertyChangedCallback(OnEntryMode1Changed)));
 
 		  public EntryModeEnum EntryMode1
@@ -307,7 +307,7 @@ namespace MILATOR.Wordwall.View.Edit.Controls.ItemBoxes
 			 DependencyProperty.Register("EntryMode2",
 												typeof(EntryModeEnum),
 												typeof(DoubleBox),
-												new FrameworkPropertyMetadata(EntryModeEnum.Word,
+												new FrameworkPropertyMetadata(EntryModeEnum.Text,
 												new PropertyChangedCallback(OnEntryMode2Changed)));
 
 		  public EntryModeEnum EntryMode2

@@ -1,9 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 using MILATOR.Wordwall.Core.ContentDatas;
-using MILATOR.Wordwall.View.Toolbox.Helpers;
-using MILATOR.Wordwall.View.Edit.Filtering;
-using MILATOR.Wordwall.View.Toolbox.Controls;
 
 namespace MILATOR.Wordwall.View.Edit.Controls.ItemBoxes
 {
@@ -28,7 +25,7 @@ namespace MILATOR.Wordwall.View.Edit.Controls.ItemBoxes
 
         public static readonly DependencyProperty TextProperty = DependencyProperty.Register("Text", typeof(string), typeof(HeaderBox), new FrameworkPropertyMetadata(string.Empty, OnTextChanged));
 
-        public static readonly DependencyProperty EntryModeProperty = DependencyProperty.Register("EntryMode", typeof(EntryModeEnum), typeof(HeaderBox), new FrameworkPropertyMetadata(EntryModeEnum.Bullet, OnEntryModeChanged));
+        public static readonly DependencyProperty EntryModeProperty = DependencyProperty.Register("EntryMode", typeof(EntryModeEnum), typeof(HeaderBox), new FrameworkPropertyMetadata(EntryModeEnum.Text, OnEntryModeChanged));
 
         public bool IsChangeImmediatelyReported { get; set; }
 
@@ -62,7 +59,7 @@ namespace MILATOR.Wordwall.View.Edit.Controls.ItemBoxes
 
             // The box starts unhighlighted. OnGotFocus and OnLostFocus then switch between Active
             // and Passive.
-            this.SelectionMode = SelectionEnum.Passive;
+            this.SelectionMode = SelectionEnum.None;
         }
 
         /// <summary>
@@ -91,13 +88,13 @@ namespace MILATOR.Wordwall.View.Edit.Controls.ItemBoxes
 
         private void OnGotFocus(object sender, EventArgs e)
         {
-            this.SelectionMode = SelectionEnum.Active;
+            this.SelectionMode = SelectionEnum.Single;
             this.Part_Content1.OnGotFocus();
         }
 
         private void OnLostFocus(object sender, EventArgs e)
         {
-            this.SelectionMode = SelectionEnum.Passive;
+            this.SelectionMode = SelectionEnum.None;
         }
 
         /// <summary>

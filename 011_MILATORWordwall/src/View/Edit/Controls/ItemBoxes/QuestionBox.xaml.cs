@@ -559,19 +559,19 @@ namespace MILATOR.Wordwall.View.Edit.Controls.ItemBoxes
             // An image is kept only when the text's renderer type is not ImageTextBorder.
             // Otherwise the property is set to null, and if it held an image, OnImageChanged then
             // also clears the field's image.
-            Image = RendererHelper.GetRendererType(Text) != RendererEnum.ImageTextBorder ? Part_Content1.Image : null;
+            Image = RendererHelper.GetRendererType(Text) != RendererEnum.Tally ? Part_Content1.Image : null;
             Text1 = Part_Content2.Text;
-            Image1 = RendererHelper.GetRendererType(Text1) != RendererEnum.ImageTextBorder ? Part_Content2.Image : null;
+            Image1 = RendererHelper.GetRendererType(Text1) != RendererEnum.Tally ? Part_Content2.Image : null;
             Text2 = Part_Content3.Text;
-            Image2 = RendererHelper.GetRendererType(Text2) != RendererEnum.ImageTextBorder ? Part_Content3.Image : null;
+            Image2 = RendererHelper.GetRendererType(Text2) != RendererEnum.Tally ? Part_Content3.Image : null;
             Text3 = Part_Content4.Text;
-            Image3 = RendererHelper.GetRendererType(Text3) != RendererEnum.ImageTextBorder ? Part_Content4.Image : null;
+            Image3 = RendererHelper.GetRendererType(Text3) != RendererEnum.Tally ? Part_Content4.Image : null;
             Text4 = Part_Content5.Text;
-            Image4 = RendererHelper.GetRendererType(Text4) != RendererEnum.ImageTextBorder ? Part_Content5.Image : null;
+            Image4 = RendererHelper.GetRendererType(Text4) != RendererEnum.Tally ? Part_Content5.Image : null;
             Text5 = Part_Content6.Text;
-            Image5 = RendererHelper.GetRendererType(Text5) != RendererEnum.ImageTextBorder ? Part_Content6.Image : null;
+            Image5 = RendererHelper.GetRendererType(Text5) != RendererEnum.Tally ? Part_Content6.Image : null;
             Text6 = Part_Content7.Text;
-            Image6 = RendererHelper.GetRendererType(Text6) != RendererEnum.ImageTextBorder ? Part_Content7.Image : null;
+            Image6 = RendererHelper.GetRendererType(Text6) != RendererEnum.Tally ? Part_Content7.Image : null;
             // Comparing with true maps an indeterminate (null) box to false.
             IsChecked1 = Part_CheckBox1.IsChecked == true;
             IsChecked2 = Part_CheckBox2.IsChecked == true;

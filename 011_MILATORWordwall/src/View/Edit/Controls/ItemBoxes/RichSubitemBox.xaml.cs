@@ -28,7 +28,7 @@ namespace MILATOR.Wordwall.View.Edit.Controls.ItemBoxes
         {
             InitializeComponent();
 
-            if (WordwallApp.Status != ApplicationStatusEnum.Normal)
+            if (WordwallApp.Status != WordwallApp.StatusEnum.Offline)
             {
                 if (WordwallApp.IsEnglish)
                 {
@@ -231,7 +231,7 @@ namespace MILATOR.Wordwall.View.Edit.Controls.ItemBoxes
 
                 if (!string.IsNullOrWhiteSpace(word))
                 {
-                    if (WordwallApp.TheEditor != null && WordwallApp.Status != ApplicationStatusEnum.Normal)
+                    if (WordwallApp.TheEditor != null && WordwallApp.Status != WordwallApp.StatusEnum.Offline)
                     {
                         WordwallApp.TheEditor.SearchForImage(word);
                     }
@@ -331,7 +331,7 @@ namespace MILATOR.Wordwall.View.Edit.Controls.ItemBoxes
             {
                 if (WordwallApp.TheEditor != null)
                 {
-                    WordwallApp.TheEditor.OnEditSort(SortEnum.Alpha);
+                    WordwallApp.TheEditor.OnEditSort(SortEnum.Alphabetically);
                 }
             };
 
@@ -339,7 +339,7 @@ namespace MILATOR.Wordwall.View.Edit.Controls.ItemBoxes
             {
                 if (WordwallApp.TheEditor != null)
                 {
-                    WordwallApp.TheEditor.OnEditSort(SortEnum.RevAlpha);
+                    WordwallApp.TheEditor.OnEditSort(SortEnum.ReverseAlphabetically);
                 }
             };
 
@@ -347,7 +347,7 @@ namespace MILATOR.Wordwall.View.Edit.Controls.ItemBoxes
             {
                 if (WordwallApp.TheEditor != null)
                 {
-                    WordwallApp.TheEditor.OnEditSort(SortEnum.Number);
+                    WordwallApp.TheEditor.OnEditSort(SortEnum.Numerically);
                 }
             };
 
@@ -355,7 +355,7 @@ namespace MILATOR.Wordwall.View.Edit.Controls.ItemBoxes
             {
                 if (WordwallApp.TheEditor != null)
                 {
-                    WordwallApp.TheEditor.OnEditSort(SortEnum.RevNumber);
+                    WordwallApp.TheEditor.OnEditSort(SortEnum.ReverseNumerically);
                 }
             };
 
@@ -439,7 +439,7 @@ namespace MILATOR.Wordwall.View.Edit.Controls.ItemBoxes
                 return;
             }
 
-            if (ParentContentBox.SelectionMode == SelectionEnum.Focussed)
+            if (ParentContentBox.SelectionMode == SelectionEnum.Single)
             {
                 if (TextBox.IsVisible && !IsFocused)
                 {
@@ -625,7 +625,7 @@ namespace MILATOR.Wordwall.View.Edit.Controls.ItemBoxes
         /// The callback does not run for the default StandardBoth, so the initial layout comes from
         /// the XAML values.
         /// </summary>
-        public static readonly DependencyProperty EntryModeProperty = DependencyProperty.Register("EntryMode", typeof(EntryModeEnum), typeof(RichSubitemBox), new FrameworkPropertyMetadata(EntryModeEnum.StandardBoth, OnEntryModeChanged));
+        public static readonly DependencyProperty EntryModeProperty = DependencyProperty.Register("EntryMode", typeof(EntryModeEnum), typeof(RichSubitemBox), new FrameworkPropertyMetadata(EntryModeEnum.EquationOrTextAndImage, OnEntryModeChanged));
 
         public EntryModeEnum EntryMode
         {
@@ -648,12 +648,12 @@ namespace MILATOR.Wordwall.View.Edit.Controls.ItemBoxes
 
             // Integer-only and float-only modes always force their renderer. Other modes switch
             // only when the current renderer is incompatible.
-            if (newValue == EntryModeEnum.IntegerOnly)
+            if (newValue == EntryModeEnum.Integer)
             {
                 source.Renderer = RendererEnum.Integer;
             }
 
-            if (newValue == EntryModeEnum.FloatOnly)
+            if (newValue == EntryModeEnum.Float)
             {
                 source.Renderer = RendererEnum.Float;
             }
@@ -759,8 +759,8 @@ namespace MILATOR.Wordwall.View.Edit.Controls.ItemBoxes
 
                 case RendererEnum.Integer:
                 case RendererEnum.Float:
-                case RendererEnum.Number:
-                case RendererEnum.WordWork:
+                case RendererEnum.Tally:
+                case RendererEnum.Marks:
                     // Number-type renderers all use NumberBox, so emptiness is just a zero-length
                     // string there.
                     this.isTextBoxEmpty = this.NumberBox.Text.Length == 0;
@@ -810,8 +810,8 @@ namespace MILATOR.Wordwall.View.Edit.Controls.ItemBoxes
                     break;
 
                 case RendererEnum.Integer:
-                case RendererEnum.Number:
-                case RendererEnum.WordWork:
+                case RendererEnum.Tally:
+                case RendererEnum.Marks:
                     this.isRetreivingText = true;
                     this.Text = WordwallXmlHelper.ConvertIntegerToWordwallXml(NumberBox.Text);
                     this.isRetreivingText = false;

@@ -288,7 +288,7 @@ namespace MILATOR.Wordwall.View.Edit.Controls.ItemBoxes
 			// Text is assigned first so the renderer type comes from the freshly retrieved text.
 			// When that text selects the BlackLine renderer, the stored Image becomes null and any
 			// image in the content part is not kept.
-			Image = RendererHelper.GetRendererType(Text) != RendererEnum.BlackLine ? Part_Content1.Image : null;
+			Image = RendererHelper.GetRendererType(Text) != RendererEnum.Tally ? Part_Content1.Image : null;
 		}
 
 		public override bool IsEmpty

@@ -5,7 +5,6 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using MILATOR.Wordwall.Core.ContentDatas;
 using MILATOR.Wordwall.Core.Renderer;
-using MILATOR.Wordwall.View.Edit.Renderer;
 
 namespace MILATOR.Wordwall.View.Edit.Controls.ItemBoxes
 {
@@ -20,7 +19,7 @@ namespace MILATOR.Wordwall.View.Edit.Controls.ItemBoxes
         /// </summary>
         public static readonly DependencyProperty IsTextAllowedProperty = DependencyProperty.Register("IsTextAllowed", typeof(bool), typeof(SingleBoxWithCheck), new FrameworkPropertyMetadata(true, OnIsTextAllowedChanged));
         public static readonly DependencyProperty TextProperty = DependencyProperty.Register("Text", typeof(string), typeof(SingleBoxWithCheck), new FrameworkPropertyMetadata(String.Empty, OnTextChanged));
-        public static readonly DependencyProperty EntryModeProperty = DependencyProperty.Register("EntryMode", typeof(EntryModeEnum), typeof(SingleBoxWithCheck), new FrameworkPropertyMetadata(EntryModeEnum.All, OnEntryModeChanged));
+        public static readonly DependencyProperty EntryModeProperty = DependencyProperty.Register("EntryMode", typeof(EntryModeEnum), typeof(SingleBoxWithCheck), new FrameworkPropertyMetadata(EntryModeEnum.EquationOrTextAndImage, OnEntryModeChanged));
         public static readonly DependencyProperty ImageProperty = DependencyProperty.Register("Image", typeof(IImageResource), typeof(SingleBoxWithCheck), new FrameworkPropertyMetadata(null, OnImageChanged));
         public static readonly DependencyProperty IsCheckedProperty = DependencyProperty.Register("IsChecked", typeof(bool?), typeof(SingleBoxWithCheck), new FrameworkPropertyMetadata(null, OnIsCheckedChanged));
 

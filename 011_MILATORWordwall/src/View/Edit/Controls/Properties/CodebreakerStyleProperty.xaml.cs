@@ -2,7 +2,6 @@ using System;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
 using MILATOR.Wordwall.Core.GameOptions;
-using Resources = MILATOR.Wordwall.Localization.Resources;
 
 namespace MILATOR.Wordwall.View.Edit.Controls.Properties
 {
@@ -56,9 +55,9 @@ namespace MILATOR.Wordwall.View.Edit.Controls.Properties
 
             SubstitutionStyles = new ObservableCollection<string>
             {
-                Resources.GameCodebreakerStyleLetters,
-                Resources.GameCodebreakerStyleNumbers,
-                Resources.GameCodebreakerStyleSymbols,
+                Localization.Resources.GameCodebreakerStyleLetters,
+                Localization.Resources.GameCodebreakerStyleNumbers,
+                Localization.Resources.GameCodebreakerStyleSymbols,
             };
 
             // The list is filled first so the style taken from the option is one of its items.
@@ -73,17 +72,17 @@ namespace MILATOR.Wordwall.View.Edit.Controls.Properties
         /// </summary>
         protected override void UpdateControlToProperty()
         {
-            if (SelectedStyle == Resources.GameCodebreakerStyleLetters)
+            if (SelectedStyle == Localization.Resources.GameCodebreakerStyleLetters)
             {
                 Property.Value = CodebreakerEnum.Letters;
             }
 
-            if (SelectedStyle == Resources.GameCodebreakerStyleNumbers)
+            if (SelectedStyle == Localization.Resources.GameCodebreakerStyleNumbers)
             {
                 Property.Value = CodebreakerEnum.Numbers;
             }
 
-            if (SelectedStyle == Resources.GameCodebreakerStyleSymbols)
+            if (SelectedStyle == Localization.Resources.GameCodebreakerStyleSymbols)
             {
                 Property.Value = CodebreakerEnum.Symbols;
             }
@@ -96,15 +95,15 @@ namespace MILATOR.Wordwall.View.Edit.Controls.Properties
         {
             if (Property.Value == CodebreakerEnum.Letters)
             {
-                SelectedStyle = Resources.GameCodebreakerStyleLetters;
+                SelectedStyle = Localization.Resources.GameCodebreakerStyleLetters;
             }
             if (Property.Value == CodebreakerEnum.Numbers)
             {
-                SelectedStyle = Resources.GameCodebreakerStyleNumbers;
+                SelectedStyle = Localization.Resources.GameCodebreakerStyleNumbers;
             }
             if (Property.Value == CodebreakerEnum.Symbols)
             {
-                SelectedStyle = Resources.GameCodebreakerStyleSymbols;
+                SelectedStyle = Localization.Resources.GameCodebreakerStyleSymbols;
             }
         }
 	    #region INotifyPropertyChanged implementation

@@ -39,7 +39,7 @@ namespace MILATOR.Wordwall.View.Edit.Document.ChooseGame
             // If it's desktop mode, but the desktop receiver or wordpad object isn't available, then gray it out too
 
             if (
-                game.PlayerMode == PlayerModeEnum.Desktop
+                game.PlayerMode == PlayerModeEnum.Wordpad
                 && WordwallApp.TheWordpadManager != null
                 && !WordwallApp.TheWordpadManager.IsAvailable
                 )
@@ -81,7 +81,7 @@ namespace MILATOR.Wordwall.View.Edit.Document.ChooseGame
             // A null wordpad manager is not treated as missing, so desktop games stay unfaded and
             // show their normal description.
             if (
-                game.PlayerMode == PlayerModeEnum.Desktop
+                game.PlayerMode == PlayerModeEnum.Wordpad
                 && WordwallApp.TheWordpadManager != null
                 && !WordwallApp.TheWordpadManager.IsAvailable
                 )

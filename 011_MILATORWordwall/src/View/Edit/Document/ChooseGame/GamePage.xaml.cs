@@ -169,11 +169,11 @@ namespace MILATOR.Wordwall.View.Edit.Document.ChooseGame
 
 			foreach(WordwallGame game in DocumentManager.TheDocument.TheTemplate.Games)
 			{
-				if(game.PlayerMode == PlayerModeEnum.Webpage)
+				if(game.PlayerMode == PlayerModeEnum.Webgame)
 				{
 					hasWebgames = true; 
 				}
-				if(game.PlayerMode == PlayerModeEnum.OurPlayer)
+				if(game.PlayerMode == PlayerModeEnum.Wordpad)
 				{
 					hasWordpads = true; 
 				}				
@@ -389,11 +389,11 @@ namespace MILATOR.Wordwall.View.Edit.Document.ChooseGame
 				// A game with display set to true is skipped entirely and never appears in the
 				// list.
 				bool display = false;
-				if(filterType == FilterEnum.Wordpad && game.PlayerMode != PlayerModeEnum.OurPlayer)
+				if(filterType == FilterEnum.Wordpad && game.PlayerMode != PlayerModeEnum.Wordpad)
 				{
 					display = true;
 				}
-				else if(filterType == FilterEnum.Webgame && game.PlayerMode != PlayerModeEnum.Webpage)
+				else if(filterType == FilterEnum.Webgame && game.PlayerMode != PlayerModeEnum.Webgame)
 				{
 					display = true;
 				}
@@ -401,7 +401,7 @@ namespace MILATOR.Wordwall.View.Edit.Document.ChooseGame
 				if(display == false)
 				{
 					bool isValid = game.IsValid;
-					if(game.PlayerMode == PlayerModeEnum.OurPlayer)
+					if(game.PlayerMode == PlayerModeEnum.Wordpad)
 					{
 						if(disableWordpad)
 						{
@@ -450,7 +450,7 @@ namespace MILATOR.Wordwall.View.Edit.Document.ChooseGame
 			for(n = 0; n < this.allowedGames.Count; n++)
 			{
 				g = this.allowedGames[n];
-				if(g.PlayerMode == PlayerModeEnum.OurPlayer)
+				if(g.PlayerMode == PlayerModeEnum.Wordpad)
 				{
 					if(disableWordpad)
 					{
@@ -469,7 +469,7 @@ namespace MILATOR.Wordwall.View.Edit.Document.ChooseGame
 				for(n = 0; n < this.allowedGames.Count; n++)
 				{
 					g = this.allowedGames[n];
-					if(g.PlayerMode == PlayerModeEnum.Webpage)
+					if(g.PlayerMode == PlayerModeEnum.Webgame)
 					{
 						allowedGames.RemoveAt(n);
 						webgames.Add(g);
@@ -522,11 +522,11 @@ namespace MILATOR.Wordwall.View.Edit.Document.ChooseGame
 				MainStageEnum next;
 
 				// This throws if UpdateAvailableGames still left the selection null.
-				if(DocumentManager.TheDocument.TheTemplate.SelectedGame.PlayerMode == PlayerModeEnum.OurPlayer)
+				if(DocumentManager.TheDocument.TheTemplate.SelectedGame.PlayerMode == PlayerModeEnum.Wordpad)
 				{
 					next = MainStageEnum.Wordpad;
 				}
-				else if(DocumentManager.TheDocument.TheTemplate.SelectedGame.PlayerMode == PlayerModeEnum.Webpage)
+				else if(DocumentManager.TheDocument.TheTemplate.SelectedGame.PlayerMode == PlayerModeEnum.Webgame)
 				{
 					next = MainStageEnum.Webgame;
 				}

@@ -91,10 +91,10 @@ namespace MILATOR.Wordwall.View.Edit.Document.ChooseGame
                 {
                     // Movement
                     case Key.Left:
-                        temporaryGame.OnGameCommandKeyboardControl(KeyboardControlEnum.Left);
+                        temporaryGame.OnGameCommandKeyboardControl(KeyboardControlEnum.CursorLeft);
                         break;
                     case Key.Right:
-                        temporaryGame.OnGameCommandKeyboardControl(KeyboardControlEnum.Right);
+                        temporaryGame.OnGameCommandKeyboardControl(KeyboardControlEnum.CursorRight);
                         break;
                     case Key.Delete:
                         temporaryGame.OnGameCommandKeyboardControl(KeyboardControlEnum.Delete);

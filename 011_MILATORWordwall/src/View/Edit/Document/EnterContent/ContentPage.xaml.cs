@@ -8,7 +8,6 @@ using MILATOR.Wordwall.Application;
 using MILATOR.Wordwall.Application.Documents;
 using MILATOR.Wordwall.Core;
 using MILATOR.Wordwall.Core.Exceptions;
-using MILATOR.Wordwall.Core.Plays.Content;
 using MILATOR.Wordwall.Core.Templates;
 using MILATOR.Wordwall.Core.Templates.Validity;
 using MILATOR.Wordwall.Localization;
@@ -16,9 +15,6 @@ using MILATOR.Wordwall.View.Edit.Controls.Properties;
 using MILATOR.Wordwall.View.Edit.Controls.Tabs;
 using MILATOR.Wordwall.View.Edit.Controls.Waiting;
 using MILATOR.Wordwall.View.Edit.Editors;
-using MILATOR.Wordwall.View.Edit.ExceptionDetect;
-using MILATOR.Wordwall.View.Edit.Frames;
-using MILATOR.Wordwall.View.Edit.Frames.Properties;
 using MILATOR.Wordwall.View.Edit.Popup;
 using MILATOR.Wordwall.View.Toolbox;
 using MILATOR.Wordwall.View.Edit.Main;
@@ -48,7 +44,7 @@ namespace MILATOR.Wordwall.View.Edit.Document.EnterContent
 
             // The side tabs exist only for the image search, so they are hidden when the editor
             // has no image bank.
-            bool isSearchBoxVisible = (DocumentManager.TheDocument.TheEditor.ImageBank != Wordwall.Core.Templates.ContentEditors.ImageBankEnum.None);
+            bool isSearchBoxVisible = (DocumentManager.TheDocument.TheEditor.ImageBank != Wordwall.Core.Templates.ContentEditors.ImageBankEnum.DontUse);
 
             SideTabs.Visibility = isSearchBoxVisible ? Visibility.Visible : Visibility.Collapsed;
 
@@ -76,15 +72,15 @@ namespace MILATOR.Wordwall.View.Edit.Document.EnterContent
                 {
                     // Incomplete content still moves on; only Invalid and Corrupt block, and
                     // Warning asks first.
-                    case ValidityEnum.Valid:
-                    case ValidityEnum.Incomplete :
+                    case ValidityEnum.OK:
+                    case ValidityEnum.OKButBlockConversion :
                         GoToNextStage();
                         break;
-                    case ValidityEnum.Invalid :
-                    case ValidityEnum.Corrupt :
+                    case ValidityEnum.BlockProgress :
+                    case ValidityEnum.BlockProgressAndConversion :
                         WordwallApp.ShowMessage (Localization.Resources.MessageBadActivityHeading, DocumentManager.TheDocument.TheTemplate.ValidityError, MessageEnum.Stop, false, false);
                         break;
-                    case ValidityEnum.Warning :
+                    case ValidityEnum.RequiresConfirmation :
 							            bool? result = WordwallApp.ShowMessage (Localization.Resources.MessageActivityIssueHeading, DocumentManager.TheDocument.TheTemplate.ValidityError + "\r\n\r\n" + Localization.Resources.MessageActivityIssueBodySuffix, MessageEnum.Warning, true, false);
 
 							            // Only an explicit yes continues; closing the dialog,

@@ -9,8 +9,6 @@ using System.Windows.Threading;
 using MILATOR.Wordwall.Localization;
 using MILATOR.Wordwall.Application;
 using MILATOR.Wordwall.Application.YQL;
-using MILATOR.Wordwall.Scripting;
-using MILATOR.Wordwall.Scripting.Properties;
 using MILATOR.Wordwall.View.Toolbox.Threading;
 using MILATOR.Wordwall.Toolbox.Threading;
 using MILATOR.Wordwall.Application.Documents;

@@ -42,7 +42,7 @@ namespace MILATOR.Wordwall.View.Edit.Document.EnterContent
 		        // The field starts null, so this call passes the guard and disables every format
 		        // and renderer button until a box is bound.
 		        this.UnbindTextBox(null);
-				this.UpdateRenderer(RendererEnum.None);
+				this.UpdateRenderer(RendererEnum.Unknown);
 				if (WordwallApp.IsEnglish)
 					{
 					this.Sub.ToolTip = "Subscript";
@@ -141,12 +141,12 @@ namespace MILATOR.Wordwall.View.Edit.Document.EnterContent
 
 				this.Equation.Click += (sender, e) =>
 					{
-					this.OnRendererChanged(RendererEnum.LightMaths);
+					this.OnRendererChanged(RendererEnum.Equation);
 					};
 
 				this.Number.Click += (sender, e) =>
 					{
-					this.OnRendererChanged(RendererEnum.Number);
+					this.OnRendererChanged(RendererEnum.Integer);
 					};
 
 				// This sets only the check marks. Renderer stays None until UpdateRenderer runs.
@@ -232,8 +232,8 @@ namespace MILATOR.Wordwall.View.Edit.Document.EnterContent
 			public void UpdateRenderer(RendererEnum renderer)
 				{
 				this.Renderer = renderer;
-				this.Number.IsChecked = renderer == RendererEnum.Number;
-				this.Equation.IsChecked = renderer == RendererEnum.LightMaths;
+				this.Number.IsChecked = renderer == RendererEnum.Integer;
+				this.Equation.IsChecked = renderer == RendererEnum.Equation;
 				this.Standard.IsChecked = renderer == RendererEnum.Text;
 				this.RecentTools.IsEnabled = this.StandardTools.IsEnabled = renderer == RendererEnum.Text;
 				this.EquationHelp.Visibility = this.Equation.IsChecked == true ? Visibility.Visible : Visibility.Collapsed;

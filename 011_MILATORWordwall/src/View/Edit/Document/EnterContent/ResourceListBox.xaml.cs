@@ -5,13 +5,12 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using MILATOR.Wordwall.Application;
 using MILATOR.Wordwall.Application.Documents;
-using MILATOR.Wordwall.Toolbox.UI;
 using MILATOR.Wordwall.View.Edit.Controls.ItemBoxes;
 using MILATOR.Wordwall.View.Toolbox.UI;
 
 namespace MILATOR.Wordwall.View.Edit.Document.EnterContent
 {
-    public partial class ResourceListBox
+    public partial class ResourceListBox : UserControl
     {
         private Point mouseDownPosition;
         private bool isDragging;

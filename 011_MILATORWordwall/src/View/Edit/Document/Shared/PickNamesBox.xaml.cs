@@ -241,7 +241,7 @@ namespace MILATOR.Wordwall.View.Edit.Document.Shared
             int ii = 0;
             foreach (PlayerIdentity identity in ClassManager.Register.Identities)
             {
-                SafeSetSelectionMode(identity, index == ii ? Toolbox.Converters.SelectionEnum.FirstOfSelected : Toolbox.Converters.SelectionEnum.Unselected);
+                SafeSetSelectionMode(identity, index == ii ? Toolbox.Converters.SelectionEnum.Single : Toolbox.Converters.SelectionEnum.None);
                 ii++;
             }
 
@@ -382,7 +382,7 @@ namespace MILATOR.Wordwall.View.Edit.Document.Shared
             {
                 // Mixed, FirstOfSelected and LastOfSelected all count as selected; only Unselected
                 // does not.
-                if (SafeGetSelectionMode(item) != Toolbox.Converters.SelectionEnum.Unselected)
+                if (SafeGetSelectionMode(item) != Toolbox.Converters.SelectionEnum.None)
                 {
                     selected.Add(item);
                 }
@@ -400,7 +400,7 @@ namespace MILATOR.Wordwall.View.Edit.Document.Shared
             int count = 0;
             foreach (PlayerIdentity item in ClassManager.Register.Identities)
             {
-                if (SafeGetSelectionMode(item) != Toolbox.Converters.SelectionEnum.Unselected)
+                if (SafeGetSelectionMode(item) != Toolbox.Converters.SelectionEnum.None)
                 {
                     count++;
                 }
@@ -430,31 +430,31 @@ namespace MILATOR.Wordwall.View.Edit.Document.Shared
                     // Deselect all and select the identity.
                     foreach (PlayerIdentity cb in ClassManager.Register.Identities)
                     {
-                        SafeSetSelectionMode(cb, (cb == identity) ? Toolbox.Converters.SelectionEnum.FirstOfSelected : Toolbox.Converters.SelectionEnum.Unselected);
+                        SafeSetSelectionMode(cb, (cb == identity) ? Toolbox.Converters.SelectionEnum.Single : Toolbox.Converters.SelectionEnum.None);
                     }
                     IdentityList.ScrollIntoView(identity);
                     break;
                 case AddModeEnum.AddItem:
                     // Control toggles the clicked item; a newly added item is given Mixed for now
                     // and gets its final mode below.
-                    SafeSetSelectionMode(identity, SafeGetSelectionMode(identity) == Toolbox.Converters.SelectionEnum.Unselected ? Toolbox.Converters.SelectionEnum.Mixed : Toolbox.Converters.SelectionEnum.Unselected);
+                    SafeSetSelectionMode(identity, SafeGetSelectionMode(identity) == Toolbox.Converters.SelectionEnum.None ? Toolbox.Converters.SelectionEnum.SingleOrMulti : Toolbox.Converters.SelectionEnum.None);
                     selCount = GetSelectedIdentityCount();
                     // The count is zero when the toggle just deselected the only selected item;
                     // that item is then selected again, so the selection never becomes empty.
                     if (selCount == 0)
                     {
                         // User has clicked into the last item!
-                        SafeSetSelectionMode(identity, Toolbox.Converters.SelectionEnum.FirstOfSelected);
+                        SafeSetSelectionMode(identity, Toolbox.Converters.SelectionEnum.Single);
                     }
                     else
                     {
                         foreach (PlayerIdentity cb in ClassManager.Register.Identities)
                         {
-                            if (SafeGetSelectionMode(cb) != Toolbox.Converters.SelectionEnum.Unselected)
+                            if (SafeGetSelectionMode(cb) != Toolbox.Converters.SelectionEnum.None)
                             {
                                 // Every selected item gets the same mode: LastOfSelected when more
                                 // than one is selected, FirstOfSelected when only one is.
-                                SafeSetSelectionMode(cb, selCount > 1 ? Toolbox.Converters.SelectionEnum.LastOfSelected : Toolbox.Converters.SelectionEnum.FirstOfSelected);
+                                SafeSetSelectionMode(cb, selCount > 1 ? Toolbox.Converters.SelectionEnum.Multi : Toolbox.Converters.SelectionEnum.Single);
                             }
                         }
                     }
@@ -464,7 +464,7 @@ namespace MILATOR.Wordwall.View.Edit.Document.Shared
                     selCount = GetSelectedIdentityCount();
                     // The count was taken before the clicked item is marked, so zero means Shift
                     // was pressed with nothing selected, which acts like a single select.
-                    SafeSetSelectionMode(identity, Toolbox.Converters.SelectionEnum.FirstOfSelected);
+                    SafeSetSelectionMode(identity, Toolbox.Converters.SelectionEnum.Single);
                     if (selCount != 0)
                     {
                         // Select every identity between the first and the last selected one.
@@ -474,7 +474,7 @@ namespace MILATOR.Wordwall.View.Edit.Document.Shared
                         int i = 0;
                         foreach (PlayerIdentity cb in ClassManager.Register.Identities)
                         {
-                            if (SafeGetSelectionMode(cb) != Toolbox.Converters.SelectionEnum.Unselected)
+                            if (SafeGetSelectionMode(cb) != Toolbox.Converters.SelectionEnum.None)
                             {
                                 if (i < indexStart)
                                 {
@@ -493,7 +493,7 @@ namespace MILATOR.Wordwall.View.Edit.Document.Shared
                         {
                             if (i >= indexStart && i <= indexEnd)
                             {
-                                SafeSetSelectionMode(cb, Toolbox.Converters.SelectionEnum.Mixed);
+                                SafeSetSelectionMode(cb, Toolbox.Converters.SelectionEnum.SingleOrMulti);
                             }
                             i++;
                         }
@@ -502,9 +502,9 @@ namespace MILATOR.Wordwall.View.Edit.Document.Shared
                         selCount = GetSelectedIdentityCount();
                         foreach (PlayerIdentity cb in ClassManager.Register.Identities)
                         {
-                            if (SafeGetSelectionMode(cb) == Toolbox.Converters.SelectionEnum.Mixed)
+                            if (SafeGetSelectionMode(cb) == Toolbox.Converters.SelectionEnum.SingleOrMulti)
                             {
-                                SafeSetSelectionMode(cb, selCount > 1 ? Toolbox.Converters.SelectionEnum.LastOfSelected : Toolbox.Converters.SelectionEnum.FirstOfSelected);
+                                SafeSetSelectionMode(cb, selCount > 1 ? Toolbox.Converters.SelectionEnum.Multi : Toolbox.Converters.SelectionEnum.Single);
                             }
                         }
                     }
@@ -812,6 +812,7 @@ namespace MILATOR.Wordwall.View.Edit.Document.Shared
         public ContentDragLayer DragLayer
         {
             get { return null; }
+            set { }
         }
 
         /// <summary>

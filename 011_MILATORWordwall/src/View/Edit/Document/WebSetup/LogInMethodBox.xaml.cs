@@ -67,7 +67,7 @@ namespace MILATOR.Wordwall.View.Edit.Document.WebSetup
                 {
                     foreach (ClassModeOption classModeOption in classModeOptions)
                     {
-                        if (classModeOption.Mode == NameModeEnum.PickName)
+                        if (classModeOption.Mode == NameModeEnum.Pick)
                         {
                             // Only the PickName option depends on availability; the container
                             // style binds IsEnabled to this value.

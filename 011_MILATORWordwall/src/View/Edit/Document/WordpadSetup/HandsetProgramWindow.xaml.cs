@@ -7,22 +7,17 @@ namespace MILATOR.Wordwall.View.Edit.Document.WordpadSetup {
     using System.Windows.Input;
 	using System.Windows.Threading;
 
-    using MILATOR.Response.Core.Interface.Firmware;
     using MILATOR.Response.Wordpad.Interface.Firmware;
-    using MILATOR.Response.Wordpad.Interface.Programming;
 
     using MILATOR.Wordwall.Application;
     using MILATOR.Wordwall.Application.Documents;
 
 	using MILATOR.Wordwall.Core;
-	using MILATOR.Wordwall.Core.Documents;
 	using MILATOR.Wordwall.Core.Registers;
 
 	using MILATOR.Wordwall.View.Play.Controls;
-	using MILATOR.Wordwall.View.Toolbox.Base;
 	using MILATOR.Wordwall.View.Toolbox.Threading;
 	using MILATOR.Wordwall.View.Toolbox.UI;
-	using MILATOR.Wordwall.View.Edit.Dialogs;
 
 
 	/// <summary>

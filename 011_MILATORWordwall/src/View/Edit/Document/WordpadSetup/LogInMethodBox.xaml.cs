@@ -72,7 +72,7 @@ namespace MILATOR.Wordwall.View.Edit.Document.WordpadSetup
                             // are skipped.
                             if(wd != DocumentManager.TheDocument && wd.CurrentTab != null)
                             {
-                                Edit.Controls.Tabs.DocumentTab tab = wd.CurrentTab;
+                                Edit.Document.DocumentTab tab = wd.CurrentTab;
 
                                 WordpadPage page = tab.GetPage<WordpadPage>();
 
@@ -93,7 +93,7 @@ namespace MILATOR.Wordwall.View.Edit.Document.WordpadSetup
                 {
                     foreach(ClassModeOption option in classModeOptions)
                     {
-                        if (option.Mode == NameModeEnum.PickName)
+                        if (option.Mode == NameModeEnum.Pick)
                         {
                             option.IsEnabled = ClassManager.IsPickNameAvailable;
                         }
@@ -107,16 +107,16 @@ namespace MILATOR.Wordwall.View.Edit.Document.WordpadSetup
             {
                 if (ClassManager.IsPickNameDefault)
                 {
-                    ClassManager.Register.NameEntryMode = NameModeEnum.PickName;
+                    ClassManager.Register.NameEntryMode = NameModeEnum.Pick;
                     WordpadManager.OnNameEntryModeChanged(ClassManager.Register.NameEntryMode);
 
                     UpdateSelection();
                 }
                 else
                 {
-                    if (ClassManager.Register.NameEntryMode == NameModeEnum.PickName)
+                    if (ClassManager.Register.NameEntryMode == NameModeEnum.Pick)
                     {
-                        ClassManager.Register.NameEntryMode = NameModeEnum.RandomPicker;
+                        ClassManager.Register.NameEntryMode = NameModeEnum.Anon;
                         WordpadManager.OnNameEntryModeChanged(ClassManager.Register.NameEntryMode);
 
                         UpdateSelection();

@@ -3,21 +3,14 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media.Animation;
 using System.Windows.Media.Imaging;
-using MILATOR.Cyclops;
-using MILATOR.Response.Toolbox.Serial;
 using MILATOR.Response.Wordpad.Device;
 using MILATOR.Wordwall.Application;
 using MILATOR.Wordwall.Application.Documents;
 using MILATOR.Wordwall.Localization;
-using MILATOR.Wordwall.Toolbox.Connection;
-using MILATOR.Wordwall.View.Edit.Controls.MetroProgressBar;
 using MILATOR.Wordwall.View.Edit.Controls.Waiting;
 using MILATOR.Wordwall.View.Edit.Document.EnterContent;
 using MILATOR.Wordwall.View.Edit.Document.Shared;
-using MILATOR.Wordwall.View.Edit.ExceptionDetect;
-using MILATOR.Wordwall.View.Edit.Frames.LayoutPane;
 using MILATOR.Wordwall.View.Edit.Popup;
-using MILATOR.Wordwall.View.MessageStyle;
 using MILATOR.Wordwall.View.Toolbox;
 using MILATOR.Wordwall.View.Toolbox.Threading;
 
@@ -66,7 +59,7 @@ namespace MILATOR.Wordwall.View.Edit.Document.WordpadSetup
             WordwallApp.TheWordpadManager.AttachDeviceStatusListener(this);
             // Replays the manager's current status as a change from Unknown, so the icon and tools
             // show the real state before any event arrives.
-            this.OnWordpadStatusChanged(WordwallApp.TheWordpadManager.Device, WordpadStatusEnum.Unknown, WordwallApp.TheWordpadManager.Status, false, WordwallApp.TheWordpadManager.IsAvailable);
+            this.OnWordpadStatusChanged(WordwallApp.TheWordpadManager.Device, WordpadStatusEnum.Disconnected, WordwallApp.TheWordpadManager.Status, false, WordwallApp.TheWordpadManager.IsAvailable);
 
             ClassManager.SetPlayerModeFromGame ();
         }
@@ -104,29 +97,29 @@ namespace MILATOR.Wordwall.View.Edit.Document.WordpadSetup
                 case WordpadStatusEnum.Active  :
                     newSource = radioActive;
                     break;
-                case WordpadStatusEnum.Unknown :
+                case WordpadStatusEnum.Disconnected :
                     newSource = radioDisconnected;
                     break;
-                case WordpadStatusEnum.PermanentError :
-                case WordpadStatusEnum.IntermittentError :
+                case WordpadStatusEnum.Error :
+                case WordpadStatusEnum.TimedOut :
                     newSource = radioError;
                     break;
-                case WordpadStatusEnum.Sleep :
+                case WordpadStatusEnum.Sleeping :
                     newSource = radioSleep;
                     break;
-                case WordpadStatusEnum.Connecting :
+                case WordpadStatusEnum.Connected :
                     newSource = radioInitializing;
                     break;
             }
 
             // Each Connecting status starts its own timer; the check on currentStatus is the only
             // thing that stops it.
-            if (newStatus == WordpadStatusEnum.Connecting)
+            if (newStatus == WordpadStatusEnum.Connected)
             {
                 ThreadManager threadManager = new ThreadManager(ThreadEnum.DispatchToMain, 200, 100, Wordwall.Toolbox.Threading.ThreadProtectionEnum.Page);
                 threadManager.Execute += delegate(object s, ThreadEventArgs e)
                 {
-                    if (currentStatus != WordpadStatusEnum.Connecting)
+                    if (currentStatus != WordpadStatusEnum.Connected)
                     {
                         ThreadManager manager = s as ThreadManager;
                         manager.Stop();

@@ -1,6 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using MILATOR.Response.CoreToolkit;
 using MILATOR.Response.Wordpad.Device;
 using MILATOR.Wordwall.Application;
 using MILATOR.Wordwall.Localization;
@@ -49,12 +48,12 @@ namespace MILATOR.Wordwall.View.Edit.Document.WordpadSetup
 
 		public void OnDeviceStatusChanged(WordpadStatusEnum newStatus)
 		{
-			// Sleep is enabled only in DozeMode and Wake Up only in AwakeMode; any other status
+			// Sleep is enabled only while Active and Wake Up only while Sleeping; any other status
 			// disables both.
-			if (sleepButtonEnable != (newStatus == WordpadStatusEnum.DozeMode) || wakeUpButtonEnable != (newStatus == WordpadStatusEnum.AwakeMode))
+			if (sleepButtonEnable != (newStatus == WordpadStatusEnum.Active) || wakeUpButtonEnable != (newStatus == WordpadStatusEnum.Sleeping))
 			{
-				sleepButtonEnable = (newStatus == WordpadStatusEnum.DozeMode);
-				wakeUpButtonEnable = (newStatus == WordpadStatusEnum.AwakeMode);
+				sleepButtonEnable = (newStatus == WordpadStatusEnum.Active);
+				wakeUpButtonEnable = (newStatus == WordpadStatusEnum.Sleeping);
 				ThreadManager.DispatchToMain(delegate()
 				{
 					SleepButton.IsEnabled = sleepButtonEnable;

@@ -31,7 +31,7 @@ namespace MILATOR.Wordwall.View.Play.Panels.Containers
             this.side = side;
             this.minimumSize = minimumSize;
             labelTiles = new List<TileControl>();
-            labelSize = ObjectBuilder.GetTileSize(Core.ObjectDatas.TileShapeEnum.Label);
+            labelSize = ObjectBuilder.GetTileSize(Core.ObjectDatas.TileShapeEnum.Landscape);
             pinSize = ObjectBuilder.GetTileSize(Core.ObjectDatas.TileShapeEnum.Pin);
             // Left and right sides stack labels along Y. Top and bottom sides spread them along X.
             isVertical = side == LabelContainerSideEnum.Left || side == LabelContainerSideEnum.Right;
@@ -69,16 +69,16 @@ namespace MILATOR.Wordwall.View.Play.Panels.Containers
             if (storageCount == 1)
             {
                 if (left != null)
-                    left.labelTiles = tiles.FindAll(t => GetData(t).Type == LabelTileEnum.WordImpliedLabelPair);
+                    left.labelTiles = tiles.FindAll(t => GetData(t).Type == LabelTileEnum.Label);
                 if (right != null)
                     right.labelTiles.Clear();
                 return;
             }
 
-            var wordTiles = tiles.FindAll(t => GetData(t).Type == LabelTileEnum.WordLabel);
+            var wordTiles = tiles.FindAll(t => GetData(t).Type == LabelTileEnum.Pin);
             if (wordTiles.Count == 0)
             {
-                var labelTiles = tiles.FindAll(t => GetData(t).Type == LabelTileEnum.WordImpliedLabelPair);
+                var labelTiles = tiles.FindAll(t => GetData(t).Type == LabelTileEnum.Label);
                 // (n + 1) / 2 puts the odd extra label on the left. For example, 5 labels give 3
                 // left and 2 right.
                 var imaginedStart = (labelTiles.Count + 1) / 2;
@@ -116,7 +116,7 @@ namespace MILATOR.Wordwall.View.Play.Panels.Containers
                     var target = i < split ? left : right;
                     // Only tiles already placed in a word-label place are moved to the target
                     // side. The partner is moved either way.
-                    if (GetData(tile).Location.Type == LabelPlaceEnum.WordLabel)
+                    if (GetData(tile).Location.Type == LabelPlaceEnum.Answer)
                         GetData(tile).Location = GetData(target.parent);
                     GetData(tile).Partner.Location = GetData(target.parent);
 
@@ -193,7 +193,7 @@ namespace MILATOR.Wordwall.View.Play.Panels.Containers
                 }
 
                 var pin = GetPartner(tile);
-                if (pin != null && GetData(pin).Location.Type == LabelPlaceEnum.WordLabel)
+                if (pin != null && GetData(pin).Location.Type == LabelPlaceEnum.Answer)
                 {
                     if (side == LabelContainerSideEnum.Top)
                     {
@@ -241,7 +241,7 @@ namespace MILATOR.Wordwall.View.Play.Panels.Containers
                 }
 
                 var pin = GetPartner(tile);
-                if (pin != null && GetData(pin).Location.Type == LabelPlaceEnum.WordLabel)
+                if (pin != null && GetData(pin).Location.Type == LabelPlaceEnum.Answer)
                 {
                     if (side == LabelContainerSideEnum.Left)
                     {
@@ -307,20 +307,20 @@ namespace MILATOR.Wordwall.View.Play.Panels.Containers
                 return 0;
             if (GetData(l1).Partner == null)
                 return 1;
-            if (GetData(l1).Partner.Location.Type == LabelPlaceEnum.NoLabel &&
-                GetData(l2).Partner.Location.Type == LabelPlaceEnum.NoLabel)
+            if (GetData(l1).Partner.Location.Type == LabelPlaceEnum.Storage &&
+                GetData(l2).Partner.Location.Type == LabelPlaceEnum.Storage)
             {
                 return GetLineOrder(l1.TargetCenter, l2.TargetCenter, GetPartner(l1).TargetCenter,
                                     GetPartner(l2).TargetCenter);
             }
-            if (GetData(l1).Partner.Location.Type == LabelPlaceEnum.WordLabel &&
-                GetData(l2).Partner.Location.Type == LabelPlaceEnum.WordLabel)
+            if (GetData(l1).Partner.Location.Type == LabelPlaceEnum.Answer &&
+                GetData(l2).Partner.Location.Type == LabelPlaceEnum.Answer)
             {
                 return 1;
             }
             // Only l1's pin sits with the labels. The result compares how far each label is from
             // l2's partner, signed by which label is lower.
-            if (GetData(l1).Partner.Location.Type == LabelPlaceEnum.WordLabel)
+            if (GetData(l1).Partner.Location.Type == LabelPlaceEnum.Answer)
             {
                 var y1 = l1.TargetCenterY;
                 var y2 = l2.TargetCenterY;

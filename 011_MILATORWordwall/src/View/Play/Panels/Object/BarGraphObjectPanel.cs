@@ -74,7 +74,7 @@ namespace MILATOR.Wordwall.View.Play.Panels.Object
 				case BarGraphLabelTypeEnum.FrequencyTitle:
 					hasFrequencyTitle = true;
 					break;
-				case BarGraphLabelTypeEnum.ValueLabel:
+				case BarGraphLabelTypeEnum.PollLetter:
 					hasPollLabels = true;
 					break;
 				}
@@ -135,8 +135,8 @@ namespace MILATOR.Wordwall.View.Play.Panels.Object
 					labelControl.Height = verticalLabelWidth;
 					labelControl.IsVertical = true;
 					break;
-				case BarGraphLabelTypeEnum.CategoryLabel:
-				case BarGraphLabelTypeEnum.ValueLabel:
+				case BarGraphLabelTypeEnum.Category:
+				case BarGraphLabelTypeEnum.PollLetter:
 					labelControl.Width = barWidth;
 					labelControl.Height = 50.0;
 					break;
@@ -175,10 +175,10 @@ namespace MILATOR.Wordwall.View.Play.Panels.Object
 			case BarGraphLabelTypeEnum.FrequencyTitle:
 				(label).TargetPosition = new Point(chipPanelOffset, topLabelHeight + verticalScaleHeight + horizontalLabelHeight + (hasPollLabels ? horizontalLabelHeight : 0.0));
 				break;
-			case BarGraphLabelTypeEnum.CategoryLabel:
+			case BarGraphLabelTypeEnum.Category:
 				(label).TargetPosition = new Point(chipPanelOffset + verticalScaleThickness + verticalLabelWidth + (double)GetData(label).Category * (barWidth + 20.0) + 20.0, verticalScaleHeight + topLabelHeight);
 				break;
-			case BarGraphLabelTypeEnum.ValueLabel:
+			case BarGraphLabelTypeEnum.PollLetter:
 				(label).TargetPosition = new Point(chipPanelOffset + verticalScaleThickness + verticalLabelWidth + (double)GetData(label).Category * (barWidth + 20.0) + 20.0, verticalScaleHeight + topLabelHeight + 50.0);
 				break;
 			}
@@ -218,7 +218,7 @@ namespace MILATOR.Wordwall.View.Play.Panels.Object
 		{
 			if (obj is BarData)
 			{
-				return new AdornerControl[1] { new AdornerControl(AdornerOrientationEnum.Vertical, (ObjectControl)obj.Control, AdornerTypeEnum.PutDown) };
+				return new AdornerControl[1] { new AdornerControl(AdornerOrientationEnum.UpDown, (ObjectControl)obj.Control, AdornerTypeEnum.VerticalSwipe) };
 			}
 			return null;
 		}

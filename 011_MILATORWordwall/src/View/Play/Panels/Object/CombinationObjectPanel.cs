@@ -108,9 +108,9 @@ namespace MILATOR.Wordwall.View.Play.Panels.Object
 
             switch (location)
             {
-                case CombinationLocationEnum.Deck:
+                case CombinationLocationEnum.InTheDeck:
                     return new Point(deckOffsetX, deckOffsetY);
-                case CombinationLocationEnum.Deal:
+                case CombinationLocationEnum.DealPlace:
                     // Deal spot is one tile width plus the margin to the right of the deck.
                     return new Point(deckOffsetX + this.tileSize.Width + deckToDealMargin, deckOffsetY);
             }

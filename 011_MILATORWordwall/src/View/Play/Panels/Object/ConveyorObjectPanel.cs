@@ -74,9 +74,9 @@ namespace MILATOR.Wordwall.View.Play.Panels.Object
 				(theConveyor).Height = (panelSize.Height = 1024.0);
 				conveyorXOffset = (conveyorYOffset = 0.0);
 			}
-			else if (Direction == AxisEnum.Vertical)
+			else if (Direction == AxisEnum.UpDown)
 			{
-				TrySplitLayouts(2, useHeight: false);
+				TrySplitLayouts(2, stopAfterWorseningFit: false);
 			}
 			else
 			{
@@ -90,7 +90,7 @@ namespace MILATOR.Wordwall.View.Play.Panels.Object
 				conveyorXOffset = tileSize.Width + 80.0;
 				conveyorYOffset = 0.0;
 			}
-			if (Direction == AxisEnum.Vertical)
+			if (Direction == AxisEnum.UpDown)
 			{
 				tileSpacing = tileSize.Width * TileSpacingRatio;
 				// Centres tile slot zero across the belt.
@@ -121,7 +121,7 @@ namespace MILATOR.Wordwall.View.Play.Panels.Object
 			}
 			foreach (StaticControl staticGraphic in statics)
 			{
-				if (Direction == AxisEnum.Vertical)
+				if (Direction == AxisEnum.UpDown)
 				{
 					(staticGraphic).Height = (theConveyor).Height;
 				}
@@ -151,16 +151,16 @@ namespace MILATOR.Wordwall.View.Play.Panels.Object
 		{
 			switch (obj.Graphic)
 			{
-			case StaticEnum.Top:
+			case StaticEnum.ConveyorExitTop:
 				(obj).TargetPosition = new Point(conveyorXOffset, 0.0 - (obj).DesiredSize.Height / 2.0);
 				break;
-			case StaticEnum.Bottom:
+			case StaticEnum.ConveyorExitBottom:
 				(obj).TargetPosition = new Point(conveyorXOffset, panelSize.Height - (obj).DesiredSize.Height / 2.0);
 				break;
-			case StaticEnum.Left:
+			case StaticEnum.ConveyorExitLeft:
 				(obj).TargetPosition = new Point(0.0 - (obj).DesiredSize.Width / 2.0, conveyorYOffset);
 				break;
-			case StaticEnum.Right:
+			case StaticEnum.ConveyorExitRight:
 				(obj).TargetPosition = new Point(panelSize.Width - (obj).DesiredSize.Width / 2.0, conveyorYOffset);
 				break;
 			}
@@ -168,9 +168,9 @@ namespace MILATOR.Wordwall.View.Play.Panels.Object
 
 		protected override void TargetControl(PlaceControl obj)
 		{
-			if (Direction == AxisEnum.Horizontal)
+			if (Direction == AxisEnum.LeftRight)
 			{
-				if (GetData(obj).Side == ConveyorSideEnum.NegativeOnly)
+				if (GetData(obj).Side == ConveyorSideEnum.Left)
 				{
 					(obj).TargetPosition = new Point(0.0, (panelSize.Height - totalPlaceSize) / 2.0 + (double)GetData(obj).Position * tileSize.Height);
 				}
@@ -209,7 +209,7 @@ namespace MILATOR.Wordwall.View.Play.Panels.Object
 		protected override void TargetControl(TileControl tile)
 		{
 			PlaceData placeData = GetData(tile).Place;
-			if (Direction == AxisEnum.Horizontal)
+			if (Direction == AxisEnum.LeftRight)
 			{
 				// Tile position minus the belt offset, in tile spacings, plus the centring offset
 				// gives the point along the belt.

@@ -3,9 +3,7 @@ using System.Windows;
 using MILATOR.Wordwall.Core.ObjectPanel;
 using MILATOR.Wordwall.View.Play.Controls;
 using MILATOR.Wordwall.Core.ObjectDatas.Tile.Interfaces;
-using MILATOR.Wordwall.View.Play.PlayField.Abstract;
 using MILATOR.Wordwall.Core.View;
-using MILATOR.Wordwall.Core.Output;
 using MILATOR.Wordwall.View.Play.Animation;
 using MILATOR.Wordwall.Toolbox.TextAndNumber;
 
@@ -62,7 +60,7 @@ namespace MILATOR.Wordwall.View.Play.Panels.Object
 
                         tile.TargetPosition = new Point(chipPanelOffset + x * tileSize.Width, y * tileSize.Height);
                         break;
-                    case BondingStyleEnum.BondTogether:
+                    case BondingStyleEnum.Even:
                         // Every row pair holds 2*Columns-1 tiles, so one slot is skipped per pair,
                         // starting with slot 0. With Columns 3 (rowPairCount 5), positions 0..4
                         // map to slots 1..5 and position 5 goes to slot 7.
@@ -84,7 +82,7 @@ namespace MILATOR.Wordwall.View.Play.Panels.Object
                         else
                             tile.TargetPosition = new Point(chipPanelOffset + x * tileSize.Width, y * tileSize.Height);
                         break;
-                    case BondingStyleEnum.LeaveGap:
+                    case BondingStyleEnum.Odd:
                         // Here the skipped slot is the last of each odd row: with Columns 3,
                         // positions 0..4 fill slots 0..4 and position 5 jumps to slot 6, leaving
                         // slot 5 empty.

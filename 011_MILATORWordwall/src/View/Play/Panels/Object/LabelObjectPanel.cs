@@ -112,17 +112,17 @@ namespace MILATOR.Wordwall.View.Play.Panels.Object
 			}
 			// The tile size comes from the first blank label's desired size. With no blank labels,
 			// the previous tileSize is kept.
-			TileControl tileControl = base.tiles.Find((TileControl p) => this.GetType(p) == LabelTileEnum.blank);
+			TileControl tileControl = base.tiles.Find((TileControl p) => this.GetType(p) == LabelTileEnum.Label);
 			if (tileControl != null)
 			{
 				this.tileSize = new Size(tileControl.DesiredSize.Width, tileControl.DesiredSize.Height);
 			}
 			this.hasMainImage = (base.images.Count != 0);
 			this.mainImage = ((!this.hasMainImage) ? null : base.images[0]);
-			this.mainAreaCount = base.places.FindAll((PlaceControl p) => this.GetType(p) == LabelPlaceEnum.mainArea).Count<PlaceControl>();
-			this.mainPlace = base.places.Find((PlaceControl p) => this.GetType(p) == LabelPlaceEnum.mainArea);
-			this.storagePlace1 = base.places.Find((PlaceControl p) => this.GetType(p) == LabelPlaceEnum.storage && this.GetIndex(p) == 0);
-			this.storagePlace2 = base.places.Find((PlaceControl p) => this.GetType(p) == LabelPlaceEnum.storage && this.GetIndex(p) == 1);
+			this.mainAreaCount = base.places.FindAll((PlaceControl p) => this.GetType(p) == LabelPlaceEnum.MainArea).Count<PlaceControl>();
+			this.mainPlace = base.places.Find((PlaceControl p) => this.GetType(p) == LabelPlaceEnum.MainArea);
+			this.storagePlace1 = base.places.Find((PlaceControl p) => this.GetType(p) == LabelPlaceEnum.Storage && this.GetIndex(p) == 0);
+			this.storagePlace2 = base.places.Find((PlaceControl p) => this.GetType(p) == LabelPlaceEnum.Storage && this.GetIndex(p) == 1);
 			this.storageCount = ((this.storagePlace1 != null) ? 1 : 0) + ((this.storagePlace2 != null) ? 1 : 0);
 			// The checks run only after every lookup, so the counts are complete. This layout
 			// needs exactly one main area and both storage places (index 0 and 1) to be present,
@@ -135,7 +135,7 @@ namespace MILATOR.Wordwall.View.Play.Panels.Object
 			{
 				throw new InvalidOperationException("LabelObjectPanel supports 2 storage panels");
 			}
-			this.labelCount = base.tiles.Count((TileControl p) => this.GetType(p) == LabelTileEnum.blank);
+			this.labelCount = base.tiles.Count((TileControl p) => this.GetType(p) == LabelTileEnum.Label);
 			if (this.hasMainImage)
 			{
 				this.mainAreaAspect = base.GetAspectRatio(this.mainImage);
@@ -229,13 +229,13 @@ namespace MILATOR.Wordwall.View.Play.Panels.Object
 			{
 				num = num3;
 				this.leftContainer = new LabelContainer(this.storagePlace1, this.mainAreaWidth, LabelContainerSideEnum.Top);
-				this.storagePlace1.LineStyle = LineStyleEnum.gap;
+				this.storagePlace1.LineStyle = LineStyleEnum.Discrete;
 			}
 			if (this.storagePlace2 != null && useBothStorages)
 			{
 				num2 = num3;
 				this.rightContainer = new LabelContainer(this.storagePlace2, this.mainAreaWidth, LabelContainerSideEnum.Bottom);
-				this.storagePlace2.LineStyle = LineStyleEnum.gap;
+				this.storagePlace2.LineStyle = LineStyleEnum.Discrete;
 			}
 			LabelContainer.ShareLabels(base.tiles, this.leftContainer, this.rightContainer, (!useBothStorages) ? 1 : 2);
 			this.mainAreaRect = new Rect(0.0, num, this.mainAreaWidth, this.mainAreaHeight);
@@ -293,17 +293,17 @@ namespace MILATOR.Wordwall.View.Play.Panels.Object
 		{
 			LabelPlaceEnum type = this.GetType(place);
 			int index = this.GetIndex(place);
-			if (type != LabelPlaceEnum.leftPopup)
+			if (type != LabelPlaceEnum.ChipArea)
 			{
 				switch (type)
 				{
-				case LabelPlaceEnum.mainArea:
+				case LabelPlaceEnum.MainArea:
 					place.Width = this.mainAreaRect.Width;
 					place.Height = this.mainAreaRect.Height;
 					// chipPanelOffset shifts only X, so all controls move sideways together.
 					place.TargetPosition = new Point(this.chipPanelOffset + this.mainAreaRect.Left, this.mainAreaRect.Top);
 					break;
-				case LabelPlaceEnum.storage:
+				case LabelPlaceEnum.Storage:
 					// When only one storage is used, the second is hidden and collapsed to zero
 					// size so it takes no space.
 					if (index == 1 && this.storageCount == 1)
@@ -343,7 +343,7 @@ namespace MILATOR.Wordwall.View.Play.Panels.Object
 						}
 					}
 					break;
-				case LabelPlaceEnum.singlePlace:
+				case LabelPlaceEnum.Answer:
 					place.Width = 36.0;
 					place.Height = 36.0;
 					// X and Y are fractions of the main area. Subtracting 18 centres the 36x36
@@ -366,7 +366,7 @@ namespace MILATOR.Wordwall.View.Play.Panels.Object
 			LabelTileEnum type = this.GetType(tile);
 			// Only pins resting in the main area are positioned here. They are centred on their
 			// fractional point relative to the main place.
-			if (type == LabelTileEnum.pin && labelPlaceData.Type == LabelPlaceEnum.mainArea)
+			if (type == LabelTileEnum.Pin && labelPlaceData.Type == LabelPlaceEnum.MainArea)
 			{
 				tile.TargetPosition = new Point(this.GetX(tile) * this.mainAreaRect.Width + placeControl.TargetPosition.X - tile.ActualWidth / 2.0, this.GetY(tile) * this.mainAreaRect.Height + placeControl.TargetPosition.Y - tile.ActualHeight / 2.0);
 			}

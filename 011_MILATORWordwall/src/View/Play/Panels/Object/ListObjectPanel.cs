@@ -7,7 +7,6 @@ using MILATOR.Wordwall.Core.ObjectDatas.Tile;
 using MILATOR.Wordwall.Core.ObjectDatas.Place;
 using MILATOR.Wordwall.Core.ObjectDatas.Label;
 using MILATOR.Wordwall.Core.View;
-using MILATOR.Wordwall.Core.Output;
 using MILATOR.Wordwall.View.Play.Animation;
 
 
@@ -55,7 +54,7 @@ namespace MILATOR.Wordwall.View.Play.Panels.Object
 
             foreach (LabelControl label in labels)
             {
-                label.Alignment = LabelAlign == LabelAlignEnum.Over ? TextAlignment.Right : TextAlignment.Left;
+                label.Alignment = LabelAlign == LabelAlignEnum.Left ? TextAlignment.Right : TextAlignment.Left;
                 label.ForceMeasure(measureWidth, true, tileSize.Height, false);
 
                 // All labels share the widest measured width so that every split column has the
@@ -72,19 +71,19 @@ namespace MILATOR.Wordwall.View.Play.Panels.Object
         {
             // With labels over (right-aligned, on the left), the tile moves right past the label
             // and place gap; otherwise the label follows the tile.
-            tile.TargetPosition = new Point(chipPanelOffset + (LabelAlign == LabelAlignEnum.Over ? labelWidth + placeGap : 0) + GetSplitX(GetPosition(tile)) * (tileSize.Width + labelWidth + splitGap), tileSize.Height * GetSplitY(GetPosition(tile)));
+            tile.TargetPosition = new Point(chipPanelOffset + (LabelAlign == LabelAlignEnum.Left ? labelWidth + placeGap : 0) + GetSplitX(GetPosition(tile)) * (tileSize.Width + labelWidth + splitGap), tileSize.Height * GetSplitY(GetPosition(tile)));
         }
 
         protected override void TargetControl(PlaceControl place)
         {
-            place.TargetPosition = new Point(chipPanelOffset + (LabelAlign == LabelAlignEnum.Over ? labelWidth + placeGap : 0) + GetSplitX(GetPosition(place)) * (tileSize.Width + labelWidth + splitGap), tileSize.Height * GetSplitY(GetPosition(place)));
+            place.TargetPosition = new Point(chipPanelOffset + (LabelAlign == LabelAlignEnum.Left ? labelWidth + placeGap : 0) + GetSplitX(GetPosition(place)) * (tileSize.Width + labelWidth + splitGap), tileSize.Height * GetSplitY(GetPosition(place)));
         }
 
         protected override void TargetControl(LabelControl label)
         {
             // Mirrors the tile offset: a left label starts at the column edge, otherwise it goes
             // after the tile and gap.
-            label.TargetPosition = new Point(chipPanelOffset + (LabelAlign == LabelAlignEnum.Over ? 0 : tileSize.Width + placeGap) + GetSplitX(GetPosition(label)) * (tileSize.Width + labelWidth + splitGap), tileSize.Height * GetSplitY(GetPosition(label)));
+            label.TargetPosition = new Point(chipPanelOffset + (LabelAlign == LabelAlignEnum.Left ? 0 : tileSize.Width + placeGap) + GetSplitX(GetPosition(label)) * (tileSize.Width + labelWidth + splitGap), tileSize.Height * GetSplitY(GetPosition(label)));
         }
 
         public override void OnPanelEventFlip(AnimationEnum animationMode, PlaySoundEnum soundMode)

@@ -2,7 +2,6 @@ namespace MILATOR.Wordwall.View.Play.Panels.Object
 {
   using System;
   using System.Windows;
-  using MILATOR.Wordwall.Core.Extensions;
   using MILATOR.Wordwall.Core.ObjectDatas.Label;
   using MILATOR.Wordwall.Core.ObjectDatas.Place;
   using MILATOR.Wordwall.Core.ObjectDatas.Tile;

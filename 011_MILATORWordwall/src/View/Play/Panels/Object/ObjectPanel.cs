@@ -17,9 +17,7 @@ using MILATOR.Wordwall.Core.ObjectDatas.Label;
 using MILATOR.Wordwall.Core.ObjectDatas.Label.Interfaces;
 using MILATOR.Wordwall.View.Play.Controls;
 using MILATOR.Wordwall.View.Play.Themes;
-using MILATOR.Wordwall.View.Play.Templates;
 using MILATOR.Wordwall.View.Play.Builders;
-using MILATOR.Wordwall.View.Play.Serialization;
 using MILATOR.Wordwall.View.Toolbox.Threading;
 using MILATOR.Wordwall.View.Toolbox.UI;
 using MILATOR.Wordwall.View.Play.Physics;
@@ -325,7 +323,7 @@ namespace MILATOR.Wordwall.View.Play.Panels.Object
 
         public void OnPanelEventArrange(AnimationEnum animationMode)
         {
-            if (animationMode == AnimationEnum.None)
+            if (animationMode == AnimationEnum.Instant)
             {
                 ArrangeWithoutAnimation();
             }
@@ -342,7 +340,7 @@ namespace MILATOR.Wordwall.View.Play.Panels.Object
             SequenceObjectsInstantDisappear(true, true);
             tileSize = Size.Empty;
             TemplateBuilder.BuildPage(pageIndex);
-            OnPanelEventAppear(AnimationEnum.None, true, true, PlaySoundEnum.NoSound);
+            OnPanelEventAppear(AnimationEnum.Instant, true, true, PlaySoundEnum.Silent);
         }
 
         public bool OnPanelEventTryArrange(ObjectControl obj)
@@ -356,7 +354,7 @@ namespace MILATOR.Wordwall.View.Play.Panels.Object
 
         protected void SequenceObjectsAppear(SequenceDirectionEnum sequenceDirection, AnimationEnum animationMode, bool includeTiles, bool includeNonTiles, PlaySoundEnum soundMode, Func<ObjectData, double> customAction = null)
         {
-            if (animationMode == AnimationEnum.None)
+            if (animationMode == AnimationEnum.Instant)
             {
                 SequenceObjectsInstantAppear(includeTiles, includeNonTiles);
                 InvalidateWhenAllChildrenLoaded();
@@ -662,7 +660,7 @@ namespace MILATOR.Wordwall.View.Play.Panels.Object
                 if (e.Index < 0 || e.Index >= sequenceTileLists.Count)
                     return;
 
-                if (sequencePlaySounds == PlaySoundEnum.PlaySound && SoundManager != null)
+                if (sequencePlaySounds == PlaySoundEnum.Play && SoundManager != null)
                 {
                     // Pan moves from left to right across the steps, taking the centre of each
                     // step's slot. Example: with 4 groups, step 0 pans at 0.125 and step 3 at
@@ -673,17 +671,17 @@ namespace MILATOR.Wordwall.View.Play.Panels.Object
                     {
                         case SequenceActionEnum.Flip:
 
-                            SoundManager.Play(SoundEnum.Flip, 1, pan);
+                            SoundManager.Play(SoundEnum.TileFlip, 1, pan);
                             break;
 
                         case SequenceActionEnum.Appear:
 
-                            SoundManager.Play(SoundEnum.AppearSound, 1, pan);
+                            SoundManager.Play(SoundEnum.TileAppear, 1, pan);
                             break;
 
                         case SequenceActionEnum.Disappear:
 
-                            SoundManager.Play(SoundEnum.DisappearSound, 1, pan);
+                            SoundManager.Play(SoundEnum.TileEliminate, 1, pan);
                             break;
                     }
                 }
@@ -773,7 +771,7 @@ namespace MILATOR.Wordwall.View.Play.Panels.Object
 
                     // Need to allow NaNs here for tiles with width set in plain text (IsFaceWidthSet)
                     // or we will default to 100330px high with crazy text wrapping
-                    if (!control.IsFaceWidthSet && !(child is SegmentTileControl) && control.Shape != TileShapeEnum.Open)
+                    if (!control.IsFaceWidthSet && !(child is SegmentTileControl) && control.Shape != TileShapeEnum.ContentDefined)
                     {
                         // force a measure on the scale X/Y and size X/Y so we get a good tile size
                         control.ForceMeasure(double.PositiveInfinity, true, Double.PositiveInfinity, true);
@@ -1274,6 +1272,18 @@ namespace MILATOR.Wordwall.View.Play.Panels.Object
                 return trySplitLayoutMethods[split - 1]();
 
             throw new NotImplementedException();
+        }
+
+        /// <summary>
+        /// The width of the image's picture over its height; 4:3 when it has no picture.
+        /// </summary>
+        protected double GetAspectRatio(ImageControl image)
+        {
+            System.Windows.Media.ImageSource source = image != null ? image.ImageContent : null;
+            if (source == null || source.Height == 0)
+                return 4d / 3d;
+
+            return source.Width / source.Height;
         }
 
         protected virtual void CalculateSplitTilesPerColumn(int split)
@@ -1810,7 +1820,7 @@ namespace MILATOR.Wordwall.View.Play.Panels.Object
             {
                 return new AdornerControl[]
                 {
-                    new AdornerControl(AdornerOrientationEnum.PanelAllChildren, (ObjectControl)obj.Control, AdornerTypeEnum.Object, AdornerPositionEnum.ObjectVerticalCenter)
+                    new AdornerControl(AdornerOrientationEnum.Any, (ObjectControl)obj.Control, AdornerTypeEnum.Swipe, AdornerPositionEnum.Centre)
                     {
                         ParentFaceShown = tileObj.FaceShown
                     }

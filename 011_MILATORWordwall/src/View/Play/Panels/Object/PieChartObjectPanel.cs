@@ -51,20 +51,20 @@ namespace MILATOR.Wordwall.View.Play.Panels.Object
             PieLabelData pld;
             foreach (LabelControl label in labels){
                 pld = GetData(label);
-                if (pld.LabelType == PieLabelTypeEnum.PieChart) {
+                if (pld.LabelType == PieLabelTypeEnum.MainTitle) {
                     label.Width = panelsize;
                     label.Height = bigLabelHeight;
                     label.Alignment = TextAlignment.Center;
                     mainTitleHeight = bigLabelHeight;
                 }
 
-                if (pld.LabelType == PieLabelTypeEnum.Segment){
+                if (pld.LabelType == PieLabelTypeEnum.Category){
                     // Segment labels are sized to their text at a fixed height, so their width is
                     // known before they are placed around the wheel.
                     label.ForceMeasure(Double.MaxValue, true, pollLetterHeight, true);
                 } 
 
-                if (pld.LabelType == PieLabelTypeEnum.Poll){
+                if (pld.LabelType == PieLabelTypeEnum.PollLetter){
                     numberOfPollLetters++;
                 } 
             }
@@ -106,7 +106,7 @@ namespace MILATOR.Wordwall.View.Play.Panels.Object
             place.TargetPosition = target;
             place.Width = adjust * 2.0;
             place.Height = adjust * 2.0;
-            place.ChipAlign = ChipAlignEnum.Radial;
+            place.ChipAlign = ChipAlignEnum.Center;
             
             
             // The chip panel is redrawn only when a target moved, so repeated layouts with no
@@ -120,10 +120,10 @@ namespace MILATOR.Wordwall.View.Play.Panels.Object
              PieLabelData pieLabelData = GetData(pieChartLabel);
              Point centre = new Point(chipPanelOffset + WheelMargin + PieSegmentSize, mainTitleHeight + WheelMargin + PieSegmentSize);
             switch (pieLabelData.LabelType){
-                case PieLabelTypeEnum.PieChart:
+                case PieLabelTypeEnum.MainTitle:
                     pieChartLabel.TargetPosition = new Point((panelSize.Width - pieChartLabel.Width)/2, 0.0);
                     break;
-                case PieLabelTypeEnum.BodyText:
+                case PieLabelTypeEnum.NoData:
                     pieChartLabel.Width = 500;
                     pieChartLabel.Height = pollLetterHeight;
                     // Centred message shown only while every segment is empty, as nothing else is
@@ -133,7 +133,7 @@ namespace MILATOR.Wordwall.View.Play.Panels.Object
                     pieChartLabel.Visibility = anyvisible  ? Visibility.Hidden : Visibility.Visible;
                     pieChartLabel.Alignment = TextAlignment.Center;
                     break;
-                case PieLabelTypeEnum.Poll:
+                case PieLabelTypeEnum.PollLetter:
                     // Poll letters share the width equally, e.g. 420 / 3 = 140 each; this divides
                     // by numberOfPollLetters, which is non-zero whenever a poll label reaches this
                     // case.
@@ -142,7 +142,7 @@ namespace MILATOR.Wordwall.View.Play.Panels.Object
                     pieChartLabel.Alignment = TextAlignment.Center;
                     pieChartLabel.TargetPosition = new Point(pieLabelData.Category * panelSize.Width / numberOfPollLetters , panelSize.Height - pollLetterHeight);
                     break;
-                case PieLabelTypeEnum.Segment:
+                case PieLabelTypeEnum.Category:
                     int c = pieLabelData.Category;
                     PieControl  p = Pies.First(pie => { return GetData(pie).Category == c; });
                     if (GetData(p).Value <= 0) {

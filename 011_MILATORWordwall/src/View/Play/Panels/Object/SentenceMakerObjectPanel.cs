@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Media.Animation;
 using System.Windows.Threading;
-using Response.Core.Messages;
-using Response.Webgame.Messages;
 using MILATOR.Wordwall.Core;
 using MILATOR.Wordwall.Core.ObjectDatas;
 using MILATOR.Wordwall.Core.ObjectDatas.Label;
@@ -99,7 +97,7 @@ namespace MILATOR.Wordwall.View.Play.Panels.Object
             {
                 place.Width = rowWidth;
                 place.Height = tileSize.Height + rowGap;
-                place.LineStyle = Core.ObjectDatas.Place.Enumerations.LineStyleEnum.Solid;
+                place.LineStyle = Core.ObjectDatas.Place.Enumerations.LineStyleEnum.Box;
             }
             
             panelSize.Height = (tileSize.Height + rowGap) * this.rows;

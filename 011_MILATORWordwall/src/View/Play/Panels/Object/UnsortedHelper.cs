@@ -1,8 +1,6 @@
 using System;
 using System.Linq;
 using MILATOR.Wordwall.Core.View;
-using MILATOR.Wordwall.Core.Panels;
-using MILATOR.Wordwall.Core.Generalisation;
 using MILATOR.Wordwall.View.Play.Controls;
 using System.Windows;
 

@@ -1,15 +1,10 @@
 using System;
-using MILATOR.Wordwall.View.Play.Display;
 using MILATOR.Wordwall.Core.View;
 using MILATOR.Wordwall.Application;
 using System.Windows;
 using System.Windows.Controls;
-using MILATOR.Wordwall.Core.Panels;
-using MILATOR.Wordwall.Core.Generalisation;
-using MILATOR.Wordwall.Core.Game;
 using MILATOR.Wordwall.Core.ObjectPanel;
 using MILATOR.Wordwall.Core.ObjectDatas.Tile;
-using MILATOR.Wordwall.Core.Resource;
 using MILATOR.Wordwall.View.Play.Controls;
 
 namespace MILATOR.Wordwall.View.Play.Panels.Object

@@ -67,11 +67,11 @@ namespace MILATOR.Wordwall.View.Play.Panels.Object
 
         protected override void InitializeLayout()
         {
-            int letters = tiles.Count(t => GetData(t).Type == WordFinderEnum.Letter);
+            int letters = tiles.Count(t => GetData(t).Type == WordFinderEnum.LetterTile);
 
             // Table mode needs a square letter count between 9 and 81; IntSqrt throws for anything
             // else.
-            if (GameMode == WordFinderGameModeEnum.TileAsTable)
+            if (GameMode == WordFinderGameModeEnum.Boggle)
             {
                 numberOfRows = IntSqrt(letters);
                 answerGap = 0;
@@ -98,7 +98,7 @@ namespace MILATOR.Wordwall.View.Play.Panels.Object
             // TrySplitLayouts sets them, so on the first layout they keep the field defaults.
             foreach (var place in places)
             {
-                if (GetData(place).Type == WordFinderEnum.Letter)
+                if (GetData(place).Type == WordFinderEnum.LetterTile)
                 {
                     place.Width = letterPlaceWidth;
                     place.Height = letterPlaceHeight;
@@ -182,10 +182,10 @@ namespace MILATOR.Wordwall.View.Play.Panels.Object
 
             switch (data.Type)
             {
-                case WordFinderEnum.Answer:
+                case WordFinderEnum.Solution:
                     solutionContainer.AddControl(tile);
                     break;
-                case WordFinderEnum.Letter:
+                case WordFinderEnum.LetterTile:
                     // Letters that are part of the answer go in the answer row one tile height and
                     // one gap below the top, ordered by PositionInAnswer, which must have a value.
                     if (data.IsPartOfAnswer)
@@ -209,14 +209,14 @@ namespace MILATOR.Wordwall.View.Play.Panels.Object
 
             switch (data.Type)
             {
-                case WordFinderEnum.Letter:
+                case WordFinderEnum.LetterTile:
                     int yIndex = data.YPosition;
                     int xIndex = data.XPosition;
                     // Each letter place is one unit larger on every side than its tile, so it is
                     // shifted back by PlacePadding.
                     place.TargetPosition = new Point(chipPanelOffset + (xIndex) * (letterTileWidth + LetterGap) - PlacePadding, yIndex * (letterTileHeight + LetterGap) - PlacePadding);
                     break;
-                case WordFinderEnum.Answer:
+                case WordFinderEnum.Solution:
                     place.TargetPosition = new Point(chipPanelOffset + placeXOffset, placeYOffset);
                     break;
             }
@@ -227,7 +227,7 @@ namespace MILATOR.Wordwall.View.Play.Panels.Object
             var type = GetData(label).Type;
 
             // Only target Answer Container label. Letters Label is static.            
-            if (type == WordFinderEnum.Answer)
+            if (type == WordFinderEnum.Solution)
                 label.TargetPosition = new Point(chipPanelOffset + placeXOffset, placeYOffset - label.ActualHeight);
         }
 

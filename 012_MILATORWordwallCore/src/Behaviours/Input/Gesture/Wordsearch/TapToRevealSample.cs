@@ -41,7 +41,7 @@ namespace MILATOR.Wordwall.Core.Behaviours.Input.Gesture.Wordsearch
 								{
 									Execute = (s2, e2) =>
 										{
-											foreach (var tile in FlickTiles)
+											foreach (WordsearchTileData tile in FlickTiles)
 											{
 												if (GetDistance(tile, FlickTile) == e2.Index + 1)
 												{
@@ -115,7 +115,7 @@ namespace MILATOR.Wordwall.Core.Behaviours.Input.Gesture.Wordsearch
 								{
 									Execute = (s2, e2) =>
 										{
-											foreach (var tile in FlickTiles)
+											foreach (WordsearchTileData tile in FlickTiles)
 											{
 												if (GetDistance(tile, FlickTile) == e2.Index + 1)
 												{

@@ -87,7 +87,7 @@ namespace MILATOR.Wordwall.Core.Behaviours.Response.Shared.Gesture
         }
 
         //read only properties
-        public override string Instruction
+        public string Instruction
         {
             get { return "hold to show specific results"; }
         }

@@ -99,7 +99,7 @@ namespace MILATOR.Wordwall.Core.Behaviours.Response.Shared.PlayerSubmit
                     Game.InvokeGameEventDisplayProgress(string.Format(Resources.GamePlayerInTheLead, PlayerHelper.GetFullName(player), results.HighScore), DisplayProgressEnum.HighPriorityPermanent);
                 }
                 log.SubmitTextAnswer(player, answer, tile, MarkedAsEnum.Correct);
-                Game.InvokeChipEventAnimate(player, isNewHighScorer ? ChipAnimateEnum.SmallReward : ChipAnimateEnum.LongHappy);
+                Game.InvokeChipEventAnimate(player, isNewHighScorer ? ChipAnimateEnum.SmallReward : ChipAnimateEnum.BigReward);
             }
             else
             {
@@ -157,7 +157,7 @@ namespace MILATOR.Wordwall.Core.Behaviours.Response.Shared.PlayerSubmit
                 tile.IsObscured = true;
                 Game.InvokeWebgameCommandGameObjectStatus(((IPositionTileData)tile).Position, ObjectStatusEnum.Obscure);
             }
-            tile.SecondaryGlyph = tile.PrimaryGlyph = GlyphEnum.Vertical3;
+            tile.SecondaryGlyph = tile.PrimaryGlyph = GlyphEnum.CorrectAndIncorrect;
             // Bottom text shows "correct|incorrect", e.g. 2 right and 1 wrong gives "2|1".
             tile.SecondaryBottomText = tile.PrimaryBottomText = string.Format("{0}|{1}", correctCount, incorrectCount);
             Game.InvokeObjectEventUpdate(tile);
@@ -230,7 +230,7 @@ namespace MILATOR.Wordwall.Core.Behaviours.Response.Shared.PlayerSubmit
             }
 
             // Tile already answered by this player
-            if (gameMap.GetStatus(player, currentTile) != AnswerStatusEnum.Undefined)
+            if (gameMap.GetStatus(player, currentTile) != AnswerStatusEnum.Ready)
             {
                 TestGameOver(player);
                 TestGameOver();
@@ -254,7 +254,7 @@ namespace MILATOR.Wordwall.Core.Behaviours.Response.Shared.PlayerSubmit
                     Game.InvokeGameEventDisplayProgress(string.Format(Resources.GamePlayerInTheLead, PlayerHelper.GetFullName(player), results.HighScore), DisplayProgressEnum.HighPriorityPermanent);
                 }
                 log.SubmitTextAnswer(player, textContent, currentTile, MarkedAsEnum.Correct);
-                Game.InvokeChipEventAnimate(player, isNewHighScorer ? ChipAnimateEnum.SmallReward : ChipAnimateEnum.LongHappy);
+                Game.InvokeChipEventAnimate(player, isNewHighScorer ? ChipAnimateEnum.SmallReward : ChipAnimateEnum.BigReward);
                 this.lastTileZone[player] = player.CurrentZone;
                 player.CurrentZone = Game.ZoneMap.Correct;
                 Game.InvokePlayerEventUpdate(player);

@@ -43,7 +43,7 @@ namespace MILATOR.Wordwall.Core.Behaviours.Response.Shared.PlayerSubmit
             {
                 // Read the old selection before overwriting it, so that its count can be lowered
                 // as well as the new tile's count raised.
-                var previousGroupListSortTileData = (GroupListSortTileData)results.GetSelection(player, page.Value);
+                var previousGroupListSortTileData = (TileData)results.GetSelection(player, page.Value);
 
                 results.SetSelection(player, tile, page.Value);
                 // A changed answer recounts both the old and the new tile, so the totals stay one

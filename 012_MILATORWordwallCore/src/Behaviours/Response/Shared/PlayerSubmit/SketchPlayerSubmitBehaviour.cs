@@ -59,7 +59,7 @@ namespace MILATOR.Wordwall.Core.Behaviours.Response.Shared.PlayerSubmit
                 {
                     // In single-page palette mode the tile style follows its page; otherwise it
                     // follows the player, e.g. player id 4 uses style 3.
-                    typeIndex = paletteBehaviour == TilePaletteBehaviourEnum.SinglePage ? position.Page : playerId - 1;
+                    typeIndex = paletteBehaviour == TilePaletteBehaviourEnum.SamePaletteIndexPerPage ? position.Page : playerId - 1;
                     SketchFeedTileData tile = new SketchFeedTileData(feedItem, position.Position, typeIndex);
                     Game.ViewModel.Tiles.Add(tile);
                     Game.InvokeObjectEventTileCreate(tile);

@@ -62,7 +62,7 @@ namespace MILATOR.Wordwall.Core.Behaviours.Response.Shared.PlayerSubmit
 
                 if (position.Page == Game.PageIndex)
                 {
-                    typeIndex = paletteBehaviour == TilePaletteBehaviourEnum.SinglePage ? position.Page : playerId - 1;
+                    typeIndex = paletteBehaviour == TilePaletteBehaviourEnum.SamePaletteIndexPerPage ? position.Page : playerId - 1;
                     FeedTileData tile = new FeedTileData(feedItem, position.Position, typeIndex);
                     Game.ViewModel.Tiles.Add(tile);
                     Game.InvokeObjectEventTileCreate(tile);
@@ -121,7 +121,7 @@ namespace MILATOR.Wordwall.Core.Behaviours.Response.Shared.PlayerSubmit
                     if (position.Page == Game.PageIndex)
                     {
                         // Handset players use chip id for style, where web players use player id.
-                        typeIndex = paletteBehaviour == TilePaletteBehaviourEnum.SinglePage ? position.Page : player.ChipId - 1;
+                        typeIndex = paletteBehaviour == TilePaletteBehaviourEnum.SamePaletteIndexPerPage ? position.Page : player.ChipId - 1;
                         FeedTileData tile = new FeedTileData(feedItem, position.Position, typeIndex);
                         Game.ViewModel.Tiles.Add(tile);
                         Game.InvokeObjectEventTileCreate(tile);

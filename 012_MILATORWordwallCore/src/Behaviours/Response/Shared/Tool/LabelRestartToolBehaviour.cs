@@ -47,7 +47,7 @@ namespace MILATOR.Wordwall.Core.Behaviours.Response.Shared.Tool
             foreach (LabelTileData tile in Game.ViewModel.Tiles)
             {
                 // Hide the player submit text
-                if (tile.Type == LabelTileEnum.Text)
+                if (tile.Type == LabelTileEnum.Label)
                 {
                     // Resets the displayed submission count to zero, matching the cleared results.
                     tile.PrimaryBottomText = "0";

@@ -51,22 +51,22 @@ namespace MILATOR.Wordwall.Core.Behaviours.Response.Wordpad.ZoneMap
             {
                 if (i > 0)
                 {
-                    textPages[i].LinkTo(textPages[i - 1], ZoneLinkEnum.Back);
+                    textPages[i].LinkTo(textPages[i - 1], ZoneLinkEnum.Previous);
                 }
                 else
                 {
                     // The first page's Back goes to the last page, so paging wraps both ways; with
                     // one item the page links to itself.
-                    textPages[i].LinkTo(textPages[textPages.Count - 1], ZoneLinkEnum.Back);
+                    textPages[i].LinkTo(textPages[textPages.Count - 1], ZoneLinkEnum.Previous);
                 }
 
                 if (i + 1 < textPages.Count)
                 {
-                    textPages[i].LinkTo(textPages[i + 1], ZoneLinkEnum.Forward);
+                    textPages[i].LinkTo(textPages[i + 1], ZoneLinkEnum.Next);
                 }
                 else
                 {
-                    textPages[i].LinkTo(textPages[0], ZoneLinkEnum.Forward);
+                    textPages[i].LinkTo(textPages[0], ZoneLinkEnum.Next);
                 }
             }
 

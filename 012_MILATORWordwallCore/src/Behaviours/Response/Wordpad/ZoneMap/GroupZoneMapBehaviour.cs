@@ -44,8 +44,8 @@ namespace MILATOR.Wordwall.Core.Behaviours.Response.Wordpad.ZoneMap
                 var zonePrevious = Game.ZoneMap.FindZone(closeTilePages[(i - 1 + closeTilePages.Count) % closeTilePages.Count]);
                 var zoneNext = Game.ZoneMap.FindZone(closeTilePages[(i + 1 + closeTilePages.Count) % closeTilePages.Count]);
 
-                zoneClose.LinkTo(zonePrevious, ZoneLinkEnum.Back);
-                zoneClose.LinkTo(zoneNext, ZoneLinkEnum.Forward);
+                zoneClose.LinkTo(zonePrevious, ZoneLinkEnum.Previous);
+                zoneClose.LinkTo(zoneNext, ZoneLinkEnum.Next);
 
                 count++;
             }

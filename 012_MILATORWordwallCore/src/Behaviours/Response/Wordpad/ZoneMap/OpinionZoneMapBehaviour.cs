@@ -45,8 +45,8 @@ namespace MILATOR.Wordwall.Core.Behaviours.Response.Wordpad.ZoneMap
                 var zonePrevious = Game.ZoneMap.FindZone(submitTilePages[(i - 1 + submitTilePages.Count) % submitTilePages.Count]);
                 var zoneNext = Game.ZoneMap.FindZone(submitTilePages[(i + 1 + submitTilePages.Count) % submitTilePages.Count]);
 
-                zoneClose.LinkTo(zonePrevious, ZoneLinkEnum.Back);
-                zoneClose.LinkTo(zoneNext, ZoneLinkEnum.Forward);
+                zoneClose.LinkTo(zonePrevious, ZoneLinkEnum.Previous);
+                zoneClose.LinkTo(zoneNext, ZoneLinkEnum.Next);
             }
 
             Game.ZoneMap.AddGameOverZone(new CompleteWordpadInterfacePage());

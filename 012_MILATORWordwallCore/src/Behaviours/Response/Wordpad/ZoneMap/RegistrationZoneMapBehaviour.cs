@@ -36,7 +36,7 @@ namespace MILATOR.Wordwall.Core.Behaviours.Response.Wordpad.ZoneMap
             Game.ZoneMap.AddKickZone(new KickWordpadInterfacePage(), null);
             switch(Game.Register.NameEntryMode)
             {
-                case Webgames.Shared.NameModeEnum.ChipOnly:
+                case Webgames.Shared.NameModeEnum.Text:
                     // With a start button, the name entry page is a plain lobby zone; without one,
                     // it becomes the start lobby zone itself.
                     if (includeStartButton)
@@ -48,7 +48,7 @@ namespace MILATOR.Wordwall.Core.Behaviours.Response.Wordpad.ZoneMap
                         Game.ZoneMap.AddStartLobbyZone(new NameEntryWordpadInterfacePage(false), null);
                     }
                     break;
-                case Webgames.Shared.NameModeEnum.List:
+                case Webgames.Shared.NameModeEnum.Pick:
                     var searchZone = Game.ZoneMap.AddLobbyZone(new SearchNameWordpadInterfacePage(SearchModeEnum.SearchByName, Game.Register.AreIdentityIdsNumeric), null);
                     var pickZone = Game.ZoneMap.AddLobbyZone(new PickNameWordpadInterfacePage(), null);
                     // Search and pick pages are chained so that next and previous move between
@@ -61,7 +61,7 @@ namespace MILATOR.Wordwall.Core.Behaviours.Response.Wordpad.ZoneMap
                         Game.ZoneMap.AddStartZone(new NamePickedWordpadInterfacePage(), null);
                     }
                     break;
-                case Webgames.Shared.NameModeEnum.NameNotRequired:
+                case Webgames.Shared.NameModeEnum.Anon:
                     // With no start button, a chip-only page serves as the start lobby, so no name
                     // is ever asked for.
                     if (!includeStartButton)
@@ -79,7 +79,7 @@ namespace MILATOR.Wordwall.Core.Behaviours.Response.Wordpad.ZoneMap
 
             // A progress zone is also needed when names are typed and the extended font is
             // allowed, even if the progress screen is turned off.
-            var requireFontDownload = (Game.Register.NameEntryMode != Webgames.Shared.NameModeEnum.NameNotRequired)
+            var requireFontDownload = (Game.Register.NameEntryMode != Webgames.Shared.NameModeEnum.Anon)
                 && FontHelper.IsExtendedAllowed;
             if (enableProgressScreen || requireFontDownload)
             {

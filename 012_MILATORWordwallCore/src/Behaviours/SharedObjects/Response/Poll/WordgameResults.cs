@@ -50,6 +50,15 @@ namespace MILATOR.Wordwall.Core.Behaviours.SharedObjects.Response.Poll
             tilePlayer[player].Add(data);
         }
 
+        /// <summary>
+        /// The player's total of word scores, zero before the first pick.
+        /// </summary>
+        public int GetPlayersPoints(Player player)
+        {
+            int points;
+            return playerPoints.TryGetValue(player, out points) ? points : 0;
+        }
+
         public int SetSelection(Player player, ObjectData obj)
         {
             // Tags are removed before scoring, so only the visible text counts.

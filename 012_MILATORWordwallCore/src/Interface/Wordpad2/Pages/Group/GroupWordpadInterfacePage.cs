@@ -68,8 +68,8 @@ namespace MILATOR.Wordwall.Core.Interface.Wordpad2.Pages.Group
         {
             // Only Previous and Next are handled here. Other keys are ignored, and the vote itself
             // arrives through ProcessAppReport.
-            if (key == KeyEnum.Previous) game.OnWordpadCommandPrevious(node.WordpadPlayer);
-            if (key == KeyEnum.Next) game.OnWordpadCommandNext(node.WordpadPlayer);
+            if (key == KeyEnum.Left) game.OnWordpadCommandPrevious(node.WordpadPlayer);
+            if (key == KeyEnum.Right) game.OnWordpadCommandNext(node.WordpadPlayer);
         }
 
         /// <summary>

@@ -111,17 +111,17 @@ namespace MILATOR.Wordwall.Core.Interface.Wordpad2.Pages.Joypad
                     break;
 
 
-                case KeyEnum.RightShiftRelease:
+                case KeyEnum.Down:
                     ((IWordwallWordpadGame)game).OnPlayerCommandNavigate(node.WordpadPlayer, NavigateEnum.Down);
                     break;
 
 
-                case KeyEnum.LeftArrowRelease:
+                case KeyEnum.Left:
                     ((IWordwallWordpadGame)game).OnPlayerCommandNavigate(node.WordpadPlayer, NavigateEnum.Left);
                     break;
 
 
-                case KeyEnum.RightArrowRelease:
+                case KeyEnum.Right:
                     ((IWordwallWordpadGame)game).OnPlayerCommandNavigate(node.WordpadPlayer, NavigateEnum.Right);
                     break;
             }

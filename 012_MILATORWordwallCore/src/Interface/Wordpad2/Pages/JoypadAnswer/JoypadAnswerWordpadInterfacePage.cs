@@ -100,14 +100,14 @@ namespace MILATOR.Wordwall.Core.Interface.Wordpad2.Pages.JoypadAnswer
       // Each diagonal counts as linked if either two-step path reaches it. For example, North then
       // West or West then North both mark the top-left corner.
       this.AddDependentUnit(new GridLinesWordpadInterfaceUnit(
-        this.zone.IsLinkedZone(ZoneLinkEnum.West),
-        this.zone.IsLinkedZone(ZoneLinkEnum.North),
-        this.zone.IsLinkedZone(ZoneLinkEnum.East),
-        this.zone.IsLinkedZone(ZoneLinkEnum.South),
-        this.zone.IsLinkedZone(ZoneLinkEnum.North, ZoneLinkEnum.West) || this.zone.IsLinkedZone(ZoneLinkEnum.West, ZoneLinkEnum.North),
-        this.zone.IsLinkedZone(ZoneLinkEnum.North, ZoneLinkEnum.East) || this.zone.IsLinkedZone(ZoneLinkEnum.East, ZoneLinkEnum.North),
-        this.zone.IsLinkedZone(ZoneLinkEnum.West, ZoneLinkEnum.South) || this.zone.IsLinkedZone(ZoneLinkEnum.South, ZoneLinkEnum.West),
-        this.zone.IsLinkedZone(ZoneLinkEnum.South, ZoneLinkEnum.East) || this.zone.IsLinkedZone(ZoneLinkEnum.East, ZoneLinkEnum.South),
+        this.zone.IsLinkedZone(ZoneLinkEnum.Left),
+        this.zone.IsLinkedZone(ZoneLinkEnum.Up),
+        this.zone.IsLinkedZone(ZoneLinkEnum.Right),
+        this.zone.IsLinkedZone(ZoneLinkEnum.Down),
+        this.zone.IsLinkedZone(ZoneLinkEnum.Up, ZoneLinkEnum.Left) || this.zone.IsLinkedZone(ZoneLinkEnum.Left, ZoneLinkEnum.Up),
+        this.zone.IsLinkedZone(ZoneLinkEnum.Up, ZoneLinkEnum.Right) || this.zone.IsLinkedZone(ZoneLinkEnum.Right, ZoneLinkEnum.Up),
+        this.zone.IsLinkedZone(ZoneLinkEnum.Left, ZoneLinkEnum.Down) || this.zone.IsLinkedZone(ZoneLinkEnum.Down, ZoneLinkEnum.Left),
+        this.zone.IsLinkedZone(ZoneLinkEnum.Down, ZoneLinkEnum.Right) || this.zone.IsLinkedZone(ZoneLinkEnum.Right, ZoneLinkEnum.Down),
         GridX1,
         GridY1,
         GridX2,
@@ -124,19 +124,19 @@ namespace MILATOR.Wordwall.Core.Interface.Wordpad2.Pages.JoypadAnswer
       GridCursorsWordpadInterfaceUnit cursors = (GridCursorsWordpadInterfaceUnit)this.FindPageIndependentUnit(typeof(GridCursorsWordpadInterfaceUnit));
       // Each cursor is hidden when the zone has no link that way, so only directions the player
       // can move remain visible.
-      if (!this.zone.IsLinkedZone(ZoneLinkEnum.North))
+      if (!this.zone.IsLinkedZone(ZoneLinkEnum.Up))
       {
         paintStream.AddChangeVisibility(cursors.UpCursor, false, false);
       }
-      if (!this.zone.IsLinkedZone(ZoneLinkEnum.South))
+      if (!this.zone.IsLinkedZone(ZoneLinkEnum.Down))
       {
         paintStream.AddChangeVisibility(cursors.DownCursor, false, false);
       }
-      if (!this.zone.IsLinkedZone(ZoneLinkEnum.West))
+      if (!this.zone.IsLinkedZone(ZoneLinkEnum.Left))
       {
         paintStream.AddChangeVisibility(cursors.LeftCursor, false, false);
       }
-      if (!this.zone.IsLinkedZone(ZoneLinkEnum.East))
+      if (!this.zone.IsLinkedZone(ZoneLinkEnum.Right))
       {
         paintStream.AddChangeVisibility(cursors.RightCursor, false, false);
       }

@@ -68,7 +68,7 @@ namespace MILATOR.Wordwall.Core.Interface.Wordpad2.Pages.Opinion
 
         public override void ProcessKeyPress(IWordpadGame game, WordpadDeviceNode node, KeyEnum key)
         {
-            if (key == KeyEnum.RightSoft)
+            if (key == KeyEnum.RightSpecial)
             {
                 ((IWordwallWordpadGame)game).OnPlayerCommandSelect(node.WordpadPlayer, SelectEnum.Restart);
             }

@@ -18,7 +18,7 @@ namespace MILATOR.Wordwall.Core.Interface.Wordpad2.Pages.Poll
 
     public override void AddPageDependentUnits()
     {
-      this.AddDependentUnit( new MessageWordpadInterfaceUnit( Localization.Resources.WordpadHandsetNoSelection, true, FontSizeEnum.Landscape1, ColourEnum.Palette7 ) );
+      this.AddDependentUnit( new MessageWordpadInterfaceUnit( Localization.Resources.WordpadHandsetNoSelection, true, FontSizeEnum.Medium, ColourEnum.DarkBlue ) );
     }
 
     /// <summary>

@@ -50,7 +50,7 @@ namespace MILATOR.Wordwall.Core.Interface.Wordpad2.Pages.Rank
 
         public override void ProcessKeyPress(IWordpadGame game, WordpadDeviceNode node, KeyEnum key)
         {
-            if (key == KeyEnum.RightSoft)
+            if (key == KeyEnum.RightSpecial)
             {
                 ((IWordwallWordpadGame)game).OnPlayerCommandSelect(node.WordpadPlayer, SelectEnum.Restart);
             }
@@ -85,11 +85,11 @@ namespace MILATOR.Wordwall.Core.Interface.Wordpad2.Pages.Rank
             {
                 if (rankList.Contains(i))
                 {
-                    paintStream.AddListMap(1, ColourEnum.Green, ColourEnum.LightGrey);
+                    paintStream.AddListMap(1, ColourEnum.Green, ColourEnum.White);
                 }
                 else
                 {
-                    paintStream.AddListMap(1, ColourEnum.VeryDarkGrey, ColourEnum.VeryLightGrey);
+                    paintStream.AddListMap(1, ColourEnum.DarkGrey, ColourEnum.BrightWhite);
                 }
                 i++;
             }

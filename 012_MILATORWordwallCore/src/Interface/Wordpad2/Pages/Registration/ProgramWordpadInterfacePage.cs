@@ -32,19 +32,19 @@ namespace MILATOR.Wordwall.Core.Interface.Wordpad2.Pages.Registration
             if (player.Firmware < ProgramHelper.HandsetResourceVersion)
             {
                 paintStream.AddCreateRectangle(rectangle, 0, 0, 160, 128, ColourEnum.Red, false);
-                paintStream.AddCreateText(text, new WordpadString(ProgramHelper.ConvertVersionToText(player.Firmware), ColourEnum.Red, FontSizeEnum.Size100, 160, 1, false), 80, 56, false, TextAlignEnum.Center);
-                paintStream.AddMotionWait(30, PaintStream.PaintEnum.Update);
+                paintStream.AddCreateText(text, new WordpadString(ProgramHelper.ConvertVersionToText(player.Firmware), ColourEnum.Red, FontSizeEnum.Huge, 160, 1, false), 80, 56, false, TextAlignEnum.Center);
+                paintStream.AddMotionWait(30, PaintStream.PaintEnum.PaintIndividual);
             }
             else
             {
                 paintStream.AddCreateRectangle(rectangle, 0, 0, 160, 128, ColourEnum.Green, false);
-                paintStream.AddCreateText(text, new WordpadString(ProgramHelper.ConvertVersionToText(player.Firmware), ColourEnum.Green, FontSizeEnum.Size100, 160, 1, false), 80, 56, false, TextAlignEnum.Center);
+                paintStream.AddCreateText(text, new WordpadString(ProgramHelper.ConvertVersionToText(player.Firmware), ColourEnum.Green, FontSizeEnum.Huge, 160, 1, false), 80, 56, false, TextAlignEnum.Center);
             }
             // The inline section is closed and a new one opened in update mode, so the reset that
             // follows runs in that mode.
             paintStream.AddRedraw();
             paintStream.EndInLine();
-            paintStream.BeginInLine(PaintStream.PaintEnum.Update);
+            paintStream.BeginInLine(PaintStream.PaintEnum.PaintIndividual);
             paintStream.AddReset();
         }
         public override void AddPageDependentUnits()

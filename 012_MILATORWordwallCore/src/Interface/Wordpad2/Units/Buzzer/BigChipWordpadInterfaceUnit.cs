@@ -17,12 +17,12 @@ namespace MILATOR.Wordwall.Core.Interface.Wordpad2.Units.Buzzer
         {
             CreateBroadcasts(1);
             // Not used by any of the calls below.
-            WordpadString febrileString = new WordpadString("0123456789", ColourEnum.White, Response.Wordpad.Interface.FontSizeEnum.Size60, 160, 1);
+            WordpadString febrileString = new WordpadString("0123456789", ColourEnum.White, Response.Wordpad.Interface.FontSizeEnum.Large, 160, 1);
             // The 32 by 32 box starting at x 64 is centred on the 160-pixel-wide screen, since 64
             // + 16 = 80.
             Broadcast.AddCreateRectangle(ChipArea = Sprite(), 64, 48, 32, 32, ColourEnum.Black, true);
-            Broadcast.AddCreateText(ChipText = Sprite(), new WordpadString(string.Empty, ColourEnum.White, FontSizeEnum.Size60, 160, 1), 77, 54, false, TextAlignEnum.Center);
-            Broadcast.AddCreateText(Message = Sprite(), new WordpadString(Resources.WordpadHandsetBuzzFirst, ColourEnum.White, FontSizeEnum.Size20, 160, 1), 77, 90, false, TextAlignEnum.Center);
+            Broadcast.AddCreateText(ChipText = Sprite(), new WordpadString(string.Empty, ColourEnum.White, FontSizeEnum.Large, 160, 1), 77, 54, false, TextAlignEnum.Center);
+            Broadcast.AddCreateText(Message = Sprite(), new WordpadString(Resources.WordpadHandsetBuzzFirst, ColourEnum.White, FontSizeEnum.Small, 160, 1), 77, 90, false, TextAlignEnum.Center);
             // Only the message blinks, at rate 2; the chip stays steady.
             Broadcast.AddMotionRegularBlink(Message, 2);
             Broadcast.DebugName = "powerOffChip";

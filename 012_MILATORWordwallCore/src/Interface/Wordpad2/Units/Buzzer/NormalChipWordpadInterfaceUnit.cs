@@ -17,8 +17,8 @@ namespace MILATOR.Wordwall.Core.Interface.Wordpad2.Units.Buzzer
             CreateBroadcasts(1);
             Broadcast.AddCreateRectangle(ChipArea = Sprite(), 68, 52, 24, 24, ColourEnum.Black, true);
             // The text starts out empty and is filled in later through ChipText.
-            Broadcast.AddCreateText(ChipText = Sprite(), new WordpadString(string.Empty, ColourEnum.White, FontSizeEnum.Size100, 160, 1), 79, 56, false, TextAlignEnum.Center);
-            Broadcast.AddCreateText(Sprite(), new WordpadString(Resources.WordpadHandsetBuzzReady, ColourEnum.Invariant0, FontSizeEnum.Size20, 160, 1), 77, 90, false, TextAlignEnum.Center);
+            Broadcast.AddCreateText(ChipText = Sprite(), new WordpadString(string.Empty, ColourEnum.White, FontSizeEnum.Huge, 160, 1), 79, 56, false, TextAlignEnum.Center);
+            Broadcast.AddCreateText(Sprite(), new WordpadString(Resources.WordpadHandsetBuzzReady, ColourEnum.Grey, FontSizeEnum.Small, 160, 1), 77, 90, false, TextAlignEnum.Center);
             AddMainEntryCall(Broadcast);
         }
     }

@@ -17,8 +17,8 @@ namespace MILATOR.Wordwall.Core.Interface.Wordpad2.Units.Buzzer
             CreateBroadcasts(1);
             Broadcast.AddCreateRectangle(ChipArea = Sprite(), 70, 54, 20, 20, ColourEnum.Black, true);
             // The text starts out empty; callers fill in the chip number through ChipText.
-            Broadcast.AddCreateText(ChipText = Sprite(), new WordpadString(string.Empty, ColourEnum.White, FontSizeEnum.Size40, 160, 1), 79, 58, false, TextAlignEnum.Center);
-            Broadcast.AddCreateText(Sprite(), new WordpadString(Resources.WordpadHandsetBuzzMiss, ColourEnum.Invariant0, FontSizeEnum.Size20, 160, 1), 77, 90, false, TextAlignEnum.Center);
+            Broadcast.AddCreateText(ChipText = Sprite(), new WordpadString(string.Empty, ColourEnum.White, FontSizeEnum.Medium, 160, 1), 79, 58, false, TextAlignEnum.Center);
+            Broadcast.AddCreateText(Sprite(), new WordpadString(Resources.WordpadHandsetBuzzMiss, ColourEnum.Grey, FontSizeEnum.Small, 160, 1), 77, 90, false, TextAlignEnum.Center);
             AddMainEntryCall(Broadcast);
         }
     }

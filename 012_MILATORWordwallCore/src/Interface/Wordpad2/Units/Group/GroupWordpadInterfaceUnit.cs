@@ -32,21 +32,21 @@ namespace MILATOR.Wordwall.Core.Interface.Wordpad2.Units.Group
             int startPosition = 80 - groups.Length * 8;
             ResourceReference baseCursor = Sprite();
             DescriptorText = Sprite();
-            Broadcast.AddCreateText(DescriptorText, new WordpadString(Resources.WordpadHandsetNoSelection, ColourEnum.Invariant0, FontSizeEnum.Size40, 160, 1), 80, 86, false, TextAlignEnum.Center);
+            Broadcast.AddCreateText(DescriptorText, new WordpadString(Resources.WordpadHandsetNoSelection, ColourEnum.Grey, FontSizeEnum.Medium, 160, 1), 80, 86, false, TextAlignEnum.Center);
             Broadcast.AddMotionStandardBlink(DescriptorText);
             Selectors = new PaintStream[groups.Length];
             GroupLetters = new ResourceReference[groups.Length];
             for (int i = 0; i < groups.Length; i++)
             {
                 GroupLetters[i] = Sprite();
-                WordpadString letter = new WordpadString(i.ToLetter(FontHelper.PollAlphabet), ColourEnum.White, FontSizeEnum.Size40, 160, 1);
+                WordpadString letter = new WordpadString(i.ToLetter(FontHelper.PollAlphabet), ColourEnum.White, FontSizeEnum.Medium, 160, 1);
                 // The letters are right-aligned by hand within each 16-pixel slot, ending at 12
                 // pixels into the slot.
                 Broadcast.AddCreateText(GroupLetters[i], letter, startPosition + (i * 16) + 12 - letter.Width, 65, false, TextAlignEnum.Left);
                 // Key i runs selector broadcast 1 + i.
                 Broadcast.AddKeyAction((KeyEnum)FontHelper.IndexToKey(i), Broadcasts[1 + i], false);
             }
-            Broadcast.AddCreateRectangle(baseCursor, 4, 86, 152, 12, ColourEnum.LightBlue, true);
+            Broadcast.AddCreateRectangle(baseCursor, 4, 86, 152, 12, ColourEnum.BrightBlue, true);
             Broadcast.DebugName = "groupBase";
             for (int i = 0; i < groups.Length; i++)
             {
@@ -72,7 +72,7 @@ namespace MILATOR.Wordwall.Core.Interface.Wordpad2.Units.Group
             {
                 int groupIndex = descriptorsIndex + i;
                 Broadcasts[groupIndex].DebugName = "groupText" + i.ToString();
-                Broadcasts[groupIndex].AddListItem(new WordpadString(groups[i], ColourEnum.Black, FontSizeEnum.Size40, 152, 1, true), false);
+                Broadcasts[groupIndex].AddListItem(new WordpadString(groups[i], ColourEnum.Black, FontSizeEnum.Medium, 152, 1, true), false);
             }
             AddMainEntryCall(0);
         }

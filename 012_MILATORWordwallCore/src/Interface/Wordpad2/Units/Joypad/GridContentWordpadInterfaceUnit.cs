@@ -60,10 +60,10 @@ namespace MILATOR.Wordwall.Core.Interface.Wordpad2.Units.Joypad
             {
                 if (isBorderVisible)
                 {
-                    this.Broadcast.AddCreateRectangle(this.Sprite(), x1, y1, x2 - x1, y2 - y1, ColourEnum.Dark5, false);
+                    this.Broadcast.AddCreateRectangle(this.Sprite(), x1, y1, x2 - x1, y2 - y1, ColourEnum.Black, false);
                 }
 
-                this.Broadcast.AddCreateText(this.Sprite(), new WordpadString(label, ColourEnum.LightOrange, FontSizeEnum.Font8thHeight, 160), (x1 + x2) / 2, y1 + 4, false, TextAlignEnum.Center);
+                this.Broadcast.AddCreateText(this.Sprite(), new WordpadString(label, ColourEnum.BrightYellow, FontSizeEnum.Small, 160), (x1 + x2) / 2, y1 + 4, false, TextAlignEnum.Center);
                 // Shift the content area down 10 units so it starts below the label drawn at y1 +
                 // 4.
                 y1 += 10;
@@ -80,10 +80,10 @@ namespace MILATOR.Wordwall.Core.Interface.Wordpad2.Units.Joypad
                 // Reserve 19 units at the bottom: an 18-high textbox frame plus one unit of
                 // spacing; the image and text then fit above it.
                 y2 -= 19;
-                this.Broadcast.AddCreateRectangle(this.Sprite(), x1 + 1, y2 + 1, x2 - x1 - 2, 18, ColourEnum.Dark2, false);
+                this.Broadcast.AddCreateRectangle(this.Sprite(), x1 + 1, y2 + 1, x2 - x1 - 2, 18, ColourEnum.DarkGrey, false);
                 this.Broadcast.AddCreateTextMode(this.Textbox(), x2 - 18, y2 + 4);
-                this.Broadcast.AddCreateTextbox(this.TextBox = this.Textbox(), FontSizeEnum.Font80thHeight, x1 + 2, y2 + 2, x2 - x1 - 20, 100, true, true, FontHelper.IsExtendedAllowed,
-                    isTextboxNumber ? PaintStream.TextboxDefaultEnum.Numbers : PaintStream.TextboxDefaultEnum.LowerCase);
+                this.Broadcast.AddCreateTextbox(this.TextBox = this.Textbox(), FontSizeEnum.Large, x1 + 2, y2 + 2, x2 - x1 - 20, 100, true, true, FontHelper.IsExtendedAllowed,
+                    isTextboxNumber ? PaintStream.TextboxDefaultEnum.Number : PaintStream.TextboxDefaultEnum.LowerCase);
                 this.TextCursor = this.Cursor();
             }
 
@@ -170,20 +170,20 @@ namespace MILATOR.Wordwall.Core.Interface.Wordpad2.Units.Joypad
             // available.
             if (potentialTextHeight >= 16)
             {
-                convertedText = WordpadString.ConvertFromWordwallXml(wordwallXml, FontSizeEnum.Font80thHeight);
-                wordpadString = new WordpadString(convertedText, ColourEnum.Dark5, FontSizeEnum.Font80thHeight, potentialTextWidth);
+                convertedText = WordpadString.ConvertFromWordwallXml(wordwallXml, FontSizeEnum.Large);
+                wordpadString = new WordpadString(convertedText, ColourEnum.Black, FontSizeEnum.Large, potentialTextWidth);
             }
 
             if (wordpadString == null || wordpadString.IsOverrun)
             {
-                convertedText = WordpadString.ConvertFromWordwallXml(wordwallXml, FontSizeEnum.Font64thHeight);
-                wordpadString = new WordpadString(convertedText, ColourEnum.Dark5, FontSizeEnum.Font64thHeight, potentialTextWidth,
+                convertedText = WordpadString.ConvertFromWordwallXml(wordwallXml, FontSizeEnum.Medium);
+                wordpadString = new WordpadString(convertedText, ColourEnum.Black, FontSizeEnum.Medium, potentialTextWidth,
                     potentialTextHeight / 14);
 
                 if (wordpadString.IsOverrun)
                 {
-                    convertedText = WordpadString.ConvertFromWordwallXml(wordwallXml, FontSizeEnum.Font8thHeight);
-                    wordpadString = new WordpadString(convertedText, ColourEnum.Dark5, FontSizeEnum.Font8thHeight, potentialTextWidth,
+                    convertedText = WordpadString.ConvertFromWordwallXml(wordwallXml, FontSizeEnum.Small);
+                    wordpadString = new WordpadString(convertedText, ColourEnum.Black, FontSizeEnum.Small, potentialTextWidth,
                         potentialTextHeight / 10, true);
                 }
             }
@@ -197,7 +197,7 @@ namespace MILATOR.Wordwall.Core.Interface.Wordpad2.Units.Joypad
             for (var dataStreamIndex = 0; dataStreamIndex < wordpadString.DataStreamCount; dataStreamIndex++)
             {
                 this.Broadcast.AddCreateText(this.Sprite(), wordpadString, (x1 + x2) / 2, dataStreamIndex * slotHeight + (y1 + y2 - totalTextHeight) / 2,
-                    providesMove: false, textAlign: TextAlignEnum.Center);
+                    align: TextAlignEnum.Center);
             }
         }
 

@@ -58,12 +58,12 @@ namespace MILATOR.Wordwall.Core.Interface.Wordpad2.Units.Joypad
             {
                 Broadcasts[1].AddChangePalette(LeftCursor, brightCursorPalette);
                 Broadcasts[1].AddUpdate(LeftCursor);
-                Broadcasts[1].AddKeyEmulate(KeyEnum.LeftArrowRelease);
+                Broadcasts[1].AddKeyEmulate(KeyEnum.Left);
                 Broadcasts[1].DebugName = "gridCursorLeft";
 
                 Broadcasts[2].AddChangePalette(RightCursor, brightCursorPalette);
                 Broadcasts[2].AddUpdate(RightCursor);
-                Broadcasts[2].AddKeyEmulate(KeyEnum.RightArrowRelease);
+                Broadcasts[2].AddKeyEmulate(KeyEnum.Right);
                 Broadcasts[2].DebugName = "gridCursorRight";
 
                 Broadcasts[3].AddChangePalette(UpCursor, brightCursorPalette);
@@ -73,22 +73,22 @@ namespace MILATOR.Wordwall.Core.Interface.Wordpad2.Units.Joypad
 
                 Broadcasts[4].AddChangePalette(DownCursor, brightCursorPalette);
                 Broadcasts[4].AddUpdate(DownCursor);
-                Broadcasts[4].AddKeyEmulate(KeyEnum.RightShiftRelease);
+                Broadcasts[4].AddKeyEmulate(KeyEnum.Down);
                 Broadcasts[4].DebugName = "gridCursorDown";
 
                 // Return and right shift release stand for up and down, matching the page's key
                 // handling.
-                Broadcast.AddKeyAction(KeyEnum.LeftArrowRelease, Broadcasts[1], false);
-                Broadcast.AddKeyAction(KeyEnum.RightArrowRelease, Broadcasts[2], false);
+                Broadcast.AddKeyAction(KeyEnum.Left, Broadcasts[1], false);
+                Broadcast.AddKeyAction(KeyEnum.Right, Broadcasts[2], false);
                 Broadcast.AddKeyAction(KeyEnum.Return, Broadcasts[3], false);
-                Broadcast.AddKeyAction(KeyEnum.RightShiftRelease, Broadcasts[4], false);
+                Broadcast.AddKeyAction(KeyEnum.Down, Broadcasts[4], false);
             }
             else
             {
-                Broadcast.AddKeyAction(KeyEnum.LeftArrowRelease, LeftCursor, dullCursorPalette, brightCursorPalette);
-                Broadcast.AddKeyAction(KeyEnum.RightArrowRelease, RightCursor, dullCursorPalette, brightCursorPalette);
+                Broadcast.AddKeyAction(KeyEnum.Left, LeftCursor, dullCursorPalette, brightCursorPalette);
+                Broadcast.AddKeyAction(KeyEnum.Right, RightCursor, dullCursorPalette, brightCursorPalette);
                 Broadcast.AddKeyAction(KeyEnum.Return, UpCursor, dullCursorPalette, brightCursorPalette);
-                Broadcast.AddKeyAction(KeyEnum.RightShiftRelease, DownCursor, dullCursorPalette, brightCursorPalette);
+                Broadcast.AddKeyAction(KeyEnum.Down, DownCursor, dullCursorPalette, brightCursorPalette);
             }
 
             Broadcast.DebugName = "gridCursors";

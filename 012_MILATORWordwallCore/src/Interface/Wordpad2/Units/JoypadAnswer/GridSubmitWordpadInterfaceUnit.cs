@@ -11,9 +11,9 @@ namespace MILATOR.Wordwall.Core.Interface.Wordpad2.Units.JoypadAnswer
 
             // End call gets an action with no target broadcast, while Space and Insert both run
             // broadcast 1.
-            Broadcast.AddKeyAction(KeyEnum.EndCall);
-            Broadcast.AddKeyAction(KeyEnum.Space, Broadcasts[1], true);
-            Broadcast.AddKeyAction(KeyEnum.Insert, Broadcasts[1], true);
+            Broadcast.AddKeyAction(KeyEnum.Delete);
+            Broadcast.AddKeyAction(KeyEnum.Return, Broadcasts[1], true);
+            Broadcast.AddKeyAction(KeyEnum.Return, Broadcasts[1], true);
             Broadcast.DebugName = "gridSubmitAction";
 
             // Before the Space and Insert actions are sent again, editing is locked, motion is
@@ -21,8 +21,8 @@ namespace MILATOR.Wordwall.Core.Interface.Wordpad2.Units.JoypadAnswer
             Broadcasts[1].AddEditLock(true, false, false);
             Broadcasts[1].AddMotionClear();
             Broadcasts[1].AddTextboxReturnAll();
-            Broadcasts[1].AddKeyAction(KeyEnum.Space);
-            Broadcasts[1].AddKeyAction(KeyEnum.Insert);
+            Broadcasts[1].AddKeyAction(KeyEnum.Return);
+            Broadcasts[1].AddKeyAction(KeyEnum.Return);
             Broadcasts[1].DebugName = "gridSubmitReturn";
 
             AddMainEntryCall(Broadcast);

@@ -172,7 +172,7 @@ namespace MILATOR.Wordwall.Core.Interface.Wordpad2.Units.Opinion
 
             ResourceReference descriptorGrid = Sprite();
             descriptorText = Sprite();
-            Broadcast.AddCreateText(descriptorText, new WordpadString(string.Empty, ColourEnum.VeryDarkGrey, FontSizeEnum.Small, WordpadInterface.ControlPanelWidth, 1, false), 80, 65, false, TextAlignEnum.AlignCentre );
+            Broadcast.AddCreateText(descriptorText, new WordpadString(string.Empty, ColourEnum.DarkGrey, FontSizeEnum.Small, WordpadInterface.ControlPanelWidth, 1, false), 80, 65, false, TextAlignEnum.Center );
             // The grid is laid over a white rectangle, one column per scale point and one row, so
             // the grid position matches the scale index.
             Broadcast.AddCreateRectangle(descriptorGrid, WordpadInterface.ContentX, 65, 152, 14, ColourEnum.White, true);
@@ -211,13 +211,13 @@ namespace MILATOR.Wordwall.Core.Interface.Wordpad2.Units.Opinion
             Broadcast.AddKeyAction(KeyEnum.Left, Selectors[0], false);
             Broadcast.AddKeyAction(KeyEnum.Right, Selectors[descriptors.Length - 1], false);
             // Select fires the report stream, which sends the current grid position to the game.
-            Broadcasts[0].AddKeyAction(KeyEnum.Select, Broadcasts[reportId], true);
+            Broadcasts[0].AddKeyAction(KeyEnum.Return, Broadcasts[reportId], true);
             Broadcasts[reportId].AddGridReport();
 
             for (i = 0; i < descriptors.Length; i++)
             {
                 int idReport = 2 + descriptors.Length + i;
-                Broadcasts[idReport].AddListItem( new WordpadString(descriptors[i], ColourEnum.VeryLightGrey, FontSizeEnum.Small, 152, 1, true), false);
+                Broadcasts[idReport].AddListItem( new WordpadString(descriptors[i], ColourEnum.BrightWhite, FontSizeEnum.Small, 152, 1, true), false);
             }
 
             // The scale starts at the middle point; with an even count it takes the right of the

@@ -17,7 +17,7 @@ namespace MILATOR.Wordwall.Core.Interface.Wordpad2.Units.PowerOff
             CreateBroadcasts(1);
             Broadcast.AddCreateRectangle(ChipArea = Sprite(), 68, 52, 24, 24, ColourEnum.Black, true);
             // Empty until a caller changes ChipText to the chip number.
-            Broadcast.AddCreateText(ChipText = Sprite(), new WordpadString(string.Empty, ColourEnum.White, Response.Wordpad.Interface.FontSizeEnum.Size100, 160, 1), 79, 56, false, TextAlignEnum.Center);
+            Broadcast.AddCreateText(ChipText = Sprite(), new WordpadString(string.Empty, ColourEnum.White, Response.Wordpad.Interface.FontSizeEnum.Huge, 160, 1), 79, 56, false, TextAlignEnum.Center);
             Broadcast.DebugName = "powerOffChip";
             AddMainEntryCall(Broadcast);
         }

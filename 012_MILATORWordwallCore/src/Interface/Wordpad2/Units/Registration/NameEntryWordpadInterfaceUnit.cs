@@ -17,8 +17,8 @@ namespace MILATOR.Wordwall.Core.Interface.Wordpad2.Units.Registration
         {
             this.CreateBroadcasts(1);
 
-            this.Broadcast.AddCreateRectangle(this.Sprite("topbanner"), 0, 0, 160, 11, ColourEnum.Dark2, true);
-            this.Broadcast.AddCreateText(this.Sprite("nametitle"), new WordpadString(Resources.WordpadHandsetNameEntry, ColourEnum.Light5, FontSizeEnum.Font8thHeight, 160), 0, 1, false, TextAlignEnum.Center);
+            this.Broadcast.AddCreateRectangle(this.Sprite("topbanner"), 0, 0, 160, 11, ColourEnum.DarkGrey, true);
+            this.Broadcast.AddCreateText(this.Sprite("nametitle"), new WordpadString(Resources.WordpadHandsetNameEntry, ColourEnum.BrightWhite, FontSizeEnum.Small, 160), 0, 1, false, TextAlignEnum.Center);
 
             this.Broadcast.DebugName = "nameEntry";
             this.AddMainEntryCalls();

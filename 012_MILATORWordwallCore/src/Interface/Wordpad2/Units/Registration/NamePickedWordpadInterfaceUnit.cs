@@ -19,10 +19,10 @@ namespace MILATOR.Wordwall.Core.Interface.Wordpad2.Units.Registration
         public NamePickedWordpadInterfaceUnit()
         {
             CreateBroadcasts(1);
-            Broadcast.AddCreateText(ForenameLabel = Sprite(), new WordpadString(Resources.ClassForename, ColourEnum.Invariant0, FontSizeEnum.Size40, 130, 1), 2, 23, false, TextAlignEnum.Left);
-            Broadcast.AddCreateText(ForenameText = Sprite(), new WordpadString(string.Empty, ColourEnum.White, FontSizeEnum.Size100, 130, 1), 2, 39, false, TextAlignEnum.Left);
-            Broadcast.AddCreateText(SurnameLabel = Sprite(), new WordpadString(Resources.ClassSurname, ColourEnum.Invariant0, FontSizeEnum.Size40, 130, 1), 2, 69, false, TextAlignEnum.Left);
-            Broadcast.AddCreateText(SurnameText = Sprite(), new WordpadString(string.Empty, ColourEnum.White, FontSizeEnum.Size100, 130, 1), 2, 85, false, TextAlignEnum.Left);
+            Broadcast.AddCreateText(ForenameLabel = Sprite(), new WordpadString(Resources.ClassForename, ColourEnum.Grey, FontSizeEnum.Medium, 130, 1), 2, 23, false, TextAlignEnum.Left);
+            Broadcast.AddCreateText(ForenameText = Sprite(), new WordpadString(string.Empty, ColourEnum.White, FontSizeEnum.Huge, 130, 1), 2, 39, false, TextAlignEnum.Left);
+            Broadcast.AddCreateText(SurnameLabel = Sprite(), new WordpadString(Resources.ClassSurname, ColourEnum.Grey, FontSizeEnum.Medium, 130, 1), 2, 69, false, TextAlignEnum.Left);
+            Broadcast.AddCreateText(SurnameText = Sprite(), new WordpadString(string.Empty, ColourEnum.White, FontSizeEnum.Huge, 130, 1), 2, 85, false, TextAlignEnum.Left);
             Broadcast.DebugName = "pickName";
             AddMainEntryCall(Broadcast);
         }

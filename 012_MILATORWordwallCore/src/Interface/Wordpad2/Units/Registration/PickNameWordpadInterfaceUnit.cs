@@ -35,14 +35,14 @@ namespace MILATOR.Wordwall.Core.Interface.Wordpad2.Units.Registration
         {
             this.CreateBroadcasts(1);
 
-            this.Broadcast.AddCreateText(this.ForenameLabel = this.Sprite(), new WordpadString(Resources.ClassForename, ColourEnum.Dark2, FontSizeEnum.Font64thHeight, 130), 2, 23, false,
+            this.Broadcast.AddCreateText(this.ForenameLabel = this.Sprite(), new WordpadString(Resources.ClassForename, ColourEnum.DarkGrey, FontSizeEnum.Medium, 130), 2, 23, false,
                 TextAlignEnum.Left);
             // Value texts start empty and are filled in later through the exposed references.
-            this.Broadcast.AddCreateText(this.ForenameText = this.Sprite(), new WordpadString(string.Empty, ColourEnum.Dark5, FontSizeEnum.Font80thHeight, 130), 2, 39, false, TextAlignEnum.Left);
+            this.Broadcast.AddCreateText(this.ForenameText = this.Sprite(), new WordpadString(string.Empty, ColourEnum.Black, FontSizeEnum.Large, 130), 2, 39, false, TextAlignEnum.Left);
 
-            this.Broadcast.AddCreateText(this.SurnameLabel = this.Sprite(), new WordpadString(Resources.ClassSurname, ColourEnum.Dark2, FontSizeEnum.Font64thHeight, 130), 2, 69, false,
+            this.Broadcast.AddCreateText(this.SurnameLabel = this.Sprite(), new WordpadString(Resources.ClassSurname, ColourEnum.DarkGrey, FontSizeEnum.Medium, 130), 2, 69, false,
                 TextAlignEnum.Left);
-            this.Broadcast.AddCreateText(this.SurnameText = this.Sprite(), new WordpadString(string.Empty, ColourEnum.Dark5, FontSizeEnum.Font80thHeight, 130), 2, 85, false, TextAlignEnum.Left);
+            this.Broadcast.AddCreateText(this.SurnameText = this.Sprite(), new WordpadString(string.Empty, ColourEnum.Black, FontSizeEnum.Large, 130), 2, 85, false, TextAlignEnum.Left);
             this.Broadcast.AddCreateBitmap(this.LeftCursor = this.Sprite(), 133, 20, WordpadInterface.FlatLeftCursor.GetBitmap());
             this.Broadcast.AddCreateBitmap(this.RightCursor = this.Sprite(), 145, 20, WordpadInterface.FlatRightCursor.GetBitmap());
 

@@ -33,7 +33,7 @@ namespace MILATOR.Wordwall.Core.Interface.Wordpad2.Units.Registration
                 case SearchModeEnum.SearchById:
                     // Numeric identity ids get a numbers-first textbox; other searches start in
                     // lower case.
-                    textboxType = areIdentityIdsNumeric ? PaintStream.TextboxDefaultEnum.Numbers : PaintStream.TextboxDefaultEnum.LowerCase;
+                    textboxType = areIdentityIdsNumeric ? PaintStream.TextboxDefaultEnum.Number : PaintStream.TextboxDefaultEnum.LowerCase;
                     break;
 
                 case SearchModeEnum.SearchByName:
@@ -49,23 +49,22 @@ namespace MILATOR.Wordwall.Core.Interface.Wordpad2.Units.Registration
             // textbox stays numeric.
             if (FontHelper.IsExtendedAllowed && textboxType == PaintStream.TextboxDefaultEnum.LowerCase)
             {
-                textboxType = PaintStream.TextboxDefaultEnum.Extended;
+                textboxType = PaintStream.TextboxDefaultEnum.LowerCaseExtended;
             }
 
-            this.Broadcast.AddCreateText(this.Sprite("searchtext"), new WordpadString(Resources.WordpadHandsetSearchPrompt, ColourEnum.Dark2, FontSizeEnum.Font64thHeight, 160),
-                X1: 10,
-                Y1: 36,
-                providesMove: false,
-                textAlign: TextAlignEnum.Left);
+            this.Broadcast.AddCreateText(this.Sprite("searchtext"), new WordpadString(Resources.WordpadHandsetSearchPrompt, ColourEnum.DarkGrey, FontSizeEnum.Medium, 160),
+                x: 10,
+                y: 36,
+                align: TextAlignEnum.Left);
 
-            this.Broadcast.AddCreateRectangle(this.Sprite("pickrect"), 8, 50, 144, 20, ColourEnum.Dark2, false);
-            this.Broadcast.AddCreateTextbox(this.Textbox("picknametextbox"), FontSizeEnum.Font80thHeight, 10, 52, 140, 50, writeable: true, passthrough: true,
-                allowExtended: FontHelper.IsExtendedAllowed, defaultType: textboxType);
+            this.Broadcast.AddCreateRectangle(this.Sprite("pickrect"), 8, 50, 144, 20, ColourEnum.DarkGrey, false);
+            this.Broadcast.AddCreateTextbox(this.Textbox("picknametextbox"), FontSizeEnum.Large, 10, 52, 140, 50, allowNumber: true, allowText: true,
+                allowExtended: FontHelper.IsExtendedAllowed, defaultMode: textboxType);
             // Allocates a cursor resource for the textbox; its reference is not kept.
             this.Cursor();
             this.Broadcast.AddCreateTextMode(this.Sprite("textmode"), 135, 41);
 
-            this.Broadcast.AddKeyAction(KeyEnum.Forward, this.Broadcasts[1], true);
+            this.Broadcast.AddKeyAction(KeyEnum.Right, this.Broadcasts[1], true);
 
             this.Broadcast.DebugName = "searchName";
 

@@ -34,11 +34,11 @@ namespace MILATOR.Wordwall.Core.Interface.Wordpad2.Units.Text
 			
 			// The textbox is capped at 250 characters even when maxCharacters is larger. Extended
 			// text is used only when FontHelper allows it.
-			Broadcast.AddCreateMultilineTextbox( TextBox, FontSizeEnum.Landscape3, 3, 67, 140, Math.Min(250, maxCharacters), 2, true, true, FontHelper.IsExtendedAllowed, FontHelper.IsExtendedAllowed ? PaintStream.TextboxDefaultEnum.ExtendedText : PaintStream.TextboxDefaultEnum.StandardText, 151, 72, 159, 95, ColourEnum.Palette8, true );
-      Broadcast.AddCreateImage( this.Sprite( null ), this.Palette( null ), this.Palette( null ), 151, 61, WordpadInterface.FlatUpCursor, KeyEnum.Minus );
-      Broadcast.AddCreateImage( this.Sprite( null ), this.Palette( null ), this.Palette( null ), 151, 97, WordpadInterface.FlatDownCursor, KeyEnum.Zero );
+			Broadcast.AddCreateMultilineTextbox( TextBox, FontSizeEnum.Large, 3, 67, 140, Math.Min(250, maxCharacters), 2, true, true, FontHelper.IsExtendedAllowed, FontHelper.IsExtendedAllowed ? PaintStream.TextboxDefaultEnum.LowerCaseExtended : PaintStream.TextboxDefaultEnum.LowerCase, 151, 72, 159, 95, ColourEnum.DarkBlue, true );
+      Broadcast.AddCreateImage( this.Sprite( null ), this.Palette( null ), this.Palette( null ), 151, 61, WordpadInterface.FlatUpCursor, KeyEnum.Up );
+      Broadcast.AddCreateImage( this.Sprite( null ), this.Palette( null ), this.Palette( null ), 151, 97, WordpadInterface.FlatDownCursor, KeyEnum.Down );
 
-      Broadcast.AddCreateRectangle( this.Sprite( null ), 0, 61, 150, 45, ColourEnum.Palette7, false );
+      Broadcast.AddCreateRectangle( this.Sprite( null ), 0, 61, 150, 45, ColourEnum.DarkBlue, false );
 
       Broadcast.AddCreateTextCount( TextCount = this.Sprite( null ), 2, 52 );
       Broadcast.AddCreateTextMode( TextMode = this.Sprite( null ), 140, 52 );
@@ -49,8 +49,8 @@ namespace MILATOR.Wordwall.Core.Interface.Wordpad2.Units.Text
       {
         // The count starts at "0". Only TextSubmit is kept, so only the count can be updated
         // later; the "/ n" part is drawn once.
-        Broadcast.AddCreateText( TextSubmit = this.Sprite( null ), new WordpadString( "0", ColourEnum.Palette1, FontSizeEnum.Landscape1, 160, 1, false ), 67, 52, false, TextAlignEnum.Left );
-        Broadcast.AddCreateText( this.Sprite( null ), new WordpadString( "/ " + maxSubmissions.ToString(), ColourEnum.Palette1, FontSizeEnum.Landscape1, 160, 1, false ), 77, 52, false, TextAlignEnum.Left );
+        Broadcast.AddCreateText( TextSubmit = this.Sprite( null ), new WordpadString( "0", ColourEnum.Black, FontSizeEnum.Medium, 160, 1, false ), 67, 52, false, TextAlignEnum.Left );
+        Broadcast.AddCreateText( this.Sprite( null ), new WordpadString( "/ " + maxSubmissions.ToString(), ColourEnum.Black, FontSizeEnum.Medium, 160, 1, false ), 77, 52, false, TextAlignEnum.Left );
       }
 
 			Broadcast.DebugName = "textingUnit";

@@ -34,9 +34,9 @@ namespace MILATOR.Wordwall.Core.Interface.Wordpad2.Units.Text
 
             // The up and down arrows sit at x 151 beside the text rectangle, with the scroll bar
             // drawn between them from y 22 to 95.
-            this.Broadcast.AddCreateImage(this.UpArrow = this.Sprite(), this.Palette(), this.Palette(), x: 151, y: 12, image: WordpadInterface.FlatUpCursor, arrowHandler: KeyEnum.Up);
-            this.Broadcast.AddCreateImage(this.DownArrow = this.Sprite(), this.Palette(), this.Palette(), x: 151, y: 97, image: WordpadInterface.FlatDownCursor, arrowHandler: KeyEnum.Down);
-            this.Broadcast.AddCreateRectangle(this.TextRect = this.Sprite(), 0, 12, 150, 93, ColourEnum.Dark2, false);
+            this.Broadcast.AddCreateImage(this.UpArrow = this.Sprite(), this.Palette(), this.Palette(), x: 151, y: 12, image: WordpadInterface.FlatUpCursor, keyToFlipImage: KeyEnum.Up);
+            this.Broadcast.AddCreateImage(this.DownArrow = this.Sprite(), this.Palette(), this.Palette(), x: 151, y: 97, image: WordpadInterface.FlatDownCursor, keyToFlipImage: KeyEnum.Down);
+            this.Broadcast.AddCreateRectangle(this.TextRect = this.Sprite(), 0, 12, 150, 93, ColourEnum.DarkGrey, false);
 
             this.Broadcast.AddCreateTextCount(this.TextCount = this.Sprite(), 2, 1);
             this.Broadcast.AddCreateTextMode(this.TextMode = this.Sprite(), 140, 1);
@@ -46,7 +46,7 @@ namespace MILATOR.Wordwall.Core.Interface.Wordpad2.Units.Text
 
             this.Broadcast.AddCreateMultilineTextbox(
                 this.TextBox,
-                FontSizeEnum.Font80thHeight,
+                FontSizeEnum.Large,
                 4,
                 19,
                 140,
@@ -55,20 +55,20 @@ namespace MILATOR.Wordwall.Core.Interface.Wordpad2.Units.Text
                 true,
                 true,
                 FontHelper.IsExtendedAllowed,
-                FontHelper.IsExtendedAllowed ? PaintStream.TextboxDefaultEnum.Extended : PaintStream.TextboxDefaultEnum.LowerCase,
+                FontHelper.IsExtendedAllowed ? PaintStream.TextboxDefaultEnum.LowerCaseExtended : PaintStream.TextboxDefaultEnum.LowerCase,
                 151,
                 22,
                 159,
                 95,
-                ColourEnum.Orange,
+                ColourEnum.Yellow,
                 true);
 
             // Zero submissions hides the counter; otherwise it reads "0 / max", with TextSubmit
             // holding the "0" so it can be updated.
             if (maxSubmissions != 0)
             {
-                this.Broadcast.AddCreateText(this.TextSubmit = this.Sprite(), new WordpadString("0", ColourEnum.Dark5, FontSizeEnum.Font8thHeight, 160), 67, 1, false, TextAlignEnum.Left);
-                this.Broadcast.AddCreateText(this.Sprite(), new WordpadString("/ " + maxSubmissions, ColourEnum.Dark5, FontSizeEnum.Font8thHeight, 160), 77, 1, false, TextAlignEnum.Left);
+                this.Broadcast.AddCreateText(this.TextSubmit = this.Sprite(), new WordpadString("0", ColourEnum.Black, FontSizeEnum.Small, 160), 67, 1, false, TextAlignEnum.Left);
+                this.Broadcast.AddCreateText(this.Sprite(), new WordpadString("/ " + maxSubmissions, ColourEnum.Black, FontSizeEnum.Small, 160), 77, 1, false, TextAlignEnum.Left);
             }
 
             this.Broadcast.DebugName = "textingUnit";

@@ -11,7 +11,6 @@ using MILATOR.Wordwall.Core.Interface.Wordpad2.Units.PowerOff;
 using MILATOR.Wordwall.Core.Interface.Wordpad2.Units.Text;
 using MILATOR.Wordwall.Localization;
 using MILATOR.Wordwall.Toolbox.TextAndNumber;
-using MILATOR.Wordwall.Core.ObjectDatas.Progress;
 
 namespace MILATOR.Wordvote.View.Child
 {
@@ -78,7 +77,7 @@ namespace MILATOR.Wordvote.View.Child
         /// </summary>
         public override void ProcessKeyPress(IWordpadGame game, WordpadDeviceNode node, KeyEnum key)
         {
-            if (KeyEnum.RightSoft == key)
+            if (KeyEnum.RightSpecial == key)
             {
                 game.OnWordpadCommandNext(node.WordpadPlayer);
             }
@@ -101,7 +100,7 @@ namespace MILATOR.Wordvote.View.Child
             // redraw is sent.
             if (textUnit.TextSubmit != null)
             {
-                paintStream.AddChangeText(textUnit.TextSubmit, new WordpadString(player.SubmitCount.ToString(), ColourEnum.VeryDarkGrey, FontSizeEnum.Medium, WordpadInterface.ControlPanelWidth, 1, false));
+                paintStream.AddChangeText(textUnit.TextSubmit, new WordpadString(player.SubmitCount.ToString(), ColourEnum.DarkGrey, FontSizeEnum.Medium, WordpadInterface.ControlPanelWidth, 1, false));
             }
 
             paintStream.AddRedraw();

@@ -3,8 +3,6 @@ using MILATOR.Response.Wordpad.Device;
 using MILATOR.Response.Wordpad.Interface;
 using MILATOR.Response.Wordpad.Interface.Font;
 using MILATOR.Response.Wordpad.Interface.Units;
-using MILATOR.Wordwall.Core.Behaviours.Vote;
-using MILATOR.Wordwall.Core.Behaviours.Vote.Data;
 using MILATOR.Wordwall.Core.Games;
 using MILATOR.Wordwall.Core.Interface.Wordpad2.Units;
 
@@ -27,7 +25,7 @@ namespace MILATOR.Wordvote.View.Child
     {
       // The limit is put into "{0}" by plain replacement, not string.Format, so other braces in
       // the resource text are left as they are.
-      base.AddDependentUnit( new MessageWordpadInterfaceUnit( MILATOR.Wordwall.Localization.Resources.WordpadHandsetTextLimitReached.Replace( "{0}", submissionLimit.ToString() ), false, FontSizeEnum.Landscape1, ColourEnum.Palette1 ) );
+      base.AddDependentUnit( new MessageWordpadInterfaceUnit( MILATOR.Wordwall.Localization.Resources.WordpadHandsetTextLimitReached.Replace( "{0}", submissionLimit.ToString() ), false, FontSizeEnum.Medium, ColourEnum.Black ) );
     }
 
     protected override Type[] ListRequiredInterfaceUnits()

@@ -58,7 +58,7 @@ namespace MILATOR.Wordvote.View.Child
     {
       // Special-character pages are enabled only for English. The rest of the page checks this
       // flag before touching specialUnit or rightFlipFlopUnit, which stay null otherwise.
-      useSpecialCharPages = FontHelper.Language == FontHelper.LanguageEnum.English;
+      useSpecialCharPages = FontHelper.Language == FontHelper.LanguageEnum.Default;
 
       //build some page elements
       dashboardUnit = (DashboardWordpadInterfaceUnit)this.FindPageIndependentUnit(typeof(DashboardWordpadInterfaceUnit));
@@ -101,13 +101,13 @@ namespace MILATOR.Wordvote.View.Child
       {
         //right1: open special characters
         submitBehaviour3 = new PaintStream("right mode 1");
-        submitBehaviour3.AddKeyEmulate(KeyEnum.Special);
+        submitBehaviour3.AddKeyEmulate(KeyEnum.RightSpecial);
         EditDashboardHelper.AddChangeLeftText(submitBehaviour3, dashboardUnit, Resources.WordpadHandsetSelect);
         EditDashboardHelper.AddChangeRightText(submitBehaviour3, dashboardUnit, Resources.WordpadHandsetBack);
 
         //right2: special characters
         submitBehaviour4 = new PaintStream("right mode 2");
-        submitBehaviour4.AddKeyEmulate(KeyEnum.Special);
+        submitBehaviour4.AddKeyEmulate(KeyEnum.RightSpecial);
         EditDashboardHelper.AddChangeLeftText(submitBehaviour4, dashboardUnit, Resources.WordpadHandsetSubmit);
         EditDashboardHelper.AddChangeRightText(submitBehaviour4, dashboardUnit, Resources.WordpadHandsetSpecial);
       }
@@ -130,7 +130,7 @@ namespace MILATOR.Wordvote.View.Child
     {
       // The Special key advances the game only when special pages exist. The base handler still
       // runs afterwards either way.
-      if (useSpecialCharPages && key == KeyEnum.Special)
+      if (useSpecialCharPages && key == KeyEnum.RightSpecial)
       {
         game.OnWordpadCommandNext(node.WordpadPlayer);
       }
@@ -154,14 +154,11 @@ namespace MILATOR.Wordvote.View.Child
       {
         switch (direction)
         {
-          // Right and RightBoundary both page up. Left and LeftBoundary both page down. Other
-          // directions are ignored.
+          // Right pages up and Left pages down. Other directions are ignored.
           case Response.Wordpad.Interface.Pages.GridPageEnum.Right:
-          case Response.Wordpad.Interface.Pages.GridPageEnum.RightBoundary:
             (game as IWordwallWordpadGame).OnPlayerCommandPageUp(node.WordpadPlayer);
             break;
           case Response.Wordpad.Interface.Pages.GridPageEnum.Left:
-          case Response.Wordpad.Interface.Pages.GridPageEnum.LeftBoundary:
             (game as IWordwallWordpadGame).OnPlayerCommandPageDown(node.WordpadPlayer);
             break;
           default:
@@ -207,7 +204,7 @@ namespace MILATOR.Wordvote.View.Child
       if (textUnit.TextSubmit != null)
       {
         // The submit counter is drawn only when the text unit provides a submit field.
-        paintStream.AddChangeText(textUnit.TextSubmit, new WordpadString(player.SubmitCount.ToString(), ColourEnum.Green, FontSizeEnum._8x16, 160, 1, false));
+        paintStream.AddChangeText(textUnit.TextSubmit, new WordpadString(player.SubmitCount.ToString(), ColourEnum.Green, FontSizeEnum.Large, 160, 1, false));
       }
 
       paintStream.AddRedraw();
@@ -242,7 +239,7 @@ namespace MILATOR.Wordvote.View.Child
         {
           // The pending character is inserted once and then cleared, so a later update will not
           // insert it again.
-          paintStream.AddTextboxSet(textUnit.TextBox, true, new WordpadString(player.InsertChar, ColourEnum.Green, FontSizeEnum._16x16, 160, 1, false));
+          paintStream.AddTextboxSet(textUnit.TextBox, true, new WordpadString(player.InsertChar, ColourEnum.Green, FontSizeEnum.Huge, 160, 1, false));
           player.InsertChar = null;
         }
       }

@@ -1,6 +1,7 @@
 using MILATOR.Wordwall.Core.Behaviours.Helpers;
 using MILATOR.Wordwall.Core.ObjectDatas;
 using MILATOR.Wordwall.Core.ObjectDatas.Tile;
+using MILATOR.Wordwall.Core.ObjectDatas.Tile.Enumerations;
 using MILATOR.Wordwall.Core.Sound;
 using MILATOR.Wordwall.Core.View;
 using MILATOR.Wordwall.Localization;
@@ -29,9 +30,9 @@ namespace MILATOR.Wordwall.Core.Behaviours.Input
 				// The sound plays before the face changes.
 				Game.InvokeObjectEventSound(SoundEnum.TileFlip, obj);
 
-                obj.AsTile.FaceShown = obj.AsTile.FaceShown == Enumerations.FaceEnum.Front
-						   ? Enumerations.FaceEnum.Back
-						   : Enumerations.FaceEnum.Front;
+                obj.AsTile.FaceShown = obj.AsTile.FaceShown == FaceEnum.Front
+						   ? FaceEnum.Back
+						   : FaceEnum.Front;
 
                 Game.InvokeObjectEventAdornerRemove(obj);
                 Game.InvokeObjectEventUpdate(obj.AsTile);
@@ -42,7 +43,7 @@ namespace MILATOR.Wordwall.Core.Behaviours.Input
                     // The status sent names the face the tile has after the flip.
                     Game.WebgameInterface.OnWebgameEventGameObjectStatus(
                         ((GridTileData)obj.AsTile).Position,
-                        obj.AsTile.FaceShown == Enumerations.FaceEnum.Front
+                        obj.AsTile.FaceShown == FaceEnum.Front
                         ? Webgames.Shared.ObjectStatusEnum.HoverTowardFront
                         : Webgames.Shared.ObjectStatusEnum.HoverTowardBack);
                 }

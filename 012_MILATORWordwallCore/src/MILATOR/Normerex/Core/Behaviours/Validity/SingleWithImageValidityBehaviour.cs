@@ -2,12 +2,6 @@ using MILATOR.Wordwall.Core.ContentDatas;
 
 namespace MILATOR.Wordwall.Core.Behaviours.Validity
 {
-    internal enum ItemsValidityEnum
-    {
-        ContainsText,
-        HasNoText
-    }
-
     internal class SingleWithImageValidityBehaviour : SilentBehaviour, IValidityBehaviour
     {
         private ItemsValidityEnum itemsValidity;
@@ -30,7 +24,7 @@ namespace MILATOR.Wordwall.Core.Behaviours.Validity
 
                 // The mode picks whether text is required or forbidden; the same text check serves
                 // both.
-                return (itemsValidity == ItemsValidityEnum.ContainsText) ? isTextPresent : !isTextPresent;
+                return (itemsValidity == ItemsValidityEnum.ValidIfHasItems) ? isTextPresent : !isTextPresent;
             }
         }
 

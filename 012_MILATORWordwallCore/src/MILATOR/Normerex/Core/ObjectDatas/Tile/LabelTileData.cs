@@ -26,13 +26,13 @@ namespace MILATOR.Wordwall.Core.ObjectDatas.Tile
         }
 
         /// <summary>
-        /// Drag labels use the landscape shape and Pin labels the tear shape. The starting state is
+        /// Label labels use the landscape shape and Pin labels the pin shape. The starting state is
         /// saved at once so Restore works before any move.
         /// </summary>
         public LabelTileData(string text, int? paletteIndex, LabelPlaceData location, LabelPlaceData correctLocation, int positionWithinStorage, LabelTileEnum type, LabelPlaceData correctAnswer)
         {
             Location = initialLocation = location;
-            Shape = type == LabelTileEnum.Drag ? TileShapeEnum.Landscape : TileShapeEnum.Tear;
+            Shape = type == LabelTileEnum.Label ? TileShapeEnum.Landscape : TileShapeEnum.Pin;
             PrimaryText = text;
             Type = type;
             PaletteIndex = paletteIndex;
@@ -157,12 +157,12 @@ namespace MILATOR.Wordwall.Core.ObjectDatas.Tile
 
         #region IRevealableTileData Members
         /// <summary>
-        /// Drag labels show the tick; Pin labels move to the correct place without a glyph.
+        /// Label labels show the tick; Pin labels move to the correct place without a glyph.
         /// CorrectAnswer must be non-null for Pin.
         /// </summary>
         public void Reveal()
         {
-            if (Type == LabelTileEnum.Drag)
+            if (Type == LabelTileEnum.Label)
             {
                 PrimaryGlyph = GlyphEnum.Correct;
                 Answer = CorrectAnswer;

@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 
 using System.Windows;
-using Normerex.Core.Object;
 using MILATOR.Wordwall.Core.View;
 using MILATOR.Wordwall.View.Play.Controls;
 using MILATOR.Wordwall.Core.ObjectPanel;

@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Collections.Generic;
 using System.Windows;
-using Normerex.Core.Object;
 using MILATOR.Wordwall.Core.View;
 using MILATOR.Wordwall.View.Play.Controls;
 using MILATOR.Wordwall.Core.ObjectPanel;
@@ -111,7 +110,7 @@ namespace MILATOR.Wordwall.View.Play.Panels.Object
         {
             GuessTheWordTileData tileData = this.GetData(tile);
             // Target tiles are hidden rather than placed.
-            if (tileData.Type != GuessTheWordTileEnum.Target)
+            if (tileData.Type != GuessTheWordTileEnum.Space)
             {
                 int yPosition = this.CalculateYPosition(tileData.CurrentPosition);
                 int xPosition = this.CalculateXPosition(tileData.CurrentPosition, yPosition);

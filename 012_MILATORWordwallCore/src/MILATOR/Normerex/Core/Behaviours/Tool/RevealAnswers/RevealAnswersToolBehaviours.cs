@@ -78,7 +78,7 @@ namespace MILATOR.Wordwall.Core.Behaviours.Tool.RevealAnswers
                     Game.InvokePanelEventArrange(AnimationEnum.Animated);
 
                     Game.InvokeObjectEventUpdate((ObjectData)tileData);
-                    Game.InvokeObjectEventSound(tileData.IsCorrect ? SoundEnum.GameObjectCorrect : SoundEnum.GameObjectUnsuccessful, tileData);
+                    Game.InvokeObjectEventSound(tileData.IsCorrect ? SoundEnum.ChipMajor : SoundEnum.ChipFail, tileData);
                 }
                 else // e.Index == tilesToBeMarked.Count
                 {
@@ -145,7 +145,7 @@ namespace MILATOR.Wordwall.Core.Behaviours.Tool.RevealAnswers
                         Thread.Sleep(1000);
                         // The points show only after a one-second pause on the zoomed tile.
                         tile.PrimaryBottomText = tile.Points.ToString();
-                        Game.InvokeObjectEventSound(tile.Points > 0 ? SoundEnum.GameObjectSuccessful : SoundEnum.GameObjectUnsuccessful, tile);
+                        Game.InvokeObjectEventSound(tile.Points > 0 ? SoundEnum.ChipMajor : SoundEnum.ChipFail, tile);
                         Game.InvokeObjectEventUpdate(tile);
                     }
                 }

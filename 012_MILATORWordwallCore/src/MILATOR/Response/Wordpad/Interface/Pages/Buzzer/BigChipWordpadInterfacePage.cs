@@ -36,15 +36,15 @@ namespace MILATOR.Response.Wordpad.Interface.Pages.Buzzer
             // registered as page-independent, as the required-units list declares.
             this.bigChipUnit = (BigChipWordpadInterfaceUnit)this.FindPageIndependentUnit(typeof(BigChipWordpadInterfaceUnit));
             if (player.ForeColor.IsBlack)
-                paintStream.AddChangeText(this.bigChipUnit.ChipText, new WordpadString(player.ChipId.ToString(), ColourEnum.Black, FontSizeEnum.Double, 160, 1, false));
+                paintStream.AddChangeText(this.bigChipUnit.ChipText, new WordpadString(player.ChipId.ToString(), ColourEnum.Black, FontSizeEnum.Large, 160, 1, false));
             else if (player.ForeColor.IsWhite)
-                paintStream.AddChangeText(this.bigChipUnit.ChipText, new WordpadString(player.ChipId.ToString(), ColourEnum.White, FontSizeEnum.Double, 160, 1, false));
+                paintStream.AddChangeText(this.bigChipUnit.ChipText, new WordpadString(player.ChipId.ToString(), ColourEnum.White, FontSizeEnum.Large, 160, 1, false));
             else
             {
                 // Slot 1 holds the text colour and slot 0 the background, matching the dashboard
                 // chip. Reusing a slot for something else would recolour the other.
-                paintStream.AddChangeSystemPalette(ColourEnum.Remappable1, player.ForeColor);
-                paintStream.AddChangeText(this.bigChipUnit.ChipText, new WordpadString(player.ChipId.ToString(), ColourEnum.Remappable1, FontSizeEnum.Double, 160, 1, false));
+                paintStream.AddChangeSystemPalette(ColourEnum.DarkRed, player.ForeColor);
+                paintStream.AddChangeText(this.bigChipUnit.ChipText, new WordpadString(player.ChipId.ToString(), ColourEnum.DarkRed, FontSizeEnum.Large, 160, 1, false));
             }
             if (player.BackColor.IsWhite)
                 paintStream.AddChangeColour(this.bigChipUnit.ChipArea, ColourEnum.White);
@@ -52,8 +52,8 @@ namespace MILATOR.Response.Wordpad.Interface.Pages.Buzzer
                 paintStream.AddChangeColour(this.bigChipUnit.ChipArea, ColourEnum.Black);
             else
             {
-                paintStream.AddChangeSystemPalette(ColourEnum.Remappable0, player.BackColor);
-                paintStream.AddChangeColour(this.bigChipUnit.ChipArea, ColourEnum.Remappable0);
+                paintStream.AddChangeSystemPalette(ColourEnum.DarkGreen, player.BackColor);
+                paintStream.AddChangeColour(this.bigChipUnit.ChipArea, ColourEnum.DarkGreen);
             }
             paintStream.AddRedraw();
         }

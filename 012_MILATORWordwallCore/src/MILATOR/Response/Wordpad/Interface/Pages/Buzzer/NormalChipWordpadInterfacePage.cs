@@ -48,13 +48,13 @@ namespace MILATOR.Response.Wordpad.Interface.Pages.Buzzer
         {
             this.smallChipUnit = (NormalChipWordpadInterfaceUnit)this.FindPageIndependentUnit(typeof(NormalChipWordpadInterfaceUnit));
             if (player.ForeColor.IsBlack)
-                paintStream.AddChangeText(this.smallChipUnit.ChipText, new WordpadString(player.ChipId.ToString(), ColourEnum.Black, FontSizeEnum.Triple, 160, 1, false));
+                paintStream.AddChangeText(this.smallChipUnit.ChipText, new WordpadString(player.ChipId.ToString(), ColourEnum.Black, FontSizeEnum.Huge, 160, 1, false));
             else if (player.ForeColor.IsWhite)
-                paintStream.AddChangeText(this.smallChipUnit.ChipText, new WordpadString(player.ChipId.ToString(), ColourEnum.White, FontSizeEnum.Triple, 160, 1, false));
+                paintStream.AddChangeText(this.smallChipUnit.ChipText, new WordpadString(player.ChipId.ToString(), ColourEnum.White, FontSizeEnum.Huge, 160, 1, false));
             else
             {
-                paintStream.AddChangeSystemPalette(ColourEnum.Remappable1, player.ForeColor);
-                paintStream.AddChangeText(this.smallChipUnit.ChipText, new WordpadString(player.ChipId.ToString(), ColourEnum.Remappable1, FontSizeEnum.Triple, 160, 1, false));
+                paintStream.AddChangeSystemPalette(ColourEnum.DarkRed, player.ForeColor);
+                paintStream.AddChangeText(this.smallChipUnit.ChipText, new WordpadString(player.ChipId.ToString(), ColourEnum.DarkRed, FontSizeEnum.Huge, 160, 1, false));
             }
             if (player.BackColor.IsWhite)
                 paintStream.AddChangeColour(this.smallChipUnit.ChipArea, ColourEnum.White);
@@ -62,8 +62,8 @@ namespace MILATOR.Response.Wordpad.Interface.Pages.Buzzer
                 paintStream.AddChangeColour(this.smallChipUnit.ChipArea, ColourEnum.Black);
             else
             {
-                paintStream.AddChangeSystemPalette(ColourEnum.Remappable0, player.BackColor);
-                paintStream.AddChangeColour(this.smallChipUnit.ChipArea, ColourEnum.Remappable0);
+                paintStream.AddChangeSystemPalette(ColourEnum.DarkGreen, player.BackColor);
+                paintStream.AddChangeColour(this.smallChipUnit.ChipArea, ColourEnum.DarkGreen);
             }
             paintStream.AddRedraw();
         }

@@ -32,13 +32,13 @@ namespace MILATOR.Response.Wordpad.Interface.Pages.Buzzer
             // fixed, and other colours use palette slots 1 for text and 0 for the background.
             this.flashChipUnit = (SmallChipWordpadInterfaceUnit)this.FindPageIndependentUnit(typeof(SmallChipWordpadInterfaceUnit));
             if (player.ForeColor.IsBlack)
-                paintStream.AddChangeText(this.flashChipUnit.ChipText, new WordpadString(player.ChipId.ToString(), ColourEnum.Black, FontSizeEnum.DoublePixelSize, 160, 1, false));
+                paintStream.AddChangeText(this.flashChipUnit.ChipText, new WordpadString(player.ChipId.ToString(), ColourEnum.Black, FontSizeEnum.Huge, 160, 1, false));
             else if (player.ForeColor.IsWhite)
-                paintStream.AddChangeText(this.flashChipUnit.ChipText, new WordpadString(player.ChipId.ToString(), ColourEnum.White, FontSizeEnum.DoublePixelSize, 160, 1, false));
+                paintStream.AddChangeText(this.flashChipUnit.ChipText, new WordpadString(player.ChipId.ToString(), ColourEnum.White, FontSizeEnum.Huge, 160, 1, false));
             else
             {
-                paintStream.AddChangeSystemPalette(ColourEnum.Remappable1, player.ForeColor);
-                paintStream.AddChangeText(this.flashChipUnit.ChipText, new WordpadString(player.ChipId.ToString(), ColourEnum.Remappable1, FontSizeEnum.DoublePixelSize, 160, 1, false));
+                paintStream.AddChangeSystemPalette(ColourEnum.DarkRed, player.ForeColor);
+                paintStream.AddChangeText(this.flashChipUnit.ChipText, new WordpadString(player.ChipId.ToString(), ColourEnum.DarkRed, FontSizeEnum.Huge, 160, 1, false));
             }
             if (player.BackColor.IsWhite)
                 paintStream.AddChangeColour(this.flashChipUnit.ChipArea, ColourEnum.White);
@@ -46,8 +46,8 @@ namespace MILATOR.Response.Wordpad.Interface.Pages.Buzzer
                 paintStream.AddChangeColour(this.flashChipUnit.ChipArea, ColourEnum.Black);
             else
             {
-                paintStream.AddChangeSystemPalette(ColourEnum.Remappable0, player.BackColor);
-                paintStream.AddChangeColour(this.flashChipUnit.ChipArea, ColourEnum.Remappable0);
+                paintStream.AddChangeSystemPalette(ColourEnum.DarkGreen, player.BackColor);
+                paintStream.AddChangeColour(this.flashChipUnit.ChipArea, ColourEnum.DarkGreen);
             }
             paintStream.AddRedraw();
         }

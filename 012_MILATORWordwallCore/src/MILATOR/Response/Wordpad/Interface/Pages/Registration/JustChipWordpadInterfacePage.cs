@@ -40,7 +40,7 @@ namespace MILATOR.Response.Wordpad.Interface.Pages.Registration
             // Without a game, the number is drawn large in cyan and player colours are ignored.
             if (player.IsNoGame)
             {
-                paintStream.AddChangeText(this.justChipUnit.ChipText, new WordpadString(player.ChipId.ToString(), ColourEnum.Cyan, FontSizeEnum.Large, 160));
+                paintStream.AddChangeText(this.justChipUnit.ChipText, new WordpadString(player.ChipId.ToString(), ColourEnum.BrightBlue, FontSizeEnum.Large, 160));
             }
             else
             {
@@ -59,8 +59,8 @@ namespace MILATOR.Response.Wordpad.Interface.Pages.Registration
                 {
                     // The palette change must come before the text that uses PrimarySubstitute,
                     // otherwise the text would be drawn with the slot's previous colour.
-                    paintStream.AddChangeSystemPalette(ColourEnum.PrimarySubstitute, player.ForeColor);
-                    paintStream.AddChangeText(this.justChipUnit.ChipText, new WordpadString(player.ChipId.ToString(), ColourEnum.PrimarySubstitute, FontSizeEnum.Small, 160));
+                    paintStream.AddChangeSystemPalette(ColourEnum.DarkRed, player.ForeColor);
+                    paintStream.AddChangeText(this.justChipUnit.ChipText, new WordpadString(player.ChipId.ToString(), ColourEnum.DarkRed, FontSizeEnum.Small, 160));
                 }
 
                 if (player.BackColor.IsWhite)
@@ -73,8 +73,8 @@ namespace MILATOR.Response.Wordpad.Interface.Pages.Registration
                 }
                 else
                 {
-                    paintStream.AddChangeSystemPalette(ColourEnum.SecondarySubstitute, player.BackColor);
-                    paintStream.AddChangeColour(this.justChipUnit.ChipArea, ColourEnum.SecondarySubstitute);
+                    paintStream.AddChangeSystemPalette(ColourEnum.DarkGreen, player.BackColor);
+                    paintStream.AddChangeColour(this.justChipUnit.ChipArea, ColourEnum.DarkGreen);
                 }
             }
             paintStream.AddRedraw();

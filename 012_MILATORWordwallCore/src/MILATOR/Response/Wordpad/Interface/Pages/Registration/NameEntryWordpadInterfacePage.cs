@@ -58,8 +58,8 @@ namespace MILATOR.Response.Wordpad.Interface.Pages.Registration
             
             // Only the forename field is constructed with true, which matches the cursor blink and
             // hide acting on the forename cursor alone.
-            this.AddDependentUnit(forenameEntry = new FieldWordpadInterfaceUnit(Resources.ClassForename, FieldEnum.Forename, true));
-            this.AddDependentUnit(surnameEntry = new FieldWordpadInterfaceUnit(Resources.ClassSurname, FieldEnum.Surname, false));
+            this.AddDependentUnit(forenameEntry = new FieldWordpadInterfaceUnit(Resources.ClassForename, FieldEnum.Top, true));
+            this.AddDependentUnit(surnameEntry = new FieldWordpadInterfaceUnit(Resources.ClassSurname, FieldEnum.Bottom, false));
 
             // subroutine1 : player not entered name yet...
             subroutine1 = new PaintStream("subroutine1");
@@ -143,7 +143,7 @@ namespace MILATOR.Response.Wordpad.Interface.Pages.Registration
                 paintStream.AddChangeVisibility(this.forenameEntry.TextCursor, false, false);
             }
 
-            EditDashboardHelper.AddChangeChipId(paintStream, this.dashboardUnit, player.ChipId, ColourEnum.Cyan, false);
+            EditDashboardHelper.AddChangeChipId(paintStream, this.dashboardUnit, player.ChipId, ColourEnum.BrightBlue, false);
             // A redraw is issued here only for anonymous players. For others, the last extra
             // stream issues it after the names are filled in, so the final paint has the text.
             if (player.IsAnonymous()) paintStream.AddRedraw();

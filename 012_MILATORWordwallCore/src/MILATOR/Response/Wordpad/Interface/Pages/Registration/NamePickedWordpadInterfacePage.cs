@@ -5,8 +5,6 @@ using MILATOR.Wordwall.Core.Interface.Wordpad2.Helpers;
 using MILATOR.Wordwall.Core.Interface.Wordpad2.Pages;
 using MILATOR.Wordwall.Core.Interface.Wordpad2.Units;
 using MILATOR.Wordwall.Core.Interface.Wordpad2.Units.Registration;
-using MILATOR.Wordwall.Core.Interface.Wordpad2.Units.UnlockGates;
-using MILATOR.Wordwall.Core.ObjectDatas.Settings;
 using MILATOR.Wordwall.Localization;
 
 namespace MILATOR.Response.Wordpad.Interface.Pages.Registration
@@ -51,7 +49,7 @@ namespace MILATOR.Response.Wordpad.Interface.Pages.Registration
             // Any key other than Previous is ignored.
             switch (key)
             {
-                case KeyEnum.Previous:
+                case KeyEnum.Left:
                     game.OnWordpadCommandLobby(node.WordpadPlayer,true);
                     break;
             }
@@ -64,9 +62,9 @@ namespace MILATOR.Response.Wordpad.Interface.Pages.Registration
         {
             // Both names are drawn at width 160 in the menu font, the same as on the pick-name
             // page, so the layout does not jump between the two pages.
-            paintStream.AddChangeText(this.pickNameUnit.ForenameText, new WordpadString(player.Forename, ColourEnum.White, FontSizeEnum.Menu, 160));
-            paintStream.AddChangeText(this.pickNameUnit.SurnameText, new WordpadString(player.Surname, ColourEnum.White, FontSizeEnum.Menu, 160));
-            EditDashboardHelper.AddChangeChipId(paintStream, this.dashboardUnit, player.ChipId, ColourEnum.Cyan, false);
+            paintStream.AddChangeText(this.pickNameUnit.ForenameText, new WordpadString(player.Forename, ColourEnum.White, FontSizeEnum.Medium, 160));
+            paintStream.AddChangeText(this.pickNameUnit.SurnameText, new WordpadString(player.Surname, ColourEnum.White, FontSizeEnum.Medium, 160));
+            EditDashboardHelper.AddChangeChipId(paintStream, this.dashboardUnit, player.ChipId, ColourEnum.BrightBlue, false);
             paintStream.AddRedraw();
         }
     }

@@ -47,10 +47,10 @@ namespace MILATOR.Response.Wordpad.Interface.Pages.Registration
         {
             switch (key)
             {
-                case KeyEnum.Previous:
+                case KeyEnum.Left:
                     game.OnWordpadCommandLobby(node.WordpadPlayer, true);
                     break;
-                case KeyEnum.Next:
+                case KeyEnum.Right:
                     (game as IWordwallWordpadGame).OnPlayerCommandSelect(node.WordpadPlayer, SelectEnum.Select);
                     break;
                 case KeyEnum.Up:
@@ -85,8 +85,8 @@ namespace MILATOR.Response.Wordpad.Interface.Pages.Registration
             // choices, and a null list falls back to the player's own names.
             if (player.NameEntered)
             {
-                paintStream.AddChangeText(this.pickNameUnit.ForenameText, new WordpadString(player.Forename, ColourEnum.White, FontSizeEnum.Menu, 160));
-                paintStream.AddChangeText(this.pickNameUnit.SurnameText, new WordpadString(player.Surname, ColourEnum.White, FontSizeEnum.Menu, 160));
+                paintStream.AddChangeText(this.pickNameUnit.ForenameText, new WordpadString(player.Forename, ColourEnum.White, FontSizeEnum.Medium, 160));
+                paintStream.AddChangeText(this.pickNameUnit.SurnameText, new WordpadString(player.Surname, ColourEnum.White, FontSizeEnum.Medium, 160));
                 // Once a name is entered the select key and both cursors are hidden, so no further
                 // choice can be made.
                 paintStream.AddChangeVisibility(this.dashboardUnit.RightButton, false, false);
@@ -96,8 +96,8 @@ namespace MILATOR.Response.Wordpad.Interface.Pages.Registration
             }
             else if (player.IdentityChoices == null)
             {
-                paintStream.AddChangeText(this.pickNameUnit.ForenameText, new WordpadString(player.Forename, ColourEnum.White, FontSizeEnum.Menu, 160));
-                paintStream.AddChangeText(this.pickNameUnit.SurnameText, new WordpadString(player.Surname, ColourEnum.White, FontSizeEnum.Menu, 160));
+                paintStream.AddChangeText(this.pickNameUnit.ForenameText, new WordpadString(player.Forename, ColourEnum.White, FontSizeEnum.Medium, 160));
+                paintStream.AddChangeText(this.pickNameUnit.SurnameText, new WordpadString(player.Surname, ColourEnum.White, FontSizeEnum.Medium, 160));
                 paintStream.AddChangeVisibility(this.pickNameUnit.RightCursor, false, false);
                 paintStream.AddChangeVisibility(this.pickNameUnit.LeftCursor, false, false);
             }
@@ -108,8 +108,8 @@ namespace MILATOR.Response.Wordpad.Interface.Pages.Registration
                 if (player.IdentityChoices.Length > player.IdentityIndex)
                 {
                     var identityChoice = player.IdentityChoices[player.IdentityIndex];
-                    paintStream.AddChangeText(this.pickNameUnit.ForenameText, new WordpadString(identityChoice.Forename, ColourEnum.White, FontSizeEnum.Menu, 160));
-                    paintStream.AddChangeText(this.pickNameUnit.SurnameText, new WordpadString(identityChoice.Surname, ColourEnum.White, FontSizeEnum.Menu, 160));
+                    paintStream.AddChangeText(this.pickNameUnit.ForenameText, new WordpadString(identityChoice.Forename, ColourEnum.White, FontSizeEnum.Medium, 160));
+                    paintStream.AddChangeText(this.pickNameUnit.SurnameText, new WordpadString(identityChoice.Surname, ColourEnum.White, FontSizeEnum.Medium, 160));
                 }
 
                 // With zero or one choice there is nothing to cycle to, so both cursors are
@@ -121,7 +121,7 @@ namespace MILATOR.Response.Wordpad.Interface.Pages.Registration
                 }
             }
 
-            EditDashboardHelper.AddChangeChipId(paintStream, this.dashboardUnit, player.ChipId, ColourEnum.Cyan, false);
+            EditDashboardHelper.AddChangeChipId(paintStream, this.dashboardUnit, player.ChipId, ColourEnum.BrightBlue, false);
             paintStream.AddRedraw();
         }
     }

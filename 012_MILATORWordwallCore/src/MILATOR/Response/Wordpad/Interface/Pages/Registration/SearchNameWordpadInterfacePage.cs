@@ -56,7 +56,7 @@ namespace MILATOR.Response.Wordpad.Interface.Pages.Registration
         protected override void AddToRedrawPaintStream(PaintStream paintStream, WordpadPlayer player, WordpadInterface parentInterface)
         {
             // The chip shows the player's own chip id each time the page is redrawn.
-            EditDashboardHelper.AddChangeChipId(paintStream, dashboardUnit, player.ChipId, ColourEnum.Invariant1, false);
+            EditDashboardHelper.AddChangeChipId(paintStream, dashboardUnit, player.ChipId, ColourEnum.White, false);
             paintStream.AddRedraw();
         }
         protected override Type[] ListRequiredInterfaceUnits()

@@ -4,6 +4,7 @@ using MILATOR.Wordwall.Core.Behaviours.Helpers;
 using MILATOR.Wordwall.Core.Games;
 using MILATOR.Wordwall.Core.ObjectDatas;
 using MILATOR.Wordwall.Core.ObjectDatas.Tile;
+using MILATOR.Wordwall.Core.ObjectDatas.Tile.Enumerations;
 using MILATOR.Wordwall.Core.Sound;
 using MILATOR.Wordwall.Core.View;
 using MILATOR.Wordwall.Localization;
@@ -63,7 +64,7 @@ namespace MILATOR.Wordwall.Core.Behaviours.Response.Shared.Gesture
 			// A hold on a tile already showing its back leaves it as it is, so the tile is not
 			// flipped straight back.
 			if (gesture.Type == GestureEnum.Hold &&
-				tile.FaceShown == Enumerations.FaceEnum.Back)
+				tile.FaceShown == FaceEnum.Back)
 			{
 				// When a poll is hyper-quickly revealed and hidden the on end the poll would
 				// be leected.
@@ -71,9 +72,9 @@ namespace MILATOR.Wordwall.Core.Behaviours.Response.Shared.Gesture
 			}
 
 			// Only two faces exist, so this toggles the tile between them.
-			tile.FaceShown = tile.FaceShown == Enumerations.FaceEnum.Front
-					 ? Enumerations.FaceEnum.Back
-					 : Enumerations.FaceEnum.Front;
+			tile.FaceShown = tile.FaceShown == FaceEnum.Front
+					 ? FaceEnum.Back
+					 : FaceEnum.Front;
 
 			Game.InvokeObjectEventUpdate(tile);
 		}

@@ -62,8 +62,8 @@ namespace MILATOR.Wordwall.Core.Behaviours.Response.Shared.PlayerSubmit
 
 						log.SubmitMultichoice(
 							player: player,
-							index: choice,
-							pageNumber: page
+							answer: choice,
+							question: page
 							);
 
 						Game.DisplayPlayerSubmitted(player);
@@ -119,8 +119,8 @@ namespace MILATOR.Wordwall.Core.Behaviours.Response.Shared.PlayerSubmit
 
 					log.SubmitMultichoice(
 						player: player,
-						index: choice,
-						pageNumber: Game.PageIndex
+						answer: choice,
+						question: Game.PageIndex
 						);
 
 					Game.DisplayPlayerSubmitted(player);

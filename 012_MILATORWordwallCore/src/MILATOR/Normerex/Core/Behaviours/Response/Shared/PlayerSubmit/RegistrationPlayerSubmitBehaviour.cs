@@ -30,7 +30,7 @@ namespace MILATOR.Wordwall.Core.Behaviours.Response.Shared.PlayerSubmit
 
 			// If this player used a name-mode of warm-start and has already submitted identity,
 			// miss the lobby screens, assume their identity and start the game.
-			if (Game.Register.NameEntryMode == NameModeEnum.WarmStart && player.NameEntered)
+			if (Game.Register.NameEntryMode == NameModeEnum.Pick && player.NameEntered)
 			{
 				showLobby = false;
 			}
@@ -127,11 +127,11 @@ namespace MILATOR.Wordwall.Core.Behaviours.Response.Shared.PlayerSubmit
 					// allows.
 					switch (Game.Register.NameEntryMode)
 					{
-						case NameModeEnum.NoName:
+						case NameModeEnum.Anon:
 							// Player's refusal of request to identify can safely be ignored.
 							break;
 
-						case NameModeEnum.Forename:
+						case NameModeEnum.Text:
 							// Field 0 is the forename and field 1 the surname; either one marks
 							// the name as entered.
 							if (fieldIndex == 0)
@@ -146,7 +146,7 @@ namespace MILATOR.Wordwall.Core.Behaviours.Response.Shared.PlayerSubmit
 							}
 							break;
 
-						case NameModeEnum.WarmStart:
+						case NameModeEnum.Pick:
 							player.IdentityIndex = 0;
 							// The index is reset before the new results arrive, so it never points
 							// past a shorter list.

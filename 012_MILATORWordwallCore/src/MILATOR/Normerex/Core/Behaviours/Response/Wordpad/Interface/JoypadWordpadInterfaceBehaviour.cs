@@ -8,7 +8,7 @@ namespace MILATOR.Wordwall.Core.Behaviours.Response.Wordpad.Interface
     /// </summary>
     class JoypadWordpadInterfaceBehaviour : SilentBehaviour, IWordpadInterfaceBehaviour
     {
-        public NormerexWordpadInterface CreateInterface()
+        public WordwallWordpadInterface CreateInterface()
         {
             return new JoypadWordpadInterface();
         }

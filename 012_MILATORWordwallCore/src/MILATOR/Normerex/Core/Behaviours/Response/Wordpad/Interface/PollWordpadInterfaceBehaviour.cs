@@ -8,7 +8,7 @@ namespace MILATOR.Wordwall.Core.Behaviours.Response.Wordpad.Interface
     /// </summary>
     class PollWordpadInterfaceBehaviour : SilentBehaviour, IWordpadInterfaceBehaviour
     {
-        public NormerexWordpadInterface CreateInterface()
+        public WordwallWordpadInterface CreateInterface()
         {
             return new PollWordpadInterface();
         }

@@ -1,0 +1,10 @@
+namespace MILATOR.Wordwall.Application.Documents.Wwf
+{
+	/// <summary>
+	/// The kind of activity a wall or file was made with. The values stored in the file are not known, so no member is named; a value read
+	/// from a file is kept as its number.
+	/// </summary>
+	public enum WizardEnum
+	{
+	}
+}

@@ -1,0 +1,33 @@
+using MILATOR.Response.Core;
+using MILATOR.Response.Webgame.Game;
+using MILATOR.Response.Wordpad.Game;
+
+namespace MILATOR.Wordwall.Core.Behaviours.Response.Shared.PlayerStart
+{
+    /// <summary>
+    /// Players start on the tiles themselves, spread one per tile by chip number (wrapping round
+    /// when there are more players than tiles): a web player's chip sits on its tile, a handset
+    /// player starts in that tile's zone.
+    /// </summary>
+    class OnTilePlayerStartBehaviour : InGamePlayerStartBehaviour
+    {
+        public OnTilePlayerStartBehaviour()
+            : base(StartOfGameEnum.DontShuffle, false)
+        {
+        }
+
+        public override void Start(Player player)
+        {
+            var tiles = Game.ViewModel.Tiles;
+            if (player == null || tiles.Count == 0)
+            {
+                return;
+            }
+            var tile = tiles[((player.ChipId - 1) % tiles.Count + tiles.Count) % tiles.Count];
+            if (player is WordpadPlayer || player is WebgamePlayer)
+            {
+                StartAt(player, tile);
+            }
+        }
+    }
+}

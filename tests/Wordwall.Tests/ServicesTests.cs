@@ -1,0 +1,196 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Text;
+using System.Threading;
+using MILATOR.Wordwall.Services;
+using Xunit;
+
+namespace MILATOR.Wordwall.Tests
+{
+    /// <summary>
+    /// Wordwall.Services: key forms and checksums, and the WCF client against the web service
+    /// stand-in (stubs/WordwallService) on loopback. WordwallClient reads its endpoint from the
+    /// config file as the program does, so the client runs in an AppDomain given such a file.
+    /// </summary>
+    public class ServicesTests
+    {
+        [Fact]
+        public void KeyHelperTellsKeyKindsApartAndRejectsFailedChecksums()
+        {
+            Assert.Equal(KeyTypeEnum.Viewer, KeyHelper.GetKeyType(" - "));
+            Assert.Equal(KeyTypeEnum.Wordwall1, KeyHelper.GetKeyType("123-456-789"));
+            Assert.Equal(KeyTypeEnum.Wordwall1, KeyHelper.GetKeyType("12345678"));
+            Assert.Equal(KeyTypeEnum.Unknown, KeyHelper.GetKeyType("12345678a"));
+            Assert.Equal(KeyTypeEnum.Wordwall2, KeyHelper.GetKeyType("0A1B-2C3D-4E"));
+            Assert.Equal(KeyTypeEnum.Unknown, KeyHelper.GetKeyType("0a1b2c3d4g"));
+            Assert.Equal(KeyTypeEnum.Unknown, KeyHelper.GetKeyType("abc123de1012345678"));
+
+            Assert.False(KeyHelper.ValidateKey("123456789"));
+            Assert.False(KeyHelper.ValidateKey("0a1b2c3d4e"));
+            Assert.False(KeyHelper.ValidateKey(string.Empty));
+        }
+
+        [Fact]
+        public void CommunitySearchAndActivityFetchGoThroughTheStandIn()
+        {
+            ServiceProbe probe = StartStandIn();
+            int userId = probe.Register("pat@school.example", SecurityHelper.Salt("secret"));
+            int activityId = Upload(probe.Port, userId, "Cats and dogs", "Pets quiz");
+            Upload(probe.Port, userId, "Planets", "Solar system");
+
+            string[] found = probe.Search("dogs");
+            Assert.Equal(new[] { activityId + "|Cats and dogs|Pets quiz" }, found);
+            Assert.Contains("/wordwall/activity/search/?query=dogs", probe.LastRequest);
+
+            string[] activity = probe.Fetch(activityId, userId);
+            Assert.Equal("Cats and dogs", activity[0]);
+            Assert.Equal("http://127.0.0.1:" + probe.Port + "/files/activity" + activityId + ".ww", activity[1]);
+            Assert.Equal("2|1", activity[2]);
+            Assert.Equal(DateTime.UtcNow.Year.ToString(), activity[3]);
+        }
+
+        [Fact]
+        public void RefusedLicenceLookupLeavesCapabilitiesEmpty()
+        {
+            ServiceProbe probe = StartStandIn();
+            string[] licence = probe.LookupLicence("123456789");
+            Assert.Equal(KeyLookupEnum.Error.ToString(), licence[0]);
+            Assert.Equal(MILATOR.Wordwall.Localization.Resources.MessageRefusedKeyBody, licence[1]);
+
+            probe.Register("sam@school.example", SecurityHelper.Salt("secret"));
+            Assert.Equal(new[] { "Ok", string.Empty, string.Empty, string.Empty }, probe.Login("sam@school.example", SecurityHelper.Salt("secret")));
+            Assert.False(KeyHelper.ValidateKey("123456789"));
+        }
+
+        /// <summary>
+        /// The stand-in's upload as the client's POST sends it (Mono's WCF client cannot send
+        /// wrapped POST bodies).
+        /// </summary>
+        private static int Upload(int port, int userId, string title, string description)
+        {
+            string body = "{\"activityGuid\":\"" + Guid.NewGuid() + "\",\"userId\":" + userId + ",\"title\":\"" + title + "\",\"description\":\"" + description +
+                "\",\"localeId\":2057,\"appVersion\":\"1.0.0.0\",\"templateId\":5,\"ageBandIds\":[1],\"subjectIds\":[2,1],\"activity\":\"UEsFBgAAAAAAAAAAAAAAAAAAAAAAAA==\",\"screen\":\"\",\"securityToken\":\"\"}";
+            using (WebClient web = new WebClient())
+            {
+                web.Headers[HttpRequestHeader.ContentType] = "application/json";
+                return int.Parse(web.UploadString("http://127.0.0.1:" + port + "/wordwall/activity/upload/", body));
+            }
+        }
+
+        private static ServiceProbe StartStandIn()
+        {
+            TcpListener free = new TcpListener(IPAddress.Loopback, 0);
+            free.Start();
+            int port = ((IPEndPoint)free.LocalEndpoint).Port;
+            free.Stop();
+
+            string config = Path.Combine(Path.GetTempPath(), "wordwall-services-" + port + ".config");
+            File.WriteAllText(config,
+                "<configuration><system.serviceModel>" +
+                "<extensions><behaviorExtensions><add name=\"serviceMessageInspector\" type=\"MILATOR.Wordwall.Services.ServiceMessageInspectorBehavior, Wordwall.Services\"/></behaviorExtensions></extensions>" +
+                "<bindings><webHttpBinding><binding name=\"b\" maxReceivedMessageSize=\"67108864\"><readerQuotas maxStringContentLength=\"67108864\"/></binding></webHttpBinding></bindings>" +
+                "<behaviors><endpointBehaviors><behavior name=\"r\"><webHttp/><serviceMessageInspector/></behavior></endpointBehaviors></behaviors>" +
+                "<client><endpoint address=\"http://127.0.0.1:" + port + "/wordwall\" binding=\"webHttpBinding\" bindingConfiguration=\"b\" behaviorConfiguration=\"r\" contract=\"MILATOR.Wordwall.Services.IWordwallService\"/></client>" +
+                "</system.serviceModel></configuration>");
+
+            string bin = Path.GetDirectoryName(typeof(ServicesTests).Assembly.Location);
+            AppDomainSetup setup = new AppDomainSetup { ApplicationBase = bin, ConfigurationFile = config };
+            AppDomain domain = AppDomain.CreateDomain("services-" + port, null, setup);
+            ServiceProbe probe = (ServiceProbe)domain.CreateInstanceAndUnwrap(typeof(ServiceProbe).Assembly.FullName, typeof(ServiceProbe).FullName);
+            probe.Start(Path.GetFullPath(Path.Combine(bin, "../../../../stubs/WordwallService/bin/Debug/WordwallService.exe")), port);
+            return probe;
+        }
+    }
+
+    /// <summary>
+    /// Runs the stand-in and WordwallClient inside the AppDomain that has the endpoint config.
+    /// </summary>
+    public class ServiceProbe : MarshalByRefObject
+    {
+        public int Port { get; private set; }
+
+        public void Start(string standIn, int port)
+        {
+            Port = port;
+            MethodInfo main = Assembly.LoadFrom(standIn).GetType("MILATOR.Wordwall.Stubs.WordwallService.Program").GetMethod("Main");
+            Thread thread = new Thread(() => main.Invoke(null, new object[] { new[] { "--port", port.ToString() } })) { IsBackground = true };
+            thread.Start();
+            for (int i = 0; i < 100; i++)
+            {
+                try
+                {
+                    using (TcpClient tcp = new TcpClient("127.0.0.1", port))
+                    {
+                        return;
+                    }
+                }
+                catch (SocketException)
+                {
+                    Thread.Sleep(50);
+                }
+            }
+        }
+
+        /// <summary>
+        /// What the config-attached message inspector recorded last, for the connection error log
+        /// </summary>
+        public string LastRequest
+        {
+            get { return ServiceMessageInspector.Request; }
+        }
+
+        public int Register(string email, string hashedPassword)
+        {
+            return Call<int>("RequestUserRegister", email, hashedPassword, 2057, "machine", 0, null);
+        }
+
+        public string[] Search(string query)
+        {
+            ActivitySearchResponse response = Call<ActivitySearchResponse>("RequestActivitySearch", query, 0, 0, 0, 0, 0, 1, 0, 0);
+            return response.Items.Select(i => i.ActivityId + "|" + i.Title + "|" + i.Description).ToArray();
+        }
+
+        public string[] Fetch(int activityId, int userId)
+        {
+            ActivityResponse response = Call<ActivityResponse>("RequestActivity", activityId, userId, 1, SourceEnum.SearchLink);
+            return new[] { response.Title, response.ActivityUrl, string.Join("|", response.SubjectIds), response.SubmissionTime.ToUniversalTime().Year.ToString() };
+        }
+
+        public string[] LookupLicence(string key)
+        {
+            LicenceResponse response = Call<LicenceResponse>("RequestLicence", key, null, null, null, 2057);
+            return new[] { response.Action.ToString(), response.Error };
+        }
+
+        public string[] Login(string email, string hashedPassword)
+        {
+            UserLoginResponse response = Call<UserLoginResponse>("RequestUserLogin", email, hashedPassword, "machine", 2057, "1.0.0.0", "123456789", null);
+            return new[] { response.ResponseCode.ToString(), response.Features, response.Themes, response.Games };
+        }
+
+        /// <summary>
+        /// Calls a WordwallClient method by name (the test project has no System.ServiceModel
+        /// reference, which the client's base class needs at compile time).
+        /// </summary>
+        private static T Call<T>(string method, params object[] args)
+        {
+            object client = Activator.CreateInstance(typeof(WordwallClient));
+            try
+            {
+                return (T)typeof(WordwallClient).GetMethod(method).Invoke(client, args);
+            }
+            catch (TargetInvocationException ex)
+            {
+                throw new InvalidOperationException(method + " failed", ex.InnerException);
+            }
+            finally
+            {
+                ((IDisposable)client).Dispose();
+            }
+        }
+    }
+}
