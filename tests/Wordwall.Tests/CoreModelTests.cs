@@ -136,10 +136,9 @@ namespace MILATOR.Wordwall.Tests
             }
         }
 
-
         /// <summary>
-        /// Stands in for the view's panel of a game: any object-panel interface, its properties
-        /// kept as set, Game the game it serves.
+        /// Stands in for the view's parts a game talks to (its panels, its theme): any interface,
+        /// its properties kept as set, Game the game it serves.
         /// </summary>
         private class PanelProxy : RealProxy, IRemotingTypeInfo
         {
@@ -163,7 +162,15 @@ namespace MILATOR.Wordwall.Tests
                 var call = (IMethodCallMessage)msg;
                 var method = (System.Reflection.MethodInfo)call.MethodBase;
                 object value = null;
-                if (method.Name.StartsWith("set_"))
+                if (method.Name == "Equals")
+                {
+                    value = ReferenceEquals(call.InArgs[0], GetTransparentProxy());
+                }
+                else if (method.Name == "GetHashCode")
+                {
+                    value = values.GetHashCode();
+                }
+                else if (method.Name.StartsWith("set_"))
                 {
                     values[method.Name.Substring(4)] = call.InArgs[0];
                 }
@@ -184,7 +191,6 @@ namespace MILATOR.Wordwall.Tests
             game.ConfigureObjectPanels();
             return game.BuildAllPages(new ThemeCapabilities(), false);
         }
-
 
         /// <summary>
         /// Games that by design do not show all the content when built: the label maker and the
@@ -241,7 +247,7 @@ namespace MILATOR.Wordwall.Tests
         }
 
         [Fact]
-        public void EveryTemplateFindsItsGamesAndEachGameBuildsItsPagesFromTheContent()
+        public void EveryTemplateFindsItsGamesAndEachGameBuildsItsPagesFromTheContentAndPlays()
         {
             var templates = Template.GetTemplates();
             Assert.Equal(33, templates.Count);
@@ -270,6 +276,44 @@ namespace MILATOR.Wordwall.Tests
                         if (missing.Count > 0 && !NoContentShown.Contains(name))
                         {
                             failures.Add(name + ": content not on its pages: " + string.Join(", ", missing));
+                        }
+
+                        // Play: start and intro as the theme reports them, reveal the answers and
+                        // restart. The sentence panel gives each word its column when it lays them
+                        // out, which needs the view, so that game is not restarted here.
+                        game.Theme = (ITheme)new PanelProxy(typeof(ITheme), game).GetTransparentProxy();
+                        game.OnGameCommandStart();
+                        game.OnThemeEventStartComplete();
+                        game.OnThemeEventIntroComplete();
+                        game.RevealAnswers();
+                        if (name != "UnscrambleSentenceMakerGame")
+                        {
+                            game.Restart();
+                        }
+
+                        // A web game also builds its pages for the pupils' browsers, and its web
+                        // interface.
+                        if (game.PlayerMode == PlayerModeEnum.Webgame)
+                        {
+                            if (game.WebgameObjectPanelType != null)
+                            {
+                                game.WebgameObjectPanel = (IObjectPanel)new PanelProxy(game.WebgameObjectPanelType, game).GetTransparentProxy();
+                                game.ConfigureWebgameObjectPanel(game.WebgameObjectPanel);
+                                game.BuildAllPages(new ThemeCapabilities(), true);
+                            }
+                            if (game.BuildWebgameInterface() == null)
+                            {
+                                failures.Add(name + ": no web game interface");
+                            }
+                        }
+                        else if (game.PlayerMode == PlayerModeEnum.Wordpad)
+                        {
+                            // A handset game builds its handset interface and its zone map.
+                            if (game.BuildWordpadInterface() == null)
+                            {
+                                failures.Add(name + ": no handset interface");
+                            }
+                            game.BuildZoneMap();
                         }
                     }
                     catch (Exception e)

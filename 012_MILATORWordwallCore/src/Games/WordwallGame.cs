@@ -635,7 +635,11 @@ namespace MILATOR.Wordwall.Core.Games {
             }
 
             if (activationContext != null) {
-                if (behaviour is IRestartToolBehaviour) { behaviours.Add(new RestartToolBehaviourProxy((IRestartToolBehaviour)behaviour, activationContext)); return; }
+                // A restart tool stays a restart tool behind its proxy, so Restart still finds it.
+                if (behaviour is IRestartToolBehaviour) {
+                    behaviours.Add(new RestartToolBehaviourProxy((IRestartToolBehaviour)behaviour, activationContext));
+                    return;
+                }
                 if (behaviour is IToolBehaviour) {
                     behaviours.Add(new ToolBehaviourProxy((IToolBehaviour)behaviour, activationContext));
                     return;

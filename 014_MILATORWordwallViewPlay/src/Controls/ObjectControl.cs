@@ -17,7 +17,6 @@ namespace MILATOR.Wordwall.View.Play.Controls
         {
             ObjectData = data;
             data.Control = this;
-            IsHighlighted = data.IsHighlighted;
             ChipAlign = ChipAlignEnum.TopLeft;
         }
 

@@ -1,0 +1,334 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using MILATOR.Wordwall.Core.ContentDatas;
+using MILATOR.Wordwall.Core.Games;
+using MILATOR.Wordwall.Core.Behaviours.Input.Drag;
+using MILATOR.Wordwall.Core.ObjectDatas.Place;
+using MILATOR.Wordwall.Core.ObjectDatas.Tile;
+using MILATOR.Wordwall.Core.ObjectDatas.Tile.Enumerations;
+using MILATOR.Wordwall.Core.ObjectPanel;
+using MILATOR.Wordwall.Core.Registers;
+using MILATOR.Wordwall.Core.View;
+using Xunit;
+
+namespace MILATOR.Wordwall.Tests
+{
+    /// <summary>
+    /// Games of the commit played through their own commands, with no view: the behaviours their
+    /// InitializeBehaviours adds must keep the game's state, pages, log and results.
+    /// </summary>
+    public class CoreBehaviourTests
+    {
+        /// <summary>
+        /// Stands in for every object panel the view would make; the games only set its layout.
+        /// </summary>
+        class Panel : IGridObjectPanel, IQuizObjectPanel, IWordFinderObjectPanel, ICheckObjectPanel, IWheelObjectPanel, IListSortObjectPanel, ISeatingObjectPanel, ISeatingGroupsObjectPanel
+        {
+            public IWordwallGame Game { get { return null; } }
+            public int Rows { get; set; }
+            public int Columns { get; set; }
+            public BondingStyleEnum Bonding { get; set; }
+            public WordFinderGameModeEnum GameMode { get; set; }
+            public LabelAlignEnum LabelAlign { get; set; }
+        }
+
+        class Theme : ITheme
+        {
+            public bool IsNonTilesVisibleAtStart { get { return false; } }
+            public bool IsTilesVisibleAtStart { get { return false; } }
+            public RandomEnum RandomTrigger1 { get { return default(RandomEnum); } }
+            public RandomEnum RandomTrigger2 { get { return default(RandomEnum); } }
+            public RandomEnum RandomTrigger3 { get { return default(RandomEnum); } }
+            public RandomEnum RandomTrigger4 { get { return default(RandomEnum); } }
+            public int RandomPeriod1 { get { return 0; } }
+            public int RandomPeriod2 { get { return 0; } }
+            public int RandomPeriod3 { get { return 0; } }
+            public int RandomPeriod4 { get { return 0; } }
+        }
+
+        /// <summary>
+        /// Creates the named game as the program does, builds its pages and plays the intro.
+        /// </summary>
+        static WordwallGame Start(string game, ContentData content)
+        {
+            var type = typeof(WordwallGame).Assembly.GetType("MILATOR.Wordwall.Core.Games." + game, true);
+            var wordwallGame = WordwallGame.Create(type, content);
+            wordwallGame.Register = new Register();
+            wordwallGame.Theme = new Theme();
+            wordwallGame.ObjectPanels = wordwallGame.ObjectPanelTypes.Select(t => (IObjectPanel)new Panel()).ToList();
+            wordwallGame.ConfigureObjectPanels();
+            wordwallGame.BuildAllPages(new ThemeCapabilities(), false);
+            wordwallGame.OnGameCommandStart();
+            wordwallGame.OnThemeEventIntroComplete();
+            return wordwallGame;
+        }
+
+        static T Content<T>(params string[] texts) where T : ContentData, new()
+        {
+            var content = new T();
+            foreach (var text in texts)
+            {
+                content.Items.Add(new Item { Text = text });
+            }
+            return content;
+        }
+
+        static void Join(WordwallGame game, params int[] players)
+        {
+            foreach (var player in players)
+            {
+                game.OnWebgameCommandJoin(player);
+                game.OnWebgameCommandStart(player);
+            }
+        }
+
+        static Item Question(string text, params string[] answers)
+        {
+            var question = new Item { Text = text };
+            foreach (var answer in answers)
+            {
+                // A leading '*' marks the right answer.
+                question.Items.Add(new Item { Text = answer.TrimStart('*'), IsChecked = answer.StartsWith("*") });
+            }
+            return question;
+        }
+
+        static string[] Leaderboard(WordwallGame game)
+        {
+            return game.GetLeaderboardResults().PlayerResults.OrderBy(r => r.Id).Select(r => r.Id + ":" + r.Result1 + "/" + r.Result2).ToArray();
+        }
+
+        [Fact]
+        public void WebgameQuizMarksEachPageAnswerAndTurningThePageMovesThePoll()
+        {
+            var quiz = new QuizData();
+            quiz.Items.Add(Question("2+2", "*4", "5"));
+            quiz.Items.Add(Question("3+3", "5", "*6"));
+            var game = Start("Quiz.WebgamePollQuizGame", quiz);
+            Join(game, 1, 2);
+            game.OnWebgameCommandSubmitChoice(0, 0, 1);
+            game.OnWebgameCommandSubmitChoice(1, 0, 2);
+            game.OnGameCommandNextPage();
+            game.OnWebgameCommandSubmitChoice(1, 1, 1);
+            game.OnWebgameCommandSubmitChoice(1, 1, 2);
+            // Changing an answer replaces the pupil's earlier one.
+            game.OnWebgameCommandSubmitChoice(0, 1, 2);
+
+            Assert.Equal(1, game.PageIndex);
+            Assert.Equal(new[] { "1:2/0", "2:0/2" }, Leaderboard(game));
+            game.OnGameCommandNextPage();
+            Assert.Equal(1, game.PageIndex);
+        }
+
+        [Fact]
+        public void SortMatchTileDraggedToItsPlaceIsMarkedAndRevealAnswersSortsTheRest()
+        {
+            var pairs = new DoubleData();
+            foreach (var pair in new[] { "cat:kitten", "dog:puppy", "cow:calf" })
+            {
+                pairs.Items.Add(new Item { Text = pair.Split(':')[0], Text1 = pair.Split(':')[1] });
+            }
+            var game = Start("Match.SortMatchGame", pairs);
+            var tiles = game.ViewModel.Tiles.Cast<ListSortTileData>().ToList();
+            var place = game.ViewModel.Places.OfType<ListSortPlaceData>().Single(p => !p.IsUnsorted && p.AnswerPosition == tiles[0].CorrectAnswerPosition);
+
+            game.OnObjectCommandTileDragStart(tiles[0]);
+            game.OnObjectCommandTileDragDrop(tiles[0], 1, 1, new List<DragTarget> { new DragTarget { Object = place } });
+            Assert.True(tiles[0].IsCorrect);
+            Assert.False(tiles[1].IsAnswered);
+
+            game.RevealAnswers();
+            Assert.All(tiles, t => Assert.Equal(t.CorrectAnswerPosition, t.AnswerPosition));
+        }
+
+        /// <summary>
+        /// Each case: a matched game, its content, and the right choice a pupil sends for each tile
+        /// (the wrong one is the next choice round).
+        /// </summary>
+        public static IEnumerable<object[]> MatchedGames()
+        {
+            var pairs = new DoubleData();
+            foreach (var pair in new[] { "cat:kitten", "dog:puppy", "cow:calf" })
+            {
+                pairs.Items.Add(new Item { Text = pair.Split(':')[0], Text1 = pair.Split(':')[1] });
+            }
+            // Positions are one-based (0 leaves a tile unsorted).
+            yield return new object[] { "Match.WebgameMatchGame", pairs, new Func<TileData, int>(t => ((ListSortTileData)t).CorrectAnswerPosition + 1), 3 };
+            var groups = new GroupData();
+            foreach (var group in new[] { "fruit:apple:pear", "veg:leek" })
+            {
+                var item = new Item { Text = group.Split(':')[0] };
+                foreach (var member in group.Split(':').Skip(1))
+                {
+                    item.Items.Add(new Item { Text = member });
+                }
+                groups.Items.Add(item);
+            }
+            // Groups are zero-based (-1 leaves a tile unsorted).
+            yield return new object[] { "Group.WebgameGroupGame", groups, new Func<TileData, int>(t => ((GroupListSortTileData)t).CorrectGroup), 2 };
+        }
+
+        [Theory]
+        [MemberData(nameof(MatchedGames))]
+        public void WebgameMatchedAnswersAreMarkedFromTheTilesAndRanked(string gameName, ContentData content, Func<TileData, int> rightChoice, int choices)
+        {
+            var game = Start(gameName, content);
+            Join(game, 1, 2);
+            var right = game.ViewModel.Tiles.Select(rightChoice).ToArray();
+            var first = right.Min();
+            game.OnWebgameCommandSubmitChoices(right, null, 1);
+            game.OnWebgameCommandSubmitChoices(right.Select(c => (c - first + 1) % choices + first).ToArray(), null, 2);
+
+            var count = right.Length;
+            Assert.Equal(new[] { "1:" + count + "/0", "2:0/" + count }, Leaderboard(game));
+            game.Log.Refresh(game);
+            Assert.Equal(count, game.Log.Contexts.Count);
+        }
+
+        [Fact]
+        public void WebgameCheckCountsTicksPerItemAndLogsThem()
+        {
+            var game = Start("Check.WebgameCheckGame", Content<SingleData>("Wash", "Dry"));
+            Join(game, 1, 2);
+            // Each field of a submission is an item, sent as the page; non-zero ticks it.
+            game.OnWebgameCommandSubmitChoice(1, 0, 1);
+            game.OnWebgameCommandSubmitChoice(1, 1, 1);
+            game.OnWebgameCommandSubmitChoice(1, 1, 2);
+            game.OnWebgameCommandSubmitChoice(0, 0, 1);
+
+            Assert.Equal(new[] { 0, 2 }, game.ViewModel.Checks.Select(c => c.Count).ToArray());
+            game.Log.Refresh(game);
+            Assert.Equal(new[] { 0, 2 }, game.Log.ByContextItems.Select(c => c.Items.Count).ToArray());
+        }
+
+        [Fact]
+        public void SeatingRestartToolOnTheClassroomPanelIsRunByGameRestart()
+        {
+            var seats = new SeatingData { Columns = 2, Rows = 1 };
+            seats.NameItems.Add(new Item { Text = "Ann" });
+            seats.NameItems.Add(new Item { Text = "Bob" });
+            seats.PlaceItems.Add(new Item { Integer1 = 0, Integer2 = 0 });
+            seats.PlaceItems.Add(new Item { Integer1 = 1, Integer2 = 0 });
+            var game = Start("Seating.ArrangeSeatingGame", seats);
+            var tile = (SeatingGridTileData)game.ViewModel.Tiles[0];
+            var x = tile.X;
+            tile.X = x + 5;
+
+            game.Restart();
+
+            Assert.Equal(x, tile.X);
+        }
+
+        [Fact]
+        public void WheelEngineStartsWithTheGame()
+        {
+            var game = Start("Wheel.ViewWheelGame", Content<SingleData>("a", "b", "c"));
+            // Rebuilding the wheel works on its engine, which only a started game has.
+            game.InvokeObjectEventRebuildWheel();
+            game.OnObjectCommandWheelDragDown(0, 100);
+            game.OnObjectCommandWheelDragMove(90, 100);
+            game.OnObjectCommandWheelDragUp();
+        }
+
+        [Fact]
+        public void CountdownTypedWordIsMarkedAgainstTheShippedWordList()
+        {
+            var game = Start("WordFinder.CountdownWordFinderGame", new NoData());
+            var letters = game.ViewModel.Tiles.Cast<WordFinderTileData>().Where(t => t.Type == WordFinderEnum.LetterTile)
+                .Select(t => t.PrimaryText[0]).ToList();
+            string word;
+            using (var stream = typeof(WordwallGame).Assembly.GetManifestResourceStream("MILATOR.Wordwall.Core.Resources.wordfinder_long.txt"))
+            using (var reader = new System.IO.StreamReader(stream))
+            {
+                word = reader.ReadToEnd().Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries)
+                    .Select(w => w.ToUpper())
+                    .Where(w => w.Length > 1 && w.GroupBy(c => c).All(g => letters.Count(l => l == g.Key) >= g.Count()))
+                    .OrderByDescending(w => w.Length).First();
+            }
+
+            foreach (var key in word)
+            {
+                game.OnGameCommandKeyboardText(key);
+            }
+            game.OnGameCommandKeyboardControl(KeyboardControlEnum.Enter);
+
+            var solution = game.ViewModel.Tiles.Cast<WordFinderTileData>().Single(t => t.Type == WordFinderEnum.Solution);
+            Assert.Equal(word, solution.PrimaryText);
+            Assert.Equal(GlyphEnum.Correct, solution.PrimaryGlyph);
+        }
+
+        [Fact]
+        public void WebgameTypedAnswersAreLoggedPerTileAndRanked()
+        {
+            var pairs = new DoubleData();
+            pairs.Items.Add(new Item { Text = "2+2", Text1 = "4" });
+            pairs.Items.Add(new Item { Text = "3+3", Text1 = "6" });
+            var game = Start("Flip.WebgameAnswerFlipGame", pairs);
+            Join(game, 1, 2);
+            game.OnWebgameCommandSubmitAnswer(0, "4", true, null, 1);
+            game.OnWebgameCommandSubmitAnswer(1, "7", false, null, 1);
+            game.OnWebgameCommandSubmitAnswer(0, "4", true, null, 2);
+
+            Assert.Equal(new[] { "1:1/1", "2:1/0" }, Leaderboard(game));
+            game.Log.Refresh(game);
+            Assert.Equal(new[] { "4,4", "7" }, game.Log.ByContextItems.Select(c => string.Join(",", c.Items.Select(i => i.AnswerText))).ToArray());
+        }
+
+        [Fact]
+        public void SpeedQuizTapOnTheRightAnswerScoresAndTurnsToTheNextHiddenPage()
+        {
+            var quiz = new QuizData();
+            quiz.Items.Add(Question("2+2", "*4", "5"));
+            quiz.Items.Add(Question("3+3", "5", "*6"));
+            var game = Start("Quiz.SpeedQuizGame", quiz);
+            // The teacher cannot page ahead to the hidden questions.
+            game.OnGameCommandNextPage();
+            Assert.Equal(0, game.PageIndex);
+
+            var right = game.ViewModel.Tiles.Cast<QuizTileData>().Single(t => t.IsCorrect == true);
+            game.OnObjectCommandGestureInput(right, new GestureInfo(GestureEnum.Tap));
+
+            // The page turns after the three-second result delay.
+            var waited = System.Diagnostics.Stopwatch.StartNew();
+            while (game.PageIndex == 0 && waited.ElapsedMilliseconds < 6000)
+            {
+                System.Threading.Thread.Sleep(50);
+            }
+            Assert.Equal(1, game.PageIndex);
+        }
+
+        [Fact]
+        public void WordpadPollVoteMovesTheHandsetToTheChosenTileAndIsLogged()
+        {
+            var game = Start("Simple.WordpadPollSimpleGame", Content<SingleData>("Red", "Green"));
+            game.BuildZoneMap();
+            var player = game.Register.CreateWordpadPlayer(null, game.ZoneMap.Start);
+            player.ChipId = 1;
+            game.OnWordpadCommandStart(player);
+            game.OnPlayerCommandPoll(player, 1);
+
+            Assert.Same(game.ViewModel.Tiles[1], player.CurrentZone.Data);
+            game.Log.Refresh(game);
+            Assert.Equal(new[] { 1 }, game.Log.ByContextItems[0].Items.Select(i => i.AnswerIndex).ToArray());
+        }
+
+        [Fact]
+        public void WebgamePollCountsEachPupilsLatestVoteAndGraphsIt()
+        {
+            var game = Start("Simple.WebgamePollSimpleGame", Content<SingleData>("Red", "Green", "Blue"));
+            Join(game, 1, 2, 3);
+            game.OnWebgameCommandSubmitChoice(0, null, 1);
+            game.OnWebgameCommandSubmitChoice(2, null, 2);
+            game.OnWebgameCommandSubmitChoice(2, null, 3);
+            game.OnWebgameCommandSubmitChoice(2, null, 1);
+
+            game.Log.Refresh(game);
+            Assert.Equal(new[] { 2, 2, 2 }, game.Log.ByContextItems[0].Items.Select(i => i.AnswerIndex).ToArray());
+            Assert.True(game.CanCreateResultsGraph);
+            var graph = (DoubleWithLabelsData)game.CreateResultsGraph(0).ContentData;
+            Assert.Equal(new[] { "Red", "Green", "Blue" }, graph.DoubleItems.Select(i => i.Text).ToArray());
+            Assert.Equal(new[] { "<i>0</i>", "<i>0</i>", "<i>3</i>" }, graph.DoubleItems.Select(i => i.Text1).ToArray());
+        }
+    }
+}
