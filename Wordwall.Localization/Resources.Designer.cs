@@ -49,7 +49,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Anonymous.
+        ///   Looks up a localized string similar to Anonymous {0}.
         /// </summary>
         public static string ClassAnonymous
         {
@@ -81,7 +81,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Home featured.
+        ///   Looks up a localized string similar to Featured.
         /// </summary>
         public static string CommunityHomeFeatured
         {
@@ -89,7 +89,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Home recent uploads.
+        ///   Looks up a localized string similar to Recent uploads.
         /// </summary>
         public static string CommunityHomeRecentUploads
         {
@@ -105,7 +105,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Home top downloads.
+        ///   Looks up a localized string similar to Top downloads.
         /// </summary>
         public static string CommunityHomeTopDownloads
         {
@@ -121,7 +121,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Resource flag.
+        ///   Looks up a localized string similar to Report.
         /// </summary>
         public static string CommunityResourceFlag
         {
@@ -137,7 +137,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Resource remove.
+        ///   Looks up a localized string similar to Remove.
         /// </summary>
         public static string CommunityResourceRemove
         {
@@ -145,7 +145,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Resources old format.
+        ///   Looks up a localized string similar to Community resources (old format).
         /// </summary>
         public static string CommunityResourcesOldFormat
         {
@@ -153,7 +153,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Search all ages.
+        ///   Looks up a localized string similar to All ages.
         /// </summary>
         public static string CommunitySearchAllAges
         {
@@ -161,7 +161,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Search all subjects.
+        ///   Looks up a localized string similar to All subjects.
         /// </summary>
         public static string CommunitySearchAllSubjects
         {
@@ -169,7 +169,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to User logged in.
+        ///   Looks up a localized string similar to Logged in as {0}..
         /// </summary>
         public static string CommunityUserLoggedIn
         {
@@ -185,7 +185,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Bar graph category.
+        ///   Looks up a localized string similar to Category.
         /// </summary>
         public static string ContentBarGraphCategoryTitle
         {
@@ -193,7 +193,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Bar graph frequency.
+        ///   Looks up a localized string similar to Frequency.
         /// </summary>
         public static string ContentBarGraphFrequency
         {
@@ -201,7 +201,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Bar graph frequency.
+        ///   Looks up a localized string similar to Frequency.
         /// </summary>
         public static string ContentBarGraphFrequencyTitle
         {
@@ -209,7 +209,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Bar graph main.
+        ///   Looks up a localized string similar to Graph title.
         /// </summary>
         public static string ContentBarGraphMainTitle
         {
@@ -217,7 +217,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Categorize add category.
+        ///   Looks up a localized string similar to Add category.
         /// </summary>
         public static string ContentCategorizeAddCategory
         {
@@ -225,7 +225,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Categorize add item.
+        ///   Looks up a localized string similar to Add item.
         /// </summary>
         public static string ContentCategorizeAddItem
         {
@@ -233,7 +233,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Categorize categories.
+        ///   Looks up a localized string similar to Categories.
         /// </summary>
         public static string ContentCategorizeCategories
         {
@@ -241,7 +241,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Categorize items.
+        ///   Looks up a localized string similar to Items.
         /// </summary>
         public static string ContentCategorizeItems
         {
@@ -257,7 +257,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Category brainstorm categories.
+        ///   Looks up a localized string similar to Categories.
         /// </summary>
         public static string ContentCategoryBrainstormCategories
         {
@@ -265,7 +265,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Conveyor items.
+        ///   Looks up a localized string similar to Items.
         /// </summary>
         public static string ContentConveyorItems
         {
@@ -273,7 +273,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Conveyor points.
+        ///   Looks up a localized string similar to Points.
         /// </summary>
         public static string ContentConveyorPoints
         {
@@ -281,7 +281,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Crossword add item.
+        ///   Looks up a localized string similar to Add word.
         /// </summary>
         public static string ContentCrosswordAddItem
         {
@@ -289,7 +289,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Crossword answers.
+        ///   Looks up a localized string similar to Answers.
         /// </summary>
         public static string ContentCrosswordAnswers
         {
@@ -297,7 +297,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Crossword clues.
+        ///   Looks up a localized string similar to Clues.
         /// </summary>
         public static string ContentCrosswordClues
         {
@@ -305,7 +305,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Flip add item.
+        ///   Looks up a localized string similar to Add card.
         /// </summary>
         public static string ContentFlipAddItem
         {
@@ -313,7 +313,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Flip back.
+        ///   Looks up a localized string similar to Back.
         /// </summary>
         public static string ContentFlipBack
         {
@@ -321,7 +321,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Flip front.
+        ///   Looks up a localized string similar to Front.
         /// </summary>
         public static string ContentFlipFront
         {
@@ -329,7 +329,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Flip.
+        ///   Looks up a localized string similar to Cards.
         /// </summary>
         public static string ContentFlipTitle
         {
@@ -337,7 +337,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Group add group.
+        ///   Looks up a localized string similar to Add group.
         /// </summary>
         public static string ContentGroupAddGroup
         {
@@ -345,7 +345,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Group add item.
+        ///   Looks up a localized string similar to Add item.
         /// </summary>
         public static string ContentGroupAddItem
         {
@@ -369,7 +369,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Guess the word add item.
+        ///   Looks up a localized string similar to Add phrase.
         /// </summary>
         public static string ContentGuessTheWordAddItem
         {
@@ -377,7 +377,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Guess the word clues.
+        ///   Looks up a localized string similar to Clues.
         /// </summary>
         public static string ContentGuessTheWordClues
         {
@@ -385,7 +385,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Guess the word phrases.
+        ///   Looks up a localized string similar to Phrases.
         /// </summary>
         public static string ContentGuessTheWordPhrases
         {
@@ -393,7 +393,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Guess the word.
+        ///   Looks up a localized string similar to Phrases and clues.
         /// </summary>
         public static string ContentGuessTheWordTitle
         {
@@ -401,7 +401,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Higher or lower item.
+        ///   Looks up a localized string similar to Item.
         /// </summary>
         public static string ContentHigherOrLowerItem
         {
@@ -409,7 +409,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Higher or lower.
+        ///   Looks up a localized string similar to Items and values.
         /// </summary>
         public static string ContentHigherOrLowerTitle
         {
@@ -417,7 +417,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Higher or lower value.
+        ///   Looks up a localized string similar to Value.
         /// </summary>
         public static string ContentHigherOrLowerValue
         {
@@ -425,7 +425,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Image reveal add.
+        ///   Looks up a localized string similar to Add word.
         /// </summary>
         public static string ContentImageRevealAdd
         {
@@ -433,7 +433,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Image reveal image.
+        ///   Looks up a localized string similar to Image.
         /// </summary>
         public static string ContentImageRevealImage
         {
@@ -441,7 +441,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Image reveal words.
+        ///   Looks up a localized string similar to Words.
         /// </summary>
         public static string ContentImageRevealWords
         {
@@ -449,7 +449,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Integer invalid.
+        ///   Looks up a localized string similar to Each frequency must be a whole number..
         /// </summary>
         public static string ContentIntegerInvalid
         {
@@ -489,7 +489,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Label add item.
+        ///   Looks up a localized string similar to Add label.
         /// </summary>
         public static string ContentLabelAddItem
         {
@@ -497,7 +497,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Label all or nothing.
+        ///   Looks up a localized string similar to Place every label on the image, or none of them..
         /// </summary>
         public static string ContentLabelAllOrNothing
         {
@@ -505,7 +505,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Label set image.
+        ///   Looks up a localized string similar to Image.
         /// </summary>
         public static string ContentLabelSetImage
         {
@@ -513,7 +513,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Label set labels.
+        ///   Looks up a localized string similar to Labels.
         /// </summary>
         public static string ContentLabelSetLabels
         {
@@ -521,7 +521,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Match add item.
+        ///   Looks up a localized string similar to Add keyword.
         /// </summary>
         public static string ContentMatchAddItem
         {
@@ -529,7 +529,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Match definition.
+        ///   Looks up a localized string similar to Definition.
         /// </summary>
         public static string ContentMatchDefinition
         {
@@ -537,7 +537,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Match keyword.
+        ///   Looks up a localized string similar to Keyword.
         /// </summary>
         public static string ContentMatchKeyword
         {
@@ -545,7 +545,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Match.
+        ///   Looks up a localized string similar to Keywords and definitions.
         /// </summary>
         public static string ContentMatchTitle
         {
@@ -553,7 +553,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Maths answer.
+        ///   Looks up a localized string similar to Answer.
         /// </summary>
         public static string ContentMathsAnswer
         {
@@ -561,7 +561,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Maths question.
+        ///   Looks up a localized string similar to Question.
         /// </summary>
         public static string ContentMathsQuestion
         {
@@ -569,7 +569,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to News instruct body.
+        ///   Looks up a localized string similar to Type or paste the web address (URL) of the news feed to show..
         /// </summary>
         public static string ContentNewsInstructBody
         {
@@ -577,7 +577,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to News instruct header.
+        ///   Looks up a localized string similar to News feed address.
         /// </summary>
         public static string ContentNewsInstructHeader
         {
@@ -585,7 +585,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to No data.
+        ///   Looks up a localized string similar to No content needed.
         /// </summary>
         public static string ContentNoData
         {
@@ -593,7 +593,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Opinion add descriptor.
+        ///   Looks up a localized string similar to Add descriptor.
         /// </summary>
         public static string ContentOpinionAddDescriptor
         {
@@ -601,7 +601,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Opinion add item.
+        ///   Looks up a localized string similar to Add item.
         /// </summary>
         public static string ContentOpinionAddItem
         {
@@ -689,7 +689,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Opinion descriptors.
+        ///   Looks up a localized string similar to Descriptors.
         /// </summary>
         public static string ContentOpinionDescriptors
         {
@@ -777,7 +777,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Opinion items.
+        ///   Looks up a localized string similar to Items.
         /// </summary>
         public static string ContentOpinionItems
         {
@@ -1041,7 +1041,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Rank add item.
+        ///   Looks up a localized string similar to Add item.
         /// </summary>
         public static string ContentRankAddItem
         {
@@ -1049,7 +1049,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Rank arbitary.
+        ///   Looks up a localized string similar to Any order.
         /// </summary>
         public static string ContentRankArbitary
         {
@@ -1057,7 +1057,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Rank item order.
+        ///   Looks up a localized string similar to Item order.
         /// </summary>
         public static string ContentRankItemOrder
         {
@@ -1065,7 +1065,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Rank markable.
+        ///   Looks up a localized string similar to Correct order (marked).
         /// </summary>
         public static string ContentRankMarkable
         {
@@ -1073,7 +1073,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Seating add item.
+        ///   Looks up a localized string similar to Add name.
         /// </summary>
         public static string ContentSeatingAddItem
         {
@@ -1081,7 +1081,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Sentence maker.
+        ///   Looks up a localized string similar to Sentences.
         /// </summary>
         public static string ContentSentenceMakerTitle
         {
@@ -1089,7 +1089,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Simple add item.
+        ///   Looks up a localized string similar to Add item.
         /// </summary>
         public static string ContentSimpleAddItem
         {
@@ -1097,7 +1097,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Simple.
+        ///   Looks up a localized string similar to Items.
         /// </summary>
         public static string ContentSimpleTitle
         {
@@ -1105,7 +1105,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Wheel add item.
+        ///   Looks up a localized string similar to Add item.
         /// </summary>
         public static string ContentWheelAddItem
         {
@@ -1113,7 +1113,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Wordsearch add item.
+        ///   Looks up a localized string similar to Add word.
         /// </summary>
         public static string ContentWordsearchAddItem
         {
@@ -1121,7 +1121,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Double tap to edit.
+        ///   Looks up a localized string similar to Double-tap to edit.
         /// </summary>
         public static string ControlDoubleTapToEdit
         {
@@ -1129,7 +1129,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Drag pin answer.
+        ///   Looks up a localized string similar to Drag each pin to its answer.
         /// </summary>
         public static string ControlDragPinAnswer
         {
@@ -1137,7 +1137,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Drag pin location.
+        ///   Looks up a localized string similar to Drag each pin to its place.
         /// </summary>
         public static string ControlDragPinLocation
         {
@@ -1161,7 +1161,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Hold deck to restart.
+        ///   Looks up a localized string similar to Hold the deck to restart.
         /// </summary>
         public static string ControlHoldDeckToRestart
         {
@@ -1169,7 +1169,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Hold title to clear.
+        ///   Looks up a localized string similar to Hold the title to clear.
         /// </summary>
         public static string ControlHoldTitleToClear
         {
@@ -1225,7 +1225,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Swipe to move carousel.
+        ///   Looks up a localized string similar to Swipe to turn the carousel.
         /// </summary>
         public static string ControlSwipeToMoveCarousel
         {
@@ -1257,7 +1257,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Tap answer to show letters.
+        ///   Looks up a localized string similar to Tap an answer to show its letters.
         /// </summary>
         public static string ControlTapAnswerToShowLetters
         {
@@ -1265,7 +1265,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Tap area to zoom.
+        ///   Looks up a localized string similar to Tap an area to zoom.
         /// </summary>
         public static string ControlTapAreaToZoom
         {
@@ -1273,7 +1273,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Tap chip to follow.
+        ///   Looks up a localized string similar to Tap a chip to follow it.
         /// </summary>
         public static string ControlTapChipToFollow
         {
@@ -1281,7 +1281,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Tap chip to zoom.
+        ///   Looks up a localized string similar to Tap a chip to zoom.
         /// </summary>
         public static string ControlTapChipToZoom
         {
@@ -1289,7 +1289,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Tap label to reveal answers.
+        ///   Looks up a localized string similar to Tap a label to reveal its answers.
         /// </summary>
         public static string ControlTapLabelToRevealAnswers
         {
@@ -1297,7 +1297,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Tap label to show chips.
+        ///   Looks up a localized string similar to Tap a label to show its chips.
         /// </summary>
         public static string ControlTapLabelToShowChips
         {
@@ -1305,7 +1305,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Tap side to move carousel.
+        ///   Looks up a localized string similar to Tap a side to turn the carousel.
         /// </summary>
         public static string ControlTapSideToMoveCarousel
         {
@@ -1393,7 +1393,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Conversion pick all answers.
+        ///   Looks up a localized string similar to All answers.
         /// </summary>
         public static string ConversionPickAllAnswers
         {
@@ -1401,7 +1401,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Conversion pick questions.
+        ///   Looks up a localized string similar to Questions.
         /// </summary>
         public static string ConversionPickQuestions
         {
@@ -1409,7 +1409,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Excel export event log.
+        ///   Looks up a localized string similar to Event log.
         /// </summary>
         public static string ExcelExportEventLog
         {
@@ -1417,7 +1417,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Excel export summary by player.
+        ///   Looks up a localized string similar to Summary by player.
         /// </summary>
         public static string ExcelExportSummaryByPlayer
         {
@@ -1425,7 +1425,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Excel export summary by question.
+        ///   Looks up a localized string similar to Summary by question.
         /// </summary>
         public static string ExcelExportSummaryByQuestion
         {
@@ -1553,7 +1553,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Codebreaker style letters.
+        ///   Looks up a localized string similar to Letters.
         /// </summary>
         public static string GameCodebreakerStyleLetters
         {
@@ -1561,7 +1561,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Codebreaker style numbers.
+        ///   Looks up a localized string similar to Numbers.
         /// </summary>
         public static string GameCodebreakerStyleNumbers
         {
@@ -1569,7 +1569,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Codebreaker style symbols.
+        ///   Looks up a localized string similar to Symbols.
         /// </summary>
         public static string GameCodebreakerStyleSymbols
         {
@@ -1577,7 +1577,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Combination require equal groups.
+        ///   Looks up a localized string similar to Every group needs the same number of items..
         /// </summary>
         public static string GameCombinationRequireEqualGroups
         {
@@ -1585,7 +1585,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Conveyor content.
+        ///   Looks up a localized string similar to Items and points.
         /// </summary>
         public static string GameConveyorContentTitle
         {
@@ -1625,7 +1625,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Crossword across.
+        ///   Looks up a localized string similar to Across.
         /// </summary>
         public static string GameCrosswordAcross
         {
@@ -1633,7 +1633,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Crossword down.
+        ///   Looks up a localized string similar to Down.
         /// </summary>
         public static string GameCrosswordDown
         {
@@ -1641,7 +1641,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Delay on item.
+        ///   Looks up a localized string similar to Delay (seconds).
         /// </summary>
         public static string GameDelayOnItem
         {
@@ -1657,7 +1657,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Graph bar graph.
+        ///   Looks up a localized string similar to Bar graph.
         /// </summary>
         public static string GameGraphBarGraph
         {
@@ -1673,7 +1673,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Graph pictogram.
+        ///   Looks up a localized string similar to Pictogram.
         /// </summary>
         public static string GameGraphPictogram
         {
@@ -1681,7 +1681,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Graph pie chart.
+        ///   Looks up a localized string similar to Pie chart.
         /// </summary>
         public static string GameGraphPieChart
         {
@@ -1689,7 +1689,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Graph tally table.
+        ///   Looks up a localized string similar to Tally table.
         /// </summary>
         public static string GameGraphTallyTable
         {
@@ -1713,7 +1713,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Higher or lower higher.
+        ///   Looks up a localized string similar to Higher.
         /// </summary>
         public static string GameHigherOrLowerHigher
         {
@@ -1721,7 +1721,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Higher or lower is higher than.
+        ///   Looks up a localized string similar to {0} is higher than {1}.
         /// </summary>
         public static string GameHigherOrLowerIsHigherThan
         {
@@ -1729,7 +1729,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Higher or lower is lower than.
+        ///   Looks up a localized string similar to {0} is lower than {1}.
         /// </summary>
         public static string GameHigherOrLowerIsLowerThan
         {
@@ -1737,7 +1737,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Higher or lower lower.
+        ///   Looks up a localized string similar to Lower.
         /// </summary>
         public static string GameHigherOrLowerLower
         {
@@ -1745,7 +1745,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Higher or lower predict next.
+        ///   Looks up a localized string similar to Will the next one be higher or lower?.
         /// </summary>
         public static string GameHigherOrLowerPredictNext
         {
@@ -1753,7 +1753,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Higher or lower predicted higher.
+        ///   Looks up a localized string similar to You said higher.
         /// </summary>
         public static string GameHigherOrLowerPredictedHigher
         {
@@ -1761,7 +1761,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Higher or lower predicted lower.
+        ///   Looks up a localized string similar to You said lower.
         /// </summary>
         public static string GameHigherOrLowerPredictedLower
         {
@@ -1769,7 +1769,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Label labels required.
+        ///   Looks up a localized string similar to Add at least one label..
         /// </summary>
         public static string GameLabelLabelsRequired
         {
@@ -1777,7 +1777,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Label markable.
+        ///   Looks up a localized string similar to Pin labels to their places (marked).
         /// </summary>
         public static string GameLabelMarkable
         {
@@ -1785,7 +1785,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Label no answers.
+        ///   Looks up a localized string similar to Labels only, no places.
         /// </summary>
         public static string GameLabelNoAnswers
         {
@@ -1793,7 +1793,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Label unsorted.
+        ///   Looks up a localized string similar to Unsorted.
         /// </summary>
         public static string GameLabelUnsorted
         {
@@ -1801,7 +1801,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Log answer.
+        ///   Looks up a localized string similar to Answer.
         /// </summary>
         public static string GameLogAnswer
         {
@@ -1817,7 +1817,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Log average time.
+        ///   Looks up a localized string similar to Average time.
         /// </summary>
         public static string GameLogAverageTime
         {
@@ -1825,7 +1825,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Log correct.
+        ///   Looks up a localized string similar to Correct.
         /// </summary>
         public static string GameLogCorrect
         {
@@ -1833,7 +1833,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Log end.
+        ///   Looks up a localized string similar to Game ended.
         /// </summary>
         public static string GameLogEnd
         {
@@ -1841,7 +1841,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Log event.
+        ///   Looks up a localized string similar to Event.
         /// </summary>
         public static string GameLogEvent
         {
@@ -1849,7 +1849,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Log incorrect.
+        ///   Looks up a localized string similar to Incorrect.
         /// </summary>
         public static string GameLogIncorrect
         {
@@ -1865,7 +1865,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Log marks.
+        ///   Looks up a localized string similar to Marks.
         /// </summary>
         public static string GameLogMarks
         {
@@ -1881,7 +1881,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Log question.
+        ///   Looks up a localized string similar to Question.
         /// </summary>
         public static string GameLogQuestion
         {
@@ -1889,7 +1889,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Log restart.
+        ///   Looks up a localized string similar to Game restarted.
         /// </summary>
         public static string GameLogRestart
         {
@@ -1897,7 +1897,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Log start.
+        ///   Looks up a localized string similar to Game started.
         /// </summary>
         public static string GameLogStart
         {
@@ -1905,7 +1905,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Log submit count.
+        ///   Looks up a localized string similar to Submissions.
         /// </summary>
         public static string GameLogSubmitCount
         {
@@ -1921,7 +1921,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Log time.
+        ///   Looks up a localized string similar to Time.
         /// </summary>
         public static string GameLogTime
         {
@@ -1929,7 +1929,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Log timer expired.
+        ///   Looks up a localized string similar to Time ran out.
         /// </summary>
         public static string GameLogTimerExpired
         {
@@ -1937,7 +1937,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Log total time.
+        ///   Looks up a localized string similar to Total time.
         /// </summary>
         public static string GameLogTotalTime
         {
@@ -1945,7 +1945,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Menu backs.
+        ///   Looks up a localized string similar to Show backs.
         /// </summary>
         public static string GameMenuBacks
         {
@@ -1953,7 +1953,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Menu cherry pick.
+        ///   Looks up a localized string similar to Choose items to keep.
         /// </summary>
         public static string GameMenuCherryPick
         {
@@ -1961,7 +1961,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Menu dont exit.
+        ///   Looks up a localized string similar to Don&#x27;t exit.
         /// </summary>
         public static string GameMenuDontExit
         {
@@ -1969,7 +1969,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Menu exit.
+        ///   Looks up a localized string similar to Exit.
         /// </summary>
         public static string GameMenuExit
         {
@@ -1977,7 +1977,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Menu fronts.
+        ///   Looks up a localized string similar to Show fronts.
         /// </summary>
         public static string GameMenuFronts
         {
@@ -1985,7 +1985,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Menu game completed.
+        ///   Looks up a localized string similar to Game completed.
         /// </summary>
         public static string GameMenuGameCompleted
         {
@@ -1993,7 +1993,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Menu game over.
+        ///   Looks up a localized string similar to Game over.
         /// </summary>
         public static string GameMenuGameOver
         {
@@ -2001,7 +2001,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Menu keep all.
+        ///   Looks up a localized string similar to Keep all items.
         /// </summary>
         public static string GameMenuKeepAll
         {
@@ -2009,7 +2009,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Menu keep changes.
+        ///   Looks up a localized string similar to Keep changes.
         /// </summary>
         public static string GameMenuKeepChanges
         {
@@ -2017,7 +2017,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Menu leaderboard.
+        ///   Looks up a localized string similar to Leaderboard.
         /// </summary>
         public static string GameMenuLeaderboard
         {
@@ -2025,7 +2025,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Menu reject changes.
+        ///   Looks up a localized string similar to Discard changes.
         /// </summary>
         public static string GameMenuRejectChanges
         {
@@ -2033,7 +2033,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Menu restart.
+        ///   Looks up a localized string similar to Restart.
         /// </summary>
         public static string GameMenuRestart
         {
@@ -2041,7 +2041,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Menu restore.
+        ///   Looks up a localized string similar to Restore eliminated.
         /// </summary>
         public static string GameMenuRestore
         {
@@ -2049,7 +2049,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Menu restore original.
+        ///   Looks up a localized string similar to Restore original.
         /// </summary>
         public static string GameMenuRestoreOriginal
         {
@@ -2057,7 +2057,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Menu resume.
+        ///   Looks up a localized string similar to Resume.
         /// </summary>
         public static string GameMenuResume
         {
@@ -2065,7 +2065,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Menu reveal answers.
+        ///   Looks up a localized string similar to Reveal answers.
         /// </summary>
         public static string GameMenuRevealAnswers
         {
@@ -2073,7 +2073,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Menu roam.
+        ///   Looks up a localized string similar to Roam.
         /// </summary>
         public static string GameMenuRoam
         {
@@ -2089,7 +2089,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Menu shuffle.
+        ///   Looks up a localized string similar to Shuffle.
         /// </summary>
         public static string GameMenuShuffle
         {
@@ -2105,7 +2105,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Menu spin.
+        ///   Looks up a localized string similar to Spin.
         /// </summary>
         public static string GameMenuSpin
         {
@@ -2145,7 +2145,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to News slideshow off.
+        ///   Looks up a localized string similar to Stop slideshow.
         /// </summary>
         public static string GameNewsSlideshowOff
         {
@@ -2153,7 +2153,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to News slideshow on.
+        ///   Looks up a localized string similar to Start slideshow.
         /// </summary>
         public static string GameNewsSlideshowOn
         {
@@ -2201,7 +2201,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Seating clear groups.
+        ///   Looks up a localized string similar to Clear groups.
         /// </summary>
         public static string GameSeatingClearGroups
         {
@@ -2217,7 +2217,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Seating put into groups.
+        ///   Looks up a localized string similar to Put into groups.
         /// </summary>
         public static string GameSeatingPutIntoGroups
         {
@@ -2233,7 +2233,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Seating size of groups.
+        ///   Looks up a localized string similar to People in each group.
         /// </summary>
         public static string GameSeatingSizeOfGroups
         {
@@ -2249,7 +2249,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Sketch content.
+        ///   Looks up a localized string similar to Things to draw.
         /// </summary>
         public static string GameSketchContentTitle
         {
@@ -2257,7 +2257,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Word finder letter count.
+        ///   Looks up a localized string similar to Number of letters.
         /// </summary>
         public static string GameWordFinderLetterCount
         {
@@ -2273,7 +2273,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Word finder suggest option.
+        ///   Looks up a localized string similar to Number of suggestions.
         /// </summary>
         public static string GameWordFinderSuggestOption
         {
@@ -2289,7 +2289,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Wordsearch content.
+        ///   Looks up a localized string similar to Words.
         /// </summary>
         public static string GameWordsearchContentTitle
         {
@@ -2297,7 +2297,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Login forgotten.
+        ///   Looks up a localized string similar to Forgotten password.
         /// </summary>
         public static string LoginForgotten
         {
@@ -2305,7 +2305,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Login forgotten instructions.
+        ///   Looks up a localized string similar to Type your email address and we will send you a link to reset your password..
         /// </summary>
         public static string LoginForgottenInstructions
         {
@@ -3177,7 +3177,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Correct answers to game over.
+        ///   Looks up a localized string similar to Correct answers before game over.
         /// </summary>
         public static string OptionCorrectAnswersToGameOver
         {
@@ -3193,7 +3193,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Difficulty easy.
+        ///   Looks up a localized string similar to Easy.
         /// </summary>
         public static string OptionDifficultyEasy
         {
@@ -3201,7 +3201,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Difficulty hard.
+        ///   Looks up a localized string similar to Hard.
         /// </summary>
         public static string OptionDifficultyHard
         {
@@ -3209,7 +3209,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Difficulty medium.
+        ///   Looks up a localized string similar to Medium.
         /// </summary>
         public static string OptionDifficultyMedium
         {
@@ -3225,7 +3225,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Game over limit.
+        ///   Looks up a localized string similar to Players finished to end game.
         /// </summary>
         public static string OptionGameOverLimit
         {
@@ -3233,7 +3233,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Incorrect answers to game over.
+        ///   Looks up a localized string similar to Wrong answers before game over.
         /// </summary>
         public static string OptionIncorrectAnswersToGameOver
         {
@@ -3257,7 +3257,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Max items.
+        ///   Looks up a localized string similar to Maximum items.
         /// </summary>
         public static string OptionMaxItems
         {
@@ -3305,7 +3305,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Total submit limit.
+        ///   Looks up a localized string similar to Answers per player.
         /// </summary>
         public static string OptionTotalSubmitLimit
         {
@@ -3321,7 +3321,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Pick untitled.
+        ///   Looks up a localized string similar to Untitled.
         /// </summary>
         public static string PickUntitled
         {
@@ -3329,7 +3329,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Preferences missing age band.
+        ///   Looks up a localized string similar to Please choose at least one age group..
         /// </summary>
         public static string RegistrationPreferencesMissingAgeBand
         {
@@ -3337,7 +3337,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Preferences missing job.
+        ///   Looks up a localized string similar to Please choose your job..
         /// </summary>
         public static string RegistrationPreferencesMissingJob
         {
@@ -3345,7 +3345,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Preferences missing subject.
+        ///   Looks up a localized string similar to Please choose at least one subject..
         /// </summary>
         public static string RegistrationPreferencesMissingSubject
         {
@@ -3377,7 +3377,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Stage school.
+        ///   Looks up a localized string similar to Your school.
         /// </summary>
         public static string RegistrationStageSchool
         {
@@ -3385,7 +3385,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Stage user.
+        ///   Looks up a localized string similar to About you.
         /// </summary>
         public static string RegistrationStageUser
         {
@@ -3393,7 +3393,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to User bad email.
+        ///   Looks up a localized string similar to That email address is not valid..
         /// </summary>
         public static string RegistrationUserBadEmail
         {
@@ -3401,7 +3401,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to User bad password.
+        ///   Looks up a localized string similar to The passwords do not match..
         /// </summary>
         public static string RegistrationUserBadPassword
         {
@@ -3409,7 +3409,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to User missing email.
+        ///   Looks up a localized string similar to Please enter your email address..
         /// </summary>
         public static string RegistrationUserMissingEmail
         {
@@ -3417,7 +3417,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to User missing forename.
+        ///   Looks up a localized string similar to Please enter your forename..
         /// </summary>
         public static string RegistrationUserMissingForename
         {
@@ -3425,7 +3425,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to User missing password.
+        ///   Looks up a localized string similar to Please enter a password..
         /// </summary>
         public static string RegistrationUserMissingPassword
         {
@@ -3433,7 +3433,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to User missing surname.
+        ///   Looks up a localized string similar to Please enter your surname..
         /// </summary>
         public static string RegistrationUserMissingSurname
         {
@@ -3449,7 +3449,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Group by answer.
+        ///   Looks up a localized string similar to Results by answer.
         /// </summary>
         public static string ResultsGroupByAnswer
         {
@@ -3457,7 +3457,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Group by player.
+        ///   Looks up a localized string similar to Results by player.
         /// </summary>
         public static string ResultsGroupByPlayer
         {
@@ -3465,7 +3465,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Group by question.
+        ///   Looks up a localized string similar to Results by question.
         /// </summary>
         public static string ResultsGroupByQuestion
         {
@@ -3497,7 +3497,7 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Convert include.
+        ///   Looks up a localized string similar to Include.
         /// </summary>
         public static string ReviewConvertInclude
         {

@@ -55,7 +55,6 @@ namespace MILATOR.Wordwall.Services
     {
         public int UserJobId { get; set; }
         public int UserId { get; set; }
-        public int JobId { get; set; }
     }
 
     /// <summary>

@@ -1,6 +1,5 @@
 using System;
 using System.ServiceModel;
-using System.ServiceModel.Channels;
 using MILATOR.Webgames.Shared;
 
 namespace MILATOR.Webgames.Services
@@ -13,16 +12,6 @@ namespace MILATOR.Webgames.Services
     public class WebgameClient : ClientBase<IWebgameService>
     {
         public WebgameClient()
-        {
-        }
-
-        public WebgameClient(string endpointConfigurationName)
-            : base(endpointConfigurationName)
-        {
-        }
-
-        public WebgameClient(Binding binding, EndpointAddress remoteAddress)
-            : base(binding, remoteAddress)
         {
         }
 

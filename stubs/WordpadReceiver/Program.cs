@@ -90,7 +90,6 @@ namespace WordpadReceiver
         private readonly uint mac;
         private readonly Dictionary<uint, byte> handsetIds = new Dictionary<uint, byte>();
         private readonly Dictionary<ushort, byte[]> broadcasts = new Dictionary<ushort, byte[]>();
-        private readonly Dictionary<byte, byte[]> fonts = new Dictionary<byte, byte[]>();
         private Stream host;
         private byte sector = SectorMain;
         private byte session;
@@ -239,9 +238,6 @@ namespace WordpadReceiver
                 case 194:
                     ushort id = (ushort)(report[3] | report[4] << 8);
                     broadcasts[id] = Slice(report, 5, length - 3);
-                    break;
-                case 195:
-                    fonts[report[3]] = Slice(report, 4, length - 2);
                     break;
                 case 192:
                     Log("paint " + report[4] + " mode " + report[3] + " bytes " + (length - 4) + " broadcasts " + broadcasts.Count);

@@ -2,11 +2,13 @@ using System;
 using System.Linq;
 using System.Reflection;
 using MILATOR.Response.Core;
+using MILATOR.Response.Webfeed.Device;
 using MILATOR.Response.Webgame.Device.Offline;
 using MILATOR.Response.Webgame.Game;
 using MILATOR.Webgames.Shared;
 using MILATOR.Webgames.Shared.Helpers;
 using MILATOR.Webgames.Shared.ViewModels;
+using MILATOR.Wordwall.Core.Registers;
 using MILATOR.Wordwall.Localization;
 using Xunit;
 
@@ -18,17 +20,20 @@ namespace MILATOR.Wordwall.Tests
     public class ResponseCoreTests
     {
         [Fact]
-        public void PlayerNamesReadBackAsFullAnonymousOrTeacherName()
+        public void PlayerJoinsTheRegisterAndReadsBackItsNames()
         {
-            WebgamePlayer named = new WebgamePlayer() { Forename = "Ann", Surname = "Lee", ChipId = 4 };
-            WebgamePlayer anonymous = new WebgamePlayer() { Forename = " ", ChipId = 7 };
-            WebgamePlayer teacher = new WebgamePlayer() { ChipId = 0 };
+            Register register = new Register();
+            WebfeedDeviceNode node = new WebfeedDeviceNode("UKA123 (Joe Bloggs)");
+            WebfeedPlayer named = register.CreateWebfeedPlayer(node);
+            WebgamePlayer anonymous = register.CreateWebgamePlayer(7);
+            WebgamePlayer teacher = register.CreateWebgamePlayer(0);
 
-            Assert.Equal("Ann Lee", named.GetFullName());
+            Assert.Same(named, node.WebfeedPlayer);
+            Assert.Equal("UKA123", named.UniqueId);
+            Assert.Equal("Joe Bloggs", named.GetFullName());
             Assert.True(anonymous.IsAnonymous());
             Assert.Equal(Resources.ClassAnonymous.Replace("{0}", "7"), anonymous.GetFullName());
             Assert.Equal(Resources.ClassTeacher, teacher.GetFullName());
-            Assert.False(anonymous.HasForenameOrSurname());
         }
 
         [Fact]

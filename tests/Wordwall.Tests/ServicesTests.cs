@@ -100,6 +100,8 @@ namespace MILATOR.Wordwall.Tests
             string bin = Path.GetDirectoryName(typeof(ServicesTests).Assembly.Location);
             AppDomainSetup setup = new AppDomainSetup { ApplicationBase = bin, ConfigurationFile = config };
             AppDomain domain = AppDomain.CreateDomain("services-" + port, null, setup);
+            // Mono seeks the configured contract in load order and stops at an assembly with WPF types.
+            domain.Load(typeof(WordwallClient).Assembly.GetName());
             ServiceProbe probe = (ServiceProbe)domain.CreateInstanceAndUnwrap(typeof(ServiceProbe).Assembly.FullName, typeof(ServiceProbe).FullName);
             probe.Start(Path.GetFullPath(Path.Combine(bin, "../../../../stubs/WordwallService/bin/Debug/WordwallService.exe")), port);
             return probe;
@@ -145,51 +147,38 @@ namespace MILATOR.Wordwall.Tests
 
         public int Register(string email, string hashedPassword)
         {
-            return Call<int>("RequestUserRegister", email, hashedPassword, 2057, "machine", 0, null);
+            return Call(c => c.RequestUserRegister(email, hashedPassword, 2057, "machine", 0, null));
         }
 
         public string[] Search(string query)
         {
-            ActivitySearchResponse response = Call<ActivitySearchResponse>("RequestActivitySearch", query, 0, 0, 0, 0, 0, 1, 0, 0);
+            ActivitySearchResponse response = Call(c => c.RequestActivitySearch(query, 0, 0, 0, 0, 0, 1, 0, 0));
             return response.Items.Select(i => i.ActivityId + "|" + i.Title + "|" + i.Description).ToArray();
         }
 
         public string[] Fetch(int activityId, int userId)
         {
-            ActivityResponse response = Call<ActivityResponse>("RequestActivity", activityId, userId, 1, SourceEnum.SearchLink);
+            ActivityResponse response = Call(c => c.RequestActivity(activityId, userId, 1, SourceEnum.SearchLink));
             return new[] { response.Title, response.ActivityUrl, string.Join("|", response.SubjectIds), response.SubmissionTime.ToUniversalTime().Year.ToString() };
         }
 
         public string[] LookupLicence(string key)
         {
-            LicenceResponse response = Call<LicenceResponse>("RequestLicence", key, null, null, null, 2057);
+            LicenceResponse response = Call(c => c.RequestLicence(key, null, null, null, 2057));
             return new[] { response.Action.ToString(), response.Error };
         }
 
         public string[] Login(string email, string hashedPassword)
         {
-            UserLoginResponse response = Call<UserLoginResponse>("RequestUserLogin", email, hashedPassword, "machine", 2057, "1.0.0.0", "123456789", null);
+            UserLoginResponse response = Call(c => c.RequestUserLogin(email, hashedPassword, "machine", 2057, "1.0.0.0", "123456789", null));
             return new[] { response.ResponseCode.ToString(), response.Features, response.Themes, response.Games };
         }
 
-        /// <summary>
-        /// Calls a WordwallClient method by name (the test project has no System.ServiceModel
-        /// reference, which the client's base class needs at compile time).
-        /// </summary>
-        private static T Call<T>(string method, params object[] args)
+        private static T Call<T>(Func<WordwallClient, T> call)
         {
-            object client = Activator.CreateInstance(typeof(WordwallClient));
-            try
+            using (WordwallClient client = new WordwallClient())
             {
-                return (T)typeof(WordwallClient).GetMethod(method).Invoke(client, args);
-            }
-            catch (TargetInvocationException ex)
-            {
-                throw new InvalidOperationException(method + " failed", ex.InnerException);
-            }
-            finally
-            {
-                ((IDisposable)client).Dispose();
+                return call(client);
             }
         }
     }

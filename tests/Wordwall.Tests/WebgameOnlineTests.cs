@@ -1,10 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
+using System.Threading;
 using System.Runtime.Serialization.Json;
 using System.Text;
 using MILATOR.Response.Webgame.Device;
@@ -12,6 +12,7 @@ using MILATOR.Response.Webgame.Device.Online;
 using MILATOR.Response.Webgame.Game;
 using MILATOR.Response.Webgame.Interface;
 using MILATOR.Response.Webgame.Interface.Sketch;
+using MILATOR.Webgames.Services;
 using MILATOR.Webgames.Shared;
 using Xunit;
 
@@ -41,11 +42,11 @@ namespace MILATOR.Wordwall.Tests
                     "<endpoint address=\"" + baseAddress + "webgame\" binding=\"basicHttpBinding\" contract=\"MILATOR.Webgames.Services.IWebgameService\" />" +
                     "</client></system.serviceModel></configuration>");
                 domain = AppDomain.CreateDomain("WebgameOnline", null, new AppDomainSetup() { ApplicationBase = binDirectory, ConfigurationFile = configFile });
+                // Mono seeks the configured contract in load order and stops at an assembly with WPF types.
+                domain.Load(typeof(WebgameClient).Assembly.GetName());
                 OnlineDeviceRun run = (OnlineDeviceRun)domain.CreateInstanceAndUnwrap(typeof(OnlineDeviceRun).Assembly.FullName, typeof(OnlineDeviceRun).FullName);
 
-                string[] events = run.Run((string)server.GetType().GetProperty("PupilAddress").GetValue(server, null));
-
-                Assert.Equal(new[] { "join 1", "name 1 Ann Lee", "text 1 hello" }, events);
+                Assert.Equal(new[] { "join 1", "name 1 Ann Lee", "text 1 hello" }, run.Run());
             }
             finally
             {
@@ -72,30 +73,28 @@ namespace MILATOR.Wordwall.Tests
         /// </summary>
         public class OnlineDeviceRun : MarshalByRefObject
         {
-            public string[] Run(string pupilAddress)
+            public string[] Run()
             {
-                OnlineWebgameDevice device = new OnlineWebgameDevice();
                 RecordingGame game = new RecordingGame();
+                OnlineWebgameDevice device = new OnlineWebgameDevice();
                 device.Interface = new TextBrainstormWebgameInterface(3, 120) { Device = device, Game = game };
+                // Opening the session starts the device's polling thread (a plain worker thread, no dispatcher).
+                Assert.True(device.OnWebgameDeviceCommandSessionOpen(1, "Mr Teacher"));
+                try
+                {
+                    Assert.True(device.OnWebgameDeviceCommandGameStart(Guid.NewGuid(), WebgameIds.TextBrainstorm, new[] { new OptionValue() { Tag = "maxchars", Value = "120" } }));
 
-                // OnWebgameDeviceCommandSessionOpen starts the polling ThreadManager, whose thread needs WPF;
-                // the session is opened through the same configured client and handed to the device.
-                // (WebgameClient is reached by reflection: this test project does not reference System.ServiceModel.)
-                object client = Activator.CreateInstance(Type.GetType("MILATOR.Webgames.Services.WebgameClient, Webgames.Services"));
-                SessionHostInfo session = (SessionHostInfo)client.GetType().GetMethod("RequestSessionOpen").Invoke(client, new object[] { Guid.NewGuid(), 1, "Mr Teacher" });
-                ((IDisposable)client).Dispose();
-                typeof(OnlineWebgameDevice).GetField("sessionId", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(device, session.SessionId);
-                Assert.True(device.OnWebgameDeviceCommandGameStart(Guid.NewGuid(), WebgameIds.TextBrainstorm, new[] { new OptionValue() { Tag = "maxchars", Value = "120" } }));
-
-                string query = "?session=" + session.SessionId;
-                PlayerUpdate join = Post<PlayerUpdate>(pupilAddress + "join" + query, "");
-                query += "&player=" + join.PlayerId;
-                Post<PlayerUpdate>(pupilAddress + "name" + query, "{\"Forename\":\"Ann\",\"Surname\":\"Lee\"}");
-                Post<Submission>(pupilAddress + "submit" + query, "{\"Page\":0,\"Fields\":[\"hello\"]}");
-
-                // The step the polling thread repeats: one long poll, handed on to the interface and its game.
-                MethodInfo step = typeof(OnlineWebgameDevice).GetMethods(BindingFlags.NonPublic | BindingFlags.Instance).Single(m => m.Name.StartsWith("<StartRequestingUpdates>"));
-                step.Invoke(device, new object[] { null, null });
+                    // A pupil joins, names himself and submits at the session's url.
+                    string url = device.Url.Replace("/?", "/{0}?") + "&player=" + Post<PlayerUpdate>(device.Url.Replace("/?", "/join?"), "").PlayerId;
+                    Post<PlayerUpdate>(string.Format(url, "name"), "{\"Forename\":\"Ann\",\"Surname\":\"Lee\"}");
+                    Post<Submission>(string.Format(url, "submit"), "{\"Page\":0,\"Fields\":[\"hello\"]}");
+                    Assert.True(game.Submitted.WaitOne(15000));
+                }
+                finally
+                {
+                    // Stops the polling thread before the domain is unloaded.
+                    device.OnWebgameDeviceCommandSessionClose();
+                }
                 return game.Events.ToArray();
             }
 
@@ -115,10 +114,11 @@ namespace MILATOR.Wordwall.Tests
         public class RecordingGame : IWebgameGame
         {
             public List<string> Events = new List<string>();
+            public ManualResetEvent Submitted = new ManualResetEvent(false);
 
             public void OnWebgameCommandJoin(int playerId) { Events.Add("join " + playerId); }
             public void OnWebgameCommandName(int playerId, string forename, string surname, string uniqueId) { Events.Add("name " + playerId + " " + forename + " " + surname); }
-            public void OnWebgameCommandSubmitText(string content, int? page, int playerId) { Events.Add("text " + playerId + " " + content); }
+            public void OnWebgameCommandSubmitText(string content, int? page, int playerId) { Events.Add("text " + playerId + " " + content); Submitted.Set(); }
             public void SendWebgameReview() { }
             public void OnWebgameCommandPreload(bool isPreloaded) { }
             public void OnWebgameCommandStart(int playerId) { }

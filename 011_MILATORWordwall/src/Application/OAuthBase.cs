@@ -15,9 +15,7 @@ namespace MILATOR.Wordwall.Application
     {
         public enum SignatureTypes
         {
-            HMACSHA1,
-            PLAINTEXT,
-            RSASHA1
+            HMACSHA1
         }
 
         private const string UnreservedChars = "abcdefghijklmnopqrstuvwxyzABCDEFGHIJKLMNOPQRSTUVWXYZ0123456789-_.~";
@@ -44,7 +42,7 @@ namespace MILATOR.Wordwall.Application
         /// <summary>
         /// Percent-encodes every byte of the UTF-8 text but the unreserved characters, with upper-case hex.
         /// </summary>
-        public string UrlEncode(string value)
+        private string UrlEncode(string value)
         {
             StringBuilder result = new StringBuilder();
             foreach (byte b in Encoding.UTF8.GetBytes(value ?? string.Empty))
@@ -83,7 +81,7 @@ namespace MILATOR.Wordwall.Application
 
             parameters.Add(new KeyValuePair<string, string>("oauth_consumer_key", consumerKey));
             parameters.Add(new KeyValuePair<string, string>("oauth_nonce", nonce));
-            parameters.Add(new KeyValuePair<string, string>("oauth_signature_method", signatureType == SignatureTypes.HMACSHA1 ? "HMAC-SHA1" : signatureType == SignatureTypes.PLAINTEXT ? "PLAINTEXT" : "RSA-SHA1"));
+            parameters.Add(new KeyValuePair<string, string>("oauth_signature_method", "HMAC-SHA1"));
             parameters.Add(new KeyValuePair<string, string>("oauth_timestamp", timeStamp));
             parameters.Add(new KeyValuePair<string, string>("oauth_version", "1.0"));
             if (!string.IsNullOrEmpty(token))
@@ -121,18 +119,10 @@ namespace MILATOR.Wordwall.Application
             normalizedUrl += url.AbsolutePath;
 
             string key = UrlEncode(consumerSecret) + "&" + UrlEncode(tokenSecret);
-            switch (signatureType)
+            string signatureBase = httpMethod.ToUpperInvariant() + "&" + UrlEncode(normalizedUrl) + "&" + UrlEncode(normalizedRequestParameters);
+            using (HMACSHA1 hmac = new HMACSHA1(Encoding.ASCII.GetBytes(key)))
             {
-                case SignatureTypes.PLAINTEXT:
-                    return UrlEncode(key);
-                case SignatureTypes.HMACSHA1:
-                    string signatureBase = httpMethod.ToUpperInvariant() + "&" + UrlEncode(normalizedUrl) + "&" + UrlEncode(normalizedRequestParameters);
-                    using (HMACSHA1 hmac = new HMACSHA1(Encoding.ASCII.GetBytes(key)))
-                    {
-                        return UrlEncode(Convert.ToBase64String(hmac.ComputeHash(Encoding.ASCII.GetBytes(signatureBase))));
-                    }
-                default:
-                    throw new NotSupportedException("RSA-SHA1 signing needs a private key.");
+                return UrlEncode(Convert.ToBase64String(hmac.ComputeHash(Encoding.ASCII.GetBytes(signatureBase))));
             }
         }
     }

@@ -13,7 +13,7 @@ namespace MILATOR.Wordwall.View.Play.Controls
         /// <summary>
         /// The largest font size a label takes unless UnlimitedFontSize is set.
         /// </summary>
-        public const double LimitedFontSize = 48;
+        private const double LimitedFontSize = 48;
 
         public LabelControl(LabelData data)
             : base(data)

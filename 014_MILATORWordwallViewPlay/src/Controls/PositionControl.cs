@@ -44,38 +44,14 @@ namespace MILATOR.Wordwall.View.Play.Controls
         public static readonly RoutedEvent AppearOnScreenEvent =
             EventManager.RegisterRoutedEvent("AppearOnScreen", RoutingStrategy.Direct, typeof(RoutedEventHandler), typeof(PositionControl));
 
-        public event RoutedEventHandler AppearOnScreen
-        {
-            add { AddHandler(AppearOnScreenEvent, value); }
-            remove { RemoveHandler(AppearOnScreenEvent, value); }
-        }
-
         public static readonly RoutedEvent DisappearOffScreenEvent =
             EventManager.RegisterRoutedEvent("DisappearOffScreen", RoutingStrategy.Direct, typeof(RoutedEventHandler), typeof(PositionControl));
-
-        public event RoutedEventHandler DisappearOffScreen
-        {
-            add { AddHandler(DisappearOffScreenEvent, value); }
-            remove { RemoveHandler(DisappearOffScreenEvent, value); }
-        }
 
         public static readonly RoutedEvent InstantAppearOnScreenEvent =
             EventManager.RegisterRoutedEvent("InstantAppearOnScreen", RoutingStrategy.Direct, typeof(RoutedEventHandler), typeof(PositionControl));
 
-        public event RoutedEventHandler InstantAppearOnScreen
-        {
-            add { AddHandler(InstantAppearOnScreenEvent, value); }
-            remove { RemoveHandler(InstantAppearOnScreenEvent, value); }
-        }
-
         public static readonly RoutedEvent InstantDisappearOffScreenEvent =
             EventManager.RegisterRoutedEvent("InstantDisappearOffScreen", RoutingStrategy.Direct, typeof(RoutedEventHandler), typeof(PositionControl));
-
-        public event RoutedEventHandler InstantDisappearOffScreen
-        {
-            add { AddHandler(InstantDisappearOffScreenEvent, value); }
-            remove { RemoveHandler(InstantDisappearOffScreenEvent, value); }
-        }
 
         #endregion
     }

@@ -13,24 +13,6 @@ namespace RazorEngine.Templating
 	}
 
 	/// <summary>
-	/// Text that is written as it is, without HTML encoding.
-	/// </summary>
-	public class EncodedString
-	{
-		private readonly string value;
-
-		public EncodedString(string value)
-		{
-			this.value = value;
-		}
-
-		public override string ToString()
-		{
-			return value;
-		}
-	}
-
-	/// <summary>
 	/// One part of an attribute value as the Razor code generator passes it: its prefix, its value and whether the value
 	/// is literal markup.
 	/// </summary>
@@ -81,11 +63,6 @@ namespace RazorEngine.Templating
 			return output.ToString();
 		}
 
-		public EncodedString Raw(object value)
-		{
-			return new EncodedString(value == null ? null : value.ToString());
-		}
-
 		public void Write(object value)
 		{
 			WriteTo(new StringWriter(output), value);
@@ -96,25 +73,13 @@ namespace RazorEngine.Templating
 			output.Append(literal);
 		}
 
-		public static void WriteTo(TextWriter writer, object value)
+		private static void WriteTo(TextWriter writer, object value)
 		{
 			if (value == null)
 			{
 				return;
 			}
-			if (value is EncodedString)
-			{
-				writer.Write(value.ToString());
-			}
-			else
-			{
-				writer.Write(WebUtility.HtmlEncode(Convert.ToString(value, System.Globalization.CultureInfo.InvariantCulture)));
-			}
-		}
-
-		public static void WriteLiteralTo(TextWriter writer, string literal)
-		{
-			writer.Write(literal);
+			writer.Write(WebUtility.HtmlEncode(Convert.ToString(value, System.Globalization.CultureInfo.InvariantCulture)));
 		}
 
 		public void WriteAttribute(string name, Tuple<string, int> prefix, Tuple<string, int> suffix, params AttributeValue[] values)
@@ -126,7 +91,7 @@ namespace RazorEngine.Templating
 		/// Writes name="value" from its parts; a single part that is null or false leaves the attribute out, true writes
 		/// the attribute name as its value.
 		/// </summary>
-		public static void WriteAttributeTo(TextWriter writer, string name, Tuple<string, int> prefix, Tuple<string, int> suffix, params AttributeValue[] values)
+		private static void WriteAttributeTo(TextWriter writer, string name, Tuple<string, int> prefix, Tuple<string, int> suffix, params AttributeValue[] values)
 		{
 			if (values.Length == 1 && !values[0].Literal)
 			{

@@ -43,7 +43,7 @@ namespace RazorEngine.Templating
 			host.DefaultNamespace = templateNamespace;
 			host.DefaultClassName = className;
 			host.DefaultBaseClass = "RazorEngine.Templating.TemplateBase<" + GetTypeName(modelType) + ">";
-			host.GeneratedClassContext = new GeneratedClassContext("Execute", "Write", "WriteLiteral", "WriteTo", "WriteLiteralTo", typeof(EncodedString).FullName, "DefineSection");
+			host.GeneratedClassContext = new GeneratedClassContext("Execute", "Write", "WriteLiteral");
 			foreach (string import in new[] { "System", "System.Collections.Generic", "System.Linq" })
 			{
 				host.NamespaceImports.Add(import);

@@ -71,8 +71,8 @@ namespace MILATOR.Response.Webfeed.Device
 				return;
 			}
 
-			// Seconds to milliseconds: pollingTime 30 gives 30000 ms.
-			pollingTimeInMilliseconds = pollingTime * 1000;
+			// Seconds to milliseconds by reusing retryMax (1000): pollingTime 30 gives 30000 ms.
+			pollingTimeInMilliseconds = pollingTime * retryMax;
 			webRequestUrl = url;
 			this.pollingTime = pollingTime;
 			// The timeout is the polling interval plus 5000 ms, so 30 s polling allows 35000 ms
@@ -84,8 +84,9 @@ namespace MILATOR.Response.Webfeed.Device
 			{
 				workerThread.Stop();
 			}
-			// The request repeats indefinitely (the interface never asks with a polling time of zero).
-			workerThread = new ThreadManager(ThreadEnum.SingleWorker, 0, int.MaxValue, ThreadProtectionEnum.Application);
+			// A polling time of zero runs the request once; any other value repeats it
+			// indefinitely.
+			workerThread = new ThreadManager(ThreadEnum.SingleWorker, 0, (pollingTime == 0 ? 1 : int.MaxValue), ThreadProtectionEnum.Application);
 			workerThread.Execute = delegate
 			{
 				DoRequest();

@@ -47,8 +47,8 @@ namespace MILATOR.Response.Wordpad.Interface.Firmware
                 return;
             }
 
-            handsetImage = Resources.handset ?? new byte[0];
-            receiverImage = Resources.receiver ?? new byte[0];
+            handsetImage = Resources.handset;
+            receiverImage = Resources.receiver;
 
             HandsetResourceVersion = GetImageVersion(handsetImage);
             ReceiverResourceVersion = GetImageVersion(receiverImage);

@@ -1,5 +1,4 @@
 using System.Linq;
-using MILATOR.Wordwall.Application.Documents;
 using MILATOR.Wordwall.View.Edit.Popup;
 using MILATOR.Wordwall.View.Play.Themes;
 
@@ -12,32 +11,21 @@ namespace MILATOR.Wordwall.Application.Print
     public static class PrintManager
     {
         /// <summary>
-        /// The theme that activities are drawn in for printing and print previews; null until the
-        /// themes are loaded.
+        /// The theme that activities are drawn in for printing and print previews.
         /// </summary>
         public static Theme PrintTheme
         {
             get
             {
-                if (WordwallApp.Themes == null)
-                {
-                    return null;
-                }
-
                 return WordwallApp.Themes.FirstOrDefault(theme => theme.IsPrintTheme);
             }
         }
 
         /// <summary>
-        /// Opens the print preview of the current document. Does nothing when no document is open.
+        /// Opens the print preview of the current document.
         /// </summary>
         public static void OnFilePrint()
         {
-            if (DocumentManager.TheDocument == null)
-            {
-                return;
-            }
-
             var window = new PrintPreviewWindow();
             window.ShowDialog();
         }

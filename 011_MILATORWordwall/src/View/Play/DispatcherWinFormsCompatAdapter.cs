@@ -15,8 +15,6 @@ namespace MILATOR.Wordwall.View.Play
 
         public DispatcherWinFormsCompatAdapter(Dispatcher dispatcher)
         {
-            if (dispatcher == null)
-                throw new ArgumentNullException("dispatcher");
             this.dispatcher = dispatcher;
         }
 

@@ -29,10 +29,6 @@ namespace MILATOR.Wordwall.Core.Behaviours.Log
 
         public void SubmitCheck(Player player, int itemIndex, bool isChecked)
         {
-            if (itemIndex < 0 || itemIndex >= LogData.Contexts.Count)
-            {
-                return;
-            }
             var context = LogData.Contexts[itemIndex];
             LogData.Supercede(player, context);
             if (isChecked)

@@ -39,10 +39,6 @@ namespace MILATOR.Wordwall.Core.Behaviours.ObjectPanel
             {
                 plusAndMinuses.Add(new Tuple<bool, Item>(false, minus));
             }
-            if (pageIndex < 0 || pageIndex >= plusAndMinuses.Count)
-            {
-                return;
-            }
             // One order for every page, so each statement appears on exactly one page.
             if (shuffle == null)
             {

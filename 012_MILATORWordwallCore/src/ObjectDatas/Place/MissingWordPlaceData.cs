@@ -7,12 +7,9 @@ namespace MILATOR.Wordwall.Core.ObjectDatas.Place
 	{
 		public MissingWordPlaceData(int missingWordIndex, int wordIndex, bool prefixedBySeparator)
 		{
-			MissingWordIndex = missingWordIndex;
 			PositionWithinSentence = wordIndex;
 			IsOnNewLine = prefixedBySeparator;
 		}
-
-		public int MissingWordIndex { get; private set; }
 
 		public int PositionWithinSentence { get; private set; }
 

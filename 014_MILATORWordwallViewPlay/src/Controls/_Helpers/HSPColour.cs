@@ -19,17 +19,17 @@ namespace MILATOR.Wordwall.View.Play.Controls._Helpers
         /// <summary>
         /// Hue from 0 to 1.
         /// </summary>
-        public double H { get; private set; }
+        private double H { get; set; }
 
         /// <summary>
         /// Saturation from 0 to 1.
         /// </summary>
-        public double S { get; private set; }
+        private double S { get; set; }
 
         /// <summary>
         /// Perceived brightness from 0 to 255.
         /// </summary>
-        public double P { get; private set; }
+        private double P { get; set; }
 
         public HSPColour(Color colour)
         {

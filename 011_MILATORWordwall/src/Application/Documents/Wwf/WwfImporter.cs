@@ -37,7 +37,7 @@ namespace MILATOR.Wordwall.Application.Documents.Wwf
 		/// <summary>
 		/// Reads the header text at the start of the file. Null when the file cannot be read.
 		/// </summary>
-		public static WwfDocument ReadHeader(string file)
+		private static WwfDocument ReadHeader(string file)
 		{
 			byte[] start = new byte[MaxHeaderLength];
 			int count;

@@ -77,9 +77,7 @@ namespace MILATOR.Wordwall.View.Edit.Community {
               // This reads the id again rather than reusing activityId, but it is the same
               // response object, so the value matches.
               ServiceManager.RequestCommentList(activityId1, (response2) => {
-                if (response2 != null) {
-                  UpdateComments(response2.Comments);
-                }
+                UpdateComments(response2.Comments);
               }, null);
             }
           }, SubmitButton);

@@ -53,6 +53,6 @@ namespace MILATOR.Wordwall.View.Edit.Editors
         void BindTextBox(RichSubitemBox textBox);
         void SearchForImage(string text);
 
-        ContentDragLayer DragLayer { get; set; }
+        ContentDragLayer DragLayer { get; }
     }
 }

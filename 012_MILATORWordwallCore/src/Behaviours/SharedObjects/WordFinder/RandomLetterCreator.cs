@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using MILATOR.Wordwall.Toolbox.Collections;
 
 namespace MILATOR.Wordwall.Core.Behaviours._SharedObjects.WordFinder
 {
@@ -34,13 +35,7 @@ namespace MILATOR.Wordwall.Core.Behaviours._SharedObjects.WordFinder
                 letters.Add(bag[random.Next(bag.Length)]);
             }
             // Shuffle, so the vowels are not all at the front.
-            for (int index = letters.Count - 1; index > 0; index--)
-            {
-                int swap = random.Next(index + 1);
-                var letter = letters[index];
-                letters[index] = letters[swap];
-                letters[swap] = letter;
-            }
+            letters.Shuffle();
             return letters;
         }
     }

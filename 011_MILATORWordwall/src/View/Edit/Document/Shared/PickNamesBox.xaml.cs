@@ -812,7 +812,6 @@ namespace MILATOR.Wordwall.View.Edit.Document.Shared
         public ContentDragLayer DragLayer
         {
             get { return null; }
-            set { }
         }
 
         /// <summary>

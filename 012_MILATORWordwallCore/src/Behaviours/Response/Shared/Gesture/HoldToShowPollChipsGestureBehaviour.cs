@@ -18,12 +18,7 @@ namespace MILATOR.Wordwall.Core.Behaviours.Response.Shared.Gesture
         private readonly ISelectionResults results;
         private ObjectData shownTile;
 
-        public HoldToShowPollChipsGestureBehaviour(PollResults results)
-        {
-            this.results = results;
-        }
-
-        public HoldToShowPollChipsGestureBehaviour(QuizResults results)
+        public HoldToShowPollChipsGestureBehaviour(ISelectionResults results)
         {
             this.results = results;
         }

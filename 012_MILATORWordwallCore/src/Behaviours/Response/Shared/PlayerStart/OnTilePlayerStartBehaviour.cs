@@ -1,6 +1,4 @@
 using MILATOR.Response.Core;
-using MILATOR.Response.Webgame.Game;
-using MILATOR.Response.Wordpad.Game;
 
 namespace MILATOR.Wordwall.Core.Behaviours.Response.Shared.PlayerStart
 {
@@ -19,15 +17,12 @@ namespace MILATOR.Wordwall.Core.Behaviours.Response.Shared.PlayerStart
         public override void Start(Player player)
         {
             var tiles = Game.ViewModel.Tiles;
-            if (player == null || tiles.Count == 0)
+            if (tiles.Count == 0)
             {
                 return;
             }
-            var tile = tiles[((player.ChipId - 1) % tiles.Count + tiles.Count) % tiles.Count];
-            if (player is WordpadPlayer || player is WebgamePlayer)
-            {
-                StartAt(player, tile);
-            }
+            // The teacher's clicker has chip 0, so it wraps round to the last tile.
+            StartAt(player, tiles[((player.ChipId - 1) % tiles.Count + tiles.Count) % tiles.Count]);
         }
     }
 }

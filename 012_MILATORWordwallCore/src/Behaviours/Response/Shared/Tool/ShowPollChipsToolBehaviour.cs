@@ -17,13 +17,7 @@ namespace MILATOR.Wordwall.Core.Behaviours.Response.Shared.Tool
         private readonly ISelectionResults results;
         private readonly IPollStatusTracker status;
 
-        public ShowPollChipsToolBehaviour(PollResults results, PollStatusTracker status)
-        {
-            this.results = results;
-            this.status = status;
-        }
-
-        public ShowPollChipsToolBehaviour(QuizResults results, PagedPollStatusTracker status)
+        public ShowPollChipsToolBehaviour(ISelectionResults results, IPollStatusTracker status)
         {
             this.results = results;
             this.status = status;
