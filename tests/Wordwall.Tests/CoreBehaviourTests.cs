@@ -330,5 +330,29 @@ namespace MILATOR.Wordwall.Tests
             Assert.Equal(new[] { "Red", "Green", "Blue" }, graph.DoubleItems.Select(i => i.Text).ToArray());
             Assert.Equal(new[] { "<i>0</i>", "<i>0</i>", "<i>3</i>" }, graph.DoubleItems.Select(i => i.Text1).ToArray());
         }
+
+        [Fact]
+        public void SeededShuffleThatStartsInOrderStillEndsReordered()
+        {
+            // The quiz, grid and sketch panels seed with the game's hash; seed 2 leaves two items
+            // in order on the first pass.
+            var create = typeof(WordwallGame).Assembly.GetType("MILATOR.Wordwall.Core.Behaviours.Helpers.BuildHelper", true)
+                .GetMethod("CreateShuffleList", new[] { typeof(int), typeof(bool), typeof(int) });
+            var shuffle = System.Threading.Tasks.Task.Run(() => (List<int>)create.Invoke(null, new object[] { 2, true, 2 }));
+            Assert.True(shuffle.Wait(5000));
+            Assert.Equal(new[] { 1, 0 }, shuffle.Result);
+        }
+
+        [Fact]
+        public void DemoSketchImagesAndTheirInvertedFormsAreBuiltIntoCore()
+        {
+            // The demo sketch engine asks for component/Resources/demoSketchN.png, inverted-sketch
+            // themes for demoSketchNi.png; WPF looks them up lower-cased in Wordwall.Core.g.resources.
+            using (var reader = new System.Resources.ResourceReader(typeof(WordwallGame).Assembly.GetManifestResourceStream("Wordwall.Core.g.resources")))
+            {
+                var names = reader.Cast<System.Collections.DictionaryEntry>().Select(e => (string)e.Key).ToList();
+                Assert.All(Enumerable.Range(1, 12).SelectMany(n => new[] { n + ".png", n + "i.png" }), name => Assert.Contains("resources/demosketch" + name, names));
+            }
+        }
     }
 }

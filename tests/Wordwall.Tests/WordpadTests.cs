@@ -9,6 +9,8 @@ using MILATOR.Response.Wordpad.Game;
 using MILATOR.Response.Wordpad.Interface;
 using MILATOR.Response.Wordpad.Interface.Pages;
 using MILATOR.Response.Wordpad.Interface.Units;
+using MILATOR.Wordwall.Core.Games.Wordpad;
+using MILATOR.Wordwall.Core.Interface.Wordpad2;
 using Xunit;
 
 namespace MILATOR.Wordwall.Tests
@@ -20,7 +22,7 @@ namespace MILATOR.Wordwall.Tests
     public class WordpadTests
     {
         [Fact]
-        public void HandsetJoinsAndItsKeyPressReachesTheGame()
+        public void HandsetJoinsAndItsKeyPressReachesTheGameThenTheFirmwarePassRuns()
         {
             using (StandIn receiver = new StandIn("2.0.0"))
             {
@@ -48,6 +50,15 @@ namespace MILATOR.Wordwall.Tests
                     Assert.True(game.Answered.WaitOne(10000));
                     Assert.Equal(KeyEnum.E, game.Answer);
                     Assert.Equal(0x00112233u, game.Player.WordpadDeviceNode.MacAddress);
+
+                    // Help > Firmware: the handsets' programming pass as WordpadManager runs it,
+                    // with the blank placeholder firmware images.
+                    ProgramWordpadInterface programming = (ProgramWordpadInterface)WordpadProgramGame.Create().BuildWordpadInterface();
+                    manager.Device.Interface = programming;
+                    programming.Initialize(manager.Device);
+                    programming.InitialiseSession();
+                    programming.SendReceiverWakeUp();
+                    programming.SendNextProgramHandset();
                 }
                 finally
                 {

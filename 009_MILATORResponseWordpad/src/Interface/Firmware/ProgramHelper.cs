@@ -65,11 +65,16 @@ namespace MILATOR.Response.Wordpad.Interface.Firmware
         }
 
         /// <summary>
-        /// Copies handset packet index into dest from its byte 1 on, leaving the report id.
+        /// Copies handset packet index into dest from its byte 1 on, leaving the report id. An
+        /// image with no packets (the blank placeholder) copies nothing and leaves dest as it is.
         /// </summary>
         public static void GetHandsetPacketData(byte[] dest, int index)
         {
             Initialize();
+            if (HandsetPacketCount == 0)
+            {
+                return;
+            }
             Buffer.BlockCopy(handsetImage, VersionLength + index * PacketDataLength, dest, 1, PacketDataLength);
         }
 

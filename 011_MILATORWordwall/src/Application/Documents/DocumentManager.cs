@@ -68,9 +68,9 @@ namespace MILATOR.Wordwall.Application.Documents
         // Give it 20 seconds and then look for document changes
         isAwaitingAutosave = true;
 
-        // Execute the save routine on a background thread
+        // Wait on a background thread, then execute the save routine on the UI thread
         ThreadManager autoSaveThread = new ThreadManager(
-          ThreadEnum.SingleWorker,
+          ThreadEnum.DispatchToMain,
           20000,
           1,
           ThreadProtectionEnum.Application);

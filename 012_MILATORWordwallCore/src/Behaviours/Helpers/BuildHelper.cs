@@ -44,6 +44,8 @@ namespace MILATOR.Wordwall.Core.Behaviours.Helpers
             while (true)
             {
                 sortingList.Shuffle(seed);
+                // The seed is for the first pass only; a repeat pass goes on with the same generator.
+                seed = 0;
 
                 // Check to confirm the shuffle is not the same.
                 for (var ii = 0; ii < sortingList.Count; ii++)
