@@ -169,11 +169,35 @@ namespace MILATOR.Wordwall.Localization
         }
 
         /// <summary>
+        ///   Looks up a localized string similar to My school's activities.
+        /// </summary>
+        public static string CommunityUserListForLicence
+        {
+            get { return ResourceManager.GetString("CommunityUserListForLicence", resourceCulture); }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to My activities.
+        /// </summary>
+        public static string CommunityUserListForUser
+        {
+            get { return ResourceManager.GetString("CommunityUserListForUser", resourceCulture); }
+        }
+
+        /// <summary>
         ///   Looks up a localized string similar to Logged in as {0}..
         /// </summary>
         public static string CommunityUserLoggedIn
         {
             get { return ResourceManager.GetString("CommunityUserLoggedIn", resourceCulture); }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Log out.
+        /// </summary>
+        public static string CommunityUserLogOut
+        {
+            get { return ResourceManager.GetString("CommunityUserLogOut", resourceCulture); }
         }
 
         /// <summary>

@@ -114,7 +114,7 @@ namespace MILATOR.Wordwall.Stubs.WordwallService
             {
                 if (path.StartsWith("/files/"))
                 {
-                    return ServeFile(path.Substring(7));
+                    return ServeFile(Uri.UnescapeDataString(path.Substring(7)));
                 }
                 if (path.StartsWith("/images/search"))
                 {
@@ -125,7 +125,7 @@ namespace MILATOR.Wordwall.Stubs.WordwallService
                     return Reply.NotFound();
                 }
 
-                Dictionary<string, object> post = body == null ? new Dictionary<string, object>() : (Dictionary<string, object>)new JavaScriptSerializer().DeserializeObject(body);
+                Dictionary<string, object> post = body == null ? new Dictionary<string, object>() : (Dictionary<string, object>)new JavaScriptSerializer { MaxJsonLength = 67108864 }.DeserializeObject(body);
                 return Answer(path.Substring(9), query, post);
             }
         }

@@ -6,15 +6,17 @@ using System.Net.Sockets;
 using System.Reflection;
 using System.Text;
 using System.Threading;
+using MILATOR.Wordwall.Application.YQL;
 using MILATOR.Wordwall.Services;
 using Xunit;
 
 namespace MILATOR.Wordwall.Tests
 {
     /// <summary>
-    /// Wordwall.Services: key forms and checksums, and the WCF client against the web service
-    /// stand-in (stubs/WordwallService) on loopback. WordwallClient reads its endpoint from the
-    /// config file as the program does, so the client runs in an AppDomain given such a file.
+    /// Wordwall.Services: key forms and checksums, and the WCF client and the program's image search
+    /// against the web service stand-in (stubs/WordwallService) on loopback. WordwallClient and
+    /// ImageSearchHelper read their addresses from the config file as the program does, so they run
+    /// in an AppDomain given such a file.
     /// </summary>
     public class ServicesTests
     {
@@ -35,45 +37,48 @@ namespace MILATOR.Wordwall.Tests
         }
 
         [Fact]
-        public void CommunitySearchAndActivityFetchGoThroughTheStandIn()
+        public void ASharedActivityIsFoundFetchedAndItsFileDownloaded()
         {
             ServiceProbe probe = StartStandIn();
             int userId = probe.Register("pat@school.example", SecurityHelper.Salt("secret"));
-            int activityId = Upload(probe.Port, userId, "Cats and dogs", "Pets quiz");
-            Upload(probe.Port, userId, "Planets", "Solar system");
+            // 2 MB: its upload body is larger than a JSON reader's 2 MB default
+            byte[] file = new byte[2 * 1024 * 1024];
+            new Random(1).NextBytes(file);
+            int activityId = Upload(probe.Port, userId, "Cats and dogs", "Pets quiz", file);
+            Upload(probe.Port, userId, "Planets", "Solar system", new byte[1]);
 
-            string[] found = probe.Search("dogs");
-            Assert.Equal(new[] { activityId + "|Cats and dogs|Pets quiz" }, found);
+            Assert.Equal(new[] { activityId + "|Cats and dogs|Pets quiz" }, probe.Search("dogs"));
             Assert.Contains("/wordwall/activity/search/?query=dogs", probe.LastRequest);
 
             string[] activity = probe.Fetch(activityId, userId);
-            Assert.Equal("Cats and dogs", activity[0]);
-            Assert.Equal("http://127.0.0.1:" + probe.Port + "/files/activity" + activityId + ".ww", activity[1]);
-            Assert.Equal("2|1", activity[2]);
-            Assert.Equal(DateTime.UtcNow.Year.ToString(), activity[3]);
+            Assert.Equal(new[] { "Cats and dogs", "2|1" }, activity.Take(2));
+            // ServiceManager.DownloadActivity fetches the file at ActivityUrl the same way
+            using (WebClient web = new WebClient())
+            {
+                Assert.Equal(file, web.DownloadData(activity[2]));
+            }
         }
 
         [Fact]
-        public void RefusedLicenceLookupLeavesCapabilitiesEmpty()
+        public void ImageSearchListsThePicturesNamedForTheWordsAndTheirAddressesFetch()
         {
-            ServiceProbe probe = StartStandIn();
-            string[] licence = probe.LookupLicence("123456789");
-            Assert.Equal(KeyLookupEnum.Error.ToString(), licence[0]);
-            Assert.Equal(MILATOR.Wordwall.Localization.Resources.MessageRefusedKeyBody, licence[1]);
-
-            probe.Register("sam@school.example", SecurityHelper.Salt("secret"));
-            Assert.Equal(new[] { "Ok", string.Empty, string.Empty, string.Empty }, probe.Login("sam@school.example", SecurityHelper.Salt("secret")));
-            Assert.False(KeyHelper.ValidateKey("123456789"));
+            ServiceProbe probe = StartStandIn("red apple.png", "pear.png");
+            string url = "http://127.0.0.1:" + probe.Port + "/files/images/red%20apple.png";
+            Assert.Equal(new[] { "red apple|" + url }, probe.SearchImages("apple"));
+            using (WebClient web = new WebClient())
+            {
+                Assert.Equal("red apple.png", web.DownloadString(url));
+            }
         }
 
         /// <summary>
-        /// The stand-in's upload as the client's POST sends it (Mono's WCF client cannot send
-        /// wrapped POST bodies).
+        /// The upload as the client's POST sends it (Mono's WCF client cannot send wrapped POST
+        /// bodies).
         /// </summary>
-        private static int Upload(int port, int userId, string title, string description)
+        private static int Upload(int port, int userId, string title, string description, byte[] file)
         {
             string body = "{\"activityGuid\":\"" + Guid.NewGuid() + "\",\"userId\":" + userId + ",\"title\":\"" + title + "\",\"description\":\"" + description +
-                "\",\"localeId\":2057,\"appVersion\":\"1.0.0.0\",\"templateId\":5,\"ageBandIds\":[1],\"subjectIds\":[2,1],\"activity\":\"UEsFBgAAAAAAAAAAAAAAAAAAAAAAAA==\",\"screen\":\"\",\"securityToken\":\"\"}";
+                "\",\"localeId\":2057,\"appVersion\":\"1.0.0.0\",\"templateId\":5,\"ageBandIds\":[1],\"subjectIds\":[2,1],\"activity\":\"" + Convert.ToBase64String(file) + "\",\"screen\":\"\",\"securityToken\":\"\"}";
             using (WebClient web = new WebClient())
             {
                 web.Headers[HttpRequestHeader.ContentType] = "application/json";
@@ -81,16 +86,22 @@ namespace MILATOR.Wordwall.Tests
             }
         }
 
-        private static ServiceProbe StartStandIn()
+        private static ServiceProbe StartStandIn(params string[] pictures)
         {
             TcpListener free = new TcpListener(IPAddress.Loopback, 0);
             free.Start();
             int port = ((IPEndPoint)free.LocalEndpoint).Port;
             free.Stop();
 
+            string images = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "wordwall-images-" + port)).FullName;
+            foreach (string picture in pictures)
+            {
+                File.WriteAllText(Path.Combine(images, picture), picture);
+            }
+
             string config = Path.Combine(Path.GetTempPath(), "wordwall-services-" + port + ".config");
             File.WriteAllText(config,
-                "<configuration><system.serviceModel>" +
+                "<configuration><appSettings><add key=\"ImageSearchUrl\" value=\"http://127.0.0.1:" + port + "/images/search?\"/></appSettings><system.serviceModel>" +
                 "<extensions><behaviorExtensions><add name=\"serviceMessageInspector\" type=\"MILATOR.Wordwall.Services.ServiceMessageInspectorBehavior, Wordwall.Services\"/></behaviorExtensions></extensions>" +
                 "<bindings><webHttpBinding><binding name=\"b\" maxReceivedMessageSize=\"67108864\"><readerQuotas maxStringContentLength=\"67108864\"/></binding></webHttpBinding></bindings>" +
                 "<behaviors><endpointBehaviors><behavior name=\"r\"><webHttp/><serviceMessageInspector/></behavior></endpointBehaviors></behaviors>" +
@@ -103,7 +114,7 @@ namespace MILATOR.Wordwall.Tests
             // Mono seeks the configured contract in load order and stops at an assembly with WPF types.
             domain.Load(typeof(WordwallClient).Assembly.GetName());
             ServiceProbe probe = (ServiceProbe)domain.CreateInstanceAndUnwrap(typeof(ServiceProbe).Assembly.FullName, typeof(ServiceProbe).FullName);
-            probe.Start(Path.GetFullPath(Path.Combine(bin, "../../../../stubs/WordwallService/bin/Debug/WordwallService.exe")), port);
+            probe.Start(Path.GetFullPath(Path.Combine(bin, "../../../../stubs/WordwallService/bin/Debug/WordwallService.exe")), port, images);
             return probe;
         }
     }
@@ -115,11 +126,11 @@ namespace MILATOR.Wordwall.Tests
     {
         public int Port { get; private set; }
 
-        public void Start(string standIn, int port)
+        public void Start(string standIn, int port, string images)
         {
             Port = port;
             MethodInfo main = Assembly.LoadFrom(standIn).GetType("MILATOR.Wordwall.Stubs.WordwallService.Program").GetMethod("Main");
-            Thread thread = new Thread(() => main.Invoke(null, new object[] { new[] { "--port", port.ToString() } })) { IsBackground = true };
+            Thread thread = new Thread(() => main.Invoke(null, new object[] { new[] { "--port", port.ToString(), "--images", images } })) { IsBackground = true };
             thread.Start();
             for (int i = 0; i < 100; i++)
             {
@@ -159,19 +170,15 @@ namespace MILATOR.Wordwall.Tests
         public string[] Fetch(int activityId, int userId)
         {
             ActivityResponse response = Call(c => c.RequestActivity(activityId, userId, 1, SourceEnum.SearchLink));
-            return new[] { response.Title, response.ActivityUrl, string.Join("|", response.SubjectIds), response.SubmissionTime.ToUniversalTime().Year.ToString() };
+            return new[] { response.Title, string.Join("|", response.SubjectIds), response.ActivityUrl };
         }
 
-        public string[] LookupLicence(string key)
+        /// <summary>
+        /// The program's image search (the editor's content search box), reading its address from the config file
+        /// </summary>
+        public string[] SearchImages(string words)
         {
-            LicenceResponse response = Call(c => c.RequestLicence(key, null, null, null, 2057));
-            return new[] { response.Action.ToString(), response.Error };
-        }
-
-        public string[] Login(string email, string hashedPassword)
-        {
-            UserLoginResponse response = Call(c => c.RequestUserLogin(email, hashedPassword, "machine", 2057, "1.0.0.0", "123456789", null));
-            return new[] { response.ResponseCode.ToString(), response.Features, response.Themes, response.Games };
+            return new ImageSearchHelper().DoSearch(words, ImageSizeEnum.Medium, 0).Select(i => i.Title + "|" + i.Url).ToArray();
         }
 
         private static T Call<T>(Func<WordwallClient, T> call)

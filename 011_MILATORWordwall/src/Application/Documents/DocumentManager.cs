@@ -516,7 +516,7 @@ namespace MILATOR.Wordwall.Application.Documents
     public static void OnFileShare()
     {
       // Must have website access, be allowed to share, and we must have a game to share
-      if (WordwallApp.TheMainWindow.CommunityTab != null && WordwallApp.IsSharingAllowed && TheDocument != null && TheDocument.IsShareable)
+      if (WordwallApp.IsSharingAllowed && TheDocument != null && TheDocument.IsShareable)
       {
         // Captured locally so the screenshot thread works on this document even if the current
         // document changes meanwhile.

@@ -27,8 +27,8 @@ namespace MILATOR.Wordwall.View.Edit.Community {
     public ActivityPage(ActivityResponse activityResponse, int searchId, SourceEnum source) {
       InitializeComponent();
 
-      // The page binds to the same response object it later mutates, so edits made by the metadata
-      // window and count changes show through the bindings without copying.
+      // The page binds to the same response object the metadata window later edits; UpdateMetadata
+      // binds it again to show the edits.
       DataContext = this.activityResponse = activityResponse;
 
       this.source = source;
@@ -134,6 +134,9 @@ namespace MILATOR.Wordwall.View.Edit.Community {
     }
 
     private void UpdateMetadata() {
+      // The response raises no change notification, so the page is unbound first and the bindings
+      // then read the edited title and description.
+      DataContext = null;
       DataContext = activityResponse;
       metadataSubjects.Clear();
       // The order follows the activity's ids, not the global list. Ids unknown to WordwallApp are

@@ -38,7 +38,7 @@ namespace MILATOR.Wordwall.View.Edit.Community
       };
       
       ShareButton.Click += (sender, e) => {
-        WordwallApp.TheMainWindow.CommunityTab.DisplaySharing();
+        Application.Documents.DocumentManager.OnFileShare();
       };
       
       ListForUserButton.Click += (sender, e) => {
