@@ -221,14 +221,27 @@ namespace MILATOR.Wordwall.Tests
         }
 
         [Fact]
-        public void WheelEngineStartsWithTheGame()
+        public void WheelEngineStartedWithTheGameSpinsAndRevealsTheTileItStopsOn()
         {
             var game = Start("Wheel.ViewWheelGame", Content<SingleData>("a", "b", "c"));
-            // Rebuilding the wheel works on its engine, which only a started game has.
-            game.InvokeObjectEventRebuildWheel();
-            game.OnObjectCommandWheelDragDown(0, 100);
-            game.OnObjectCommandWheelDragMove(90, 100);
+            // A slow drag zooms in on the wheel; a fast one (a step per 20 ms engine tick) spins it when let go.
+            game.OnObjectCommandWheelDragDown(0, 10);
+            game.OnObjectCommandWheelDragMove(1, 10);
+            System.Threading.Thread.Sleep(100);
+            for (var angle = 5; angle < 40; angle += 4)
+            {
+                System.Threading.Thread.Sleep(20);
+                game.OnObjectCommandWheelDragMove(angle, 10);
+            }
             game.OnObjectCommandWheelDragUp();
+
+            // When the spin stops, every tile but the one the wheel stopped on is obscured.
+            var waited = System.Diagnostics.Stopwatch.StartNew();
+            while (game.ViewModel.Tiles.Count(t => t.IsObscured) < 2 && waited.ElapsedMilliseconds < 15000)
+            {
+                System.Threading.Thread.Sleep(20);
+            }
+            Assert.Single(game.ViewModel.Tiles, t => !t.IsObscured);
         }
 
         [Fact]

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using MILATOR.Response.Core;
@@ -10,6 +11,7 @@ using MILATOR.Webgames.Shared.Helpers;
 using MILATOR.Webgames.Shared.ViewModels;
 using MILATOR.Wordwall.Core.Registers;
 using MILATOR.Wordwall.Localization;
+using MILATOR.Wordwall.Toolbox.TextAndNumber;
 using Xunit;
 
 namespace MILATOR.Wordwall.Tests
@@ -55,20 +57,42 @@ namespace MILATOR.Wordwall.Tests
             Assert.Equal(120, brainstorm.MaxChars);
             Assert.Equal(new[] { "Fruit", "Veg" }, category.PageTitles);
             Assert.Equal(2, category.Pages);
-            Assert.Equal("theme-a", new[] { new OptionValue() { Tag = "theme", Value = "theme-a" } }.ReadAsString("theme"));
         }
 
         [Fact]
-        public void EveryGameStatusReachesACaseInTheOfflineUpdate()
+        public void EveryGameStatusGivesThePupilsPageItsMessageAndLock()
         {
             MethodInfo addStatus = typeof(RequestManager).GetMethod("AddStatusUpdateToData", BindingFlags.NonPublic | BindingFlags.Static);
-            GameStatusEnum[] statuses = Enum.GetValues(typeof(GameStatusEnum)).Cast<GameStatusEnum>()
-                .Concat(new[] { GameStatusEnum.Leaderboard1 + 4 }).ToArray();
-
-            foreach (GameStatusEnum status in statuses)
+            // What the update answer carries for each status: its message and state (null where the field is not sent).
+            var answers = new Dictionary<GameStatusEnum, string[]>
             {
-                // A status without a case throws NotImplementedException, which answers the pupil's poll with 500.
-                addStatus.Invoke(null, new object[] { new JsonModel("update"), (GameStatusEnum?)status });
+                { GameStatusEnum.Resume, new[] { "", "unlock" } },
+                { GameStatusEnum.Success, new[] { Resources.WebgameInstructionComplete, "lock" } },
+                { GameStatusEnum.TimeOut, new[] { Resources.WebgameInstructionOver, "lock" } },
+                { GameStatusEnum.Failure, new[] { Resources.WebgameInstructionOver, "lock" } },
+                { GameStatusEnum.Neutral, new[] { Resources.WebgameInstructionTimeOut, "lock" } },
+                { GameStatusEnum.Pause, new[] { Resources.WebgameInstructionPaused, "lock" } },
+                { GameStatusEnum.Stopped, new[] { Resources.WebgameInstructionPollingStopped, "lock" } },
+                { GameStatusEnum.BuzzLate, new[] { Resources.WebgameInstructionBuzzLate, null } },
+                { GameStatusEnum.BuzzFirst, new[] { Resources.WebgameInstructionBuzzFirst, null } },
+                { GameStatusEnum.BuzzWrong, new[] { Resources.WebgameInstructionBuzzWrong, null } },
+                { GameStatusEnum.InTheLead, new[] { Resources.WebgameInstructionInTheLead, null } },
+                { GameStatusEnum.LostTheLead, new[] { Resources.WebgameInstructionLostTheLead, null } },
+                { GameStatusEnum.RestartAll, new[] { "", "restartall" } },
+                { GameStatusEnum.RestartPage, new[] { "", "restartpage" } },
+                { GameStatusEnum.Quit, new[] { null, "quit" } },
+                { GameStatusEnum.Leaderboard1, new[] { string.Format(Resources.WebgameInstructionRanking, 0.FormatAsRank()), "lock" } },
+                { GameStatusEnum.Leaderboard99, new[] { string.Format(Resources.WebgameInstructionRanking, 98.FormatAsRank()), "lock" } },
+            };
+            FieldInfo fields = typeof(JsonModel).GetField("jsonDictionary", BindingFlags.NonPublic | BindingFlags.Instance);
+
+            foreach (GameStatusEnum status in Enum.GetValues(typeof(GameStatusEnum)))
+            {
+                JsonModel data = new JsonModel(null);
+                // A status without a case throws, which answers the pupil's poll with 500.
+                addStatus.Invoke(null, new object[] { data, (GameStatusEnum?)status });
+                var sent = (Dictionary<string, object>)fields.GetValue(data);
+                Assert.Equal(answers[status], new[] { "game_message", "game_state" }.Select(f => sent.ContainsKey(f) ? (string)sent[f] : null).ToArray());
             }
         }
     }

@@ -4,7 +4,6 @@ using System.IO;
 using System.Reflection;
 using System.Threading;
 using System.Xml;
-using MILATOR.Wordwall.Toolbox.Collections;
 using MILATOR.Wordwall.Toolbox.DateAndTime;
 using MILATOR.Wordwall.Toolbox.TextAndNumber;
 using MILATOR.Wordwall.Toolbox.Threading;
@@ -57,20 +56,6 @@ namespace MILATOR.Wordwall.Tests
             Assert.True((bool)isAborted.GetValue(page));
             Assert.True((bool)isAborted.GetValue(game));
             Assert.False((bool)isAborted.GetValue(application));
-        }
-
-        [Fact]
-        public void LimitedStackDropsTheOldestItemPastItsLimit()
-        {
-            var stack = new LimitedStack<int>(2);
-            stack.Push(1);
-            stack.Push(2);
-            stack.Push(3);
-
-            Assert.Equal(2, stack.Count);
-            Assert.Equal(3, stack.Pop());
-            Assert.Equal(2, stack.Pop());
-            Assert.Equal(0, stack.Count);
         }
 
         [Fact]

@@ -106,14 +106,14 @@ namespace MILATOR.Wordwall.View.Toolbox.Threading
         {
             lock (globalThreadManagers)
             {
-            foreach (ThreadManager t in globalThreadManagers)
-            {
-                if (t.protection <= abortAtProtection)
+                foreach (ThreadManager t in globalThreadManagers)
                 {
-                    t.Stop();
-                    t.isProtected = false;
+                    if (t.protection <= abortAtProtection)
+                    {
+                        t.Stop();
+                        t.isProtected = false;
+                    }
                 }
-            }
             }
 
             globalThreadsAbortedTicker++;
@@ -216,22 +216,21 @@ namespace MILATOR.Wordwall.View.Toolbox.Threading
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void DispatchExecute(int index)
         {
-                    if (Application.Current != null)
+            if (Application.Current != null)
+            {
+                Application.Current.Dispatcher.BeginInvoke(DispatcherPriority.Normal, (Action)(() =>
+                {
+                    if (IsAborted)
                     {
-                        Application.Current.Dispatcher.BeginInvoke(DispatcherPriority.Normal, (Action)(() =>
-                        {
-                            if (IsAborted)
-                            {
-                                return;
-                            }
-
-                            if (Execute != null)
-                            {
-                                Execute(this, new ThreadEventArgs(index, Object));
-                            }
-                        }));
+                        return;
                     }
 
+                    if (Execute != null)
+                    {
+                        Execute(this, new ThreadEventArgs(index, Object));
+                    }
+                }));
+            }
         }
 
         private void DoExecute(int index)

@@ -136,17 +136,15 @@ namespace MILATOR.Wordwall.Application
                     xmlReader.Close();
                 }
 
+                string findNameLower = name.ToLower();
+                string findNameValue;
+                if (registryXmlDictionary.TryGetValue(findNameLower, out findNameValue))
                 {
-                    string findNameLower = name.ToLower();
-                    string findNameValue;
-                    if (registryXmlDictionary.TryGetValue(findNameLower, out findNameValue))
-                    {
-                        AddToLog("retreived: " + findNameLower + "=" + findNameValue);
-                        return findNameValue;
-                    }
-                    AddToLog("could not retreive: " + findNameLower);
-                    return null;
+                    AddToLog("retreived: " + findNameLower + "=" + findNameValue);
+                    return findNameValue;
                 }
+                AddToLog("could not retreive: " + findNameLower);
+                return null;
             }
             catch (Exception ex)
             {

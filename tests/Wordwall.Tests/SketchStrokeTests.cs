@@ -11,9 +11,9 @@ namespace MILATOR.Wordwall.Tests
 {
     /// <summary>
     /// The sketch stroke encoding shared with web games, decoded as the sketch pad game receives a
-    /// pupil's drawing. (The view controls themselves are WPF and cannot run here.)
+    /// pupil's drawing.
     /// </summary>
-    public class ViewTests
+    public class SketchStrokeTests
     {
         private class SketchRecordingGame : IWebgameGame
         {
