@@ -222,7 +222,8 @@ namespace MILATOR.Webgames.Server
             return update;
         }
 
-        private static readonly DataContractJsonSerializerSettings jsonSettings = new DataContractJsonSerializerSettings() { UseSimpleDictionaryFormat = true };
+        // Maps are written as lists of Key/Value pairs: Mono cannot write number keys in the simple dictionary format.
+        private static readonly DataContractJsonSerializerSettings jsonSettings = new DataContractJsonSerializerSettings();
 
         private static T ReadJson<T>(Stream stream)
         {

@@ -57,6 +57,12 @@ namespace MILATOR.Webgames.Server
         {
             return sessions.Change(sessionId, s =>
             {
+                // Starting the preloaded game instance starts the game and options preloaded, whatever is sent.
+                if (s.Preloaded != null && s.Preloaded.GameInstance == gameInstance)
+                {
+                    webgameId = s.Preloaded.WebgameId;
+                    options = s.Preloaded.Options;
+                }
                 s.Game = new WebgameInfo()
                 {
                     SessionId = sessionId,

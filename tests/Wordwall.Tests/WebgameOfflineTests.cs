@@ -1,6 +1,6 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.NetworkInformation;
 using System.Text;
@@ -8,10 +8,13 @@ using System.Threading;
 using System.Text.RegularExpressions;
 using MILATOR.Response.Webgame.Device;
 using MILATOR.Response.Webgame.Device.Offline;
-using MILATOR.Response.Webgame.Game;
 using MILATOR.Response.Webgame.Interface;
-using MILATOR.Response.Webgame.Interface.Sketch;
 using MILATOR.Webgames.Shared;
+using MILATOR.Wordwall.Core.ContentDatas;
+using MILATOR.Wordwall.Core.Games;
+using MILATOR.Wordwall.Core.ObjectPanel;
+using MILATOR.Wordwall.Core.Registers;
+using MILATOR.Wordwall.Core.View;
 using Xunit;
 
 namespace MILATOR.Wordwall.Tests
@@ -31,32 +34,6 @@ namespace MILATOR.Wordwall.Tests
     public class WebgameOfflineTests
     {
         private const string server = "http://127.0.0.1:26057/";
-
-        private class RecordingGame : IWebgameGame
-        {
-            public readonly List<string> Calls = new List<string>();
-
-            private void Record(string call)
-            {
-                lock (Calls) { Calls.Add(call); }
-            }
-
-            public void SendWebgameReview() { }
-            public void OnWebgameCommandPreload(bool isPreloaded) { Record("preload " + isPreloaded); }
-            public void OnWebgameCommandJoin(int playerId) { Record("join " + playerId); }
-            public void OnWebgameCommandStart(int playerId) { Record("start " + playerId); }
-            public void OnWebgameCommandLeave(int playerId) { Record("leave " + playerId); }
-            public void OnWebgameCommandName(int playerId, string forename, string surname, string uniqueId) { Record("name " + playerId + " " + forename + " " + surname); }
-            public void OnWebgameCommandPick(int playerId, string pickGuid) { Record("pick " + playerId + " " + pickGuid); }
-            public void OnWebgameCommandSubmitBuzz(int? page, int playerId) { Record("buzz " + playerId); }
-            public void OnWebgameCommandSubmitText(string content, int? page, int playerId) { Record("text " + playerId + " " + content); }
-            public void OnWebgameCommandSubmitPin(int selection, double x, double y, int answer, int playerId) { Record("pin " + playerId); }
-            public void OnWebgameCommandSubmitChoice(int choice, int? page, int playerId) { Record("choice " + playerId + " " + choice + " page " + page); }
-            public void OnWebgameCommandSubmitChoices(int[] choice, int? page, int playerId) { Record("choices " + playerId); }
-            public void OnWebgameCommandSubmitSketch(SketchEnum mode, List<Line> lines, int? page, int playerId) { Record("sketch " + playerId); }
-            public void OnWebgameCommandSubmitAnswer(int index, string answer, bool isCorrect, int? page, int playerId) { Record("answer " + playerId); }
-            public void OnWebgameCommandError(WebgameErrorEnum error) { Record("error " + error); }
-        }
 
         /// <summary>
         /// Posts a form to the server and returns the status code and the body.
@@ -105,18 +82,8 @@ namespace MILATOR.Wordwall.Tests
             return Regex.Match(json, "\"" + name + "\":\"?([^\",]*)").Groups[1].Value;
         }
 
-        private static void WaitFor(Func<bool> condition)
-        {
-            DateTime end = DateTime.Now.AddSeconds(60);
-            while (!condition() && DateTime.Now < end)
-            {
-                Thread.Sleep(50);
-            }
-            Assert.True(condition());
-        }
-
         [Fact]
-        public void PupilJoinsRegistersStartsAndAnswersOverHttpWhileAWrongSessionIsGone()
+        public void PupilsJoinRegisterAndAnswerEachPageOverHttpWhileAWrongSessionIsGone()
         {
             // The device announces itself by UDP broadcast on every adapter: refuse to run where that leaves the machine.
             foreach (NetworkInterface adapter in NetworkInterface.GetAllNetworkInterfaces())
@@ -124,45 +91,147 @@ namespace MILATOR.Wordwall.Tests
                 Assert.True(adapter.NetworkInterfaceType == NetworkInterfaceType.Loopback || adapter.OperationalStatus != OperationalStatus.Up, "run inside a loopback-only network namespace (unshare -n)");
             }
             string body;
-            char item = DataHelper.ItemDelimiter, group = DataHelper.GroupDelimiter;
-            RecordingGame game = new RecordingGame();
             OfflineWebgameDevice device = new OfflineWebgameDevice(2057);
             device.UseDefaultPort = false;
-            PollQuizWebgameInterface iface = new PollQuizWebgameInterface();
-            iface.Device = device;
-            device.Interface = iface;
-            iface.Game = game;
-            iface.AddOption("theme", "Whiteboard");
-            iface.AddOption("tiles", "0" + item + "Cat" + item + item + item + group + "0" + item + "Dog" + item + item + item);
             try
             {
                 Assert.True(device.OnWebgameDeviceCommandSessionOpen(0, "Ms Smith"));
                 Assert.True(device.OnWebgameDeviceCommandNameMode(NameModeEnum.Text, null));
+                WordwallGame game = WebgameQuiz.Start(device);
 
-                string join = PostOk("registration/join", "password=LOCAL&machine=tablet1&session=0&accepted=-1");
-                string session = Field(join, "session_id"), player = Field(join, "session_player");
-                Assert.Contains("name=\\\"forename\\\"", join);
-                Assert.Equal(HttpStatusCode.OK, Post("registration/text", "session=" + session + "&player=" + player + "&forename=Ann&surname=Lee", out body));
+                string[] names = { "Ann", "Bob" }, pupils = new string[2];
+                for (int pupil = 0; pupil < 2; pupil++)
+                {
+                    string join = PostOk("registration/join", "password=LOCAL&machine=" + names[pupil] + "&session=0&accepted=-1");
+                    pupils[pupil] = "session=" + Field(join, "session_id") + "&player=" + Field(join, "session_player");
+                    Assert.Contains("name=\\\"forename\\\"", join);
+                    Assert.Equal(HttpStatusCode.OK, Post("registration/text", pupils[pupil] + "&forename=" + names[pupil] + "&surname=Lee", out body));
+                }
+                string guid = Field(PostOk("request/start", pupils[0]), "game_guid");
+                Assert.Equal("game", Field(PostOk("request/start", pupils[1]), "action"));
 
-                iface.OnWebgameEventGameStart();
-                WaitFor(() => iface.IsStarted);
+                // Each page shows only its own tiles, numbered from 0: "42", the fifth tile, is choice 1 of page 1.
+                string pages = PostOk("request/game", pupils[0].Split('&')[0] + "&game=" + guid);
+                Assert.Contains("data-index=\\\"4\\\" data-choice=\\\"1\\\"", pages);
+                Assert.DoesNotContain("data-choice=\\\"3\\\"", pages);
 
-                string start = PostOk("request/start", "session=" + session + "&player=" + player);
-                Assert.Equal("game", Field(start, "action"));
-                string guid = Field(start, "game_guid");
-                Assert.Contains("data-choice=\\\"1\\\"", PostOk("request/game", "session=" + session + "&game=" + guid));
-                Assert.Equal(HttpStatusCode.OK, Post("submit", "session=" + session + "&player=" + player + "&game=" + guid + "&page=0&guid=s1&field0=1", out body));
+                // Ann answers Paris then 42, Bob Rome then 42, each on the page the host shows.
+                int[][] choices = { new[] { 0, 1 }, new[] { 1, 1 } };
+                for (int page = 0; page < 2; page++)
+                {
+                    for (int pupil = 0; pupil < 2; pupil++)
+                    {
+                        string shown = Field(PostOk("request/refresh", pupils[pupil]), "game_page");
+                        Assert.Equal(HttpStatusCode.OK, Post("submit", pupils[pupil] + "&game=" + guid + "&page=" + shown + "&guid=s" + page + "&field0=" + choices[pupil][page], out body));
+                    }
+                    game.OnGameCommandNextPage();
+                }
+                Assert.Equal("1:2/0 2:1/1", WebgameQuiz.Leaderboard(game));
 
-                string wrong = session == "1" ? "2" : "1";
-                Assert.Equal(HttpStatusCode.Gone, Post("request/start", "session=" + wrong + "&player=" + player, out body));
-                Assert.Equal(HttpStatusCode.Gone, Post("submit", "session=" + wrong + "&player=" + player + "&game=" + guid + "&page=0&guid=s2&field0=0", out body));
+                game.OnGameCommandStop();
+                game.SendWebgameReview();
+                // Each pupil's review marks their own answers (1 right, 0 wrong): both of Ann's right, Bob's first wrong.
+                string[] marks = { "1 1", "0 1" };
+                for (int pupil = 0; pupil < 2; pupil++)
+                {
+                    WebgameQuiz.WaitFor(() =>
+                    {
+                        string review = PostOk("request/refresh", pupils[pupil]).Replace("\\", "");
+                        return Field(review, "award0") + " " + Field(review, "award1") == marks[pupil];
+                    });
+                }
 
-                Assert.Equal(new[] { "join " + player, "name " + player + " Ann Lee", "start " + player, "choice " + player + " 1 page 0" }, game.Calls.ToArray());
+                string wrong = pupils[0].StartsWith("session=1&") ? "2" : "1";
+                Assert.Equal(HttpStatusCode.Gone, Post("request/start", "session=" + wrong + "&player=1", out body));
+                Assert.Equal(HttpStatusCode.Gone, Post("submit", "session=" + wrong + "&player=1&game=" + guid + "&page=0&guid=s2&field0=0", out body));
             }
             finally
             {
                 device.Dispose();
             }
+        }
+    }
+
+    /// <summary>
+    /// The quiz both web game tests play: "Capital of France?" (Paris, Rome, Oslo) and "7 x 6?" (48, 42, 36), started
+    /// as the program starts a web game (its view and theme stood in for), with the objects of its web layout as
+    /// WebgameManager.CreateObjectImages sends them (that part draws with WPF).
+    /// </summary>
+    internal static class WebgameQuiz
+    {
+        private class Panel : IQuizObjectPanel
+        {
+            public IWordwallGame Game { get { return null; } }
+        }
+
+        private class Theme : ITheme
+        {
+            public bool IsNonTilesVisibleAtStart { get { return false; } }
+            public bool IsTilesVisibleAtStart { get { return false; } }
+            public RandomEnum RandomTrigger1 { get { return default(RandomEnum); } }
+            public RandomEnum RandomTrigger2 { get { return default(RandomEnum); } }
+            public RandomEnum RandomTrigger3 { get { return default(RandomEnum); } }
+            public RandomEnum RandomTrigger4 { get { return default(RandomEnum); } }
+            public int RandomPeriod1 { get { return 0; } }
+            public int RandomPeriod2 { get { return 0; } }
+            public int RandomPeriod3 { get { return 0; } }
+            public int RandomPeriod4 { get { return 0; } }
+        }
+
+        public static WordwallGame Start(IWebgameDevice device)
+        {
+            string[][] questions = { new[] { "Capital of France?", "*Paris", "Rome", "Oslo" }, new[] { "7 x 6?", "48", "*42", "36" } };
+            QuizData quiz = new QuizData();
+            StringBuilder tiles = new StringBuilder();
+            for (int page = 0; page < questions.Length; page++)
+            {
+                Item question = new Item { Text = questions[page][0] };
+                foreach (string answer in questions[page].Skip(1))
+                {
+                    // A leading '*' marks the right answer.
+                    question.Items.Add(new Item { Text = answer.TrimStart('*'), IsChecked = answer.StartsWith("*") });
+                    tiles.Append(page).Append(DataHelper.ItemDelimiter).Append(answer.TrimStart('*')).Append(DataHelper.ItemDelimiter, 4).Append(DataHelper.GroupDelimiter);
+                }
+                quiz.Items.Add(question);
+            }
+            WordwallGame game = WordwallGame.Create(typeof(WordwallGame).Assembly.GetType("MILATOR.Wordwall.Core.Games.Quiz.WebgamePollQuizGame", true), quiz);
+            game.Register = new Register();
+            game.Theme = new Theme();
+            game.ObjectPanels = game.ObjectPanelTypes.Select(t => (IObjectPanel)new Panel()).ToList();
+            game.ConfigureObjectPanels();
+            game.BuildAllPages(new ThemeCapabilities(), false);
+
+            WebgameInterface iface = game.BuildWebgameInterface();
+            iface.Device = device;
+            device.Interface = iface;
+            iface.Game = game;
+            iface.AddOption("theme", "Whiteboard");
+            iface.AddOption("tiles", tiles.ToString());
+            iface.AddOption("pages", game.WebgamePageCount);
+            iface.OnWebgameEventGamePreload();
+            Assert.True(iface.WaitForPreload());
+            game.OnGameCommandStart();
+            game.OnThemeEventIntroComplete();
+            WaitFor(() => iface.IsStarted);
+            return game;
+        }
+
+        /// <summary>
+        /// Each player's right and wrong answers in the game's results log: "id:right/wrong ...".
+        /// </summary>
+        public static string Leaderboard(WordwallGame game)
+        {
+            return string.Join(" ", game.GetLeaderboardResults().PlayerResults.OrderBy(r => r.Id).Select(r => r.Id + ":" + r.Result1 + "/" + r.Result2));
+        }
+
+        public static void WaitFor(Func<bool> condition)
+        {
+            DateTime end = DateTime.Now.AddSeconds(60);
+            while (!condition() && DateTime.Now < end)
+            {
+                Thread.Sleep(50);
+            }
+            Assert.True(condition());
         }
     }
 }

@@ -1,19 +1,19 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
-using System.Threading;
 using System.Runtime.Serialization.Json;
 using System.Text;
 using MILATOR.Response.Webgame.Device;
+using MILATOR.Response.Webgame.Device.Offline;
 using MILATOR.Response.Webgame.Device.Online;
-using MILATOR.Response.Webgame.Game;
-using MILATOR.Response.Webgame.Interface;
-using MILATOR.Response.Webgame.Interface.Sketch;
 using MILATOR.Webgames.Services;
 using MILATOR.Webgames.Shared;
+using MILATOR.Webgames.Shared.Helpers;
+using MILATOR.Wordwall.Core.Games;
 using Xunit;
 
 namespace MILATOR.Wordwall.Tests
@@ -26,7 +26,7 @@ namespace MILATOR.Wordwall.Tests
     public class WebgameOnlineTests
     {
         [Fact]
-        public void PupilSubmissionReachesTheGameThroughTheOnlineDevice()
+        public void PupilsAnswerEachPageThroughTheOnlineDeviceAndReadTheirReview()
         {
             int port = FreePort();
             string baseAddress = "http://127.0.0.1:" + port + "/";
@@ -46,7 +46,7 @@ namespace MILATOR.Wordwall.Tests
                 domain.Load(typeof(WebgameClient).Assembly.GetName());
                 OnlineDeviceRun run = (OnlineDeviceRun)domain.CreateInstanceAndUnwrap(typeof(OnlineDeviceRun).Assembly.FullName, typeof(OnlineDeviceRun).FullName);
 
-                Assert.Equal(new[] { "join 1", "name 1 Ann Lee", "text 1 hello" }, run.Run());
+                run.Run();
             }
             finally
             {
@@ -69,33 +69,70 @@ namespace MILATOR.Wordwall.Tests
         }
 
         /// <summary>
-        /// Runs the device inside the configured application domain and returns what the game was told.
+        /// Runs the device and the quiz inside the configured application domain while two pupils answer both pages.
         /// </summary>
         public class OnlineDeviceRun : MarshalByRefObject
         {
-            public string[] Run()
+            public void Run()
             {
-                RecordingGame game = new RecordingGame();
+                // The program makes both devices at start-up; the offline one sets the locale the interface's threads take.
+                new OfflineWebgameDevice(2057);
                 OnlineWebgameDevice device = new OnlineWebgameDevice();
-                device.Interface = new TextBrainstormWebgameInterface(3, 120) { Device = device, Game = game };
                 // Opening the session starts the device's polling thread (a plain worker thread, no dispatcher).
                 Assert.True(device.OnWebgameDeviceCommandSessionOpen(1, "Mr Teacher"));
                 try
                 {
-                    Assert.True(device.OnWebgameDeviceCommandGameStart(Guid.NewGuid(), WebgameIds.TextBrainstorm, new[] { new OptionValue() { Tag = "maxchars", Value = "120" } }));
+                    WordwallGame game = WebgameQuiz.Start(device);
 
-                    // A pupil joins, names himself and submits at the session's url.
-                    string url = device.Url.Replace("/?", "/{0}?") + "&player=" + Post<PlayerUpdate>(device.Url.Replace("/?", "/join?"), "").PlayerId;
-                    Post<PlayerUpdate>(string.Format(url, "name"), "{\"Forename\":\"Ann\",\"Surname\":\"Lee\"}");
-                    Post<Submission>(string.Format(url, "submit"), "{\"Page\":0,\"Fields\":[\"hello\"]}");
-                    Assert.True(game.Submitted.WaitOne(15000));
+                    // Pupils join and name themselves at the session's url, and see the game the teacher preloaded.
+                    string[] names = { "Ann", "Bob" }, pupils = new string[2];
+                    for (int pupil = 0; pupil < 2; pupil++)
+                    {
+                        pupils[pupil] = device.Url.Replace("/?", "/{0}?") + "&player=" + Post<PlayerUpdate>(device.Url.Replace("/?", "/join?"), "").PlayerId;
+                        Post<PlayerUpdate>(string.Format(pupils[pupil], "name"), "{\"Forename\":\"" + names[pupil] + "\",\"Surname\":\"Lee\"}");
+                    }
+                    WebgameInfo info = Session(pupils[0]).GameInfo;
+                    Assert.Equal(WebgameIds.PollQuiz, info.WebgameId);
+                    Assert.Contains("42", info.Options.ReadAsString("tiles"));
+
+                    // Ann answers Paris then 42, Bob Rome then 42, each on the page the host shows.
+                    int[][] choices = { new[] { 0, 1 }, new[] { 1, 1 } };
+                    string[] scores = { "1:1/0 2:0/1", "1:2/0 2:1/1" };
+                    for (int page = 0; page < 2; page++)
+                    {
+                        for (int pupil = 0; pupil < 2; pupil++)
+                        {
+                            Post<Submission>(string.Format(pupils[pupil], "submit"), "{\"Page\":" + Session(pupils[pupil]).GameInfo.Page + ",\"Fields\":[\"" + choices[pupil][page] + "\"]}");
+                        }
+                        WebgameQuiz.WaitFor(() => WebgameQuiz.Leaderboard(game) == scores[page]);
+                        game.OnGameCommandNextPage();
+                    }
+
+                    // Each pupil reads the review of their own answers (1 right, 0 wrong) through the session.
+                    game.OnGameCommandStop();
+                    game.SendWebgameReview();
+                    WebgameQuiz.WaitFor(() => Session(pupils[0]).Reviews.ContainsKey(2));
+                    Dictionary<int, OptionValue[]> reviews = Session(pupils[1]).Reviews;
+                    Assert.Equal(new[] { "1 1", "0 1" }, new[] { 1, 2 }.Select(p => reviews[p].ReadAsString("award0") + " " + reviews[p].ReadAsString("award1")));
+                }
+                catch (Exception e)
+                {
+                    // The assertions' own exceptions cannot cross into the test's domain.
+                    throw new Exception(e.ToString());
                 }
                 finally
                 {
                     // Stops the polling thread before the domain is unloaded.
                     device.OnWebgameDeviceCommandSessionClose();
                 }
-                return game.Events.ToArray();
+            }
+
+            private static SessionClientInfo Session(string url)
+            {
+                using (WebClient web = new WebClient())
+                {
+                    return (SessionClientInfo)new DataContractJsonSerializer(typeof(SessionClientInfo)).ReadObject(new MemoryStream(web.DownloadData(string.Format(url, "session"))));
+                }
             }
 
             private static T Post<T>(string url, string body)
@@ -106,31 +143,6 @@ namespace MILATOR.Wordwall.Tests
                     return (T)new DataContractJsonSerializer(typeof(T)).ReadObject(new MemoryStream(answer));
                 }
             }
-        }
-
-        /// <summary>
-        /// Records the joins, names and texts the interface hands to the game.
-        /// </summary>
-        public class RecordingGame : IWebgameGame
-        {
-            public List<string> Events = new List<string>();
-            public ManualResetEvent Submitted = new ManualResetEvent(false);
-
-            public void OnWebgameCommandJoin(int playerId) { Events.Add("join " + playerId); }
-            public void OnWebgameCommandName(int playerId, string forename, string surname, string uniqueId) { Events.Add("name " + playerId + " " + forename + " " + surname); }
-            public void OnWebgameCommandSubmitText(string content, int? page, int playerId) { Events.Add("text " + playerId + " " + content); Submitted.Set(); }
-            public void SendWebgameReview() { }
-            public void OnWebgameCommandPreload(bool isPreloaded) { }
-            public void OnWebgameCommandStart(int playerId) { }
-            public void OnWebgameCommandLeave(int playerId) { }
-            public void OnWebgameCommandPick(int playerId, string pickGuid) { }
-            public void OnWebgameCommandSubmitBuzz(int? page, int playerId) { }
-            public void OnWebgameCommandSubmitPin(int selection, double x, double y, int answer, int playerId) { }
-            public void OnWebgameCommandSubmitChoice(int choice, int? page, int playerId) { }
-            public void OnWebgameCommandSubmitChoices(int[] choice, int? page, int playerId) { }
-            public void OnWebgameCommandSubmitSketch(SketchEnum mode, List<Line> lines, int? page, int playerId) { }
-            public void OnWebgameCommandSubmitAnswer(int index, string answer, bool isCorrect, int? page, int playerId) { }
-            public void OnWebgameCommandError(WebgameErrorEnum error) { }
         }
     }
 }

@@ -30,7 +30,8 @@ namespace MILATOR.Wordwall.Application
         /// screen layouts, and adds the objects to the interface as the options "tiles", "places",
         /// "statics" and "pins": each with its page, its texts, its picture (the control rendered at
         /// the largest size it reaches, no smaller than half of it) and its area in each layout. The
-        /// options "width0".."width3" and "height0".."height3" give each layout's size for each page.
+        /// options "width0".."width3" and "height0".."height3" give each layout's size for each page,
+        /// and "pages" the number of pages, so each pupil page shows only its own objects.
         /// A page that cannot be built gives no objects; the game starts without them.
         /// </summary>
         public static void CreateObjectImages(WebgameInterface iface, WordwallGame game, Theme theme, IRenderSettings settings)
@@ -167,6 +168,7 @@ namespace MILATOR.Wordwall.Application
             iface.AddOption("places", places.ToString());
             iface.AddOption("statics", statics.ToString());
             iface.AddOption("pins", pins.ToString());
+            iface.AddOption("pages", pageCount);
             for (int layout = 0; layout < numberOfLayouts; layout++)
             {
                 iface.AddOption("width" + layout, string.Join(DataHelper.ItemDelimiter.ToString(), widths[layout]));

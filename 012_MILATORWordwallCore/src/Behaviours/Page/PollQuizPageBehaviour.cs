@@ -63,6 +63,11 @@ namespace MILATOR.Wordwall.Core.Behaviours.Page
             status.PageIndex = QuestionIndex;
             Game.InvokeGameEventPollStatusChanged(status.PollStatus);
             ResponseHelper.MoveChipsLeftOrRight(Game, results);
+            // Web pupils follow the page, but in a self-paced quiz (the one with an index page) each keeps their own.
+            if (!HasIndex)
+            {
+                Game.InvokeWebgameCommandGamePage(PageIndex);
+            }
         }
     }
 }
