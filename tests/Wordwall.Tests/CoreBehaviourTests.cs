@@ -33,7 +33,7 @@ namespace MILATOR.Wordwall.Tests
             public LabelAlignEnum LabelAlign { get; set; }
         }
 
-        class Theme : ITheme
+        internal class Theme : ITheme
         {
             public bool IsNonTilesVisibleAtStart { get { return false; } }
             public bool IsTilesVisibleAtStart { get { return false; } }

@@ -164,20 +164,6 @@ namespace MILATOR.Wordwall.Tests
             public IWordwallGame Game { get { return null; } }
         }
 
-        private class Theme : ITheme
-        {
-            public bool IsNonTilesVisibleAtStart { get { return false; } }
-            public bool IsTilesVisibleAtStart { get { return false; } }
-            public RandomEnum RandomTrigger1 { get { return default(RandomEnum); } }
-            public RandomEnum RandomTrigger2 { get { return default(RandomEnum); } }
-            public RandomEnum RandomTrigger3 { get { return default(RandomEnum); } }
-            public RandomEnum RandomTrigger4 { get { return default(RandomEnum); } }
-            public int RandomPeriod1 { get { return 0; } }
-            public int RandomPeriod2 { get { return 0; } }
-            public int RandomPeriod3 { get { return 0; } }
-            public int RandomPeriod4 { get { return 0; } }
-        }
-
         public static WordwallGame Start(IWebgameDevice device)
         {
             string[][] questions = { new[] { "Capital of France?", "*Paris", "Rome", "Oslo" }, new[] { "7 x 6?", "48", "*42", "36" } };
@@ -196,7 +182,7 @@ namespace MILATOR.Wordwall.Tests
             }
             WordwallGame game = WordwallGame.Create(typeof(WordwallGame).Assembly.GetType("MILATOR.Wordwall.Core.Games.Quiz.WebgamePollQuizGame", true), quiz);
             game.Register = new Register();
-            game.Theme = new Theme();
+            game.Theme = new CoreBehaviourTests.Theme();
             game.ObjectPanels = game.ObjectPanelTypes.Select(t => (IObjectPanel)new Panel()).ToList();
             game.ConfigureObjectPanels();
             game.BuildAllPages(new ThemeCapabilities(), false);
