@@ -52,9 +52,15 @@ namespace MILATOR.Wordwall.Toolbox.Collections
 
         public void Replace(T newItem, T oldItem)
         {
-            base.Remove(oldItem);
-            base.Add(newItem);
-            this.OnCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Replace, newItem, oldItem));
+            int index = IndexOf(oldItem);
+            if (index < 0)
+            {
+                base.Add(newItem);
+                this.OnCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Add, newItem, Count - 1));
+                return;
+            }
+            this[index] = newItem;
+            this.OnCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Replace, newItem, oldItem, index));
         }
 
         public new void Clear()
@@ -71,7 +77,7 @@ namespace MILATOR.Wordwall.Toolbox.Collections
         public new void Insert(int index, T newItem)
         {
             base.Insert(index, newItem);
-            this.OnCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Add, newItem));
+            this.OnCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Add, newItem, index));
         }
 
         public new void RemoveAt(int index)
