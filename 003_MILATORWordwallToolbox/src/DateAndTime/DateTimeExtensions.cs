@@ -42,8 +42,8 @@ namespace MILATOR.Wordwall.Toolbox.DateAndTime
                 return dateTime.ToString(@"MMMM d, ", culture) + dateTime.ToString(@"h:mm tt", culture).ToLower();
             }
 
-            // Other cultures always show the month name, the day and hh:mm.
-            return dateTime.ToString(@"MMMM d, ", culture) + dateTime.ToString(@"hh:mm", culture).ToLower();
+            // Other cultures always show the month name, the day and 24-hour HH:mm.
+            return dateTime.ToString(@"MMMM d, ", culture) + dateTime.ToString(@"HH:mm", culture).ToLower();
         }
     }
 }
