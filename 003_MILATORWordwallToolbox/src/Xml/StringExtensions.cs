@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Text.RegularExpressions;
 
 namespace MILATOR.Wordwall.Toolbox.Xml
@@ -50,7 +51,7 @@ namespace MILATOR.Wordwall.Toolbox.Xml
                 else if (char.IsPunctuation(character) && character != '\'')
                 {
                     if (currentWord != string.Empty) result.Add(currentWord.Replace(">", "&gt;").Replace("<", "&lt;"));
-                    result.Add(char.ToString(character));
+                    result.Add(char.ToString(character).Replace("&", "&amp;"));
                     currentWord = string.Empty;
                 }
                 else
@@ -106,7 +107,7 @@ namespace MILATOR.Wordwall.Toolbox.Xml
             }
             input = StringExtensions.StripTags(input).Replace(@",", string.Empty);
             double toDouble;
-            if (double.TryParse(input, out toDouble))
+            if (double.TryParse(input, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out toDouble))
             {
                 return toDouble;
             }
@@ -160,7 +161,7 @@ namespace MILATOR.Wordwall.Toolbox.Xml
 
         public static string ConvertFloatToWordwallXml(double input)
         {
-            return @"<f>" + input + @"</f>";
+            return @"<f>" + input.ToString(CultureInfo.InvariantCulture) + @"</f>";
         }
 
         public static string ConvertFloatToWordwallXml(float input)
