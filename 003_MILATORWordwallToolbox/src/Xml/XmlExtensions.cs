@@ -1,15 +1,16 @@
 using System;
 using System.Xml;
+using System.Runtime.CompilerServices;
 
 namespace MILATOR.Wordwall.Toolbox.Xml
 {
     public static class XmlExtensions
     {
         /// <summary>
-        /// This is shared by every reader and thread. It holds the name of the last empty element
+        /// This is kept separately for each reader. It holds the name of the last empty element
         /// already reported as closed.
         /// </summary>
-        private static string wasEmpty;
+        private static readonly ConditionalWeakTable<XmlTextReader, string> wasEmpty = new ConditionalWeakTable<XmlTextReader, string>();
 
         /// <summary>
         /// Reads document one by one then returns node with name or null if closing element found.
@@ -25,12 +26,15 @@ namespace MILATOR.Wordwall.Toolbox.Xml
             // marker and reads on.
             if (closingElement == xml.Name && xml.IsEmptyElement)
             {
-                if (closingElement != wasEmpty)
+                string marker;
+                wasEmpty.TryGetValue(xml, out marker);
+                if (closingElement != marker)
                 {
-                    wasEmpty = closingElement;
+                    wasEmpty.Remove(xml);
+                    wasEmpty.Add(xml, closingElement);
                     return null;
                 }
-                wasEmpty = null;
+                wasEmpty.Remove(xml);
             }
             while (xml.Read())
             {
