@@ -156,10 +156,10 @@ namespace MILATOR.Wordwall.View.Toolbox.Xml
             }
             catch (XamlParseException)
             {
-                // Second failure: fall back to a single space so recursion stops after at most
-                // three attempts.
+                // Second failure: fall back to a single space in the default font so recursion
+                // stops after at most three attempts.
                 if (isError)
-                    return ToFlowDocument("<n> </n>", fontFamily, pageWidth, align);
+                    return ToFlowDocument("<n> </n>", null, pageWidth, align);
     
                 // Retry once with the tags stripped, as plain text; isError marks this attempt.
                 return ToFlowDocument(normerexXml.StripTags(), fontFamily, pageWidth, align, isError: true);
