@@ -279,10 +279,8 @@ namespace MILATOR.Response.Webfeed.Interface
 								if(feedItem.ImageHeight*feedItem.ImageWidth < height * width)
 								{
 									feedItem.ImageUrl = reader.GetAttribute("url");
-									if(feedItem.ImageWidth == 0)
-										feedItem.ImageWidth = int.Parse(reader.GetAttribute("width"));
-									if(feedItem.ImageHeight == 0)
-										feedItem.ImageHeight = int.Parse(reader.GetAttribute("height"));
+									feedItem.ImageWidth = width;
+									feedItem.ImageHeight = height;
 								}
 							}
 							break;
