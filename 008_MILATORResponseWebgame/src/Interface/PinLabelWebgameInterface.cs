@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 
 using MILATOR.Webgames.Shared;
 
@@ -23,14 +24,15 @@ namespace MILATOR.Response.Webgame.Interface
                 {
                     if (submission.Fields != null)
                     {
-                        // Exactly four fields: selection, x, y and the answer value. int.Parse and
-                        // double.Parse use the current culture, and any field that fails to parse
-                        // throws into the catch, so the whole submission is dropped.
+                        // Exactly four fields: selection, x, y and the answer value. int.Parse uses
+                        // the current culture and double.Parse the invariant one, as the page sends
+                        // dot decimals. Any field that fails to parse throws into the catch, so the
+                        // whole submission is dropped.
                         if (submission.Fields.Length == 4)
                         {
                             int selection = int.Parse(submission.Fields[0]);
-                            double x = double.Parse(submission.Fields[1]);
-                            double y = double.Parse(submission.Fields[2]);
+                            double x = double.Parse(submission.Fields[1], CultureInfo.InvariantCulture);
+                            double y = double.Parse(submission.Fields[2], CultureInfo.InvariantCulture);
                             int feedback = int.Parse(submission.Fields[3]);
 
                             this.InvokeWebgameCommandSubmitPin(selection, x, y, feedback, submission.PlayerId);
@@ -65,8 +67,8 @@ namespace MILATOR.Response.Webgame.Interface
                         if (submission.Fields.Length == 4)
                         {
                             int selection = int.Parse(submission.Fields[0]);
-                            double x = double.Parse(submission.Fields[1]);
-                            double y = double.Parse(submission.Fields[2]);
+                            double x = double.Parse(submission.Fields[1], CultureInfo.InvariantCulture);
+                            double y = double.Parse(submission.Fields[2], CultureInfo.InvariantCulture);
                             int feedback = int.Parse(submission.Fields[3]);
 
                             this.InvokeWebgameCommandSubmitPin(selection, x, y, feedback, submission.PlayerId);
