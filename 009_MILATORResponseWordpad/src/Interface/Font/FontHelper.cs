@@ -163,10 +163,9 @@ namespace MILATOR.Response.Wordpad.Interface.Font
 
             int charcount = GetDWORD();
 
-            // There is one slot per code from 0 up, plus 33 spare, capped at the char range. For
-            // example, 200 glyphs give 233 slots. Glyphs whose code is at or above this are read
-            // but dropped.
-            int maxlen = Math.Min(charcount + 33, 65536);
+            // There is one slot for every code in the char range, so glyphs with high codes are
+            // kept as well.
+            int maxlen = 65536;
 
             chars = new Character[maxlen];
 
@@ -357,8 +356,8 @@ namespace MILATOR.Response.Wordpad.Interface.Font
         }
 
         /// <summary>
-        /// Returns -1 if the fonts are not loaded, or if the character code lies outside the map
-        /// for that size.
+        /// Returns -1 if the fonts are not loaded, or if the font of that size has no glyph for the
+        /// character.
         /// </summary>
         public static int GetIndexOfCharacter(char c, byte fontSize, bool dontAddToIndexIfAlreadyExists, bool? isUpperCase = null)
         {
@@ -403,7 +402,7 @@ namespace MILATOR.Response.Wordpad.Interface.Font
             // else try and find character in correct charmap
             var source = GetCharacterMap(fontSize);
 
-            if (source == null || c >= source.Length)
+            if (source == null || c >= source.Length || source[c] == null)
                 return -1;
 
             // add character to the lookup and record it's index
