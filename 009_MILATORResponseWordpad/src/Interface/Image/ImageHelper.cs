@@ -194,7 +194,7 @@ namespace MILATOR.Response.Wordpad.Interface.Image
 				}
 				// Stops early when every box has zero range on every channel, so fewer than
 				// boxLimit boxes may exist.
-				if (splitBox == null)
+				if (splitBox == null || boxCount >= boxLimit)
 				{
 					break;
 				}
