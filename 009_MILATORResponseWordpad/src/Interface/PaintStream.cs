@@ -1402,6 +1402,7 @@ namespace MILATOR.Response.Wordpad.Interface
         {
             this.Add(CodeEnum.KeyActionColour);
             this.Add(sprite);
+            this.Add((byte)key);
             this.AddNybbles((byte)colourUp, (byte)colourDown);
         }
 
@@ -1665,6 +1666,7 @@ namespace MILATOR.Response.Wordpad.Interface
                 if (bit == 0)
                 {
                     this.Add(list);
+                    list = 0;
                     bit = 1;
                 }
             }
