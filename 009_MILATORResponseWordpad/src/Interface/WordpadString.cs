@@ -176,7 +176,7 @@ namespace MILATOR.Response.Wordpad.Interface
 						if (xmlReader.NodeType == XmlNodeType.Whitespace)
 							wp2String += " ";
 						if (xmlReader.NodeType == XmlNodeType.Text)
-							wp2String += xmlReader.ReadContentAsString();
+							wp2String += xmlReader.Value;
 					}
 				}
             }
@@ -323,9 +323,10 @@ namespace MILATOR.Response.Wordpad.Interface
                         if (ch > 0)
                             SourceText.Append(ch);
                     }
-                    else if (characterValue == 0x9F + 1)
+                    else if (characterValue == 0x9F)
                     {
                         characterValue = data[++position];
+                        DataStream.Add(characterValue);
                         ch = FontHelper.FindCharacterByIndex(characterValue);
                         if (ch > 0)
                             SourceText.Append(ch);
@@ -363,6 +364,11 @@ namespace MILATOR.Response.Wordpad.Interface
 			// Once the line limit has been reached, text is still recorded in SourceText but no
 			// more bytes are produced.
 			if (appendingLinePosition >= maximumLines) return;
+
+            // Where each character's bytes start in the current stream, and the first character of
+            // this call on the current line.
+            var characterStarts = new int[text.Length];
+            var lineStartIndex = 0;
 
             for (var index = 0; index < text.Length; index++)
             {
@@ -409,30 +415,33 @@ namespace MILATOR.Response.Wordpad.Interface
                         var oldStream = DataStream;
                         DataStreams.Add(DataStream = new List<byte>());
                         const byte wordTerminator = 32;
-                        // Breaks at the last space. The bytes after it are moved back onto the
-                        // source index and re-encoded on the new line, and the space itself is
-                        // dropped. A space at index 0 does not count as a break.
+                        // Breaks at the last space on this line that came from this call. The
+                        // characters after it are re-encoded on the new line, and the space itself
+                        // is dropped. A space at index 0 does not count as a break.
                         var lastWordTerminatorIndex = oldStream.FindLastIndex(x => x == wordTerminator);
 
-                        if (lastWordTerminatorIndex > 0)
+                        if (lastWordTerminatorIndex > 0 && index > lineStartIndex && characterStarts[lineStartIndex] <= lastWordTerminatorIndex)
                         {
-                            var bytesRemoved = oldStream.Count - lastWordTerminatorIndex - 1;
                             oldStream.RemoveRange(lastWordTerminatorIndex, oldStream.Count - lastWordTerminatorIndex);
-                            // This assumes each removed byte stood for one source character.
-                            index -= bytesRemoved;
+                            // Steps back to the first character whose bytes started after the space.
+                            while (index > lineStartIndex && characterStarts[index - 1] > lastWordTerminatorIndex)
+                                index--;
                             character = text[index];
                         }
+                        lineStartIndex = index;
 
                         // The new line starts with the width of the character that will be encoded
                         // next.
                         appendingPixelWidth = GetCharacterWidth(character);
                     }
 
+                    characterStarts[index] = DataStream.Count;
                     switch (character)
                     {
                         case (char) 10:
                             DataStreams.Add(DataStream = new List<byte>());
                             appendingPixelWidth = 0;
+                            lineStartIndex = index + 1;
                             continue;
 
                         case (char) 163:
@@ -473,7 +482,7 @@ namespace MILATOR.Response.Wordpad.Interface
                         {
                             DataStream.Add((byte) (index2 + 160));
                         }
-                        else if (index2 < 256)
+                        else if (index2 >= 96 && index2 < 256)
                         {
                             DataStream.Add(159);
                             DataStream.Add((byte) index2);
