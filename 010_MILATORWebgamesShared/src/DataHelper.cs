@@ -64,12 +64,14 @@ namespace MILATOR.Webgames.Shared
         public static string ArrayOfArraysToData(string[][] arrayOfArrays)
         {
             StringBuilder builder = new StringBuilder();
+            bool first = true;
             foreach (string[] tArr in arrayOfArrays)
             {
-                if (builder.Length != 0)
+                if (!first)
                     builder.Append(groupDelimiterString);
+                first = false;
 
-                builder.Append(ArrayToData(tArr).Replace(groupDelimiterString, " "));
+                builder.Append((ArrayToData(tArr) ?? string.Empty).Replace(groupDelimiterString, " "));
             }
 
             return builder.ToString();
