@@ -63,7 +63,7 @@ namespace MILATOR.Webgames.Shared.Helpers
                     builder.Append(",");
                 }
 
-                builder.Append("\"" + option.Tag + "\":\"" + option.Value + "\"");
+                builder.Append("\"" + option.Tag + "\":\"" + EscapeJson(option.Value) + "\"");
 
                 first = false;
             }
@@ -71,6 +71,33 @@ namespace MILATOR.Webgames.Shared.Helpers
             builder.Append("}");
 
             return builder.ToString();
+        }
+
+        private static string EscapeJson(string text)
+        {
+            if (text == null)
+                return text;
+
+            StringBuilder escaped = new StringBuilder(text.Length);
+            foreach (char c in text)
+            {
+                switch (c)
+                {
+                    case '"':
+                        escaped.Append("\\\"");
+                        break;
+                    case '\\':
+                        escaped.Append("\\\\");
+                        break;
+                    default:
+                        if (c < ' ')
+                            escaped.Append("\\u" + ((int)c).ToString("x4"));
+                        else
+                            escaped.Append(c);
+                        break;
+                }
+            }
+            return escaped.ToString();
         }
 
         /// <summary>
