@@ -292,8 +292,10 @@ namespace MILATOR.Wordwall.Application.Clipboard
             }
 
             System.Windows.Clipboard.Clear();
-            System.Windows.Clipboard.SetText(text);
-            System.Windows.Clipboard.SetData(ItemsFormat, copiedItems);
+            System.Windows.DataObject data = new System.Windows.DataObject();
+            data.SetText(text);
+            data.SetData(ItemsFormat, copiedItems);
+            System.Windows.Clipboard.SetDataObject(data);
         }
 
         private static Item[] copiedItems = null;
