@@ -579,7 +579,10 @@ namespace MILATOR.Wordwall.Application.Documents
         return;
       }
 
-      document.Save(); // If we do a save as we don't need to call the prompt for share because the save as will do it.
+      if (!document.Save()) // If we do a save as we don't need to call the prompt for share because the save as will do it.
+      {
+        throw new UserCancelledException();
+      }
     }
 
     /// <summary>Closes the just untitled blanks.</summary>
@@ -828,6 +831,10 @@ namespace MILATOR.Wordwall.Application.Documents
           }
           // Cleared only after a successful save, so a failed save keeps forcing Save As.
           document.IsAutoSaveRecovered = false;
+        }
+        else
+        {
+          throw new UserCancelledException();
         }
       }
       else
