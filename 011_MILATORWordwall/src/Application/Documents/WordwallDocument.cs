@@ -360,10 +360,15 @@ namespace MILATOR.Wordwall.Application.Documents
                 // The stream is decoded on the main thread because the image is set through a
                 // dependency property. The field is read again inside the callback, so a later
                 // assignment before dispatch decodes the newer stream. If the field has become
-                // null by then, the Seek throws.
+                // null by then, nothing is decoded.
                 ThreadManager.DispatchToMain(
                     () =>
                     {
+                        if (this.screenshotStream == null)
+                        {
+                            return;
+                        }
+
                         // The stream is rewound because a stream just written or copied sits at
                         // its end. Without the rewind the decoder would see no data.
                         this.screenshotStream.Seek(0, SeekOrigin.Begin);
@@ -978,11 +983,15 @@ namespace MILATOR.Wordwall.Application.Documents
 
             try
             {
-                fileStream = new FileStream(this.FilePath, FileMode.Create);
-                saved = this.Save(fileStream, false);
-                // Tracking is cleared even when Save returned false without throwing, for example
-                // when there is no template.
-                this.ClearModificationTracking();
+                MemoryStream buffer = new MemoryStream();
+                saved = this.Save(buffer, false);
+                // The file is replaced and tracking cleared only when the package was written.
+                if (saved)
+                {
+                    fileStream = new FileStream(this.FilePath, FileMode.Create);
+                    buffer.WriteTo(fileStream);
+                    this.ClearModificationTracking();
+                }
             }
             catch (Exception e)
             {
