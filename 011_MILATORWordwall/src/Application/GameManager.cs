@@ -121,8 +121,10 @@ namespace MILATOR.Wordwall.Application
 			}
 			catch(WordwallGameBuildException)
 			{
-				// On a build failure the chart document stays current and the restore document
-				// stays set, since neither is undone here.
+				// On a build failure the original document becomes current again and the restore
+				// reference is cleared.
+				DocumentManager.TheDocument = resultsGraphRestoreDocument;
+				resultsGraphRestoreDocument = null;
 				return;
 			}
 
