@@ -102,8 +102,8 @@ namespace MILATOR.Wordwall.Application
         {
             Index = resourceIndex;
 
-            // Each failed decoder may have read from the stream, so it is rewound once here; the
-            // fallback decoders rely on the stream still being seekable.
+            // Each failed decoder may have read from the stream, so it is rewound here and before
+            // each fallback decoder; the fallback decoders rely on the stream still being seekable.
             stream.Seek(0, SeekOrigin.Begin);
 
             BitmapDecoder decoder;
@@ -116,6 +116,7 @@ namespace MILATOR.Wordwall.Application
             {
                 try
                 {
+                    stream.Seek(0, SeekOrigin.Begin);
                     decoder = new PngBitmapDecoder(stream, BitmapCreateOptions.PreservePixelFormat, BitmapCacheOption.OnLoad);
                     // Only a PNG source is remembered, so GetBitmapImage re-encodes it as PNG and
                     // keeps transparency.
@@ -125,10 +126,12 @@ namespace MILATOR.Wordwall.Application
                 {
                     try
                     {
+                        stream.Seek(0, SeekOrigin.Begin);
                         decoder = new GifBitmapDecoder(stream, BitmapCreateOptions.PreservePixelFormat, BitmapCacheOption.OnLoad);
                     }
                     catch (Exception) // error might be 0x88982F50 - "You attempted to open the data as an unsupported image format, or the data is invalid"
                     {
+                        stream.Seek(0, SeekOrigin.Begin);
                         decoder = new BmpBitmapDecoder(stream, BitmapCreateOptions.PreservePixelFormat, BitmapCacheOption.OnLoad);
                     }
                 }
