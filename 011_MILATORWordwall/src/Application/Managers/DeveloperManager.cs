@@ -76,19 +76,22 @@ namespace MILATOR.Wordwall.Application.Managers
                         ActivityInfo nextActivity = activityQueue.Dequeue();
                         MemoryStream zipArchive = StartDownloadingActivity(nextActivity.ActivityUrl);
                         Tuple<int, MemoryStream> downloadInfo = Tuple.Create(nextActivity.ActivityId, zipArchive);
-                        activityDownloads.Enqueue(downloadInfo);
+                        lock (activityDownloads)
+                            activityDownloads.Enqueue(downloadInfo);
 
                         waitForOneActivityToBeDownloaded.Set();
 
                         // The check runs after the enqueue, so up to 11 archives can be waiting
                         // before downloading pauses.
-                        if (activityDownloads.Count > 10)
-                            waitForLessThanTenActivitiesInTheQueue.Reset();
+                        lock (activityDownloads)
+                            if (activityDownloads.Count > 10)
+                                waitForLessThanTenActivitiesInTheQueue.Reset();
                     }
 
                     // Read by the screenshot loop. It can stop only once this is true and the
                     // download queue is empty.
-                    downloadCompleted = true;
+                    lock (activityDownloads)
+                        downloadCompleted = true;
                 };
                 preDownloadThread.Start();
                 
@@ -106,11 +109,14 @@ namespace MILATOR.Wordwall.Application.Managers
                 
                 screenshotThread.Execute = (s, e) =>
                     {
-                        while (activityDownloads.Count > 0 || !downloadCompleted)
+                        Func<bool> downloadsRemain = () => { lock (activityDownloads) return activityDownloads.Count > 0 || !downloadCompleted; };
+                        while (downloadsRemain())
                         {
                             if (activityDownloads.Count > 0)
                             {
-                                Tuple<int, MemoryStream> currentDownload = activityDownloads.Dequeue();
+                                Tuple<int, MemoryStream> currentDownload;
+                                lock (activityDownloads)
+                                    currentDownload = activityDownloads.Dequeue();
 
                                 WordwallDocument document = null;
 
@@ -128,38 +134,48 @@ namespace MILATOR.Wordwall.Application.Managers
                                     }
                                     catch (Exception)
                                     {
+                                        waitForDocumentToBeOpen.Set();
                                     }
                                 };
                                 openDocumentThread.Start();
 
                                 waitForDocumentToBeOpen.WaitOne();
                                 
-                                MemoryStream screenshot;
-                                MemoryStream thumbnail;
+                                MemoryStream screenshot = null;
+                                MemoryStream thumbnail = null;
                                 
                                 // Renders at a fixed 1024 by 768 size. Only pairs where both
                                 // images were produced are queued for upload.
-                                ScreenshotManager.GetScreenshot(document, out screenshot, out thumbnail, new Size(1024.0, 768.0), ScreenshotTypeEnum.Screenshot, 0.0);
+                                if (document != null)
+                                    ScreenshotManager.GetScreenshot(document, out screenshot, out thumbnail, new Size(1024.0, 768.0), ScreenshotTypeEnum.Screenshot, 0.0);
                                 
                                 if (screenshot != null && thumbnail != null)
                                 {
                                     Tuple<int, MemoryStream, MemoryStream> screenshotAndThumbnail = Tuple.Create(currentDownload.Item1, screenshot, thumbnail);
-                                    screenShots.Enqueue(screenshotAndThumbnail);
+                                    lock (screenShots)
+                                    {
+                                        screenShots.Enqueue(screenshotAndThumbnail);
 
-                                    waitForScreenshotsToBeInTheQueue.Set();
+                                        waitForScreenshotsToBeInTheQueue.Set();
+                                    }
                                 }
 
                                 // Reopens the download gate once the backlog has dropped below
                                 // ten.
-                                if (activityDownloads.Count < 10)
-                                    waitForLessThanTenActivitiesInTheQueue.Set();
+                                lock (activityDownloads)
+                                    if (activityDownloads.Count < 10)
+                                        waitForLessThanTenActivitiesInTheQueue.Set();
                             }
                             else
                                 waitForDocumentToBeOpen.Reset();
                         }
 
                         // Tells the upload loop that no further screenshots will arrive.
-                        screenshotsFinished = true;
+                        lock (screenShots)
+                        {
+                            screenshotsFinished = true;
+                            waitForScreenshotsToBeInTheQueue.Set();
+                        }
                     };
 
                 screenshotThread.Start();
@@ -169,7 +185,8 @@ namespace MILATOR.Wordwall.Application.Managers
                 ThreadManager screenshotUploadThread = new ThreadManager(ThreadEnum.SingleWorker, repeats: 1, protection: ThreadProtectionEnum.Application);
                 screenshotUploadThread.Execute = (s, e) =>
                     {
-                        while (screenShots.Count > 0 || !screenshotsFinished)
+                        Func<bool> screenshotsRemain = () => { lock (screenShots) return screenShots.Count > 0 || !screenshotsFinished; };
+                        while (screenshotsRemain())
                         {
                             // The upload loop sleeps while the screenshot queue is empty. The
                             // handle is reset only after an empty check, so items queued in
@@ -178,7 +195,9 @@ namespace MILATOR.Wordwall.Application.Managers
                             
                             if (screenShots.Count > 0)
                             {
-                                var screenshot = screenShots.Dequeue();
+                                Tuple<int, MemoryStream, MemoryStream> screenshot;
+                                lock (screenShots)
+                                    screenshot = screenShots.Dequeue();
                                 int id = screenshot.Item1;
                                 MemoryStream screenshotImage = screenshot.Item2;
                                 MemoryStream thumbnailImage = screenshot.Item3;
@@ -187,7 +206,9 @@ namespace MILATOR.Wordwall.Application.Managers
                                     ServiceManager.RequestActivityUploadScreenshotAndThumbnail(id, screenshotImage, thumbnailImage);
                             }
                             else
-                                waitForScreenshotsToBeInTheQueue.Reset();
+                                lock (screenShots)
+                                    if (screenShots.Count == 0 && !screenshotsFinished)
+                                        waitForScreenshotsToBeInTheQueue.Reset();
 
                         }
                     };
