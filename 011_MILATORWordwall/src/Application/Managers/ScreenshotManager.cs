@@ -169,8 +169,9 @@ namespace MILATOR.Wordwall.Application.Managers
                 bmpEnc.Frames.Add(bf);
                 bmpEnc.Save(bmapStream);
                 // GDI+ expects the stream behind a Bitmap to stay open for the bitmap's lifetime,
-                // but this stream is disposed at the end of the using block.
-                drawingBitmap = new System.Drawing.Bitmap(bmapStream);
+                // so the pixels are copied into a bitmap that does not depend on this stream.
+                using (var streamBitmap = new System.Drawing.Bitmap(bmapStream))
+                    drawingBitmap = new System.Drawing.Bitmap(streamBitmap);
             }
 
             // The thumbnail is always 160x120, so a screen that is not 4:3 gets stretched.
