@@ -472,6 +472,7 @@ namespace MILATOR.Wordwall.Application
 				if (dialogResult == false)
 				{
 					AbortProgramReceiver();
+					isProgramming = false;
 					Mouse.OverrideCursor = Cursors.Wait;
 					WordwallApp.TheWordpadManager.ForceReconnection();
 					StopWordpads();
