@@ -136,7 +136,7 @@ namespace MILATOR.Wordwall.Application
                 string timestamp = o.GenerateTimeStamp();
 
                 // The enum member name is sent as the dimensions value, for example "medium".
-                Uri uri = new Uri(imageBaseUrl + "&dimensions=" + imageSize + m + f + "&q=" + keywords);
+                Uri uri = new Uri(imageBaseUrl + "&dimensions=" + imageSize + m + f + "&q=" + Uri.EscapeDataString(keywords));
 
                 string normalizedUrl;
                 string normalizedParameters;
@@ -164,10 +164,11 @@ namespace MILATOR.Wordwall.Application
 
                 ServiceManager.ModifyHeaders(request);
 
-                WebResponse response = request.GetResponse();
-
-                StreamReader sr = new StreamReader(response.GetResponseStream());
-                result = sr.ReadToEnd();
+                using (WebResponse response = request.GetResponse())
+                using (StreamReader sr = new StreamReader(response.GetResponseStream()))
+                {
+                    result = sr.ReadToEnd();
+                }
 
                 return true;
             }
