@@ -50,9 +50,9 @@ namespace MILATOR.Wordwall.View.Play.Panels.Object
             {
                 int count = preferredTilesPerRow;
 
-                // A row that would reach the end takes every remaining tile, so no tiles are left
-                // unplaced.
-                if (lastRowBeginPosition + count >= tileCount)
+                // The last row, or a row that would reach the end, takes every remaining tile, so
+                // no tiles are left unplaced.
+                if (i == split - 1 || lastRowBeginPosition + count >= tileCount)
                 {
                     count = tileCount - lastRowBeginPosition;
                 }
