@@ -36,7 +36,7 @@ namespace MILATOR.Wordwall.View.Edit.Community
           subjectsList.Add(p);
         
         localesList = new ObservableCollection<IdNamePair>();
-        // Languages get no "all" entry, so a search always names one language.
+        // Languages get no "all" entry, so a search names one language whenever one is selected.
         foreach (IdNamePair p in WordwallApp.AvailableLanguages)
           localesList.Add(p);
         
@@ -85,7 +85,7 @@ namespace MILATOR.Wordwall.View.Edit.Community
       
       // Arguments are query, user id, licence id, subject, age band, locale and waiting button.
       // The two zeros leave the user and licence filters unset.
-      ServiceManager.RequestActivitySearch(QueryBox.Text, 0, 0, selectedSubjectGroup.Id, selectedAgeBand.Id, selectedLocale.Id, GoButton);
+      ServiceManager.RequestActivitySearch(QueryBox.Text, 0, 0, selectedSubjectGroup.Id, selectedAgeBand.Id, selectedLocale != null ? selectedLocale.Id : 0, GoButton);
     }
   }
 }
