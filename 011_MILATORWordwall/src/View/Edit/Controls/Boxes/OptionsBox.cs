@@ -101,6 +101,7 @@ namespace MILATOR.Wordwall.View.Edit.Controls.Boxes
 			contentPresenter = this.FindName("PART_ContentPresenter") as ContentPresenter;
 			// A new template builds a fresh panel, and only the queued controls are added to it.
 			// Controls that went straight onto an earlier panel are not carried over.
+			if (contentPanel != null) contentPanel.Children.Clear();
 			this.CreatePropertyViewer();
 			lock (propertyControls) {
 				// Add existing controls
