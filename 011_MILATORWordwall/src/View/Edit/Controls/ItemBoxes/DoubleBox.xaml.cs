@@ -61,7 +61,6 @@ namespace MILATOR.Wordwall.View.Edit.Controls.ItemBoxes
 			Part_Content1.FocusUp += (sender, e) => this.FocusUp(this, e);
 			Part_Content1.FocusDown += (sender, e) => this.FocusDown(this, e);
 			Part_Content2.FocusDown += (sender, e) => this.FocusDown(this, e);
-			Part_Content2.FocusDown += (sender, e) => this.FocusDown(this, e);
 			Part_Content2.FocusUp += (sender, e) => this.FocusUp(this, e);
 			// Left and right moves stay inside this box and raise no event to the list.
 			// SubitemIndex is set before Focus() because the child's GotFocus bubbles up to this
