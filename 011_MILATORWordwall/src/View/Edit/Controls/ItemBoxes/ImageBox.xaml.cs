@@ -123,10 +123,12 @@ namespace MILATOR.Wordwall.View.Edit.Controls.ItemBoxes
         }
 
         #region IImageDropTarget
+        private ImageResource dragOverImage;
         public ImageResource DragOverImage
         {
             set
             {
+                dragOverImage = value;
                 if (value == null)
                 {
                     // A null preview ends the drag, so this re-shows the committed Image. It goes
@@ -144,9 +146,16 @@ namespace MILATOR.Wordwall.View.Edit.Controls.ItemBoxes
                     if (value.LargeBitmapSource != null && value.LargeBitmapSource.IsDownloading)
                     {
                         BitmapSource largeBitmapSource = value.LargeBitmapSource;
-                        // This handler runs even if the drag has ended by then, replacing whatever
-                        // ImageElement shows at that moment.
-                        largeBitmapSource.DownloadCompleted += (sender, e) => { ImageElement.Source = value.FullSizeBitmapSource; };
+                        // This handler runs once and only updates ImageElement if this image is still
+                        // the preview or has become the committed Image.
+                        EventHandler handler = null;
+                        handler = (sender, e) =>
+                        {
+                            largeBitmapSource.DownloadCompleted -= handler;
+                            if (dragOverImage == value || Image == value)
+                                ImageElement.Source = value.FullSizeBitmapSource;
+                        };
+                        largeBitmapSource.DownloadCompleted += handler;
                     }
                 }
             }
@@ -162,6 +171,7 @@ namespace MILATOR.Wordwall.View.Edit.Controls.ItemBoxes
         }
         public bool DropImage(ImageResource image)
         {
+            dragOverImage = null;
             Image = image;
             return true;
         }
