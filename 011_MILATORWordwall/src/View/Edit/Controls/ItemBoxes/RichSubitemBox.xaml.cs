@@ -102,10 +102,7 @@ namespace MILATOR.Wordwall.View.Edit.Controls.ItemBoxes
                     }
                 }
 
-                if (IsEmpty)
-                {
-                    UpdateIsEmpty();
-                }
+                UpdateIsEmpty();
             };
 
             NumberBox.TextChanged += delegate (object sender, TextChangedEventArgs e)
@@ -767,7 +764,7 @@ namespace MILATOR.Wordwall.View.Edit.Controls.ItemBoxes
                     break;
 
                 case RendererEnum.Equation:
-                    this.isTextBoxEmpty = this.EquationPreview.Text.Length == 0;
+                    this.isTextBoxEmpty = this.EquationBox.Text.Length == 0;
                     break;
             }
         }
