@@ -111,8 +111,8 @@ namespace MILATOR.Wordwall.View.Edit.Controls.ItemBoxes.SeatingPlanner
 
                 Item item = namelabel.Item;
                 // The cast truncates toward zero: 130 gives tile 2, and -30 gives 0, not -1.
-                int x = ScreenToItemX(pt.X);
-                int y = ScreenToItemY(pt.Y);
+                int x = Math.Max(0, Math.Min(ScreenToItemX(pt.X), roomSize.Columns - 1));
+                int y = Math.Max(0, Math.Min(ScreenToItemY(pt.Y), roomSize.Rows - 1));
 
                 bool breach = false;
 
