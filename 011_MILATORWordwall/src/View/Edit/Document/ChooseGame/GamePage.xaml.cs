@@ -347,7 +347,7 @@ namespace MILATOR.Wordwall.View.Edit.Document.ChooseGame
 				if(option is TimerGameOption)
 				{
 					TimerGameOption t = (TimerGameOption)option;
-					t.Value = value;
+					value = t.Value;
 				}
 			}
 
