@@ -173,6 +173,8 @@ namespace MILATOR.Wordwall.View.Edit.Document.EnterContent
         undoList.RemoveAt(index);
         RedoButton.IsEnabled = true;
         UndoButton.IsEnabled = undoList.Count > 0;
+        CropDisplay.Visibility = Visibility.Collapsed;
+        CropButton.IsEnabled = false;
         ImageDisplay.Source = currentImage.FullSizeBitmapSource;
       };
       RedoButton.Click += delegate(object sender, RoutedEventArgs e)
@@ -188,6 +190,8 @@ namespace MILATOR.Wordwall.View.Edit.Document.EnterContent
         redoList.RemoveAt(index);
         UndoButton.IsEnabled = true;
         RedoButton.IsEnabled = redoList.Count > 0;
+        CropDisplay.Visibility = Visibility.Collapsed;
+        CropButton.IsEnabled = false;
         ImageDisplay.Source = currentImage.FullSizeBitmapSource;
       };
       WordwallApp.AttachOwner(this);
@@ -267,7 +271,8 @@ namespace MILATOR.Wordwall.View.Edit.Document.EnterContent
           WaitingIcon.IsWaiting = true;
           currentImage.LargeBitmapSource.DownloadCompleted += delegate(object sender, EventArgs e)
           {
-            ImageDisplay.Source = currentImage.FullSizeBitmapSource;
+            if (currentImage != null)
+              ImageDisplay.Source = currentImage.FullSizeBitmapSource;
             WaitingIcon.IsWaiting = false;
           };
         }
