@@ -745,8 +745,9 @@ namespace MILATOR.Wordwall.View.Edit.Document.Shared
                 Identity.Surname = tempText;
             }
             // The fields are swapped in place without any collection change, so the rows have to
-            // be refreshed by hand; this path does not call SetModified.
+            // be refreshed and the document marked modified by hand.
             IdentityList.Items.Refresh();
+            SetModified();
         }
 
         /// <summary>
