@@ -69,7 +69,7 @@ namespace MILATOR.Wordwall.View.Edit.Document.WordpadSetup {
 			var bt = GetTemplateChild("Part_CloseButton") as Button;
 			// The close button exists only when the applied template defines that part; without it
 			// there is no close handler.
-			if (bt != null) bt.Click += (sender, e) => Close();
+			if (bt != null) bt.Click += (sender, e) => OnOkClick();
 		}
 
 		// Callback to ok button
