@@ -1113,21 +1113,23 @@ namespace MILATOR.Wordwall.View.Edit.Editors
                 if(targetItem.IsEmpty)
                     itemList.Remove(targetItem);
 
+            List<Item> pastedItems = new List<Item>();
             foreach (Item item in pasteItems)
             {
-                // Pasting stops at the item limit. The items pasted so far are kept, without
-                // updating the selection or indices.
+                // Pasting stops at the item limit. The items pasted so far are kept and
+                // selected.
                 if (!CanAddItem(editorIndex))
-                    return;
+                    break;
 
                 if (!addToEnd && index < itemList.Count)
                     itemList.Insert(index, item);
                 else
                     itemList.Add(item);
                 ++index;
+                pastedItems.Add(item);
             }
 
-            SetSelection(pasteItems);
+            SetSelection(pastedItems.ToArray());
 
             UpdateIndices();
             UpdatePasteItemsButtons(true);
@@ -1252,11 +1254,11 @@ namespace MILATOR.Wordwall.View.Edit.Editors
                     if (index >= listEditorItem.Editor.Items.Count)
                     {
                         // A row is added when the text runs past the end. If the limit blocks the
-                        // add, pasting stops with no selection or refresh.
+                        // add, pasting stops and the rows filled so far are refreshed.
                         AddItem(listEditorItem.Editor, false);
                         if (index >= listEditorItem.Editor.Items.Count)
                         {
-                            return;
+                            break;
                         }
                         item = listEditorItem.Editor.Items[index];
                         item.Text = ToWordwallXml(rawText, listEditorItem.Editor.EntryMode);
@@ -1277,7 +1279,10 @@ namespace MILATOR.Wordwall.View.Edit.Editors
                 }
             }
 
-            // The refresh throws if every line was blank, because item stays null.
+            // If every line was blank, item stays null and there is nothing to refresh.
+            if (item == null)
+                return;
+
             RefreshListContainingItem(item);
             UpdateIndices();
             UpdatePreview();
@@ -1317,7 +1322,7 @@ namespace MILATOR.Wordwall.View.Edit.Editors
                         AddItem(listEditorItem.Editor, false);
                         if (index >= listEditorItem.Editor.Items.Count)
                         {
-                            return;
+                            break;
                         }
                         item = listEditorItem.Editor.Items[index];
                     }
@@ -1339,6 +1344,9 @@ namespace MILATOR.Wordwall.View.Edit.Editors
                     lineItems.Add(item);
                 }
             }
+
+            if (item == null)
+                return;
 
             RefreshListContainingItem(item);
             UpdateIndices();
@@ -1379,7 +1387,7 @@ namespace MILATOR.Wordwall.View.Edit.Editors
                     AddItem(listEditorItem.Editor, false);
                     if (index >= listEditorItem.Editor.Items.Count)
                     {
-                        return;
+                        break;
                     }
                     item = listEditorItem.Editor.Items[index];
                 }
