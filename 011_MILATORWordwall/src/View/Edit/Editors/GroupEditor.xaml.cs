@@ -84,11 +84,16 @@ namespace MILATOR.Wordwall.View.Edit.Editors
 
 
             // Pads up to DefaultGroups without reading the boxes (retrieve false), since nothing
-            // has been shown yet; with fixed groups AddGroup does nothing, so the loop would never
-            // end.
+            // has been shown yet; with fixed groups AddGroup does nothing, so the loop stops when
+            // a call adds no group.
             while (Groups.Count < DefaultGroups)
             {
+                var countBefore = Groups.Count;
                 AddGroup(false);
+                if (Groups.Count == countBefore)
+                {
+                    break;
+                }
             }
 
             // Selects the first group; this assumes at least one group exists after padding.
