@@ -579,6 +579,9 @@ namespace MILATOR.Wordwall.View.Edit.Main
             {
                 // An address is shown only when it is not blank and no Wordpad icon is visible. An
                 // empty or null address always hides it.
+                // Text always holds the latest address, which is what lets the Wordpad handler
+                // bring it back later.
+                WebgameAddress.Text = address;
                 if (string.IsNullOrWhiteSpace(address) || WordpadIcon.Visibility == Visibility.Visible)
                 {
                     WebgameAddress.Visibility = Visibility.Collapsed;
@@ -586,9 +589,6 @@ namespace MILATOR.Wordwall.View.Edit.Main
                 else
                 {
                     WebgameAddress.Visibility = Visibility.Visible;
-                    // When the address is hidden, Text keeps its last value, which is what lets
-                    // the Wordpad handler bring it back later.
-                    WebgameAddress.Text = address;
                 }
             },
             System.Windows.Threading.DispatcherPriority.Normal);
