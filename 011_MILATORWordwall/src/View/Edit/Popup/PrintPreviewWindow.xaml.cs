@@ -155,6 +155,11 @@ namespace MILATOR.Wordwall.View.Edit.Popup
             Grid printGrid = new Grid();
             WpfPrinter dialog = new WpfPrinter();
 
+            if (selectedPrinter == null)
+            {
+                return;
+            }
+
             System.Printing.LocalPrintServer server = new System.Printing.LocalPrintServer();
             System.Printing.PrintQueue customPrintQueue = server.GetPrintQueue(selectedPrinter);
             dialog.PrintQueue = customPrintQueue;
