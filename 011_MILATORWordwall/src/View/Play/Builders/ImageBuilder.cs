@@ -106,9 +106,8 @@ namespace MILATOR.Wordwall.View.Play.Builders
         ImageResource ir = CreateOrPreloadImage( fi.Url );
         tile.PrimaryImage = ir;
 
-        // Assignment, not +=, so only the last tile to register for this URL is told when the
-        // shared download completes.
-        ir.DownloadCompleted = ( s, e ) =>
+        // Each tile that registers for this URL is told when the shared download completes.
+        ir.DownloadCompleted += ( s, e ) =>
         {
           OnPrimaryFeedImageDownloaded( tile );
         };
@@ -148,10 +147,10 @@ namespace MILATOR.Wordwall.View.Play.Builders
 
         ir.DownloadCompleted += ( s, e ) =>
         {
-          TileControl tc = s as TileControl;
+          TileControl tc = tile.Control as TileControl;
           if( tc != null )
           {
-            Core.ObjectDatas.Tile.TileData td = tc.ObjectData as Core.ObjectDatas.Tile.TileData;
+            Core.ObjectDatas.Tile.TileData td = tile;
             ImageResource tir = td.SecondaryImage as ImageResource;
             if( tir != null && tir.FullSizeBitmapSource != null )
             {
@@ -184,10 +183,10 @@ namespace MILATOR.Wordwall.View.Play.Builders
         
         ir.DownloadCompleted += ( s, e ) =>
         {
-          TileControl tc = s as TileControl;
+          TileControl tc = tile.Control as TileControl;
           if( tc != null )
           {
-            Core.ObjectDatas.Tile.TileData td = tc.ObjectData as Core.ObjectDatas.Tile.TileData;
+            Core.ObjectDatas.Tile.TileData td = tile;
             ImageResource tir = td.TopImage as ImageResource;
             if( tir != null && tir.FullSizeBitmapSource != null )
             {
