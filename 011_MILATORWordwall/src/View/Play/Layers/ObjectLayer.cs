@@ -781,6 +781,7 @@ namespace MILATOR.Wordwall.View.Play.Layers
         {
             if (obj == null) // background
             {
+                StopGesture(deviceId, GestureMode == InputModeEnum.Multi, null);
                 OnInputUp_Background();
                 return;
             }
