@@ -118,6 +118,10 @@ namespace MILATOR.Wordwall.View.Play.MenuAndDisplay
             {
                 StartHideCounter();
             }
+            else
+            {
+                StopCounter();
+            }
         }
         public void Hide()
         {
