@@ -251,6 +251,12 @@ namespace MILATOR.Wordwall.View.Play.MenuAndDisplay
         /// </summary>
         private void OnButtonMouseDown(Object sender, MouseButtonEventArgs e)
         {
+            if (this.draggedTile != null)
+            {
+                e.Handled = true;
+                return;
+            }
+
             TileControl tile = (TileControl) sender;
             this.draggedBox = boxDictionary[tile];
 
