@@ -461,6 +461,8 @@ namespace MILATOR.Wordwall.View.Play.Panels
 
             if (obj == null)
             {
+                this.leftSide.Remove(chip);
+                this.rightSide.Remove(chip);
                 if (chip.IsOnScreen)
                 {
                     DisappearChip(chip);
