@@ -307,6 +307,8 @@ namespace MILATOR.Wordwall.View.Play.Panels.Containers
                 return 0;
             if (GetData(l1).Partner == null)
                 return 1;
+            if (GetData(l2).Partner == null)
+                return 1;
             if (GetData(l1).Partner.Location.Type == LabelPlaceEnum.Storage &&
                 GetData(l2).Partner.Location.Type == LabelPlaceEnum.Storage)
             {
