@@ -109,7 +109,7 @@ namespace MILATOR.Wordwall.View.Play.Panels.Object
 						verticalScaleThickness = desiredScaleWidth;
 						panelWidth = verticalScaleThickness + barGraphWidth + verticalLabelWidth;
 						panelHeight = panelWidth / ScreenAspectRatio;
-						verticalScaleHeight = panelHeight - topLabelHeight - horizontalLabelHeight - 50.0;
+						verticalScaleHeight = panelHeight - topLabelHeight - horizontalLabelHeight - 50.0 - (hasPollLabels ? 50.0 : 0.0);
 					}
 				}
 			}
@@ -170,7 +170,7 @@ namespace MILATOR.Wordwall.View.Play.Panels.Object
 				(label).TargetPosition = new Point(chipPanelOffset, 0.0);
 				break;
 			case BarGraphLabelTypeEnum.CategoryTitle:
-				(label).TargetPosition = new Point(chipPanelOffset + verticalLabelWidth + verticalScaleThickness, topLabelHeight + verticalScaleHeight + 50.0);
+				(label).TargetPosition = new Point(chipPanelOffset + verticalLabelWidth + verticalScaleThickness, topLabelHeight + verticalScaleHeight + 50.0 + (hasPollLabels ? 50.0 : 0.0));
 				break;
 			case BarGraphLabelTypeEnum.FrequencyTitle:
 				(label).TargetPosition = new Point(chipPanelOffset, topLabelHeight + verticalScaleHeight + horizontalLabelHeight + (hasPollLabels ? horizontalLabelHeight : 0.0));
