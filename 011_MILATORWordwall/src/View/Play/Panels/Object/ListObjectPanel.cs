@@ -62,7 +62,7 @@ namespace MILATOR.Wordwall.View.Play.Panels.Object
                 if (label.Width > labelWidth) labelWidth = label.Width;
             }
 
-            panelSize = new Size((tileSize.Width + labelWidth) * split + (split - 1) * splitGap, sortedHeight);
+            panelSize = new Size((tileSize.Width + labelWidth) * split + (split - 1) * splitGap + placeGap, sortedHeight);
 
             return true;
         }
