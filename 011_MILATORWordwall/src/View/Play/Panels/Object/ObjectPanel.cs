@@ -1455,8 +1455,7 @@ namespace MILATOR.Wordwall.View.Play.Panels.Object
         }
 
         /// <summary>
-        /// Only some of the per-type lists are reset here, while the lists not reset, including
-        /// objects, keep their old entries.
+        /// All the per-type lists and the objects list are reset here.
         /// </summary>
         public void ClearObjects()
         {
@@ -1471,6 +1470,10 @@ namespace MILATOR.Wordwall.View.Play.Panels.Object
             bars = new List<BarControl>();
             scales = new List<ScaleControl>();
             checks = new List<CheckControl>();
+            pies = new List<PieControl>();
+            spokes = new List<SpokeControl>();
+            chipbays = new List<ChipBayControl>();
+            objects = new List<ObjectControl>();
 
             tileEngine.Objects = new List<ObjectControl>();
 
