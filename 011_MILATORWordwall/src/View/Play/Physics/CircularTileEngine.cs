@@ -93,7 +93,7 @@ namespace MILATOR.Wordwall.View.Play.Physics
             var radiusToProcess = polar.TargetRadius - polar.CurrentRadius;
 
             var shouldAngleJump = Math.Abs(angelToProcess) < this.AngleJumpThreshold;
-            var shouldRadiusJump = radiusToProcess < this.RadiusJumpThreshold;
+            var shouldRadiusJump = Math.Abs(radiusToProcess) < this.RadiusJumpThreshold;
 
             if (shouldAngleJump && shouldRadiusJump)
             {
