@@ -141,7 +141,7 @@ namespace MILATOR.Wordwall.View.Play
                 {
                     if (this.SoundManager != null)
                     {
-                        this.SoundManager.Play(this.objectEventSoundId, 0.333f, this.GetObjectBalance((Player)this.objectEventSoundSource));
+                        this.SoundManager.Play(soundId, 0.333f, this.GetObjectBalance((Player)source));
                     }
                 };
 
@@ -153,7 +153,7 @@ namespace MILATOR.Wordwall.View.Play
                 {
                     if (this.SoundManager != null)
                     {
-                        this.SoundManager.Play(this.objectEventSoundId, 1.0f, this.GetObjectBalance((ObjectData)this.objectEventSoundSource));
+                        this.SoundManager.Play(soundId, 1.0f, this.GetObjectBalance((ObjectData)source));
                     }
                 };
 
@@ -1720,6 +1720,7 @@ namespace MILATOR.Wordwall.View.Play
             // Theme effects are ended before the layer manager is disposed and cleared. That call
             // only queues work, which re-checks LayerManager when it runs.
             this.OnThemeCommandEndAll();
+            this.AbortChipFollowing();
 
             if (this.LayerManager != null)
             {
