@@ -11,7 +11,7 @@ namespace MILATOR.Wordwall.Core.Behaviours.Build
         #region IBuildBehaviour Members
         public override ThemeCapabilities GetThemeRequirements()
         {
-            return new MILATOR.Wordwall.Core.View.ThemeCapabilities { TileBottomText = true };
+            return new MILATOR.Wordwall.Core.View.ThemeCapabilities { TileTopText = true };
         }
         public void Build(MILATOR.Wordwall.Core.View.ThemeCapabilities themeCapabilities, int pageIndex)
         {
