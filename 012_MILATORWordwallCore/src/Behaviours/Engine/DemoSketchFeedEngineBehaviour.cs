@@ -32,7 +32,6 @@ namespace MILATOR.Wordwall.Core.Behaviours.Engine
                 // register, then takes a shuffled snapshot used for every later card.
                 if (players == null)
                 {
-                    lock (Game.Register)
                     {
 
                         for (int i = 0; i < 5; i++) //Wait for at least some players
