@@ -45,7 +45,6 @@ namespace MILATOR.Wordwall.Core.Behaviours.Engine
                 // and no later retry.
                 if (players == null)
                 {
-                    lock (Game.Register)
                     {
                         for (int i = 0; i < 5; i++)
                         {
