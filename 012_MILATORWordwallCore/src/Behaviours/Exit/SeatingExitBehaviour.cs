@@ -86,13 +86,13 @@ namespace MILATOR.Wordwall.Core.Behaviours.Exit
 
         /// <summary>
         /// Rebuilds the points list from the tiles, so its order follows the tile order. A tile
-        /// with null bottom text adds no points item, which shifts later entries down by one.
+        /// with null bottom text adds no points item, which shifts later entries down by one. Each
+        /// tile already keeps its seat in its own name item, so positions need no writing here.
         /// </summary>
         private void OnKeepChanges()
         {
             var contentData = (SeatingData) Game.ContentData;
             contentData.PointsItems.Clear();
-            int i = 0;
             foreach (SeatingGridTileData tile in Game.ViewModel.Tiles.Cast<SeatingGridTileData>())
             {
                 if (tile.PrimaryBottomText != null)
@@ -101,9 +101,6 @@ namespace MILATOR.Wordwall.Core.Behaviours.Exit
                     // throws and exit is not confirmed.
                     contentData.PointsItems.Add(new Item { Integer = int.Parse(StringExtensions.StripTags(tile.PrimaryBottomText)) });
                 }
-                var placeItem = contentData.NameItems[i++];
-                placeItem.Integer1 = tile.X;
-                placeItem.Integer2 = tile.Y;
             }
             Game.IsContentChanged = true;
             Game.InvokeGameEventConfirmExit();
