@@ -22,6 +22,7 @@ namespace MILATOR.Wordwall.Core.Behaviours.GameOver
                     new MenuCommand(Resources.GameMenuExit, Game.InvokeGameEventConfirmExit)
                 };
             Game.InvokeGameEventShowMenu(MenuStyleEnum.MinimalCentral, Resources.GameMenuGameCompleted, commands);
+            Game.StopTimer();
             Game.InvokeObjectEventSound(SoundEnum.GameSuccessful, null);
         }
 
