@@ -34,7 +34,7 @@ namespace MILATOR.Wordwall.Core.Behaviours.Helpers
                 tilesInDeck[d] = game.ViewModel.Tiles.FindAll(t => ((CombinationTileData)t).Deck == d);
             // Only deck 0 is checked; a later deck with no tiles would make random.Next return 0
             // and indexing that empty list would throw inside the shuffle.
-            if (tilesInDeck[0].Count < 2) return;
+            if (numberOfDecks == 0 || tilesInDeck[0].Count < 2) return;
             foreach (List<TileData> deck in tilesInDeck)
                 foreach (CombinationTileData tile in deck)
                 {
