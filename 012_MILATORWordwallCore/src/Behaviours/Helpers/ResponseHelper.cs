@@ -438,7 +438,7 @@ namespace MILATOR.Wordwall.Core.Behaviours.Helpers
         /// </summary>
         public static void MoveChipsToResult(WordwallGame game, IWordgameResults results, ObjectData tile)
         {
-            Player selectedPlayer = null;
+            List<Player> selectedPlayers = new List<Player>();
 
             foreach (Player player in game.Register.Players)
             {
@@ -446,11 +446,24 @@ namespace MILATOR.Wordwall.Core.Behaviours.Helpers
                 if (selections != null && selections.Contains(tile))
                 {
                     game.InvokeChipEventMove(player, tile);
-                    selectedPlayer = player;
+                    selectedPlayers.Add(player);
                 }
             }
 
-            MoveChipsLeftOrRight(game, results, selectedPlayer);
+            foreach (Player player in game.Register.Players)
+            {
+                if (!selectedPlayers.Contains(player))
+                {
+                    if (results.GetSelections(player) == null)
+                    {
+                        game.InvokeChipEventMoveLeft(player);
+                    }
+                    else
+                    {
+                        game.InvokeChipEventMoveRight(player);
+                    }
+                }
+            }
         }
 
         /// <summary>
