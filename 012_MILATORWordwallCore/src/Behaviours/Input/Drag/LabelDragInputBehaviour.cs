@@ -100,7 +100,14 @@ namespace MILATOR.Wordwall.Core.Behaviours.Input.Drag
             if (placeTarget.Type == LabelPlaceEnum.Storage)
             {
                 pin.Answer = null;
+                pin.Partner.Answer = null;
                 pin.Location = pin.Partner.Location;
+                if (hasAnswer)
+                {
+                    pin.Mark();
+                    pin.Partner.Mark();
+                    Game.InvokeObjectEventUpdate(pin.Partner);
+                }
             }
 
             if (placeTarget.Type == LabelPlaceEnum.MainArea)
