@@ -195,8 +195,13 @@ namespace MILATOR.Wordwall.Core.Behaviours.Input.Wheel
             // Highlight it if not null
             if (relevant != null)
             {
-                // Earlier highlighted tiles are not cleared here, and highlightedTile always ends
+                // The previously highlighted tile is cleared here, and highlightedTile always ends
                 // up as the latest one.
+                if (highlightedTile != null && highlightedTile != relevant)
+                {
+                    highlightedTile.IsHighlighted = false;
+                    Game.InvokeObjectEventUpdate(highlightedTile);
+                }
                 relevant.IsHighlighted = true;
                 Game.InvokeObjectEventUpdate(relevant);
                 highlightedTile = relevant;
