@@ -49,7 +49,7 @@ namespace MILATOR.Wordwall.Core.Behaviours.ObjectPanel
 
             // Shuffle indices map display position i to an entry in plusAndMinuses, so i is the
             // tile's position and not its source order.
-            var shuffle = BuildHelper.CreateShuffleList(plusAndMinuses.Count, true);
+            var shuffle = BuildHelper.CreateShuffleList(plusAndMinuses.Count, shuffleProperty.Value);
 
             for (int i = 0; i < plusAndMinuses.Count; i++)
             {
