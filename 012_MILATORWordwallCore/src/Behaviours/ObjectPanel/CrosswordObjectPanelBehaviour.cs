@@ -211,6 +211,7 @@ namespace MILATOR.Wordwall.Core.Behaviours.ObjectPanel
             foreach (Item item in data.Items)
             {
                 sb.AppendLine(item.Text);
+                sb.AppendLine(item.Text1);
             }
             return sb.ToString();
         }
