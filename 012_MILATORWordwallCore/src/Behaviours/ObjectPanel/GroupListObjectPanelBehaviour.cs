@@ -56,7 +56,7 @@ namespace MILATOR.Wordwall.Core.Behaviours.ObjectPanel
 					}
 				}
 				// A group that has only one item which is empty counts as having none.
-				if (itemCount == 1 && groupItems[groupIndex].Items[0].IsEmpty) // bit of a hack
+				if (itemCount == 1 && groupItems[groupIndex].Items.Count == 1 && groupItems[groupIndex].Items[0].IsEmpty) // bit of a hack
 				{
 					itemCount = 0;
 				}
