@@ -115,7 +115,7 @@ namespace MILATOR.Wordwall.Core.Behaviours.ObjectPanel
             // Choosing width = sqrt(count × aspect) makes width/rows close to the aspect ratio
             // when width × rows ≈ count. For example, 12 items at aspect 1.5 gives sqrt(18) ≈
             // 4.24.
-            var panelLength = Math.Sqrt(items.Count * aspectRatio);
+            var panelLength = Math.Max(1.0, Math.Sqrt(items.Count * aspectRatio));
 
             var panelWidth = (int)Math.Floor(panelLength);
             // This is the count minus the cells of a width-wide grid with enough rows to hold
