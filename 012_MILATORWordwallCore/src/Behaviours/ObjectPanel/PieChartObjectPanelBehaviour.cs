@@ -52,9 +52,8 @@ namespace MILATOR.Wordwall.Core.Behaviours.ObjectPanel
             }
             var labels = contentData.LabelItems;
             // Tags are stripped only for the blank check; the title keeps its original text.
-            // Element 0 is read without a count check, so the content must have at least one label
-            // item.
-            if (!String.IsNullOrWhiteSpace(labels[0].Text.StripTags()))
+            // Element 0 is read only when the content has at least one label item.
+            if (labels.Count > 0 && !String.IsNullOrWhiteSpace(labels[0].Text.StripTags()))
                 Game.ViewModel.Labels.Add(new PieLabelData(labels[0].Text, PieLabelTypeEnum.MainTitle, -1));
             // The no-data label is always added; the -1 index keeps it apart from the per-item
             // labels.
