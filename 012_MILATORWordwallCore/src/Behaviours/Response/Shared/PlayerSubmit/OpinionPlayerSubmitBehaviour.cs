@@ -36,6 +36,7 @@ namespace MILATOR.Wordwall.Core.Behaviours.Response.Shared.PlayerSubmit
                 foreach (OpinionSortTileData tile in Game.ViewModel.Tiles)
                 {
                     ResponseHelper.UpdateTileCount(results, tile);
+                    tile.AveragePositionOnScale = results.GetAverageCategory(tile);
                     Game.InvokeObjectEventUpdate(tile);
                 }
 
