@@ -14,7 +14,7 @@ namespace MILATOR.Wordwall.Core.Behaviours.Response.Webgame.Interface
             // are the answers.
             var item = Game.ContentData.Items[Game.PageIndex];
             string question = item.Text;
-            int correctAnswerIndex = 0;
+            int correctAnswerIndex = -1;
             List<string> answers = new List<string>();
             foreach (Item child in item.Items)
             {
@@ -24,9 +24,9 @@ namespace MILATOR.Wordwall.Core.Behaviours.Response.Webgame.Interface
                 {
                     answers.Add(child.Text);
                 }
-                if (child.IsChecked == true)
+                if (child.IsChecked == true && child.Text != null)
                 {
-                    correctAnswerIndex++;
+                    correctAnswerIndex = answers.Count - 1;
                 }
             }
 
