@@ -87,12 +87,12 @@ namespace MILATOR.Wordwall.Core.Behaviours.SharedObjects.Feed
                 int itemCount = GetCount(pageIndex);
                 if (itemCount >= MaxPerPage)
                 {
-                    // When a new page is added the item goes to the page after the requested one,
-                    // which is the new page only if the request was for the last page.
+                    // When a new page is added the item goes to that new page, which is the last
+                    // page.
                     if (newPageMode == FeedNewPageEnum.AddExplicitly)
                     {
                         AddPage();
-                        pageIndex++;
+                        pageIndex = PageCount - 1;
                         itemCount = 0;
                         incrementedPage = true;
                     }
@@ -223,9 +223,9 @@ namespace MILATOR.Wordwall.Core.Behaviours.SharedObjects.Feed
         {
             get
             {
-                // True only when the count exceeds the capacity, so a collection exactly at
-                // capacity is not reported full.
-                return Count > TotalCapacity;
+                // True when the count reaches the capacity, so a collection exactly at
+                // capacity is reported full.
+                return Count >= TotalCapacity;
             }
         }
 
