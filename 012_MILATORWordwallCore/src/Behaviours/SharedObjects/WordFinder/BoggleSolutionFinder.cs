@@ -92,8 +92,8 @@ namespace MILATOR.Wordwall.Core.Behaviours.SharedObjects.WordFinder
 
             if (x < 0 || y < 0 || x >= size || y >= size) return;
 
-            // Each cell may be used once per path; the bitfield holds one bit per cell.
-            if (HasPlaceBeenVisitedBefore(x, y, visitedBitfield)) return;
+            // Each cell may be used once per path; the current path lists the cells used so far.
+            if (path.Any(p => p.X == x && p.Y == y)) return;
 
             visitedBitfield |= PositionToBitfield(x, y);
 
