@@ -16,6 +16,7 @@ namespace MILATOR.Wordwall.Core.Behaviours.SharedObjects.WordFinder
             size = (int)Math.Sqrt(letterlist.Count());
 
             letterGrid = new char[size, size];
+            visitedCells = new bool[size, size];
 
             int count = 0;
             foreach (var letter in letterlist)
@@ -60,19 +61,17 @@ namespace MILATOR.Wordwall.Core.Behaviours.SharedObjects.WordFinder
 
             if (HasPlaceBeenVisitedBefore(x, y, placesVisited)) return false;
 
-            // Addition equals setting the bit here because the visited check above guarantees it
-            // was clear.
-            placesVisited += ConvertToBinaryDigit(x, y);
-
-            // The cell is marked before the letter check, but the mark is local to this call so a
-            // mismatch leaves callers unaffected.
+            // The letter is checked before the cell is marked, so a mismatch leaves callers
+            // unaffected.
             if (word[placeInWord] != letterGrid[x, y])
                 return false;
 
+            // The mark is cleared again once the neighbours have been searched.
+            visitedCells[x, y] = true;
 
             int pos = placeInWord + 1;
             // Short-circuits on the first neighbour that completes the word.
-            return FindPath(x, y + 1, pos, word, placesVisited)
+            var found = FindPath(x, y + 1, pos, word, placesVisited)
             || FindPath(x + 1, y + 1, pos, word, placesVisited)
             || FindPath(x + 1, y, pos, word, placesVisited)
             || FindPath(x + 1, y - 1, pos, word, placesVisited)
@@ -80,6 +79,8 @@ namespace MILATOR.Wordwall.Core.Behaviours.SharedObjects.WordFinder
             || FindPath(x - 1, y - 1, pos, word, placesVisited)
             || FindPath(x - 1, y, pos, word, placesVisited)
             || FindPath(x - 1, y + 1, pos, word, placesVisited);
+            visitedCells[x, y] = false;
+            return found;
         }
 
         private int ConvertToBinaryDigit(int x, int y)
@@ -92,12 +93,11 @@ namespace MILATOR.Wordwall.Core.Behaviours.SharedObjects.WordFinder
 
         private bool HasPlaceBeenVisitedBefore(int x, int y, int placesVisited)
         {
-            var requestedBit = ConvertToBinaryDigit(x, y);
-
-            return (placesVisited & requestedBit) != 0;
+            return visitedCells[x, y];
         }
 
         private char[,] letterGrid;
+        private bool[,] visitedCells;
         int size;
     }
 }
