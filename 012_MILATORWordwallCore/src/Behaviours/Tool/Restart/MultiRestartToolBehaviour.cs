@@ -102,7 +102,7 @@ namespace MILATOR.Wordwall.Core.Behaviours.Tool.Restart
 
         private bool IsMenuEnabled()
         {
-            return !Game.IsToolRunning && Game.Progress == ProgressEnum.Play && IsRestartAllowed();
+            return !Game.IsToolRunning && (Game.Progress == ProgressEnum.Play || Game.Progress == ProgressEnum.PostGameOver) && IsRestartAllowed();
         }
 
         public ThemeCapabilities GetThemeRequirements()
