@@ -18,7 +18,7 @@ namespace MILATOR.Wordwall.Core.Behaviours.Zoom
         {
             if (isZoomedToArea || obj == null)
             {
-                ZoomOut();
+                ZoomOut(onAnimationFinished);
             }
             else
             {
@@ -44,7 +44,7 @@ namespace MILATOR.Wordwall.Core.Behaviours.Zoom
                     return;
                 }
             }
-            ZoomOut();
+            ZoomOut(onAnimationFinished);
         }
     }
 }
