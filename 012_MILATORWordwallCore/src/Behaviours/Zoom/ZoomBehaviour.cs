@@ -38,7 +38,7 @@ namespace MILATOR.Wordwall.Core.Behaviours.Zoom
             // Choosing the player who is already zoomed to acts as a toggle and zooms back out.
             if (zoomToPlayer == player)
             {
-                ZoomOut();
+                ZoomOut(onAnimationFinished);
             }
             else
             {
