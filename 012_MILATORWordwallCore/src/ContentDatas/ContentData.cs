@@ -740,7 +740,7 @@ namespace MILATOR.Wordwall.Core.ContentDatas
 
             foreach (Item rootItem in GroupItems)
             {
-                ContentData.PruneWithFixedChildren(rootItem.Items, 1);
+                ContentData.PruneWithFixedChildren(rootItem, 1);
             }
 
             ContentData.PruneBlanks(GroupItems, false);
