@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics.CodeAnalysis;
+using System.Globalization;
 using System.Linq;
 using System.Xml;
 
@@ -412,9 +413,11 @@ namespace MILATOR.Wordwall.Core.ContentDatas
             {
                 text = text.StripTags();
             }
-            // Parsing uses the current culture, as does SetFloat's ToString, so the stored text
-            // depends on the machine's locale.
-            return float.TryParse(text, out ret) ? ret : invalidGrid;
+            // SetFloat's ToString uses the current culture, so the stored text depends on the
+            // machine's locale; text the current culture cannot read is read with either decimal
+            // mark.
+            return float.TryParse(text, NumberStyles.Float, CultureInfo.CurrentCulture, out ret)
+                || (text != null && float.TryParse(text.Replace(',', '.'), NumberStyles.Float, CultureInfo.InvariantCulture, out ret)) ? ret : invalidGrid;
         }
 
         private void SetFloat(int dimension, float value)
@@ -692,8 +695,8 @@ namespace MILATOR.Wordwall.Core.ContentDatas
         }
 
         /// <summary>
-        /// Reads at most 100 elements per item, counting both child items and property elements;
-        /// anything beyond is left unread.
+        /// Reads every element of the item, both child items and property elements, up to its
+        /// closing tag.
         /// </summary>
         public void Read(XmlTextReader xml)
         {
@@ -701,7 +704,7 @@ namespace MILATOR.Wordwall.Core.ContentDatas
             {
                 Items.Clear();
             }
-            const int maxTags = 100;
+            const int maxTags = int.MaxValue;
             for (var loop = 0; loop < maxTags; ++loop)
             {
                 // Stops at the closing tag of this item's element and returns null there.
