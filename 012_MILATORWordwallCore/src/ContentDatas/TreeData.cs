@@ -74,7 +74,7 @@ namespace MILATOR.Wordwall.Core.ContentDatas
         }
 
         /// <summary>
-        /// Adds one on entry and again on recursion, so the level grows by two for each step down.
+        /// Adds one on entry, so the level grows by one for each step down.
         /// </summary>
         private int GetNestedLevel(Item find, Item item, int level)
         {
@@ -82,7 +82,7 @@ namespace MILATOR.Wordwall.Core.ContentDatas
             foreach (Item child in item.Items)
             {
                 if (ReferenceEquals(child, find)) return level;
-                int level2 = GetNestedLevel(find, child, level + 1);
+                int level2 = GetNestedLevel(find, child, level);
                 if (level2 != -1) return level2;
             }
 
