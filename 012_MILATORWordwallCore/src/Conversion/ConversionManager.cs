@@ -408,7 +408,7 @@ namespace MILATOR.Wordwall.Core.Conversion
                 {
                     // Only items with a non-blank second side are placed. An item is added to each
                     // group whose name equals its Text1.
-                    if (!string.IsNullOrWhiteSpace(item.Text1) && string.Equals(item.Text1, groups[n]))
+                    if (!string.IsNullOrWhiteSpace(item.Text1) && string.Equals(item.Text1, groups[n], StringComparison.InvariantCultureIgnoreCase))
                     {
                         targetData.Items[n].Items.Add(new Item { Text = item.Text, Image = item.Image });
                     }
@@ -579,9 +579,9 @@ namespace MILATOR.Wordwall.Core.Conversion
         }
         private static void QuizToISingle(QuizData sourceData, ISingleData targetData, int? pickListIndex)
         {
-            // This cast requires pickListIndex to have a value. Unlike the other helpers, there is
-            // no default to 0, and an index of 4 or more matches no case and adds nothing.
-            switch ((PickListQuizToSingleEnum)pickListIndex.Value)
+            // No selection defaults to 0, and an index of 4 or more matches no case and adds
+            // nothing.
+            switch ((PickListQuizToSingleEnum)pickListIndex.GetValueOrDefault())
             {
                 case PickListQuizToSingleEnum.Questions:
                     foreach (var item in sourceData.Items)
@@ -799,7 +799,7 @@ namespace MILATOR.Wordwall.Core.Conversion
             {
                 var maxLevel = sourceData.MaximumNesting;
 
-                if (pickListIndex > maxLevel)
+                if (pickListIndex >= maxLevel)
                 {
                     var parents = new List<Item>();
                     GetTreeParents(sourceData.Items, ref parents);
