@@ -918,6 +918,7 @@ namespace MILATOR.Wordwall.Core.Games {
         public List<string> ControlInstructionList { get; private set; }
         public InputModeEnum InputMode { get; private set; }
         bool introCompletePostponed = false;
+        private readonly List<ThreadManager> randomFiringManagers = new List<ThreadManager>();
 
         private bool isWebgameReviewSent = false;
 
@@ -1458,6 +1459,10 @@ namespace MILATOR.Wordwall.Core.Games {
 
         public void OnGameCommandStop() {
             EndDurationTimer();
+            foreach (var randomFiringManager in randomFiringManagers) {
+                randomFiringManager.Stop();
+            }
+            randomFiringManagers.Clear();
             if (logBehaviour != null) {
                 if (Log != null)
                 {
@@ -1944,6 +1949,7 @@ namespace MILATOR.Wordwall.Core.Games {
                 }
             }
             if (mgr != null) {
+                randomFiringManagers.Add(mgr);
                 mgr.Start();
             }
         }
