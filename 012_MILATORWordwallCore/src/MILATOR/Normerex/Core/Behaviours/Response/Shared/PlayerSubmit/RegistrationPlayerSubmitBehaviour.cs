@@ -62,7 +62,7 @@ namespace MILATOR.Wordwall.Core.Behaviours.Response.Shared.PlayerSubmit
 			// Always start the game if chipper is in lobby without identity
 			if (player.IdentityChoices == null)
 			{
-				Game.OnWordpadCommandLobby(player, false);
+				Game.OnWordpadCommandStart(player);
 				return;
 			}
 
