@@ -152,6 +152,7 @@ namespace MILATOR.Wordwall.Core.Behaviours.Tool.RevealAnswers
 
                 Thread.Sleep(1000);
                 Game.ZoomOut();
+                Game.IsToolRunning = false;
             };
             tm.Start();
         }
