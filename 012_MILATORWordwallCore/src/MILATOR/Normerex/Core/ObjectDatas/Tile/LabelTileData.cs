@@ -106,12 +106,12 @@ namespace MILATOR.Wordwall.Core.ObjectDatas.Tile
 
         #region IRestartableObjectData Members
         /// <summary>
-        /// Resets location and glyph but not Answer, X or Y. IsCorrect can still hold after a
-        /// restart.
+        /// Resets location, glyph and Answer but not X or Y.
         /// </summary>
         public void Restart()
         {
             Location = initialLocation;
+            Answer = null;
             PrimaryGlyph = GlyphEnum.Collapsed;
         }
 
