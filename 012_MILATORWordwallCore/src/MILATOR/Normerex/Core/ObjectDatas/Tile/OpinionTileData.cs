@@ -13,12 +13,14 @@ namespace MILATOR.Wordwall.Core.ObjectDatas.Tile
         {
             PrimaryText = item.Text;
             Shape = shape;
-            Row = row;
+            Row = initialRow = row;
             InitialPositionOnScale = PositionOnScale = initialPosition;
             PaletteIndex = item.Index;
             PrimaryImage = item.Image;
             FaceShown = FaceEnum.Front;
         }
+
+        private readonly int initialRow;
 
         public int InitialPositionOnScale { get; set; }
 
@@ -51,18 +53,19 @@ namespace MILATOR.Wordwall.Core.ObjectDatas.Tile
 
         #region IRestartableObjectData Members
         /// <summary>
-        /// Resets the scale position but not the row, so a swapped tile keeps its new row.
+        /// Resets the scale position and the row.
         /// </summary>
         public void Restart()
         {
             PrimaryGlyph = GlyphEnum.Collapsed;
 
             PositionOnScale = InitialPositionOnScale;
+            Row = initialRow;
         }
 
         public bool IsRestartAvailable
         {
-            get { return InitialPositionOnScale != PositionOnScale; }
+            get { return InitialPositionOnScale != PositionOnScale || initialRow != Row; }
         }
         #endregion
     }
