@@ -141,17 +141,20 @@ namespace MILATOR.Wordwall.Core.Physics
         /// </summary>
         public void Start()
         {
-            if (timer == null)
+            lock (timerLock)
             {
-                //Need to create new timer
-                timerTick = new ElapsedEventHandler(ProcessTimer);
-                timer = new Timer();
-                timer.Elapsed += timerTick;
-                timer.Interval = maximumTime;
-                timer.AutoReset = false;
+                if (timer == null)
+                {
+                    //Need to create new timer
+                    timerTick = new ElapsedEventHandler(ProcessTimer);
+                    timer = new Timer();
+                    timer.Elapsed += timerTick;
+                    timer.Interval = maximumTime;
+                    timer.AutoReset = false;
+                }
+                isTimerRunning = true;
+                timer.Start();
             }
-            isTimerRunning = true;
-            timer.Start();
         }
 
         /// <summary>
@@ -299,9 +302,9 @@ namespace MILATOR.Wordwall.Core.Physics
 
         protected void CalculateRidging()
         {
-            // The cast truncates toward zero, so for negative positions the ratio is negative and
-            // the pull differs from positive ones; a RidgeSpacing of 0 gives infinity or NaN.
-            int intervals = (int)(Position / RidgeSpacing);
+            // The floor keeps the ratio between 0 and 1 for negative positions as well; a
+            // RidgeSpacing of 0 gives infinity or NaN.
+            int intervals = (int)Math.Floor(Position / RidgeSpacing);
             double distFromInterval = Position - intervals * RidgeSpacing;
 
             double ridgeRatio = distFromInterval / RidgeSpacing;
