@@ -341,10 +341,10 @@ namespace MILATOR.Wordwall.Core.Physics
                     // PositionReached handlers run once, after Stop, and are then cleared, so
                     // every subscription fires for a single arrival only.
                     Stop();
-                    if (positionReached != null)
+                    EventHandler reached = System.Threading.Interlocked.Exchange(ref positionReached, null);
+                    if (reached != null)
                     {
-                        positionReached(this, EventArgs.Empty);
-                        positionReached = null;
+                        reached(this, EventArgs.Empty);
                     }
                     return;
                 }
