@@ -369,9 +369,9 @@ namespace MILATOR.Wordwall.Core.Registers
 
             foreach (PlayerIdentity identity in Identities)
             {
-                if (identity.IsTaken == false)
+                if (identity.IsTaken == false && identity.UniqueId != null)
                 {
-                    // Assumes every untaken identity has a non-null UniqueId.
+                    // Identities without a UniqueId are skipped.
                     uniqueIdLower = identity.UniqueId.Trim().ToLower();
 
                     if (uniqueIdLower == searchTextLower)
