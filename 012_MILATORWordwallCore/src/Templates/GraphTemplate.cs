@@ -38,11 +38,13 @@ namespace MILATOR.Wordwall.Core.Templates
             var data = (DoubleWithLabelsData) ContentData;
             
             ed.ContentData = ContentData;            
-            // Adds three labels on every call, so configuring the editor twice on the same data
-            // leaves six labels.
-            data.LabelItems.Add(new Item { Text1 = Resources.ContentBarGraphMainTitle});
-            data.LabelItems.Add(new Item { Text1 = Resources.ContentBarGraphCategoryTitle});
-            data.LabelItems.Add(new Item { Text1 = Resources.ContentBarGraphFrequencyTitle});
+            // Adds three default labels only when the data has no labels yet.
+            if (data.LabelItems.Count == 0)
+            {
+                data.LabelItems.Add(new Item { Text1 = Resources.ContentBarGraphMainTitle});
+                data.LabelItems.Add(new Item { Text1 = Resources.ContentBarGraphCategoryTitle});
+                data.LabelItems.Add(new Item { Text1 = Resources.ContentBarGraphFrequencyTitle});
+            }
             ed.DoubleItems = data.DoubleItems;
             ed.LabelItems = data.LabelItems;
             ed.EntryMode1 = EntryMode1;
