@@ -88,23 +88,27 @@ namespace MILATOR.Wordwall.Services
 			builder.Append("<TableRowGroup><TableRow><TableCell>");
 
 			var featuredActivities = context.FeaturedActivities.Where(u => u.IsActive).OrderBy(u => u.FeaturedActivityId);
-			// Rotates the featured activity daily. For example, with 5 active entries on day 40,
-			// offset = 40 % 5 = 0. No active entries throws DivideByZeroException, and a featured
-			// id with no activity makes First throw.
-			int offset = DateTime.Now.DayOfYear % featuredActivities.Count();
-			var featured = featuredActivities.Skip(offset).First();
-			var featuredActivity = context.Activities.Where(u => u.ActivityId == featured.ActivityId);
-			var activity = featuredActivity.First();
-			builder.Append("<Header>" + MILATOR.Wordwall.Localization.Resources.CommunityHomeFeatured + "</Header><Paragraph><Image RenderOptions.BitmapScalingMode=\"HighQuality\" NavigateUri=\"activity://");
-			builder.Append(featured.ActivityId);
-			builder.Append("\" Width=\"300\" Height=\"225\" Source=\"");
-			builder.Append(activity.Screenshot);
-			builder.Append("\"/></Paragraph>");
+			int featuredCount = featuredActivities.Count();
+			if(featuredCount > 0)
+			{
+				// Rotates the featured activity daily. For example, with 5 active entries on day 40,
+				// offset = 40 % 5 = 0. With no active entries the featured cell is left empty, and a
+				// featured id with no activity makes First throw.
+				int offset = DateTime.Now.DayOfYear % featuredCount;
+				var featured = featuredActivities.Skip(offset).First();
+				var featuredActivity = context.Activities.Where(u => u.ActivityId == featured.ActivityId);
+				var activity = featuredActivity.First();
+				builder.Append("<Header>" + MILATOR.Wordwall.Localization.Resources.CommunityHomeFeatured + "</Header><Paragraph><Image RenderOptions.BitmapScalingMode=\"HighQuality\" NavigateUri=\"activity://");
+				builder.Append(featured.ActivityId);
+				builder.Append("\" Width=\"300\" Height=\"225\" Source=\"");
+				builder.Append(activity.Screenshot);
+				builder.Append("\"/></Paragraph>");
 
-			builder.Append("</TableCell><TableCell Padding=\"10,40,0,0\">");
-			// Inserted without escaping, so the description must already be valid markup for this
-			// document.
-			builder.Append(featured.Description);
+				builder.Append("</TableCell><TableCell Padding=\"10,40,0,0\">");
+				// Inserted without escaping, so the description must already be valid markup for this
+				// document.
+				builder.Append(featured.Description);
+			}
 			builder.Append("</TableCell></TableRow></TableRowGroup></Table>");
 
 			builder.Append("<Header>");
