@@ -62,7 +62,8 @@ namespace MILATOR.Wordwall.Services
                     // Devices are matched on the simplified id, ignoring case. Two lines with the
                     // same simplified id in one call are both added, because the query only sees
                     // rows already saved, not ones added in this loop.
-                    var found = context.Devices.Where(u => u.System.Equals(system, StringComparison.OrdinalIgnoreCase));
+                    string systemLower = system.ToLower();
+                    var found = context.Devices.Where(u => u.System.ToLower() == systemLower);
                     if (found.Count() == 0)
                     {
                         // If this device is not yet known, store it. 
