@@ -77,7 +77,7 @@ namespace MILATOR.Wordwall.Services
                             // A rule with an empty PID matches every product from that vendor.
                             // Rules are checked in the order the query returns them, and the first
                             // match decides the result.
-                            if (device.PID.Trim() == pid || String.IsNullOrEmpty(device.PID))
+                            if (String.IsNullOrEmpty(device.PID) || device.PID.Trim() == pid)
                             {
                                 // A matching rule whitelists only when its capability equals the
                                 // one asked about; any other capability on a matching rule
