@@ -11,10 +11,11 @@ namespace MILATOR.Wordwall.Services.Helpers
     public static class FeedHelper
     {
         /// <summary>
-        /// A single cache is shared by all locales: the first locale fetched within the 10-minute
-        /// window is returned to every caller.
+        /// A single cache holds the trends of the most recently fetched location; a request for a
+        /// different location refreshes it.
         /// </summary>
         private static List<FeedItem> twitterCacheItems = null;
+        private static int twitterCacheWoeid;
         private static readonly TimeSpan twitterCacheRefresh = new TimeSpan(0, 10, 0);
         private static DateTime twitterCacheTime;
 
@@ -67,11 +68,12 @@ namespace MILATOR.Wordwall.Services.Helpers
         {
             // The check and refresh are not synchronised, so concurrent callers may fetch at the
             // same time or see a partly filled list.
-            if (twitterCacheItems == null || DateTime.Now - twitterCacheTime > twitterCacheRefresh)
+            if (twitterCacheItems == null || DateTime.Now - twitterCacheTime > twitterCacheRefresh || twitterCacheWoeid != FeedHelper.GetWoeid(localeId))
             {
                 // The timestamp and an empty list are set before the request, so if the request
                 // fails the empty list is served until the window expires.
                 twitterCacheTime = DateTime.Now;
+                twitterCacheWoeid = FeedHelper.GetWoeid(localeId);
                 twitterCacheItems = new List<FeedItem>();
 
                 var url = "https://api.twitter.com/1/trends/" + FeedHelper.GetWoeid(localeId) + ".json";
