@@ -79,28 +79,7 @@ namespace MILATOR.Wordwall.View.Play.Controls
 
             // Brushes are built once, alongside the colours, so the colour callback can hand out
             // shared brushes without making new ones.
-            if (chipBackColors == null)
-            {
-                chipBackColors = ColourHelper.GetChipPalette(ColourTypeEnum.Background);
-                chipBackBrushes = new Brush[chipBackColors.Length];
-
-                for (int n = 0; n < chipBackColors.Length; n++)
-                {
-                    chipBackBrushes[n] = new SolidColorBrush(chipBackColors[n]);
-                }
-            }
-
-
-            if (chipForeColors == null)
-            {
-                chipForeColors = ColourHelper.GetChipPalette(ColourTypeEnum.Foreground);
-                chipForeBrushes = new Brush[chipForeColors.Length];
-
-                for (int n = 0; n < chipForeColors.Length; n++)
-                {
-                    chipForeBrushes[n] = new SolidColorBrush(chipForeColors[n]);
-                }
-            }
+            LoadPalettes();
 
             // Called by hand because the jump callback does not run for the default value of 0,
             // and the margins would otherwise stay unset.
@@ -327,10 +306,33 @@ namespace MILATOR.Wordwall.View.Play.Controls
         {
             ChipControl chip = o as ChipControl;
 
-            // Needs the static brushes to exist, so at least one chip must have been built; the
-            // index wraps the same way as ForeColor.
+            // Reloads the static brushes if ClearColors has emptied them; the index wraps the
+            // same way as ForeColor.
+            LoadPalettes();
             chip.FillBrush = chipBackBrushes[chip.Colour % chipBackBrushes.Length];
             chip.TextBrush = chipForeBrushes[chip.Colour % chipForeBrushes.Length];
+        }
+
+        private static void LoadPalettes()
+        {
+            if (chipBackBrushes == null)
+            {
+                chipBackColors = ColourHelper.GetChipPalette(ColourTypeEnum.Background);
+                chipBackBrushes = new Brush[chipBackColors.Length];
+                for (int n = 0; n < chipBackColors.Length; n++)
+                {
+                    chipBackBrushes[n] = new SolidColorBrush(chipBackColors[n]);
+                }
+            }
+            if (chipForeBrushes == null)
+            {
+                chipForeColors = ColourHelper.GetChipPalette(ColourTypeEnum.Foreground);
+                chipForeBrushes = new Brush[chipForeColors.Length];
+                for (int n = 0; n < chipForeColors.Length; n++)
+                {
+                    chipForeBrushes[n] = new SolidColorBrush(chipForeColors[n]);
+                }
+            }
         }
 
         #endregion//Colour//
