@@ -79,19 +79,20 @@ namespace MILATOR.Wordwall.View.Play.Controls.Helpers
 					double num2 = sweepAngle / 2.0;
 					double num3 = -sweepAngle / 4.0;
 					double num4 = sweepAngle / 4.0;
+					double num5 = (sweepAngle > 180.0) ? this.segmentHeightInitial : (Math.Sin(num2 * 3.1415926535897931 / 180.0) * this.segmentHeightInitial);
 					// point and point2 are the arc ends, point5 is the apex, and point3/point4 lie
 					// on the arc a quarter-sweep either side of the middle. With radius 100 and
 					// sweep 90: ends (0, 29.29) and (141.42, 29.29), apex (70.71, 100).
 					Point point;
-					point = new Point(0.0, this.segmentHeightInitial - Math.Cos(num * 3.1415926535897931 / 180.0) * this.segmentHeightInitial);
+					point = new Point(num5 - Math.Sin(num2 * 3.1415926535897931 / 180.0) * this.segmentHeightInitial, this.segmentHeightInitial - Math.Cos(num * 3.1415926535897931 / 180.0) * this.segmentHeightInitial);
 					Point point2;
-					point2 = new Point(2.0 * Math.Sin(num2 * 3.1415926535897931 / 180.0) * this.segmentHeightInitial, this.segmentHeightInitial - Math.Cos(num2 * 3.1415926535897931 / 180.0) * this.segmentHeightInitial);
+					point2 = new Point(num5 + Math.Sin(num2 * 3.1415926535897931 / 180.0) * this.segmentHeightInitial, this.segmentHeightInitial - Math.Cos(num2 * 3.1415926535897931 / 180.0) * this.segmentHeightInitial);
 					Point point3;
-					point3 = new Point(point2.X / 2.0 + Math.Sin(num3 * 3.1415926535897931 / 180.0) * this.segmentHeightInitial, this.segmentHeightInitial - Math.Cos(num3 * 3.1415926535897931 / 180.0) * this.segmentHeightInitial);
+					point3 = new Point(num5 + Math.Sin(num3 * 3.1415926535897931 / 180.0) * this.segmentHeightInitial, this.segmentHeightInitial - Math.Cos(num3 * 3.1415926535897931 / 180.0) * this.segmentHeightInitial);
 					Point point4;
-					point4 = new Point(point2.X / 2.0 + Math.Sin(num4 * 3.1415926535897931 / 180.0) * this.segmentHeightInitial, this.segmentHeightInitial - Math.Cos(num4 * 3.1415926535897931 / 180.0) * this.segmentHeightInitial);
+					point4 = new Point(num5 + Math.Sin(num4 * 3.1415926535897931 / 180.0) * this.segmentHeightInitial, this.segmentHeightInitial - Math.Cos(num4 * 3.1415926535897931 / 180.0) * this.segmentHeightInitial);
 					Point point5;
-					point5 = new Point(Math.Sin(num2 * 3.1415926535897931 / 180.0) * this.segmentHeightInitial, this.segmentHeightInitial);
+					point5 = new Point(num5, this.segmentHeightInitial);
 					PathGeometry pathGeometry = new PathGeometry();
 					PathFigure pathFigure = new PathFigure();
 					pathFigure.StartPoint = point;
@@ -117,7 +118,7 @@ namespace MILATOR.Wordwall.View.Play.Controls.Helpers
 					});
 					pathFigure.Segments = pathSegmentCollection;
 					pathGeometry.Figures.Add(pathFigure);
-					this.Width = point2.X;
+					this.Width = 2.0 * num5;
 					this.SegmentLeft = point3.X;
 					this.SegmentTop = point3.Y;
 					this.SegmentWidth = point4.X - point3.X;
