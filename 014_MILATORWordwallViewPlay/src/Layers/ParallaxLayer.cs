@@ -11,8 +11,8 @@ namespace MILATOR.Wordwall.View.Play.Layers
     public class ParallaxLayer : Canvas
     {
         /// <summary>
-        /// Setting Child adds it to this layer's children; clearing it leaves the old child in
-        /// place.
+        /// Setting Child adds it to this layer's children in place of the previous child; clearing
+        /// it leaves the old child in place.
         /// </summary>
         public static readonly DependencyProperty ChildProperty = DependencyProperty.Register(
             "Child", typeof(UIElement), typeof(ParallaxLayer),
@@ -79,6 +79,9 @@ namespace MILATOR.Wordwall.View.Play.Layers
             var element = e.NewValue as FrameworkElement;
             if (element != null)
             {
+                var oldElement = e.OldValue as UIElement;
+                if (oldElement != null)
+                    ((ParallaxLayer)d).Children.Remove(oldElement);
                 // An element can have only one visual parent, so it is first detached from another
                 // parallax layer.
                 if (element.Parent is ParallaxLayer)
