@@ -24,9 +24,11 @@ namespace MILATOR.Wordwall.View.Play.Controls
             // Both items must already have an ObjectControl attached before the spoke is built.
             StartObject = (ObjectControl)data.StartObject.Control;
             EndObject = (ObjectControl)data.EndObject.Control;
-            // Fill is only set through the change callback, which WPF does not raise when null is
-            // assigned over the null default.
+            // Fill is set through the change callback, which WPF does not raise when null is
+            // assigned over the null default, so Fill is set here in that case.
             PaletteIndex = data.PaletteIndex;
+            if (PaletteIndex == null)
+                Fill = new SolidColorBrush(ColourHelper.GetTileColour(this, PaletteIndex, false, true));
             Line = data.Line;
         }
         #endregion
