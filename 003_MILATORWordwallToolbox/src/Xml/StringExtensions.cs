@@ -88,7 +88,7 @@ namespace MILATOR.Wordwall.Toolbox.Xml
             double toDouble;
             // A decimal value is rounded to the nearest integer; Math.Round rounds halves to even,
             // so 2.5 gives 2. Text that cannot be parsed gives 0.
-            if (double.TryParse(input, out toDouble))
+            if (double.TryParse(input, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out toDouble))
             {
                 return (int)Math.Round(toDouble);
             }
@@ -166,7 +166,7 @@ namespace MILATOR.Wordwall.Toolbox.Xml
 
         public static string ConvertFloatToWordwallXml(float input)
         {
-            return @"<f>" + input + @"</f>";
+            return @"<f>" + input.ToString(CultureInfo.InvariantCulture) + @"</f>";
         }
 
         /// <summary>
