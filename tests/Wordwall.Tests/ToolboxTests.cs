@@ -73,6 +73,22 @@ namespace MILATOR.Wordwall.Tests
         }
 
         [Fact]
+        public void WordwallXmlFloatsKeepADecimalPointUnderACommaCulture()
+        {
+            CultureInfo previous = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                Assert.Equal("<f>1.5</f>", WordwallXmlHelper.ConvertFloatToWordwallXml(1.5));
+                Assert.Equal(1.5, "<f>1.5</f>".ConvertWordwallXmlToFloat());
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = previous;
+            }
+        }
+
+        [Fact]
         public void ReadableTimePadsSecondsToTwoDigits()
         {
             Assert.Equal("1:15", 75.ToReadableTime());
