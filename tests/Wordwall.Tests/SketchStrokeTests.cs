@@ -1,4 +1,6 @@
 using System.Collections.Generic;
+using System.Globalization;
+using System.Threading;
 using MILATOR.Response.Webgame.Device;
 using MILATOR.Response.Webgame.Game;
 using MILATOR.Response.Webgame.Interface;
@@ -19,6 +21,7 @@ namespace MILATOR.Wordwall.Tests
         {
             public readonly List<List<Line>> Sketches = new List<List<Line>>();
             public readonly List<SketchEnum> Modes = new List<SketchEnum>();
+            public readonly List<double[]> Pins = new List<double[]>();
 
             public void OnWebgameCommandSubmitSketch(SketchEnum mode, List<Line> lines, int? page, int playerId) { Modes.Add(mode); Sketches.Add(lines); }
             public void SendWebgameReview() { }
@@ -30,7 +33,7 @@ namespace MILATOR.Wordwall.Tests
             public void OnWebgameCommandPick(int playerId, string pickGuid) { }
             public void OnWebgameCommandSubmitBuzz(int? page, int playerId) { }
             public void OnWebgameCommandSubmitText(string content, int? page, int playerId) { }
-            public void OnWebgameCommandSubmitPin(int selection, double x, double y, int answer, int playerId) { }
+            public void OnWebgameCommandSubmitPin(int selection, double x, double y, int answer, int playerId) { Pins.Add(new[] { x, y }); }
             public void OnWebgameCommandSubmitChoice(int choice, int? page, int playerId) { }
             public void OnWebgameCommandSubmitChoices(int[] choice, int? page, int playerId) { }
             public void OnWebgameCommandSubmitAnswer(int index, string answer, bool isCorrect, int? page, int playerId) { }
@@ -66,6 +69,23 @@ namespace MILATOR.Wordwall.Tests
             Assert.Equal(0.0, lines[0].Points[1].X);
             Assert.Equal(1023 / 1024.0, lines[1].Points[0].X);
             Assert.Equal(767 / 768.0, lines[1].Points[1].Y);
+        }
+
+        [Fact]
+        public void PinCoordinatesFromThePageReadWithADotUnderACommaCulture()
+        {
+            CultureInfo previous = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                var game = new SketchRecordingGame();
+                new AnswerLabelWebgameInterface { Game = game }.OnWebgameDeviceEventSubmissions(new[] { new Submission { PlayerId = 7, Fields = new[] { "0", "0.2500", "0.7500", "1" } } });
+                Assert.Equal(new[] { 0.25, 0.75 }, Assert.Single(game.Pins));
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = previous;
+            }
         }
 
         [Fact]
