@@ -97,6 +97,13 @@ namespace MILATOR.Wordwall.Tests
             Assert.Equal(1203 - WordpadInterface.MaxBroadcastsCount, WordpadInterface.PreviousPacketOverrun);
         }
 
+        [Fact]
+        public void SuperscriptRightAfterTextGetsItsFormatCode()
+        {
+            // Medium text drops to Small one pixel up: code 2 | 8 | 1 << 4.
+            Assert.Equal("x\u0001\u001A2", WordpadString.ConvertFromWordwallXml("x<sup>2</sup>", FontSizeEnum.Medium));
+        }
+
         /// <summary>
         /// A game with one zone: a handset that joins is given a player on it, and its key press
         /// is taken as the answer.
