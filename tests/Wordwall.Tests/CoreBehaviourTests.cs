@@ -221,6 +221,28 @@ namespace MILATOR.Wordwall.Tests
         }
 
         [Fact]
+        public void SeatingKeepChangesLeavesTheDesksAndEachNameOnTheSeatItWasMovedTo()
+        {
+            var seats = new SeatingData { Columns = 3, Rows = 1 };
+            // Ann's stored seat is no desk, so she is seated after Bob, on the first free desk.
+            seats.NameItems.Add(new Item { Text = "Ann", Integer1 = 9, Integer2 = 0 });
+            seats.NameItems.Add(new Item { Text = "Bob", Integer1 = 0, Integer2 = 0 });
+            for (var x = 0; x < 3; x++)
+            {
+                seats.PlaceItems.Add(new Item { Integer1 = x, Integer2 = 0 });
+            }
+            var game = Start("Seating.ArrangeSeatingGame", seats);
+            ((SeatingGridTileData)game.ViewModel.Tiles.Single(t => t.PrimaryText == "Bob")).X = 2;
+
+            var flags = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic;
+            var exit = typeof(WordwallGame).GetField("exitBehaviour", flags).GetValue(game);
+            exit.GetType().GetMethod("OnKeepChanges", flags).Invoke(exit, null);
+
+            Assert.Equal(new[] { "Ann:1", "Bob:2" }, seats.NameItems.Select(n => n.Text + ":" + n.Integer1).ToArray());
+            Assert.Equal(new[] { 0, 1, 2 }, seats.PlaceItems.Select(p => p.Integer1).ToArray());
+        }
+
+        [Fact]
         public void WheelEngineStartedWithTheGameSpinsAndRevealsTheTileItStopsOn()
         {
             var game = Start("Wheel.ViewWheelGame", Content<SingleData>("a", "b", "c"));
