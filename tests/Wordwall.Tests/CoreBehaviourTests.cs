@@ -243,6 +243,17 @@ namespace MILATOR.Wordwall.Tests
         }
 
         [Fact]
+        public void ImageRevealOfOneItemOverAPortraitImageBuildsOneTile()
+        {
+            var content = new SingleWithImageData();
+            content.ImageItem.Image = new FeedImage("http://127.0.0.1/image.png", 300, 400);
+            content.AddItem().Text = "a";
+            var game = Start("ImageReveal.EliminateImageRevealGame", content);
+
+            Assert.Equal(new[] { "a" }, game.ViewModel.Tiles.Select(t => t.PrimaryText).ToArray());
+        }
+
+        [Fact]
         public void WheelEngineStartedWithTheGameSpinsAndRevealsTheTileItStopsOn()
         {
             var game = Start("Wheel.ViewWheelGame", Content<SingleData>("a", "b", "c"));
