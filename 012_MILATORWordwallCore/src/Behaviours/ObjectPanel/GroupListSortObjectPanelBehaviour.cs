@@ -52,9 +52,8 @@ namespace MILATOR.Wordwall.Core.Behaviours.ObjectPanel
                     }
                 }
 
-                // A group whose only filled item is not its first item is counted as having none.
-                // Its tile is still built later, so itemCount and the tile loop can differ.
-                if (filledInItems == 1 && group.Items[0].IsEmpty)
+                // A group that has only one item which is empty counts as having none.
+                if (filledInItems == 1 && group.Items.Count == 1 && group.Items[0].IsEmpty)
                 {
                     filledInItems = 0;
                 }
