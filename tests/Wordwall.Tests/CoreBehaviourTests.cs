@@ -254,6 +254,21 @@ namespace MILATOR.Wordwall.Tests
         }
 
         [Fact]
+        public void SortGroupWithABlankFirstEntryInAGroupBuildsATileForEachFilledEntry()
+        {
+            var groups = new GroupData();
+            groups.Items.Add(new Item { Text = "A", Index = 0 });
+            groups.Items.Add(new Item { Text = "B", Index = 1 });
+            groups.AddItem(0).Text = "";
+            groups.AddItem(0).Text = "x";
+            groups.AddItem(1).Text = "y";
+            groups.AddItem(1).Text = "z";
+            var game = Start("Group.SortGroupGame", groups);
+
+            Assert.Equal(new[] { "x", "y", "z" }, game.ViewModel.Tiles.Select(t => t.PrimaryText).OrderBy(t => t).ToArray());
+        }
+
+        [Fact]
         public void WheelEngineStartedWithTheGameSpinsAndRevealsTheTileItStopsOn()
         {
             var game = Start("Wheel.ViewWheelGame", Content<SingleData>("a", "b", "c"));
