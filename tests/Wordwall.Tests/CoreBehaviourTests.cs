@@ -122,6 +122,18 @@ namespace MILATOR.Wordwall.Tests
         }
 
         [Fact]
+        public void WebgameBuzzerQuizTellsDevicesThePositionOfTheRightAnswer()
+        {
+            var quiz = new QuizData();
+            quiz.Items.Add(Question("2+2", "*4", "5", "6"));
+            var game = Start("Quiz.WebgameBuzzerQuizGame", quiz);
+            var options = (List<MILATOR.Webgames.Shared.OptionValue>)typeof(MILATOR.Response.Webgame.Interface.WebgameInterface)
+                .GetField("options", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(game.BuildWebgameInterface());
+
+            Assert.Equal("0", options.Single(o => o.Tag == "choice").Value);
+        }
+
+        [Fact]
         public void SortMatchTileDraggedToItsPlaceIsMarkedAndRevealAnswersSortsTheRest()
         {
             var pairs = new DoubleData();
