@@ -23,7 +23,7 @@ namespace MILATOR.Wordwall.Tests
         /// <summary>
         /// Stands in for every object panel the view would make; the games only set its layout.
         /// </summary>
-        class Panel : IGridObjectPanel, IQuizObjectPanel, IWordFinderObjectPanel, ICheckObjectPanel, IWheelObjectPanel, IListSortObjectPanel, ISeatingObjectPanel, ISeatingGroupsObjectPanel
+        class Panel : IGridObjectPanel, IQuizObjectPanel, IWordFinderObjectPanel, ICheckObjectPanel, IWheelObjectPanel, IListSortObjectPanel, ISeatingObjectPanel, ISeatingGroupsObjectPanel, IOpinionSortObjectPanel
         {
             public IWordwallGame Game { get { return null; } }
             public int Rows { get; set; }
@@ -31,6 +31,7 @@ namespace MILATOR.Wordwall.Tests
             public BondingStyleEnum Bonding { get; set; }
             public WordFinderGameModeEnum GameMode { get; set; }
             public LabelAlignEnum LabelAlign { get; set; }
+            public int ScalePositions { get; set; }
         }
 
         internal class Theme : ITheme
@@ -131,6 +132,35 @@ namespace MILATOR.Wordwall.Tests
                 .GetField("options", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(game.BuildWebgameInterface());
 
             Assert.Equal("0", options.Single(o => o.Tag == "choice").Value);
+        }
+
+        [Fact]
+        public void WordpadOpinionRestartTakesThePlayersRatingsOutOfTheAverage()
+        {
+            var opinions = new TwinData();
+            opinions.PrimaryItems.Add(new Item { Text = "Cats" });
+            foreach (var scale in new[] { "No", "Maybe", "Yes" })
+            {
+                opinions.SecondaryItems.Add(new Item { Text = scale });
+            }
+            var game = Start("Opinion.WordpadOpinionGame", opinions);
+            game.BuildZoneMap();
+            var tile = (OpinionSortTileData)game.ViewModel.Tiles[0];
+            var players = new List<MILATOR.Response.Wordpad.Game.WordpadPlayer>();
+            for (var rating = 0; rating <= 2; rating += 2)
+            {
+                var player = game.Register.CreateWordpadPlayer(null, game.ZoneMap.Start);
+                player.ChipId = players.Count + 1;
+                game.OnWordpadCommandStart(player);
+                // The handset is on the statement's page, and rates it.
+                player.CurrentZone = game.ZoneMap.FindZone(tile);
+                game.OnPlayerCommandSubmitScale(player, rating);
+                players.Add(player);
+            }
+
+            game.OnPlayerCommandSelect(players[0], SelectEnum.Restart);
+
+            Assert.Equal(2.0, tile.AveragePositionOnScale);
         }
 
         [Fact]
