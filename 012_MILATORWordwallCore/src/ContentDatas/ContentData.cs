@@ -316,9 +316,8 @@ namespace MILATOR.Wordwall.Core.ContentDatas
                 Items.Clear();
             }
 
-            // Reads at most 100 top-level item elements; anything after that is left unread, and
-            // the loop also stops when GoToElement returns null.
-            for (int loopCount = 0; loopCount < 100; loopCount++)
+            // Reads every top-level item element; the loop stops when GoToElement returns null.
+            for (;;)
             {
                 string elementName = xml.GoToElement(null, XmlName);
                 if (elementName == null)
