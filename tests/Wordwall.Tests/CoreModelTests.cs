@@ -385,6 +385,35 @@ namespace MILATOR.Wordwall.Tests
         }
 
         [Fact]
+        public void ListsOfMoreThanAHundredEntriesAreReadBackWhole()
+        {
+            var tree = new TreeData();
+            var root = tree.AddItem();
+            root.Text = Words[0];
+            for (int i = 0; i < 101; i++)
+            {
+                tree.AddChildItem(root).Text = Words[i % 8];
+            }
+            for (int i = 1; i < 101; i++)
+            {
+                tree.AddItem().Text = Words[i % 8];
+            }
+            var text = new StringWriter();
+            using (var writer = new XmlTextWriter(text) { Formatting = Formatting.Indented })
+            {
+                tree.Write(writer);
+            }
+
+            var reader = new XmlTextReader(new StringReader(text.ToString()));
+            reader.MoveToContent();
+            var read = new TreeData();
+            read.Read(reader);
+
+            Assert.Equal(101, read.Items.Count);
+            Assert.Equal(101, read.Items[0].Items.Count);
+        }
+
+        [Fact]
         public void UndoAndRedoRestoreTheContent()
         {
             var data = NewTemplate("Simple").ContentData;
