@@ -1,10 +1,12 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Runtime.Remoting;
 using System.Runtime.Remoting.Messaging;
 using System.Runtime.Remoting.Proxies;
+using System.Threading;
 using System.Xml;
 using MILATOR.Response.Core;
 using MILATOR.Wordwall.Core.Conversion;
@@ -411,6 +413,23 @@ namespace MILATOR.Wordwall.Tests
 
             Assert.Equal(101, read.Items.Count);
             Assert.Equal(101, read.Items[0].Items.Count);
+        }
+
+        [Fact]
+        public void CoordinatesStoredWithADecimalCommaAreReadBackWithADecimalPoint()
+        {
+            var culture = Thread.CurrentThread.CurrentCulture;
+            try
+            {
+                Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+                var pin = new Item { Float1 = 0.25f };
+                Thread.CurrentThread.CurrentCulture = CultureInfo.InvariantCulture;
+                Assert.Equal(0.25f, pin.Float1);
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
         }
 
         [Fact]
