@@ -471,6 +471,15 @@ namespace MILATOR.Wordwall.Tests
         }
 
         [Fact]
+        public void AQuizMayBeConvertedIntoAListOfItsQuestions()
+        {
+            var quiz = NewTemplate("Quiz");
+            var wordsearch = Template.GetTemplates().Single(t => t.InternalName == "Wordsearch");
+
+            Assert.True(ConversionManager.IsConversionAllowed(quiz, null, wordsearch));
+        }
+
+        [Fact]
         public void TheRegisterKeepsPlayersAndFindsPupilsByName()
         {
             var source = new Register();
