@@ -23,7 +23,7 @@ namespace MILATOR.Wordwall.Tests
         /// <summary>
         /// Stands in for every object panel the view would make; the games only set its layout.
         /// </summary>
-        class Panel : IGridObjectPanel, IQuizObjectPanel, IWordFinderObjectPanel, ICheckObjectPanel, IWheelObjectPanel, IListSortObjectPanel, ISeatingObjectPanel, ISeatingGroupsObjectPanel
+        class Panel : IGridObjectPanel, IQuizObjectPanel, IWordFinderObjectPanel, ICheckObjectPanel, IWheelObjectPanel, IListSortObjectPanel, ISeatingObjectPanel, ISeatingGroupsObjectPanel, IOpinionSortObjectPanel
         {
             public IWordwallGame Game { get { return null; } }
             public int Rows { get; set; }
@@ -31,6 +31,7 @@ namespace MILATOR.Wordwall.Tests
             public BondingStyleEnum Bonding { get; set; }
             public WordFinderGameModeEnum GameMode { get; set; }
             public LabelAlignEnum LabelAlign { get; set; }
+            public int ScalePositions { get; set; }
         }
 
         internal class Theme : ITheme
@@ -119,6 +120,47 @@ namespace MILATOR.Wordwall.Tests
             Assert.Equal(new[] { "1:2/0", "2:0/2" }, Leaderboard(game));
             game.OnGameCommandNextPage();
             Assert.Equal(1, game.PageIndex);
+        }
+
+        [Fact]
+        public void WebgameBuzzerQuizTellsDevicesThePositionOfTheRightAnswer()
+        {
+            var quiz = new QuizData();
+            quiz.Items.Add(Question("2+2", "*4", "5", "6"));
+            var game = Start("Quiz.WebgameBuzzerQuizGame", quiz);
+            var options = (List<MILATOR.Webgames.Shared.OptionValue>)typeof(MILATOR.Response.Webgame.Interface.WebgameInterface)
+                .GetField("options", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(game.BuildWebgameInterface());
+
+            Assert.Equal("0", options.Single(o => o.Tag == "choice").Value);
+        }
+
+        [Fact]
+        public void WordpadOpinionRestartTakesThePlayersRatingsOutOfTheAverage()
+        {
+            var opinions = new TwinData();
+            opinions.PrimaryItems.Add(new Item { Text = "Cats" });
+            foreach (var scale in new[] { "No", "Maybe", "Yes" })
+            {
+                opinions.SecondaryItems.Add(new Item { Text = scale });
+            }
+            var game = Start("Opinion.WordpadOpinionGame", opinions);
+            game.BuildZoneMap();
+            var tile = (OpinionSortTileData)game.ViewModel.Tiles[0];
+            var players = new List<MILATOR.Response.Wordpad.Game.WordpadPlayer>();
+            for (var rating = 0; rating <= 2; rating += 2)
+            {
+                var player = game.Register.CreateWordpadPlayer(null, game.ZoneMap.Start);
+                player.ChipId = players.Count + 1;
+                game.OnWordpadCommandStart(player);
+                // The handset is on the statement's page, and rates it.
+                player.CurrentZone = game.ZoneMap.FindZone(tile);
+                game.OnPlayerCommandSubmitScale(player, rating);
+                players.Add(player);
+            }
+
+            game.OnPlayerCommandSelect(players[0], SelectEnum.Restart);
+
+            Assert.Equal(2.0, tile.AveragePositionOnScale);
         }
 
         [Fact]
@@ -218,6 +260,54 @@ namespace MILATOR.Wordwall.Tests
             game.Restart();
 
             Assert.Equal(x, tile.X);
+        }
+
+        [Fact]
+        public void SeatingKeepChangesLeavesTheDesksAndEachNameOnTheSeatItWasMovedTo()
+        {
+            var seats = new SeatingData { Columns = 3, Rows = 1 };
+            // Ann's stored seat is no desk, so she is seated after Bob, on the first free desk.
+            seats.NameItems.Add(new Item { Text = "Ann", Integer1 = 9, Integer2 = 0 });
+            seats.NameItems.Add(new Item { Text = "Bob", Integer1 = 0, Integer2 = 0 });
+            for (var x = 0; x < 3; x++)
+            {
+                seats.PlaceItems.Add(new Item { Integer1 = x, Integer2 = 0 });
+            }
+            var game = Start("Seating.ArrangeSeatingGame", seats);
+            ((SeatingGridTileData)game.ViewModel.Tiles.Single(t => t.PrimaryText == "Bob")).X = 2;
+
+            var flags = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic;
+            var exit = typeof(WordwallGame).GetField("exitBehaviour", flags).GetValue(game);
+            exit.GetType().GetMethod("OnKeepChanges", flags).Invoke(exit, null);
+
+            Assert.Equal(new[] { "Ann:1", "Bob:2" }, seats.NameItems.Select(n => n.Text + ":" + n.Integer1).ToArray());
+            Assert.Equal(new[] { 0, 1, 2 }, seats.PlaceItems.Select(p => p.Integer1).ToArray());
+        }
+
+        [Fact]
+        public void ImageRevealOfOneItemOverAPortraitImageBuildsOneTile()
+        {
+            var content = new SingleWithImageData();
+            content.ImageItem.Image = new FeedImage("http://127.0.0.1/image.png", 300, 400);
+            content.AddItem().Text = "a";
+            var game = Start("ImageReveal.EliminateImageRevealGame", content);
+
+            Assert.Equal(new[] { "a" }, game.ViewModel.Tiles.Select(t => t.PrimaryText).ToArray());
+        }
+
+        [Fact]
+        public void SortGroupWithABlankFirstEntryInAGroupBuildsATileForEachFilledEntry()
+        {
+            var groups = new GroupData();
+            groups.Items.Add(new Item { Text = "A", Index = 0 });
+            groups.Items.Add(new Item { Text = "B", Index = 1 });
+            groups.AddItem(0).Text = "";
+            groups.AddItem(0).Text = "x";
+            groups.AddItem(1).Text = "y";
+            groups.AddItem(1).Text = "z";
+            var game = Start("Group.SortGroupGame", groups);
+
+            Assert.Equal(new[] { "x", "y", "z" }, game.ViewModel.Tiles.Select(t => t.PrimaryText).OrderBy(t => t).ToArray());
         }
 
         [Fact]

@@ -1,10 +1,12 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Runtime.Remoting;
 using System.Runtime.Remoting.Messaging;
 using System.Runtime.Remoting.Proxies;
+using System.Threading;
 using System.Xml;
 using MILATOR.Response.Core;
 using MILATOR.Wordwall.Core.Conversion;
@@ -385,6 +387,52 @@ namespace MILATOR.Wordwall.Tests
         }
 
         [Fact]
+        public void ListsOfMoreThanAHundredEntriesAreReadBackWhole()
+        {
+            var tree = new TreeData();
+            var root = tree.AddItem();
+            root.Text = Words[0];
+            for (int i = 0; i < 101; i++)
+            {
+                tree.AddChildItem(root).Text = Words[i % 8];
+            }
+            for (int i = 1; i < 101; i++)
+            {
+                tree.AddItem().Text = Words[i % 8];
+            }
+            var text = new StringWriter();
+            using (var writer = new XmlTextWriter(text) { Formatting = Formatting.Indented })
+            {
+                tree.Write(writer);
+            }
+
+            var reader = new XmlTextReader(new StringReader(text.ToString()));
+            reader.MoveToContent();
+            var read = new TreeData();
+            read.Read(reader);
+
+            Assert.Equal(101, read.Items.Count);
+            Assert.Equal(101, read.Items[0].Items.Count);
+        }
+
+        [Fact]
+        public void CoordinatesStoredWithADecimalCommaAreReadBackWithADecimalPoint()
+        {
+            var culture = Thread.CurrentThread.CurrentCulture;
+            try
+            {
+                Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+                var pin = new Item { Float1 = 0.25f };
+                Thread.CurrentThread.CurrentCulture = CultureInfo.InvariantCulture;
+                Assert.Equal(0.25f, pin.Float1);
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
+        }
+
+        [Fact]
         public void UndoAndRedoRestoreTheContent()
         {
             var data = NewTemplate("Simple").ContentData;
@@ -420,6 +468,15 @@ namespace MILATOR.Wordwall.Tests
             Assert.True(ConversionManager.IsConversionAllowed(match, null, wordsearch));
             converted = ConversionManager.CreateConvertedTemplate(match, null, wordsearch, ConvertSourceEnum.Content);
             Assert.Equal(Words, converted.ContentData.Items.Select(i => i.Text));
+        }
+
+        [Fact]
+        public void AQuizMayBeConvertedIntoAListOfItsQuestions()
+        {
+            var quiz = NewTemplate("Quiz");
+            var wordsearch = Template.GetTemplates().Single(t => t.InternalName == "Wordsearch");
+
+            Assert.True(ConversionManager.IsConversionAllowed(quiz, null, wordsearch));
         }
 
         [Fact]

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Text.RegularExpressions;
 
 namespace MILATOR.Wordwall.Toolbox.Xml
@@ -50,7 +51,7 @@ namespace MILATOR.Wordwall.Toolbox.Xml
                 else if (char.IsPunctuation(character) && character != '\'')
                 {
                     if (currentWord != string.Empty) result.Add(currentWord.Replace(">", "&gt;").Replace("<", "&lt;"));
-                    result.Add(char.ToString(character));
+                    result.Add(char.ToString(character).Replace("&", "&amp;"));
                     currentWord = string.Empty;
                 }
                 else
@@ -87,7 +88,7 @@ namespace MILATOR.Wordwall.Toolbox.Xml
             double toDouble;
             // A decimal value is rounded to the nearest integer; Math.Round rounds halves to even,
             // so 2.5 gives 2. Text that cannot be parsed gives 0.
-            if (double.TryParse(input, out toDouble))
+            if (double.TryParse(input, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out toDouble))
             {
                 return (int)Math.Round(toDouble);
             }
@@ -106,7 +107,7 @@ namespace MILATOR.Wordwall.Toolbox.Xml
             }
             input = StringExtensions.StripTags(input).Replace(@",", string.Empty);
             double toDouble;
-            if (double.TryParse(input, out toDouble))
+            if (double.TryParse(input, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out toDouble))
             {
                 return toDouble;
             }
@@ -160,12 +161,12 @@ namespace MILATOR.Wordwall.Toolbox.Xml
 
         public static string ConvertFloatToWordwallXml(double input)
         {
-            return @"<f>" + input + @"</f>";
+            return @"<f>" + input.ToString(CultureInfo.InvariantCulture) + @"</f>";
         }
 
         public static string ConvertFloatToWordwallXml(float input)
         {
-            return @"<f>" + input + @"</f>";
+            return @"<f>" + input.ToString(CultureInfo.InvariantCulture) + @"</f>";
         }
 
         /// <summary>
