@@ -209,11 +209,11 @@ namespace MILATOR.Wordwall.View.Play.Panels.Object
 		private bool TryHorizontalLayout(bool useBothStorages)
 		{
 			this.CalculateWidthAndHeight();
-			double num = 0.0;
-			double num2 = 0.0;
+			double topStorageHeight = 0.0;
+			double bottomStorageHeight = 0.0;
 			// The storage band is the tile height plus 80 + 32 of padding. For example, tiles 50
 			// high give a 162 band.
-			double num3 = this.tileSize.Height + 80.0 + 32.0;
+			double storageBandHeight = this.tileSize.Height + 80.0 + 32.0;
 			// This is the width the label row needs, split across the storages in use. For
 			// example, tiles 100 wide with 12 labels and both storages give 100 * 1.05 * 12 / 2 =
 			// 630.
@@ -227,19 +227,19 @@ namespace MILATOR.Wordwall.View.Play.Panels.Object
 			}
 			if (this.storagePlace1 != null)
 			{
-				num = num3;
+				topStorageHeight = storageBandHeight;
 				this.leftContainer = new LabelContainer(this.storagePlace1, this.mainAreaWidth, LabelContainerSideEnum.Top);
 				this.storagePlace1.LineStyle = LineStyleEnum.Discrete;
 			}
 			if (this.storagePlace2 != null && useBothStorages)
 			{
-				num2 = num3;
+				bottomStorageHeight = storageBandHeight;
 				this.rightContainer = new LabelContainer(this.storagePlace2, this.mainAreaWidth, LabelContainerSideEnum.Bottom);
 				this.storagePlace2.LineStyle = LineStyleEnum.Discrete;
 			}
 			LabelContainer.ShareLabels(base.tiles, this.leftContainer, this.rightContainer, (!useBothStorages) ? 1 : 2);
-			this.mainAreaRect = new Rect(0.0, num, this.mainAreaWidth, this.mainAreaHeight);
-			this.panelSize = new Size(this.mainAreaWidth, this.mainAreaHeight + num + num2);
+			this.mainAreaRect = new Rect(0.0, topStorageHeight, this.mainAreaWidth, this.mainAreaHeight);
+			this.panelSize = new Size(this.mainAreaWidth, this.mainAreaHeight + topStorageHeight + bottomStorageHeight);
 			this.isVertical = false;
 			// This overwrites the count of storages found (always 2 here) with the number this
 			// layout actually uses. TargetControl reads it to hide the second storage.
@@ -250,24 +250,24 @@ namespace MILATOR.Wordwall.View.Play.Panels.Object
 		private bool TryVerticalLayout(bool useBothStorages)
 		{
 			this.CalculateWidthAndHeight();
-			double num = 0.0;
-			double num2 = 0.0;
+			double leftStorageWidth = 0.0;
+			double rightStorageWidth = 0.0;
 			// In a vertical layout, the band is sized from the tile width because the labels stack
 			// down the sides.
-			double num3 = this.tileSize.Width + 80.0 + 32.0;
+			double storageBandWidth = this.tileSize.Width + 80.0 + 32.0;
 			if (this.storagePlace1 != null)
 			{
-				num = num3;
+				leftStorageWidth = storageBandWidth;
 				this.leftContainer = new LabelContainer(this.storagePlace1, this.mainAreaHeight, LabelContainerSideEnum.Left);
 			}
 			if (this.storagePlace2 != null && useBothStorages)
 			{
-				num2 = num3;
+				rightStorageWidth = storageBandWidth;
 				this.rightContainer = new LabelContainer(this.storagePlace2, this.mainAreaHeight, LabelContainerSideEnum.Right);
 			}
 			LabelContainer.ShareLabels(base.tiles, this.leftContainer, this.rightContainer, (!useBothStorages) ? 1 : 2);
-			this.mainAreaRect = new Rect(num, 0.0, this.mainAreaWidth, this.mainAreaHeight);
-			this.panelSize = new Size(this.mainAreaWidth + num + num2, this.mainAreaHeight);
+			this.mainAreaRect = new Rect(leftStorageWidth, 0.0, this.mainAreaWidth, this.mainAreaHeight);
+			this.panelSize = new Size(this.mainAreaWidth + leftStorageWidth + rightStorageWidth, this.mainAreaHeight);
 			this.isVertical = true;
 			this.storageCount = ((!useBothStorages) ? 1 : 2);
 			return true;
