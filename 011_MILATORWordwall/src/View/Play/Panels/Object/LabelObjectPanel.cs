@@ -142,7 +142,7 @@ namespace MILATOR.Wordwall.View.Play.Panels.Object
 			}
 			else
 			{
-				this.mainAreaAspect = 1.33333333;
+				this.mainAreaAspect = defaultMainAreaAspect;
 			}
 			// With 10 or more labels, both storages are always used. A single storage is only
 			// tried below 10 labels.
@@ -190,7 +190,7 @@ namespace MILATOR.Wordwall.View.Play.Panels.Object
 			// 1200 at the default 4:3 aspect.
 			if (double.IsNaN(base.Width) || double.IsNaN(base.Height))
 			{
-				this.mainAreaHeight = 900.0;
+				this.mainAreaHeight = defaultMainAreaHeight;
 				this.mainAreaWidth = this.mainAreaHeight * this.mainAreaAspect;
 				return;
 			}
@@ -223,7 +223,7 @@ namespace MILATOR.Wordwall.View.Play.Panels.Object
 			if (this.mainAreaWidth < width)
 			{
 				this.mainAreaWidth = width;
-				this.mainAreaHeight = width / ((!this.hasMainImage) ? 1.33333333 : base.GetAspectRatio(this.mainImage));
+				this.mainAreaHeight = width / ((!this.hasMainImage) ? defaultMainAreaAspect : base.GetAspectRatio(this.mainImage));
 			}
 			if (this.storagePlace1 != null)
 			{
