@@ -217,7 +217,7 @@ namespace MILATOR.Wordwall.View.Play.Panels.Object
 			// This is the width the label row needs, split across the storages in use. For
 			// example, tiles 100 wide with 12 labels and both storages give 100 * 1.05 * 12 / 2 =
 			// 630.
-			double width = this.tileSize.Width * 1.05 * (double)this.labelCount / ((!useBothStorages) ? 1.0 : 2.0);
+			double width = this.tileSize.Width * 1.05 * this.labelCount / ((!useBothStorages) ? 1.0 : 2.0);
 			// If the picture is narrower than the label row, it is widened to fit and its height
 			// recomputed from the aspect ratio.
 			if (this.mainAreaWidth < width)
