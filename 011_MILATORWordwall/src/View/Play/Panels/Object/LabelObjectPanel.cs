@@ -118,7 +118,7 @@ namespace MILATOR.Wordwall.View.Play.Panels.Object
 				this.tileSize = new Size(tileControl.DesiredSize.Width, tileControl.DesiredSize.Height);
 			}
 			this.hasMainImage = (base.images.Count != 0);
-			this.mainImage = ((!this.hasMainImage) ? null : base.images[0]);
+			this.mainImage = (this.hasMainImage ? base.images[0] : null);
 			this.mainAreaCount = base.places.FindAll((PlaceControl p) => this.GetType(p) == LabelPlaceEnum.MainArea).Count<PlaceControl>();
 			this.mainPlace = base.places.Find((PlaceControl p) => this.GetType(p) == LabelPlaceEnum.MainArea);
 			this.storagePlace1 = base.places.Find((PlaceControl p) => this.GetType(p) == LabelPlaceEnum.Storage && this.GetIndex(p) == 0);
@@ -217,13 +217,13 @@ namespace MILATOR.Wordwall.View.Play.Panels.Object
 			// This is the width the label row needs, split across the storages in use. For
 			// example, tiles 100 wide with 12 labels and both storages give 100 * 1.05 * 12 / 2 =
 			// 630.
-			double width = this.tileSize.Width * 1.05 * this.labelCount / ((!useBothStorages) ? 1.0 : 2.0);
+			double width = this.tileSize.Width * 1.05 * this.labelCount / (useBothStorages ? 2.0 : 1.0);
 			// If the picture is narrower than the label row, it is widened to fit and its height
 			// recomputed from the aspect ratio.
 			if (this.mainAreaWidth < width)
 			{
 				this.mainAreaWidth = width;
-				this.mainAreaHeight = width / ((!this.hasMainImage) ? defaultMainAreaAspect : base.GetAspectRatio(this.mainImage));
+				this.mainAreaHeight = width / (this.hasMainImage ? base.GetAspectRatio(this.mainImage) : defaultMainAreaAspect);
 			}
 			if (this.storagePlace1 != null)
 			{
@@ -237,13 +237,13 @@ namespace MILATOR.Wordwall.View.Play.Panels.Object
 				this.rightContainer = new LabelContainer(this.storagePlace2, this.mainAreaWidth, LabelContainerSideEnum.Bottom);
 				this.storagePlace2.LineStyle = LineStyleEnum.Discrete;
 			}
-			LabelContainer.ShareLabels(base.tiles, this.leftContainer, this.rightContainer, (!useBothStorages) ? 1 : 2);
+			LabelContainer.ShareLabels(base.tiles, this.leftContainer, this.rightContainer, useBothStorages ? 2 : 1);
 			this.mainAreaRect = new Rect(0.0, topStorageHeight, this.mainAreaWidth, this.mainAreaHeight);
 			this.panelSize = new Size(this.mainAreaWidth, this.mainAreaHeight + topStorageHeight + bottomStorageHeight);
 			this.isVertical = false;
 			// This overwrites the count of storages found (always 2 here) with the number this
 			// layout actually uses. TargetControl reads it to hide the second storage.
-			this.storageCount = ((!useBothStorages) ? 1 : 2);
+			this.storageCount = (useBothStorages ? 2 : 1);
 			return true;
 		}
 
@@ -265,11 +265,11 @@ namespace MILATOR.Wordwall.View.Play.Panels.Object
 				rightStorageWidth = storageBandWidth;
 				this.rightContainer = new LabelContainer(this.storagePlace2, this.mainAreaHeight, LabelContainerSideEnum.Right);
 			}
-			LabelContainer.ShareLabels(base.tiles, this.leftContainer, this.rightContainer, (!useBothStorages) ? 1 : 2);
+			LabelContainer.ShareLabels(base.tiles, this.leftContainer, this.rightContainer, useBothStorages ? 2 : 1);
 			this.mainAreaRect = new Rect(leftStorageWidth, 0.0, this.mainAreaWidth, this.mainAreaHeight);
 			this.panelSize = new Size(this.mainAreaWidth + leftStorageWidth + rightStorageWidth, this.mainAreaHeight);
 			this.isVertical = true;
-			this.storageCount = ((!useBothStorages) ? 1 : 2);
+			this.storageCount = (useBothStorages ? 2 : 1);
 			return true;
 		}
 
