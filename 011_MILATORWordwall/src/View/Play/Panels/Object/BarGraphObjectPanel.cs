@@ -80,11 +80,11 @@ namespace MILATOR.Wordwall.View.Play.Panels.Object
 				}
 			}
 			verticalLabelWidth = (hasFrequencyTitle ? 50.0 : 0.0);
-			topLabelHeight = (hasMainTitle ? 80.0 : 0.0);
+			topLabelHeight = (hasMainTitle ? MainLabelHeight : 0.0);
 			horizontalLabelHeight = (hasCategoryTitle ? 50.0 : 0.0);
 			// One spacing gap sits before, between and after bars: 4 bars of 200 give 800 + 20 * 5
 			// = 900.
-			double barGraphWidth = barWidth * (double)bars.Count + 20.0 * (double)(bars.Count + 1);
+			double barGraphWidth = barWidth * (double)bars.Count + BarSpacing * (double)(bars.Count + 1);
 			double panelWidth = verticalScaleThickness + barGraphWidth + verticalLabelWidth;
 			// Height follows width through the screen aspect ratio, so a wider scale also makes
 			// the chart taller.
@@ -157,7 +157,7 @@ namespace MILATOR.Wordwall.View.Play.Panels.Object
 				else
 				{
 					(scaleControl).Width = barGraphWidth;
-					(scaleControl).Height = 10.0;
+					(scaleControl).Height = HorizontalScaleThickness;
 				}
 			}
 		}
@@ -176,10 +176,10 @@ namespace MILATOR.Wordwall.View.Play.Panels.Object
 				(label).TargetPosition = new Point(chipPanelOffset, topLabelHeight + verticalScaleHeight + horizontalLabelHeight + (hasPollLabels ? horizontalLabelHeight : 0.0));
 				break;
 			case BarGraphLabelTypeEnum.Category:
-				(label).TargetPosition = new Point(chipPanelOffset + verticalScaleThickness + verticalLabelWidth + (double)GetData(label).Category * (barWidth + 20.0) + 20.0, verticalScaleHeight + topLabelHeight);
+				(label).TargetPosition = new Point(chipPanelOffset + verticalScaleThickness + verticalLabelWidth + (double)GetData(label).Category * (barWidth + BarSpacing) + BarSpacing, verticalScaleHeight + topLabelHeight);
 				break;
 			case BarGraphLabelTypeEnum.PollLetter:
-				(label).TargetPosition = new Point(chipPanelOffset + verticalScaleThickness + verticalLabelWidth + (double)GetData(label).Category * (barWidth + 20.0) + 20.0, verticalScaleHeight + topLabelHeight + 50.0);
+				(label).TargetPosition = new Point(chipPanelOffset + verticalScaleThickness + verticalLabelWidth + (double)GetData(label).Category * (barWidth + BarSpacing) + BarSpacing, verticalScaleHeight + topLabelHeight + 50.0);
 				break;
 			}
 		}
@@ -198,7 +198,7 @@ namespace MILATOR.Wordwall.View.Play.Panels.Object
 
 		protected override void TargetControl(BarControl bar)
 		{
-			(bar).TargetPosition = new Point(chipPanelOffset + verticalScaleThickness + (double)GetData(bar).Category * (barWidth + 20.0) + 20.0 + verticalLabelWidth, topLabelHeight);
+			(bar).TargetPosition = new Point(chipPanelOffset + verticalScaleThickness + (double)GetData(bar).Category * (barWidth + BarSpacing) + BarSpacing + verticalLabelWidth, topLabelHeight);
 		}
 
 		public override void OnPanelEventFlip(AnimationEnum animationMode, PlaySoundEnum soundMode)
