@@ -84,7 +84,7 @@ namespace MILATOR.Wordwall.View.Play.Panels.Object
 			horizontalLabelHeight = (hasCategoryTitle ? 50.0 : 0.0);
 			// One spacing gap sits before, between and after bars: 4 bars of 200 give 800 + 20 * 5
 			// = 900.
-			double barGraphWidth = barWidth * (double)bars.Count + BarSpacing * (double)(bars.Count + 1);
+			double barGraphWidth = barWidth * bars.Count + BarSpacing * (bars.Count + 1);
 			double panelWidth = verticalScaleThickness + barGraphWidth + verticalLabelWidth;
 			// Height follows width through the screen aspect ratio, so a wider scale also makes
 			// the chart taller.
@@ -176,10 +176,10 @@ namespace MILATOR.Wordwall.View.Play.Panels.Object
 				(label).TargetPosition = new Point(chipPanelOffset, topLabelHeight + verticalScaleHeight + horizontalLabelHeight + (hasPollLabels ? horizontalLabelHeight : 0.0));
 				break;
 			case BarGraphLabelTypeEnum.Category:
-				(label).TargetPosition = new Point(chipPanelOffset + verticalScaleThickness + verticalLabelWidth + (double)GetData(label).Category * (barWidth + BarSpacing) + BarSpacing, verticalScaleHeight + topLabelHeight);
+				(label).TargetPosition = new Point(chipPanelOffset + verticalScaleThickness + verticalLabelWidth + GetData(label).Category * (barWidth + BarSpacing) + BarSpacing, verticalScaleHeight + topLabelHeight);
 				break;
 			case BarGraphLabelTypeEnum.PollLetter:
-				(label).TargetPosition = new Point(chipPanelOffset + verticalScaleThickness + verticalLabelWidth + (double)GetData(label).Category * (barWidth + BarSpacing) + BarSpacing, verticalScaleHeight + topLabelHeight + 50.0);
+				(label).TargetPosition = new Point(chipPanelOffset + verticalScaleThickness + verticalLabelWidth + GetData(label).Category * (barWidth + BarSpacing) + BarSpacing, verticalScaleHeight + topLabelHeight + 50.0);
 				break;
 			}
 		}
@@ -198,7 +198,7 @@ namespace MILATOR.Wordwall.View.Play.Panels.Object
 
 		protected override void TargetControl(BarControl bar)
 		{
-			(bar).TargetPosition = new Point(chipPanelOffset + verticalScaleThickness + (double)GetData(bar).Category * (barWidth + BarSpacing) + BarSpacing + verticalLabelWidth, topLabelHeight);
+			(bar).TargetPosition = new Point(chipPanelOffset + verticalScaleThickness + GetData(bar).Category * (barWidth + BarSpacing) + BarSpacing + verticalLabelWidth, topLabelHeight);
 		}
 
 		public override void OnPanelEventFlip(AnimationEnum animationMode, PlaySoundEnum soundMode)
