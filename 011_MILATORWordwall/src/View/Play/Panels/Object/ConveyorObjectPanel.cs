@@ -85,9 +85,9 @@ namespace MILATOR.Wordwall.View.Play.Panels.Object
 				totalPlaceSize = tileSize.Height * (double)places.Count / 2.0;
 				panelSize.Width = 1024.0 * ScreenAspectRatio;
 				panelSize.Height = Math.Max(totalPlaceSize, 1024.0);
-				(theConveyor).Width = panelSize.Width - 2.0 * (tileSize.Width + 80.0);
+				(theConveyor).Width = panelSize.Width - 2.0 * (tileSize.Width + placeConveyorMargin);
 				(theConveyor).Height = panelSize.Height;
-				conveyorXOffset = tileSize.Width + 80.0;
+				conveyorXOffset = tileSize.Width + placeConveyorMargin;
 				conveyorYOffset = 0.0;
 			}
 			if (Direction == AxisEnum.UpDown)
@@ -140,10 +140,10 @@ namespace MILATOR.Wordwall.View.Play.Panels.Object
 			panelSize.Width = Math.Max(totalPlaceSize, 1024.0 * ScreenAspectRatio);
 			panelSize.Height = 1024.0;
 			(theConveyor).Width = panelSize.Width;
-			(theConveyor).Height = panelSize.Height - (double)split * (tileSize.Height + 80.0);
+			(theConveyor).Height = panelSize.Height - (double)split * (tileSize.Height + placeConveyorMargin);
 			conveyorXOffset = 0.0;
 			// With two rows one sits above the belt, so the belt moves down by one row.
-			conveyorYOffset = (double)(split - 1) * (tileSize.Height + 80.0);
+			conveyorYOffset = (double)(split - 1) * (tileSize.Height + placeConveyorMargin);
 			return true;
 		}
 
@@ -182,7 +182,7 @@ namespace MILATOR.Wordwall.View.Play.Panels.Object
 			}
 			int splitX = GetSplitX(GetData(obj).Position);
 			int splitY = GetSplitY(GetData(obj).Position);
-			(obj).TargetPosition = new Point((panelSize.Width - totalPlaceSize) / 2.0 + (double)splitY * tileSize.Width, (double)(1 - splitX) * (conveyorYOffset + (theConveyor).Height + 80.0));
+			(obj).TargetPosition = new Point((panelSize.Width - totalPlaceSize) / 2.0 + (double)splitY * tileSize.Width, (double)(1 - splitX) * (conveyorYOffset + (theConveyor).Height + placeConveyorMargin));
 		}
 
 		/// <summary>
