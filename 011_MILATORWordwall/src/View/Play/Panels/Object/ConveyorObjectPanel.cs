@@ -82,7 +82,7 @@ namespace MILATOR.Wordwall.View.Play.Panels.Object
 			{
 				// Horizontal layouts put places in two columns, one on each side of the belt, each
 				// column tile width plus 80 from it.
-				totalPlaceSize = tileSize.Height * (double)places.Count / 2.0;
+				totalPlaceSize = tileSize.Height * places.Count / 2.0;
 				panelSize.Width = 1024.0 * ScreenAspectRatio;
 				panelSize.Height = Math.Max(totalPlaceSize, 1024.0);
 				(theConveyor).Width = panelSize.Width - 2.0 * (tileSize.Width + placeConveyorMargin);
@@ -110,7 +110,7 @@ namespace MILATOR.Wordwall.View.Play.Panels.Object
 			tileVertical = ((theConveyor).Height - tileSize.Height) / 2.0 + conveyorYOffset;
 			// The wrap cycle is at least twice the larger panel side, so a tile can leave one edge
 			// and come back in from the other while out of view.
-			beltLength = Math.Max(Math.Max(panelSize.Width, panelSize.Height) * 2.0, tileSpacing * (double)tiles.Count);
+			beltLength = Math.Max(Math.Max(panelSize.Width, panelSize.Height) * 2.0, tileSpacing * tiles.Count);
 			foreach (TileControl tile in tiles)
 			{
 				// Tiles start at their targets and hidden; TargetControl shows only those on
@@ -136,14 +136,14 @@ namespace MILATOR.Wordwall.View.Play.Panels.Object
 		{
 			// Vertical layouts stack place rows above and below the belt; split rows take their
 			// height off the belt.
-			totalPlaceSize = tileSize.Width * (double)places.Count / (double)split;
+			totalPlaceSize = tileSize.Width * places.Count / split;
 			panelSize.Width = Math.Max(totalPlaceSize, 1024.0 * ScreenAspectRatio);
 			panelSize.Height = 1024.0;
 			(theConveyor).Width = panelSize.Width;
-			(theConveyor).Height = panelSize.Height - (double)split * (tileSize.Height + placeConveyorMargin);
+			(theConveyor).Height = panelSize.Height - split * (tileSize.Height + placeConveyorMargin);
 			conveyorXOffset = 0.0;
 			// With two rows one sits above the belt, so the belt moves down by one row.
-			conveyorYOffset = (double)(split - 1) * (tileSize.Height + placeConveyorMargin);
+			conveyorYOffset = (split - 1) * (tileSize.Height + placeConveyorMargin);
 			return true;
 		}
 
@@ -172,17 +172,17 @@ namespace MILATOR.Wordwall.View.Play.Panels.Object
 			{
 				if (GetData(obj).Side == ConveyorSideEnum.Left)
 				{
-					(obj).TargetPosition = new Point(0.0, (panelSize.Height - totalPlaceSize) / 2.0 + (double)GetData(obj).Position * tileSize.Height);
+					(obj).TargetPosition = new Point(0.0, (panelSize.Height - totalPlaceSize) / 2.0 + GetData(obj).Position * tileSize.Height);
 				}
 				else
 				{
-					(obj).TargetPosition = new Point(panelSize.Width - tileSize.Width, (panelSize.Height - totalPlaceSize) / 2.0 + (double)GetData(obj).Position * tileSize.Height);
+					(obj).TargetPosition = new Point(panelSize.Width - tileSize.Width, (panelSize.Height - totalPlaceSize) / 2.0 + GetData(obj).Position * tileSize.Height);
 				}
 				return;
 			}
 			int splitX = GetSplitX(GetData(obj).Position);
 			int splitY = GetSplitY(GetData(obj).Position);
-			(obj).TargetPosition = new Point((panelSize.Width - totalPlaceSize) / 2.0 + (double)splitY * tileSize.Width, (double)(1 - splitX) * (conveyorYOffset + (theConveyor).Height + placeConveyorMargin));
+			(obj).TargetPosition = new Point((panelSize.Width - totalPlaceSize) / 2.0 + splitY * tileSize.Width, (1 - splitX) * (conveyorYOffset + (theConveyor).Height + placeConveyorMargin));
 		}
 
 		/// <summary>
@@ -213,7 +213,7 @@ namespace MILATOR.Wordwall.View.Play.Panels.Object
 			{
 				// Tile position minus the belt offset, in tile spacings, plus the centring offset
 				// gives the point along the belt.
-				double target = ModPosition(((double)GetData(tile).Position - theConveyor.TileOffset) * tileSpacing + screenOffset);
+				double target = ModPosition((GetData(tile).Position - theConveyor.TileOffset) * tileSpacing + screenOffset);
 				if (placeData == null)
 				{
 					// A jump longer than the panel while the tile is still on the belt line is a
@@ -231,7 +231,7 @@ namespace MILATOR.Wordwall.View.Play.Panels.Object
 			}
 			else
 			{
-				double horizontalTarget = ModPosition(((double)GetData(tile).Position - theConveyor.TileOffset) * tileSpacing + screenOffset);
+				double horizontalTarget = ModPosition((GetData(tile).Position - theConveyor.TileOffset) * tileSpacing + screenOffset);
 				if (placeData == null)
 				{
 					if (Math.Abs(horizontalTarget - (tile).TargetPosition.X) > panelSize.Width && Math.Abs(tileVertical - (tile).CurrentPosition.Y) < 10.0)
