@@ -65,10 +65,10 @@ namespace MILATOR.Wordwall.View.Play.Panels.Object
 		{
 			// Column width is split tiles plus margins, with 20 more for the column edges: split 2
 			// and tile width 100 give 2 * 110 + 20 = 240.
-			columnWidth = (double)split * (tileSize.Width + 10.0) + 20.0;
+			columnWidth = split * (tileSize.Width + 10.0) + 20.0;
 			panelSize.Width = columnWidth * 2.0 + 50.0;
 			// The 90 added here is the header; tile y positions start below it.
-			panelSize.Height = (tileSize.Height + 10.0) * (double)splitTilesPerColumn + 90.0;
+			panelSize.Height = (tileSize.Height + 10.0) * splitTilesPerColumn + 90.0;
 			return true;
 		}
 
@@ -90,7 +90,7 @@ namespace MILATOR.Wordwall.View.Play.Panels.Object
 			int position = data.RowIndex;
 			int splitX = GetSplitX(position);
 			int splitY = GetSplitY(position);
-			(tile).TargetPosition = new System.Windows.Point(chipPanelOffset + tileSize.Width * (double)splitX + (double)index * columnWidth, (double)splitY * (tileSize.Height + 10.0) + 90.0);
+			(tile).TargetPosition = new System.Windows.Point(chipPanelOffset + tileSize.Width * splitX + index * columnWidth, splitY * (tileSize.Height + 10.0) + 90.0);
 		}
 
 		public override void OnPanelEventFlip(AnimationEnum animationMode, PlaySoundEnum soundMode)
