@@ -38,17 +38,17 @@ namespace MILATOR.Wordwall.View.Play.Panels.Object
 
 		protected BarData GetData(BarControl obj)
 		{
-			return (BarData)(obj).ObjectData;
+			return (BarData)obj.ObjectData;
 		}
 
 		protected BarGraphLabelData GetData(LabelControl obj)
 		{
-			return (BarGraphLabelData)(obj).ObjectData;
+			return (BarGraphLabelData)obj.ObjectData;
 		}
 
 		protected ScaleData GetData(ScaleControl obj)
 		{
-			return (ScaleData)(obj).ObjectData;
+			return (ScaleData)obj.ObjectData;
 		}
 
 		protected override void InitializeLayout()
@@ -144,20 +144,20 @@ namespace MILATOR.Wordwall.View.Play.Panels.Object
 			}
 			foreach (BarControl bar in bars)
 			{
-				(bar).Width = barWidth;
-				(bar).Height = verticalScaleHeight;
+				bar.Width = barWidth;
+				bar.Height = verticalScaleHeight;
 			}
 			foreach (ScaleControl scaleControl in scales)
 			{
 				if (scaleControl.IsVertical)
 				{
-					(scaleControl).Width = verticalScaleThickness;
-					(scaleControl).Height = verticalScaleHeight;
+					scaleControl.Width = verticalScaleThickness;
+					scaleControl.Height = verticalScaleHeight;
 				}
 				else
 				{
-					(scaleControl).Width = barGraphWidth;
-					(scaleControl).Height = HorizontalScaleThickness;
+					scaleControl.Width = barGraphWidth;
+					scaleControl.Height = HorizontalScaleThickness;
 				}
 			}
 		}
@@ -167,19 +167,19 @@ namespace MILATOR.Wordwall.View.Play.Panels.Object
 			switch (GetData(label).LabelType)
 			{
 			case BarGraphLabelTypeEnum.MainTitle:
-				(label).TargetPosition = new Point(chipPanelOffset, 0.0);
+				label.TargetPosition = new Point(chipPanelOffset, 0.0);
 				break;
 			case BarGraphLabelTypeEnum.CategoryTitle:
-				(label).TargetPosition = new Point(chipPanelOffset + verticalLabelWidth + verticalScaleThickness, topLabelHeight + verticalScaleHeight + 50.0 + (hasPollLabels ? 50.0 : 0.0));
+				label.TargetPosition = new Point(chipPanelOffset + verticalLabelWidth + verticalScaleThickness, topLabelHeight + verticalScaleHeight + 50.0 + (hasPollLabels ? 50.0 : 0.0));
 				break;
 			case BarGraphLabelTypeEnum.FrequencyTitle:
-				(label).TargetPosition = new Point(chipPanelOffset, topLabelHeight + verticalScaleHeight + horizontalLabelHeight + (hasPollLabels ? horizontalLabelHeight : 0.0));
+				label.TargetPosition = new Point(chipPanelOffset, topLabelHeight + verticalScaleHeight + horizontalLabelHeight + (hasPollLabels ? horizontalLabelHeight : 0.0));
 				break;
 			case BarGraphLabelTypeEnum.Category:
-				(label).TargetPosition = new Point(chipPanelOffset + verticalScaleThickness + verticalLabelWidth + GetData(label).Category * (barWidth + BarSpacing) + BarSpacing, verticalScaleHeight + topLabelHeight);
+				label.TargetPosition = new Point(chipPanelOffset + verticalScaleThickness + verticalLabelWidth + GetData(label).Category * (barWidth + BarSpacing) + BarSpacing, verticalScaleHeight + topLabelHeight);
 				break;
 			case BarGraphLabelTypeEnum.PollLetter:
-				(label).TargetPosition = new Point(chipPanelOffset + verticalScaleThickness + verticalLabelWidth + GetData(label).Category * (barWidth + BarSpacing) + BarSpacing, verticalScaleHeight + topLabelHeight + 50.0);
+				label.TargetPosition = new Point(chipPanelOffset + verticalScaleThickness + verticalLabelWidth + GetData(label).Category * (barWidth + BarSpacing) + BarSpacing, verticalScaleHeight + topLabelHeight + 50.0);
 				break;
 			}
 		}
@@ -188,17 +188,17 @@ namespace MILATOR.Wordwall.View.Play.Panels.Object
 		{
 			if (scale.IsVertical)
 			{
-				(scale).TargetPosition = new Point(chipPanelOffset + verticalLabelWidth, topLabelHeight);
+				scale.TargetPosition = new Point(chipPanelOffset + verticalLabelWidth, topLabelHeight);
 			}
 			else
 			{
-				(scale).TargetPosition = new Point(chipPanelOffset + verticalLabelWidth + verticalScaleThickness, topLabelHeight + verticalScaleHeight);
+				scale.TargetPosition = new Point(chipPanelOffset + verticalLabelWidth + verticalScaleThickness, topLabelHeight + verticalScaleHeight);
 			}
 		}
 
 		protected override void TargetControl(BarControl bar)
 		{
-			(bar).TargetPosition = new Point(chipPanelOffset + verticalScaleThickness + GetData(bar).Category * (barWidth + BarSpacing) + BarSpacing + verticalLabelWidth, topLabelHeight);
+			bar.TargetPosition = new Point(chipPanelOffset + verticalScaleThickness + GetData(bar).Category * (barWidth + BarSpacing) + BarSpacing + verticalLabelWidth, topLabelHeight);
 		}
 
 		public override void OnPanelEventFlip(AnimationEnum animationMode, PlaySoundEnum soundMode)
