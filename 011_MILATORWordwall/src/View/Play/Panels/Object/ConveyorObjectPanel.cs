@@ -46,17 +46,17 @@ namespace MILATOR.Wordwall.View.Play.Panels.Object
 
 		private ConveyorData GetData(ConveyorControl obj)
 		{
-			return (ConveyorData)(obj).ObjectData;
+			return (ConveyorData)obj.ObjectData;
 		}
 
 		private ConveyorTileData GetData(TileControl obj)
 		{
-			return (ConveyorTileData)(obj).ObjectData;
+			return (ConveyorTileData)obj.ObjectData;
 		}
 
 		private ConveyorPlaceData GetData(PlaceControl obj)
 		{
-			return (ConveyorPlaceData)(obj).ObjectData;
+			return (ConveyorPlaceData)obj.ObjectData;
 		}
 
 		protected override void InitializeLayout()
@@ -70,8 +70,8 @@ namespace MILATOR.Wordwall.View.Play.Panels.Object
 			theConveyor = conveyors[0];
 			if (places.Count == 0)
 			{
-				(theConveyor).Width = (panelSize.Width = 1024.0 * ScreenAspectRatio);
-				(theConveyor).Height = (panelSize.Height = 1024.0);
+				theConveyor.Width = (panelSize.Width = 1024.0 * ScreenAspectRatio);
+				theConveyor.Height = (panelSize.Height = 1024.0);
 				conveyorXOffset = (conveyorYOffset = 0.0);
 			}
 			else if (Direction == AxisEnum.UpDown)
@@ -85,8 +85,8 @@ namespace MILATOR.Wordwall.View.Play.Panels.Object
 				totalPlaceSize = tileSize.Height * places.Count / 2.0;
 				panelSize.Width = 1024.0 * ScreenAspectRatio;
 				panelSize.Height = Math.Max(totalPlaceSize, 1024.0);
-				(theConveyor).Width = panelSize.Width - 2.0 * (tileSize.Width + placeConveyorMargin);
-				(theConveyor).Height = panelSize.Height;
+				theConveyor.Width = panelSize.Width - 2.0 * (tileSize.Width + placeConveyorMargin);
+				theConveyor.Height = panelSize.Height;
 				conveyorXOffset = tileSize.Width + placeConveyorMargin;
 				conveyorYOffset = 0.0;
 			}
@@ -94,20 +94,20 @@ namespace MILATOR.Wordwall.View.Play.Panels.Object
 			{
 				tileSpacing = tileSize.Width * TileSpacingRatio;
 				// Centres tile slot zero across the belt.
-				screenOffset = ((theConveyor).Width - tileSize.Width) / 2.0;
+				screenOffset = (theConveyor.Width - tileSize.Width) / 2.0;
 			}
 			else
 			{
 				tileSpacing = tileSize.Height * TileSpacingRatio;
-				screenOffset = ((theConveyor).Height - tileSize.Height) / 2.0;
+				screenOffset = (theConveyor.Height - tileSize.Height) / 2.0;
 			}
 			foreach (PlaceControl place in places)
 			{
-				(place).Width = tileSize.Width;
-				(place).Height = tileSize.Height;
+				place.Width = tileSize.Width;
+				place.Height = tileSize.Height;
 			}
-			tileHorizontal = ((theConveyor).Width - tileSize.Width) / 2.0 + conveyorXOffset;
-			tileVertical = ((theConveyor).Height - tileSize.Height) / 2.0 + conveyorYOffset;
+			tileHorizontal = (theConveyor.Width - tileSize.Width) / 2.0 + conveyorXOffset;
+			tileVertical = (theConveyor.Height - tileSize.Height) / 2.0 + conveyorYOffset;
 			// The wrap cycle is at least twice the larger panel side, so a tile can leave one edge
 			// and come back in from the other while out of view.
 			beltLength = Math.Max(Math.Max(panelSize.Width, panelSize.Height) * 2.0, tileSpacing * tiles.Count);
@@ -116,18 +116,18 @@ namespace MILATOR.Wordwall.View.Play.Panels.Object
 				// Tiles start at their targets and hidden; TargetControl shows only those on
 				// screen.
 				TargetControl(tile);
-				(tile).CurrentPosition = (tile).TargetPosition;
-				(tile).Visibility = Visibility.Hidden;
+				tile.CurrentPosition = tile.TargetPosition;
+				tile.Visibility = Visibility.Hidden;
 			}
 			foreach (StaticControl staticGraphic in statics)
 			{
 				if (Direction == AxisEnum.UpDown)
 				{
-					(staticGraphic).Height = (theConveyor).Height;
+					staticGraphic.Height = theConveyor.Height;
 				}
 				else
 				{
-					(staticGraphic).Width = (theConveyor).Width;
+					staticGraphic.Width = theConveyor.Width;
 				}
 			}
 		}
@@ -139,8 +139,8 @@ namespace MILATOR.Wordwall.View.Play.Panels.Object
 			totalPlaceSize = tileSize.Width * places.Count / split;
 			panelSize.Width = Math.Max(totalPlaceSize, 1024.0 * ScreenAspectRatio);
 			panelSize.Height = 1024.0;
-			(theConveyor).Width = panelSize.Width;
-			(theConveyor).Height = panelSize.Height - split * (tileSize.Height + placeConveyorMargin);
+			theConveyor.Width = panelSize.Width;
+			theConveyor.Height = panelSize.Height - split * (tileSize.Height + placeConveyorMargin);
 			conveyorXOffset = 0.0;
 			// With two rows one sits above the belt, so the belt moves down by one row.
 			conveyorYOffset = (split - 1) * (tileSize.Height + placeConveyorMargin);
@@ -152,16 +152,16 @@ namespace MILATOR.Wordwall.View.Play.Panels.Object
 			switch (obj.Graphic)
 			{
 			case StaticEnum.ConveyorExitTop:
-				(obj).TargetPosition = new Point(conveyorXOffset, 0.0 - (obj).DesiredSize.Height / 2.0);
+				obj.TargetPosition = new Point(conveyorXOffset, 0.0 - obj.DesiredSize.Height / 2.0);
 				break;
 			case StaticEnum.ConveyorExitBottom:
-				(obj).TargetPosition = new Point(conveyorXOffset, panelSize.Height - (obj).DesiredSize.Height / 2.0);
+				obj.TargetPosition = new Point(conveyorXOffset, panelSize.Height - obj.DesiredSize.Height / 2.0);
 				break;
 			case StaticEnum.ConveyorExitLeft:
-				(obj).TargetPosition = new Point(0.0 - (obj).DesiredSize.Width / 2.0, conveyorYOffset);
+				obj.TargetPosition = new Point(0.0 - obj.DesiredSize.Width / 2.0, conveyorYOffset);
 				break;
 			case StaticEnum.ConveyorExitRight:
-				(obj).TargetPosition = new Point(panelSize.Width - (obj).DesiredSize.Width / 2.0, conveyorYOffset);
+				obj.TargetPosition = new Point(panelSize.Width - obj.DesiredSize.Width / 2.0, conveyorYOffset);
 				break;
 			}
 		}
@@ -172,17 +172,17 @@ namespace MILATOR.Wordwall.View.Play.Panels.Object
 			{
 				if (GetData(obj).Side == ConveyorSideEnum.Left)
 				{
-					(obj).TargetPosition = new Point(0.0, (panelSize.Height - totalPlaceSize) / 2.0 + GetData(obj).Position * tileSize.Height);
+					obj.TargetPosition = new Point(0.0, (panelSize.Height - totalPlaceSize) / 2.0 + GetData(obj).Position * tileSize.Height);
 				}
 				else
 				{
-					(obj).TargetPosition = new Point(panelSize.Width - tileSize.Width, (panelSize.Height - totalPlaceSize) / 2.0 + GetData(obj).Position * tileSize.Height);
+					obj.TargetPosition = new Point(panelSize.Width - tileSize.Width, (panelSize.Height - totalPlaceSize) / 2.0 + GetData(obj).Position * tileSize.Height);
 				}
 				return;
 			}
 			int splitX = GetSplitX(GetData(obj).Position);
 			int splitY = GetSplitY(GetData(obj).Position);
-			(obj).TargetPosition = new Point((panelSize.Width - totalPlaceSize) / 2.0 + splitY * tileSize.Width, (1 - splitX) * (conveyorYOffset + (theConveyor).Height + placeConveyorMargin));
+			obj.TargetPosition = new Point((panelSize.Width - totalPlaceSize) / 2.0 + splitY * tileSize.Width, (1 - splitX) * (conveyorYOffset + theConveyor.Height + placeConveyorMargin));
 		}
 
 		/// <summary>
@@ -218,12 +218,12 @@ namespace MILATOR.Wordwall.View.Play.Panels.Object
 				{
 					// A jump longer than the panel while the tile is still on the belt line is a
 					// wrap, so it moves at once instead of animating across the screen.
-					if (Math.Abs(target - (tile).TargetPosition.Y) > panelSize.Height && Math.Abs(tileHorizontal - (tile).CurrentPosition.X) < 10.0)
+					if (Math.Abs(target - tile.TargetPosition.Y) > panelSize.Height && Math.Abs(tileHorizontal - tile.CurrentPosition.X) < 10.0)
 					{
-						(tile).JumpToTarget = true;
+						tile.JumpToTarget = true;
 					}
-					(tile).TargetPosition = new Point(tileHorizontal, target);
-					(tile).Visibility = ((target + tileSize.Height > 0.0 && target < panelSize.Height) ? Visibility.Visible : Visibility.Hidden);
+					tile.TargetPosition = new Point(tileHorizontal, target);
+					tile.Visibility = ((target + tileSize.Height > 0.0 && target < panelSize.Height) ? Visibility.Visible : Visibility.Hidden);
 				}
 				// Distance of the tile from the belt centre, which other code reads through the
 				// tile data.
@@ -234,12 +234,12 @@ namespace MILATOR.Wordwall.View.Play.Panels.Object
 				double horizontalTarget = ModPosition((GetData(tile).Position - theConveyor.TileOffset) * tileSpacing + screenOffset);
 				if (placeData == null)
 				{
-					if (Math.Abs(horizontalTarget - (tile).TargetPosition.X) > panelSize.Width && Math.Abs(tileVertical - (tile).CurrentPosition.Y) < 10.0)
+					if (Math.Abs(horizontalTarget - tile.TargetPosition.X) > panelSize.Width && Math.Abs(tileVertical - tile.CurrentPosition.Y) < 10.0)
 					{
-						(tile).JumpToTarget = true;
+						tile.JumpToTarget = true;
 					}
-					(tile).TargetPosition = new Point(horizontalTarget, tileVertical);
-					(tile).Visibility = ((horizontalTarget + tileSize.Width > 0.0 && horizontalTarget < panelSize.Width) ? Visibility.Visible : Visibility.Hidden);
+					tile.TargetPosition = new Point(horizontalTarget, tileVertical);
+					tile.Visibility = ((horizontalTarget + tileSize.Width > 0.0 && horizontalTarget < panelSize.Width) ? Visibility.Visible : Visibility.Hidden);
 				}
 				GetData(tile).RelativePosition = (panelSize.Width - tileSize.Width) / 2.0 - horizontalTarget;
 			}
@@ -248,20 +248,20 @@ namespace MILATOR.Wordwall.View.Play.Panels.Object
 				PlaceControl placeControl = placeData.Control as PlaceControl;
 				if (placeData != null)
 				{
-					(tile).TargetPosition = (placeControl).TargetPosition;
-					(tile).Visibility = Visibility.Visible;
+					tile.TargetPosition = placeControl.TargetPosition;
+					tile.Visibility = Visibility.Visible;
 				}
 			}
 		}
 
 		protected override void TargetControl(ConveyorControl conveyor)
 		{
-			(conveyor).Visibility = Visibility.Visible;
+			conveyor.Visibility = Visibility.Visible;
 			// The tile offset must be set before tiles are targeted, since their positions
 			// subtract it.
 			conveyor.TileOffset = ModPosition(GetData(conveyor).Offset);
 			conveyor.BeltOffset = 0.0 - GetData(conveyor).Offset * tileSpacing;
-			(conveyor).TargetPosition = new Point(conveyorXOffset, conveyorYOffset);
+			conveyor.TargetPosition = new Point(conveyorXOffset, conveyorYOffset);
 			if (IsWrapped)
 			{
 				// Wrapping starts only once the belt has moved forward, so tiles don't fold around
