@@ -84,13 +84,13 @@ namespace MILATOR.Wordwall.View.Play.Panels.Object
 			{
 				index = 1;
 			}
-			(tile).TargetPosition = default(System.Windows.Point);
+			tile.TargetPosition = default(System.Windows.Point);
 			// The row index picks the split cell, so it must be in range for the split already
 			// chosen.
 			int position = data.RowIndex;
 			int splitX = GetSplitX(position);
 			int splitY = GetSplitY(position);
-			(tile).TargetPosition = new System.Windows.Point(chipPanelOffset + tileSize.Width * splitX + index * columnWidth, splitY * (tileSize.Height + 10.0) + 90.0);
+			tile.TargetPosition = new System.Windows.Point(chipPanelOffset + tileSize.Width * splitX + index * columnWidth, splitY * (tileSize.Height + 10.0) + 90.0);
 		}
 
 		public override void OnPanelEventFlip(AnimationEnum animationMode, PlaySoundEnum soundMode)
