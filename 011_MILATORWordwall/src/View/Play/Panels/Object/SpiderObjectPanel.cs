@@ -72,8 +72,8 @@ namespace MILATOR.Wordwall.View.Play.Panels.Object
                 }
             }
 
-            foreach (SpokeControl spode in spokes)
-                spode.InvalidatePosition();
+            foreach (SpokeControl spoke in spokes)
+                spoke.InvalidatePosition();
         }
 
         protected override void CreateTileEngine()
