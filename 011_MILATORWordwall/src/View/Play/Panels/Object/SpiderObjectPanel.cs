@@ -246,8 +246,7 @@ namespace MILATOR.Wordwall.View.Play.Panels.Object
 
                     if (IsOverlap(t1, t2))
                     {
-                        SpiderTileControl p = GetPrecedence(t1, t2);
-                        return p;
+                        return GetPrecedence(t1, t2);
                     }
                 }
             }
