@@ -48,23 +48,23 @@ namespace MILATOR.Wordwall.View.Play.Panels.Object
                 pie.UpdateSegmentGeometry();
             }
 
-            PieLabelData pld;
+            PieLabelData labelData;
             foreach (LabelControl label in labels){
-                pld = GetData(label);
-                if (pld.LabelType == PieLabelTypeEnum.MainTitle) {
+                labelData = GetData(label);
+                if (labelData.LabelType == PieLabelTypeEnum.MainTitle) {
                     label.Width = panelsize;
                     label.Height = bigLabelHeight;
                     label.Alignment = TextAlignment.Center;
                     mainTitleHeight = bigLabelHeight;
                 }
 
-                if (pld.LabelType == PieLabelTypeEnum.Category){
+                if (labelData.LabelType == PieLabelTypeEnum.Category){
                     // Segment labels are sized to their text at a fixed height, so their width is
                     // known before they are placed around the wheel.
                     label.ForceMeasure(Double.MaxValue, true, pollLetterHeight, true);
                 } 
 
-                if (pld.LabelType == PieLabelTypeEnum.PollLetter){
+                if (labelData.LabelType == PieLabelTypeEnum.PollLetter){
                     numberOfPollLetters++;
                 } 
             }
