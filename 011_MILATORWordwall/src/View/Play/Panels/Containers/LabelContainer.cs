@@ -274,20 +274,20 @@ namespace MILATOR.Wordwall.View.Play.Panels.Containers
                 sorted = true;
                 for (var i = 1; i < labelTiles.Count; i++)
                 {
-                    var i1 = labelTiles[i];
+                    var tile = labelTiles[i];
                     for (var j = 0; j < i; j++)
                     {
-                        var i2 = labelTiles[j];
-                        if (CompareTileOrder(i1, i2) == -1)
+                        var earlierTile = labelTiles[j];
+                        if (CompareTileOrder(tile, earlierTile) == -1)
                         {
                             sorted = false;
-                            labelTiles[j] = i1;
-                            labelTiles[i] = i2;
+                            labelTiles[j] = tile;
+                            labelTiles[i] = earlierTile;
                             // Positions are swapped along with the list entries so later
                             // comparisons in the same pass see the tiles in their new slots.
-                            var ip = i1.TargetPosition;
-                            i1.TargetPosition = i2.TargetPosition;
-                            i2.TargetPosition = ip;
+                            var ip = tile.TargetPosition;
+                            tile.TargetPosition = earlierTile.TargetPosition;
+                            earlierTile.TargetPosition = ip;
                             break;
                         }
                     }
