@@ -1153,7 +1153,7 @@ namespace MILATOR.Wordwall.View.Play.Layers
             // tell game it has landed
             Game.OnObjectCommandTileDragDrop(draggedTile.ObjectData.AsTile, draggedTile.ActualWidth, draggedTile.ActualHeight, FindDragTargets());
 
-            // #655 - removed from drag layer when game told to drop it
+            // removed from drag layer when game told to drop it
             // this way it can animate from drag position to destination sensibly
             this.RemoveFromDragLayer();
         }
@@ -1189,7 +1189,7 @@ namespace MILATOR.Wordwall.View.Play.Layers
                             break;
                         }
 
-                    // #621: drag source tile will always pick up at the large size, even from small
+                    // drag source tile will always pick up at the large size, even from small
                     dropStartTilePosition = draggedTile.CurrentPosition = new Point(dropStartTilePosition.X + (oldDraggedTile.ActualWidth / 2), dropStartTilePosition.Y + (oldDraggedTile.ActualHeight / 2));
                 }
 
@@ -1300,7 +1300,7 @@ namespace MILATOR.Wordwall.View.Play.Layers
             // in a way that would put that index out of range.
             ObjectPanel.Children.Insert(dragPanelIndex, removeTile);
 
-            // #419, this will reset the width and height back to proper values
+            // this will reset the width and height back to proper values
             ObjectPanel.ArrangeAnimation();
         }
 
