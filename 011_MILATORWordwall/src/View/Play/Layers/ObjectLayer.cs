@@ -487,20 +487,20 @@ namespace MILATOR.Wordwall.View.Play.Layers
                 this.Game.OnObjectCommandGestureInput(SafeObjectData(record.Control), new GestureInfo(GestureEnum.Release));
             }
 
-            // get rotation srp tile, if applicable
-            double? srpAngle = default(Nullable<double>);
+            // get rotation of spider tile, if applicable
+            double? spiderTileAngle = default(Nullable<double>);
             if (primaryObject is SpiderTileControl)
             {
-                var srp = (SpiderTileControl)primaryObject;
+                var spiderTile = (SpiderTileControl)primaryObject;
                 // The polar angle is worked out on demand, so that GetGesture can tell a clockwise
                 // spin from a counter-clockwise one.
-                if (!srp.IsPolarCalculated)
-                    srp.CurrentCartesianToPolar();
-                srpAngle = srp.CurrentAngle;
+                if (!spiderTile.IsPolarCalculated)
+                    spiderTile.CurrentCartesianToPolar();
+                spiderTileAngle = spiderTile.CurrentAngle;
             }
 
             // recognise gesture
-            var type = record.GetGesture(isMultitouch, gestureRecords, srpAngle);
+            var type = record.GetGesture(isMultitouch, gestureRecords, spiderTileAngle);
             gesture.MultiTapObjects = record.MultiTapObjects;
 
             // keep state of multitap
