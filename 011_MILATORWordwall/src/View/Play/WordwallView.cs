@@ -1496,8 +1496,7 @@ namespace MILATOR.Wordwall.View.Play
             // This maps horizontal position linearly onto 0 to 1. For example, x = 400 on a
             // 1600-wide screen gives 0.25, and left or right of the screen clamps to 0 or 1.
             double balanceX = objectPos.X / LayerManager.ScreenSize.Width;
-            var finalBalance = (float)balanceX;
-            return finalBalance;
+            return (float)balanceX;
         }
 
         /// <summary> Gets the balance for a specified object on a scale from 0 to 1. </summary>
@@ -1532,8 +1531,7 @@ namespace MILATOR.Wordwall.View.Play
             }
 
             double balanceX = objectPos.X / LayerManager.ScreenSize.Width;
-            var finalBalance = (float)balanceX;
-            return finalBalance;
+            return (float)balanceX;
         }
 
         /// <summary> Gets the squared distance between two tiles. </summary>
@@ -1555,8 +1553,7 @@ namespace MILATOR.Wordwall.View.Play
             // Atan2 takes X first here, so the bearing is measured from the positive Y axis, not
             // the X axis. vTo points from t2 towards t1. With screen Y growing downwards, a
             // bearing of 0 means t1 is directly below t2.
-            double newTileBearing = Math.Atan2(vTo.X, vTo.Y);
-            return newTileBearing;
+            return Math.Atan2(vTo.X, vTo.Y);
         }
 
         /// <summary> Get the quadrant the tile is in based on the bearing. </summary>
@@ -1689,8 +1686,7 @@ namespace MILATOR.Wordwall.View.Play
 
             if (differenceY == 0)
             {
-                int differenceX = (int)Math.Round((c1.TargetPosition.X - c2.TargetPosition.X) / 10);
-                return differenceX;
+                return (int)Math.Round((c1.TargetPosition.X - c2.TargetPosition.X) / 10);
             }
             else
             {
