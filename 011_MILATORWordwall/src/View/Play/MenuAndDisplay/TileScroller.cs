@@ -6,7 +6,6 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using MILATOR.Wordwall.Application;
 using MILATOR.Wordwall.View.Toolbox.Threading;
-using VWordwall = MILATOR.Wordwall;
 
 #endregion
 

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using MILATOR.Wordwall.Toolbox.Threading;
 using MILATOR.Wordwall.View.Play.Controls;
 using MILATOR.Wordwall.View.Toolbox.Threading;
-using P = System.Windows;
 using S = System.Threading;
 
 namespace MILATOR.Wordwall.View.Play.Panels

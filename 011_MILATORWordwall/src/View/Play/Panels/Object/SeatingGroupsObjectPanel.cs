@@ -6,7 +6,6 @@ using MILATOR.Wordwall.Core;
 using MILATOR.Wordwall.Core.ObjectPanel;
 using MILATOR.Wordwall.View.Play.Controls;
 using MILATOR.Wordwall.Core.ObjectDatas.Tile;
-using ContainerOrientation = MILATOR.Wordwall.View.Play.Panels.Containers.ContainerOrientation;
 
 namespace MILATOR.Wordwall.View.Play.Panels.Object
 {
