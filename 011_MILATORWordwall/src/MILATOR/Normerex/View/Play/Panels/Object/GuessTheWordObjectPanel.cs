@@ -86,7 +86,7 @@ namespace MILATOR.Wordwall.View.Play.Panels.Object
             if (Labels.Any())
             {
                 // Reserves room for the 200-high heading plus a 60 gap below it.
-                HeaderOffset = 260;
+                HeaderOffset = HeadingHeight + HeadingGap;
 
                 foreach (var label in labels)
                 {
@@ -94,7 +94,7 @@ namespace MILATOR.Wordwall.View.Play.Panels.Object
                     label.Width = maxTilesPerRow * this.tileSize.Width;
 
 
-                    label.Height = 200;
+                    label.Height = HeadingHeight;
                     label.UnlimitedFontSize = true;
                 }
             }
