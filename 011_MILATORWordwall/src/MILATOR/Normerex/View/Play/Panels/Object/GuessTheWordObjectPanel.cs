@@ -109,7 +109,7 @@ namespace MILATOR.Wordwall.View.Play.Panels.Object
         protected override void TargetControl(TileControl tile)
         {
             GuessTheWordTileData tileData = this.GetData(tile);
-            // Target tiles are hidden rather than placed.
+            // Space tiles are hidden rather than placed.
             if (tileData.Type != GuessTheWordTileEnum.Space)
             {
                 int yPosition = this.CalculateYPosition(tileData.CurrentPosition);
