@@ -335,7 +335,7 @@ namespace MILATOR.Wordwall.Application
         {
             get
             {
-                return (double)Width / (double)Height;
+                return (double)Width / Height;
             }
         }
 
