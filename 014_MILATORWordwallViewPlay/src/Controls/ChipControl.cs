@@ -202,10 +202,10 @@ namespace MILATOR.Wordwall.View.Play.Controls
             // CurrentJump of 4 gives 10, so the body margin is (2,2,10,10) and the shadow margin
             // is (10,10,2,2). The body moves up and left while the shadow moves down and right,
             // which makes the chip look raised.
-            double width = 6 + chip.CurrentJump;
+            double width = bodyJumpMargin2 + chip.CurrentJump;
 
-            chip.BodyJumpMargin = new Thickness(2, 2, width, width);
-            chip.ShadowJumpMargin = new Thickness(width, width, 2, 2);
+            chip.BodyJumpMargin = new Thickness(bodyJumpMargin1, bodyJumpMargin1, width, width);
+            chip.ShadowJumpMargin = new Thickness(width, width, bodyJumpMargin1, bodyJumpMargin1);
         }
 
         const double bodyJumpMargin1 = 2;
