@@ -133,14 +133,12 @@ namespace MILATOR.Wordwall.View.Play.Controls.Helpers
         public static Brush GetBackgroundBrush(FrameworkElement context)
         {
             Color backgroundColor = GetBackgroundColor(context);
-            Brush brush = new SolidColorBrush(backgroundColor);
-            return brush;
+            return new SolidColorBrush(backgroundColor);
         }
 
         private static Color GetBackgroundColor(FrameworkElement context)
         {
-            Color color = Colors.White;
-            return color;
+            return Colors.White;
         }
 
         /// <summary>
@@ -149,8 +147,7 @@ namespace MILATOR.Wordwall.View.Play.Controls.Helpers
         /// </summary>
         private static Int32 GetRandomColourPaletteSet(Int32 numberOfPalettes)
         {
-            Int32 colorPalletteSet = 1 + appliedSeed % numberOfPalettes;
-            return colorPalletteSet;
+            return 1 + appliedSeed % numberOfPalettes;
         }
 
         private static Palette palette = null;
@@ -175,8 +172,7 @@ namespace MILATOR.Wordwall.View.Play.Controls.Helpers
         private static Color ModifyBrightness(this Color c, float changeFactor)
         {
             MILATOR.Wordwall.View.Play.Controls._Helpers.HSPColour hsp = new _Helpers.HSPColour(c);
-            Color r = hsp.ModifyBrightness(changeFactor);
-            return r;
+            return hsp.ModifyBrightness(changeFactor);
         }
         #endregion
 
@@ -186,8 +182,7 @@ namespace MILATOR.Wordwall.View.Play.Controls.Helpers
             HSLColor hslColor = RGBToHSL(c);
             hslColor.L = hslColor.L + luminosityDelta;
             ClampHSL(hslColor);
-            Color getLuminosity = HSLToRGB(hslColor);
-            return getLuminosity;
+            return HSLToRGB(hslColor);
         }
 
         private static Color ModifyHue(this Color c, float hueDelta)
@@ -195,8 +190,7 @@ namespace MILATOR.Wordwall.View.Play.Controls.Helpers
             HSLColor hslColor = RGBToHSL(c);
             hslColor.H = hslColor.H + hueDelta;
             ClampHSL(hslColor);
-            Color ColorHue = HSLToRGB(hslColor);
-            return ColorHue;
+            return HSLToRGB(hslColor);
         }
 
         private static Color ModifySaturation(this Color c, float saturationDelta)
@@ -204,8 +198,7 @@ namespace MILATOR.Wordwall.View.Play.Controls.Helpers
             HSLColor hslColor = RGBToHSL(c);
             hslColor.S = hslColor.S + saturationDelta;
             ClampHSL(hslColor);
-            Color ColorSaturation = HSLToRGB(hslColor);
-            return ColorSaturation;
+            return HSLToRGB(hslColor);
         }
 
         private static HSLColor RGBToHSL(Color c)
