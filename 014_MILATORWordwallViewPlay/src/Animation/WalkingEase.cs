@@ -43,8 +43,7 @@ namespace MILATOR.Wordwall.View.Play.Animation
 		public double Ease(double normalizedTime)
 		{
 			// At times 0 and 1 the bump is zero, so the ends stay at 0 and 1.
-			var res = normalizedTime + Square(Math.Sin(k * normalizedTime)) * Height;
-			return res;
+			return normalizedTime + Square(Math.Sin(k * normalizedTime)) * Height;
 		}
 
 		#endregion
