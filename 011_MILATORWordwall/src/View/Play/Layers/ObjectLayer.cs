@@ -487,20 +487,20 @@ namespace MILATOR.Wordwall.View.Play.Layers
                 this.Game.OnObjectCommandGestureInput(SafeObjectData(record.Control), new GestureInfo(GestureEnum.Release));
             }
 
-            // get rotation srp tile, if applicable
-            double? srpAngle = default(Nullable<double>);
+            // get rotation of spider tile, if applicable
+            double? spiderTileAngle = default(Nullable<double>);
             if (primaryObject is SpiderTileControl)
             {
-                var srp = (SpiderTileControl)primaryObject;
+                var spiderTile = (SpiderTileControl)primaryObject;
                 // The polar angle is worked out on demand, so that GetGesture can tell a clockwise
                 // spin from a counter-clockwise one.
-                if (!srp.IsPolarCalculated)
-                    srp.CurrentCartesianToPolar();
-                srpAngle = srp.CurrentAngle;
+                if (!spiderTile.IsPolarCalculated)
+                    spiderTile.CurrentCartesianToPolar();
+                spiderTileAngle = spiderTile.CurrentAngle;
             }
 
             // recognise gesture
-            var type = record.GetGesture(isMultitouch, gestureRecords, srpAngle);
+            var type = record.GetGesture(isMultitouch, gestureRecords, spiderTileAngle);
             gesture.MultiTapObjects = record.MultiTapObjects;
 
             // keep state of multitap
@@ -1153,7 +1153,7 @@ namespace MILATOR.Wordwall.View.Play.Layers
             // tell game it has landed
             Game.OnObjectCommandTileDragDrop(draggedTile.ObjectData.AsTile, draggedTile.ActualWidth, draggedTile.ActualHeight, FindDragTargets());
 
-            // #655 - removed from drag layer when game told to drop it
+            // removed from drag layer when game told to drop it
             // this way it can animate from drag position to destination sensibly
             this.RemoveFromDragLayer();
         }
@@ -1189,7 +1189,7 @@ namespace MILATOR.Wordwall.View.Play.Layers
                             break;
                         }
 
-                    // #621: drag source tile will always pick up at the large size, even from small
+                    // drag source tile will always pick up at the large size, even from small
                     dropStartTilePosition = draggedTile.CurrentPosition = new Point(dropStartTilePosition.X + (oldDraggedTile.ActualWidth / 2), dropStartTilePosition.Y + (oldDraggedTile.ActualHeight / 2));
                 }
 
@@ -1300,7 +1300,7 @@ namespace MILATOR.Wordwall.View.Play.Layers
             // in a way that would put that index out of range.
             ObjectPanel.Children.Insert(dragPanelIndex, removeTile);
 
-            // #419, this will reset the width and height back to proper values
+            // this will reset the width and height back to proper values
             ObjectPanel.ArrangeAnimation();
         }
 

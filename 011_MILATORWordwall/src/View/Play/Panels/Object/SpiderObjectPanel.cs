@@ -72,8 +72,8 @@ namespace MILATOR.Wordwall.View.Play.Panels.Object
                 }
             }
 
-            foreach (SpokeControl spode in spokes)
-                spode.InvalidatePosition();
+            foreach (SpokeControl spoke in spokes)
+                spoke.InvalidatePosition();
         }
 
         protected override void CreateTileEngine()
@@ -246,8 +246,7 @@ namespace MILATOR.Wordwall.View.Play.Panels.Object
 
                     if (IsOverlap(t1, t2))
                     {
-                        SpiderTileControl p = GetPrecedence(t1, t2);
-                        return p;
+                        return GetPrecedence(t1, t2);
                     }
                 }
             }

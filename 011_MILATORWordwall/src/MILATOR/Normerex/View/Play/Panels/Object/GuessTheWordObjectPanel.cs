@@ -86,7 +86,7 @@ namespace MILATOR.Wordwall.View.Play.Panels.Object
             if (Labels.Any())
             {
                 // Reserves room for the 200-high heading plus a 60 gap below it.
-                HeaderOffset = 260;
+                HeaderOffset = HeadingHeight + HeadingGap;
 
                 foreach (var label in labels)
                 {
@@ -94,7 +94,7 @@ namespace MILATOR.Wordwall.View.Play.Panels.Object
                     label.Width = maxTilesPerRow * this.tileSize.Width;
 
 
-                    label.Height = 200;
+                    label.Height = HeadingHeight;
                     label.UnlimitedFontSize = true;
                 }
             }
@@ -109,7 +109,7 @@ namespace MILATOR.Wordwall.View.Play.Panels.Object
         protected override void TargetControl(TileControl tile)
         {
             GuessTheWordTileData tileData = this.GetData(tile);
-            // Target tiles are hidden rather than placed.
+            // Space tiles are hidden rather than placed.
             if (tileData.Type != GuessTheWordTileEnum.Space)
             {
                 int yPosition = this.CalculateYPosition(tileData.CurrentPosition);
