@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Text;
 using MILATOR.Wordwall.Core.ContentDatas;
 using MILATOR.Wordwall.Toolbox.Xml;
-using Xshared = MILATOR.Webgames.Shared;
+using WebgamesShared = MILATOR.Webgames.Shared;
 
 namespace MILATOR.Wordwall.Core.Behaviours.Helpers
 {
@@ -21,25 +21,25 @@ namespace MILATOR.Wordwall.Core.Behaviours.Helpers
         /// Packs the integers as decimal strings in list order; an empty list gives an empty array
         /// to ArrayToData.
         /// </summary>
-        public static Xshared.OptionValue ConvertListToOptionValue(string tag, List<int> list)
+        public static WebgamesShared.OptionValue ConvertListToOptionValue(string tag, List<int> list)
         {
             
             string[] sa = new string[list.Count];
             int i = 0;
             foreach (int n in list) sa[i++] = n.ToString();
-            return new Xshared.OptionValue()
+            return new WebgamesShared.OptionValue()
             { 
-                Value = Xshared.DataHelper.ArrayToData(sa),
+                Value = WebgamesShared.DataHelper.ArrayToData(sa),
                 Tag = tag
             };
         }
-        public static Xshared.OptionValue ConvertListToOptionValue(string tag, List<string> list)
+        public static WebgamesShared.OptionValue ConvertListToOptionValue(string tag, List<string> list)
         {
 
             string[] sa = list.ToArray();
-            return new Xshared.OptionValue()
+            return new WebgamesShared.OptionValue()
             {
-                Value = Xshared.DataHelper.ArrayToData(sa),
+                Value = WebgamesShared.DataHelper.ArrayToData(sa),
                 Tag = tag
             };
         }
@@ -48,15 +48,15 @@ namespace MILATOR.Wordwall.Core.Behaviours.Helpers
         /// One entry per item, in item order, so indexes line up with other arrays built from the
         /// same list; items with no image give an empty string rather than being skipped.
         /// </summary>
-        public static Xshared.OptionValue ConvertItemImagesToOptionValue(string tag,int width,int height,List<Item> items)
+        public static WebgamesShared.OptionValue ConvertItemImagesToOptionValue(string tag,int width,int height,List<Item> items)
         {
             int i = 0;
             string[] srcs = new string[items.Count];
             foreach (Item item in items)
                 srcs[i++] = item.Image != null ? item.Image.GetWebgameImage(width,height) : string.Empty;
-            return new Xshared.OptionValue()
+            return new WebgamesShared.OptionValue()
             {
-                Value = Xshared.DataHelper.ArrayToData(srcs),
+                Value = WebgamesShared.DataHelper.ArrayToData(srcs),
                 Tag = tag
             };
         }
@@ -64,7 +64,7 @@ namespace MILATOR.Wordwall.Core.Behaviours.Helpers
         /// Every item must have a subitem at subIndex, or the indexer throws. Subitem images are
         /// always requested at 80 by 60.
         /// </summary>
-        public static Xshared.OptionValue ConvertSubitemImagesToOptionValue(string tag, List<Item> items, int subIndex)
+        public static WebgamesShared.OptionValue ConvertSubitemImagesToOptionValue(string tag, List<Item> items, int subIndex)
         {
             int i = 0;
             string[] srcs = new string[items.Count];
@@ -72,17 +72,17 @@ namespace MILATOR.Wordwall.Core.Behaviours.Helpers
                 srcs[i++] = item.Items[subIndex].Image != null 
                     ? item.Items[subIndex].Image.GetWebgameImage(80,60)
                     : string.Empty;
-            return new Xshared.OptionValue()
+            return new WebgamesShared.OptionValue()
             {
-                Value = Xshared.DataHelper.ArrayToData(srcs),
+                Value = WebgamesShared.DataHelper.ArrayToData(srcs),
                 Tag = tag
             };
         }
 
-        public static Xshared.OptionValue ConvertItemTextToOptionValue(string tag, Item item)
+        public static WebgamesShared.OptionValue ConvertItemTextToOptionValue(string tag, Item item)
         {
             string convertedText = ConvertWordwallXmlToHtml(item.Text);
-            return new Xshared.OptionValue()
+            return new WebgamesShared.OptionValue()
             {
                 Value = convertedText,
                 Tag = tag
@@ -93,7 +93,7 @@ namespace MILATOR.Wordwall.Core.Behaviours.Helpers
         /// Counts first so the array is exactly sized. With includeEmpty false, items whose parent
         /// is empty are dropped, so indexes no longer match the item list.
         /// </summary>
-        public static Xshared.OptionValue ConvertItemTextsToOptionValue(string tag, List<Item> items,bool includeEmpty)
+        public static WebgamesShared.OptionValue ConvertItemTextsToOptionValue(string tag, List<Item> items,bool includeEmpty)
         {
             int i = 0;
             int c = 0;
@@ -107,9 +107,9 @@ namespace MILATOR.Wordwall.Core.Behaviours.Helpers
                     i++;
                 }
             }
-            return new Xshared.OptionValue()
+            return new WebgamesShared.OptionValue()
             {
-                Value =  Xshared.DataHelper.ArrayToData(texts),
+                Value =  WebgamesShared.DataHelper.ArrayToData(texts),
                 Tag = tag
             };
         }
@@ -117,15 +117,15 @@ namespace MILATOR.Wordwall.Core.Behaviours.Helpers
         /// <summary>
         /// Subitem text has its tags stripped here, unlike item text, which is converted to HTML.
         /// </summary>
-        public static Xshared.OptionValue ConvertSubitemTextsToOptionValue(string tag, List<Item> items, int subIndex)
+        public static WebgamesShared.OptionValue ConvertSubitemTextsToOptionValue(string tag, List<Item> items, int subIndex)
         {
             int i = 0;
             string[] texts = new string[items.Count];
             foreach (Item item in items)
                 texts[i++] = item.Items[subIndex].Text.StripTags();
-            return new Xshared.OptionValue()
+            return new WebgamesShared.OptionValue()
             {
-                Value = Xshared.DataHelper.ArrayToData(texts),
+                Value = WebgamesShared.DataHelper.ArrayToData(texts),
                 Tag = tag
             };
         }
@@ -134,7 +134,7 @@ namespace MILATOR.Wordwall.Core.Behaviours.Helpers
         /// Each entry is the number of checked subitems of one item, e.g. three subitems with two
         /// checked gives "2".
         /// </summary>
-        public static Xshared.OptionValue ConvertSubitemChecksToOptionValue(string tag, List<Item> items)
+        public static WebgamesShared.OptionValue ConvertSubitemChecksToOptionValue(string tag, List<Item> items)
         {
             int i = 0;
             string[] texts = new string[items.Count];
@@ -146,17 +146,17 @@ namespace MILATOR.Wordwall.Core.Behaviours.Helpers
                 texts[i] = n.ToString();
                 i++;
             }
-            return new Xshared.OptionValue()
+            return new WebgamesShared.OptionValue()
             {
-                Value = Xshared.DataHelper.ArrayToData(texts),
+                Value = WebgamesShared.DataHelper.ArrayToData(texts),
                 Tag = tag
             };
         }
-        public static Xshared.OptionValue ConvertItemChecksToOptionValue(string tag, Item item)
+        public static WebgamesShared.OptionValue ConvertItemChecksToOptionValue(string tag, Item item)
         {
             int i = 0;
                 foreach (Item subitem in item.Items) if (subitem.IsChecked) i++;
-            return new Xshared.OptionValue()
+            return new WebgamesShared.OptionValue()
             {
                 Value = i.ToString(),
                 Tag = tag
