@@ -796,8 +796,8 @@ namespace MILATOR.Wordwall.Core.Games {
         public string InternalName {
             get {
                 string name = GetType().Name;
-                string namepace = GetType().Namespace;
-                string regionName = namepace.Substring(namepace.LastIndexOf('.') + 1);
+                string namespaceName = GetType().Namespace;
+                string regionName = namespaceName.Substring(namespaceName.LastIndexOf('.') + 1);
                 int index = name.LastIndexOf(regionName);
                 var sName = name.Substring(0, index);
                 return sName;
@@ -1963,14 +1963,14 @@ namespace MILATOR.Wordwall.Core.Games {
         /// </summary>
         private string GetResourceName() {
             var name = GetType().Name;
-            var namepace = GetType().Namespace;
+            var namespaceName = GetType().Namespace;
             try {
-                var regionName = namepace.Substring(namepace.LastIndexOf('.') + 1);
+                var regionName = namespaceName.Substring(namespaceName.LastIndexOf('.') + 1);
                 var index = name.LastIndexOf(regionName);
                 var sName = name.Substring(0, index);
                 return "Game" + regionName + sName;
             } catch (Exception) {
-                return "GameResourceNameError|" + name + "|" + namepace;
+                return "GameResourceNameError|" + name + "|" + namespaceName;
             }
         }
         #endregion
