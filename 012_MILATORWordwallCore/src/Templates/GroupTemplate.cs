@@ -59,7 +59,7 @@ namespace MILATOR.Wordwall.Core.Templates
 				{
 					return ValidityEnum.BlockProgressAndConversion;
 				}
-				int num = 0;
+				int itemTotal = 0;
 				foreach (Item item in base.ContentData.Items)
 				{
 					// Any group over 20 items stops the scan before headings of later groups are
@@ -68,7 +68,7 @@ namespace MILATOR.Wordwall.Core.Templates
 					{
 						return ValidityEnum.BlockProgressAndConversion;
 					}
-					num += item.Items.Count;
+					itemTotal += item.Items.Count;
 					// The heading check runs after counting, so an unheaded group ends the loop
 					// before later group counts are added.
 					if (string.IsNullOrWhiteSpace(item.Text))
@@ -79,7 +79,7 @@ namespace MILATOR.Wordwall.Core.Templates
 				}
 				// The 2-item minimum is across all groups, so one group with 2 items passes this
 				// step and fails the group count next.
-				if (num < 2)
+				if (itemTotal < 2)
 				{
 					base.ValidityError = MILATOR.Wordwall.Localization.Resources.MessageValidationMinimumItems.Replace("{0}", 2.ToString());
 					return ValidityEnum.BlockProgress;
@@ -92,17 +92,17 @@ namespace MILATOR.Wordwall.Core.Templates
 				}
 				// Default headings are numbered from 1, so the n-th group matches the default text
 				// formatted with n.
-				int num3 = 1;
+				int groupNumber = 1;
 				foreach (Item item2 in base.ContentData.Items)
 				{
-					if (string.Equals(item2.Text.StripTags(), string.Format(MILATOR.Wordwall.Localization.Resources.ContentGroupDefault, num3), StringComparison.InvariantCultureIgnoreCase))
+					if (string.Equals(item2.Text.StripTags(), string.Format(MILATOR.Wordwall.Localization.Resources.ContentGroupDefault, groupNumber), StringComparison.InvariantCultureIgnoreCase))
 					{
 						base.ValidityError = MILATOR.Wordwall.Localization.Resources.MessageValidationStillDefaults;
 						// A leftover default heading only asks for confirmation rather than
 						// blocking.
 						return ValidityEnum.RequiresConfirmation;
 					}
-					num3++;
+					groupNumber++;
 				}
 				return ValidityEnum.OK;
 			}
