@@ -54,20 +54,20 @@ namespace MILATOR.Wordwall.Core.Templates
 				{
 					return itemRangeValidityStatus;
 				}
-				int num = 0;
+				int nonZeroCount = 0;
 				// Text1 is compared with the serialized form of 0, so any spelling of zero other
 				// than that exact string counts as non-zero.
 				foreach (Item item in base.ContentData.Items)
 				{
 					if (!string.Equals(item.Text1, WordwallXmlHelper.ConvertFloatToWordwallXml(0f)))
 					{
-						num++;
+						nonZeroCount++;
 					}
 				}
 				// Integer percentage, truncated: 1 non-zero of 8 gives 12, 2 of 10 gives 20, which
 				// passes.
-				int num2 = 100 * num / base.ContentData.Items.Count;
-				if (num2 < 20)
+				int nonZeroPercent = 100 * nonZeroCount / base.ContentData.Items.Count;
+				if (nonZeroPercent < 20)
 				{
 					base.ValidityError = string.Format(MILATOR.Wordwall.Localization.Resources.GameConveyorMinimumNonZero, 20);
 					return ValidityEnum.BlockProgress;
