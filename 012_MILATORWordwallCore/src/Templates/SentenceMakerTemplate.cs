@@ -84,18 +84,18 @@ namespace MILATOR.Wordwall.Core.Templates
 				foreach (Item item in ContentData.Items)
 				{
 					//codes to split digraphs.
-					string xx = "";
+					string spacedText = "";
 					// Tags are stripped first, so the markup characters are not spaced out. A
 					// space follows every character, including the last, so "ab" becomes "a b "
 					// and an empty text stays empty.
-					string nodigtext = item.Text.StripTags();
-					foreach (char x in nodigtext)
+					string strippedText = item.Text.StripTags();
+					foreach (char character in strippedText)
 					{
 						// Repeated string concatenation is quadratic in text length.
-						xx += x;
-						xx += ' ';
+						spacedText += character;
+						spacedText += ' ';
 					}
-					item.Text = xx;
+					item.Text = spacedText;
 				}
 			}
 			else
