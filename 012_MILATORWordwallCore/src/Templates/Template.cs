@@ -369,15 +369,15 @@ namespace MILATOR.Wordwall.Core.Templates
             {
                 // Duplicates are found case-insensitively after tags are stripped; each pair is
                 // checked twice, so cost grows with the square of the count.
-                var tt = it.Text != null ? it.Text.StripTags().ToLower() : string.Empty;
+                var text = it.Text != null ? it.Text.StripTags().ToLower() : string.Empty;
                 foreach (var ot in ((ISingleData)this.ContentData).SingleItems)
                 {
-                    var qq = ot.Text != null ? ot.Text.StripTags().ToLower() : string.Empty;
+                    var otherText = ot.Text != null ? ot.Text.StripTags().ToLower() : string.Empty;
                     // Reference comparison keeps an item from matching itself while equal text in
                     // two items still does.
                     if (!object.ReferenceEquals(ot, it))
                     {
-                        if (tt == qq)
+                        if (text == otherText)
                         {
                             this.ValidityError = "No duplicates are allowed";
                             return ValidityEnum.BlockProgressAndConversion;
