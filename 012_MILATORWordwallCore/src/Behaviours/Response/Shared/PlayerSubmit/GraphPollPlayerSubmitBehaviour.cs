@@ -27,16 +27,16 @@ namespace MILATOR.Wordwall.Core.Behaviours.Response.Shared.PlayerSubmit
     {
         //shared objects
         private readonly ISelectionResults results;
-        private readonly ChipPositionTracker chipStatustracker;
+        private readonly ChipPositionTracker chipPositionTracker;
 
         //logging interfaces
         private readonly IMultichoiceSubmitInterface log;
 
         //constructors
-        public GraphPollPlayerSubmitBehaviour(ISelectionResults results, ChipPositionTracker chipStatustracker, IMultichoiceSubmitInterface log)
+        public GraphPollPlayerSubmitBehaviour(ISelectionResults results, ChipPositionTracker chipPositionTracker, IMultichoiceSubmitInterface log)
         {
             this.results = results;
-            this.chipStatustracker = chipStatustracker;
+            this.chipPositionTracker = chipPositionTracker;
             this.log = log;
         }
 
@@ -77,7 +77,7 @@ namespace MILATOR.Wordwall.Core.Behaviours.Response.Shared.PlayerSubmit
 
                 // Chips go under the chosen bar only while chips are shown on choices; otherwise
                 // they are just moved right.
-                if (chipStatustracker.Status == ChipPositionEnum.OnChoices)
+                if (chipPositionTracker.Status == ChipPositionEnum.OnChoices)
                 {
                     ObjectData container = GraphHelper.GetGraphChipContainer(Game.ViewModel, choice);
                     Game.InvokeChipEventMove(player, container);
@@ -128,7 +128,7 @@ namespace MILATOR.Wordwall.Core.Behaviours.Response.Shared.PlayerSubmit
                 Game.InvokeObjectEventUpdateAll();
                 Game.InvokePanelEventArrange(AnimationEnum.Instant);
 
-                if (chipStatustracker.Status == ChipPositionEnum.OnChoices)
+                if (chipPositionTracker.Status == ChipPositionEnum.OnChoices)
                 {
                     ObjectData container = GraphHelper.GetGraphChipContainer(Game.ViewModel, choice);
                     Game.InvokeChipEventMove(player, container);
