@@ -66,11 +66,11 @@ namespace MILATOR.Wordwall.Core.Behaviours.Helpers
             // colCount = 30 / 26 + 1 = 2 and rowCount = (30 + 1) / 2 = 15, so index 17 falls in
             // column 1, row 2.
             int colIndex = index / rowCount;
-            int rowndex = index % rowCount;
+            int rowIndex = index % rowCount;
 
             // The row letter is offset by colCount so row letters sit past the positions used for
             // columns. Index 17 above takes letters at positions 1 and 4.
-            return colIndex.ToLetter(FontHelper.PollAlphabet) + (rowndex + colCount).ToLetter(FontHelper.PollAlphabet);
+            return colIndex.ToLetter(FontHelper.PollAlphabet) + (rowIndex + colCount).ToLetter(FontHelper.PollAlphabet);
         }
 
         /// <summary>
