@@ -16,16 +16,16 @@ namespace MILATOR.Wordwall.Core.Behaviours.Response.Webgame.Interface
             // below, one entry per content item.
             int itemsCount = Game.ContentData.Items.Count;
 
-            var stripps = new System.Collections.Generic.List<string>();
+            var strippedTexts = new System.Collections.Generic.List<string>();
             foreach (Item o in Game.ContentData.Items)
             {
                 // Tags are stripped so participants' devices show plain text for each category.
-                stripps.Add(o.Text.StripTags());
+                strippedTexts.Add(o.Text.StripTags());
             }
 
             // Argument order differs from the plain text brainstorm: max chars comes first here,
             // then submit limit.
-            return new TextCategoryBrainstormWebgameInterface(maxChars.Value, submitLimit.Value, itemsCount, stripps);
+            return new TextCategoryBrainstormWebgameInterface(maxChars.Value, submitLimit.Value, itemsCount, strippedTexts);
         }
 
         public override IEnumerable<GameOption> GetOptions()
