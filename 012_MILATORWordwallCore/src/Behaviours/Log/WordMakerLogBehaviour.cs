@@ -34,12 +34,12 @@ namespace MILATOR.Wordwall.Core.Behaviours.Log
             LogData.Add(new LogItem(player, null, numberOfPoints, answer));
             lock (pointsAndWords)
             {
-                Tuple<int, int> sofar;
-                if (!pointsAndWords.TryGetValue(player, out sofar))
+                Tuple<int, int> totalsSoFar;
+                if (!pointsAndWords.TryGetValue(player, out totalsSoFar))
                 {
-                    sofar = new Tuple<int, int>(0, 0);
+                    totalsSoFar = new Tuple<int, int>(0, 0);
                 }
-                pointsAndWords[player] = new Tuple<int, int>(sofar.Item1 + numberOfPoints, sofar.Item2 + (numberOfPoints > 0 ? 0 : 1));
+                pointsAndWords[player] = new Tuple<int, int>(totalsSoFar.Item1 + numberOfPoints, totalsSoFar.Item2 + (numberOfPoints > 0 ? 0 : 1));
             }
         }
 
