@@ -48,14 +48,14 @@ namespace MILATOR.Wordwall.Core.Behaviours.ObjectPanel
 
         public void Configure(Core.ObjectPanel.IObjectPanel panel)
         {
-            var wsp = (Core.ObjectPanel.IWordsearchObjectPanel)panel;
+            var wordsearchPanel = (Core.ObjectPanel.IWordsearchObjectPanel)panel;
             // Must run before the grid size is read, because _lastLayout can be null or stale
             // until MakeSolution has run.
             MakeSolution();
-            wsp.Columns = _lastLayout.GridSize; 
-            wsp.Rows = _lastLayout.GridSize;
-            wsp.HasAreaForRemovedWords = hasAreaForRemovedWords;
-            wsp.HasAreaForWordClues = displayWordsProperty.Value;
+            wordsearchPanel.Columns = _lastLayout.GridSize; 
+            wordsearchPanel.Rows = _lastLayout.GridSize;
+            wordsearchPanel.HasAreaForRemovedWords = hasAreaForRemovedWords;
+            wordsearchPanel.HasAreaForWordClues = displayWordsProperty.Value;
         }
 
         public Type ObjectPanelType
