@@ -67,11 +67,11 @@ namespace MILATOR.Wordwall.Core.Behaviours.Tool
         /// </summary>
         public static void RandomTileSwap(List<TileData> tiles)
         {
-            SmartShuffleToolBehaviour bev = new SmartShuffleToolBehaviour();
-            bev.shuffleTiles = tiles;
+            SmartShuffleToolBehaviour behaviour = new SmartShuffleToolBehaviour();
+            behaviour.shuffleTiles = tiles;
             for (int i = 0; i < tiles.Count; i++)
             {
-                bev.RandomTileSwap();
+                behaviour.RandomTileSwap();
             }
         }
     }
