@@ -120,8 +120,8 @@ namespace MILATOR.Wordwall.Core.Behaviours.Input.Drag
                 throw new System.InvalidOperationException("tile must implement IMarkableTileData when using mark-on-drop");
             }
 
-            IMarkableTileData mtile = (IMarkableTileData)tile;
-            mtile.Mark();
+            IMarkableTileData markableTile = (IMarkableTileData)tile;
+            markableTile.Mark();
             Game.InvokeObjectEventUpdate(tile);
 
             // Success is checked after every mark. The correct or incorrect sound plays only when
@@ -134,9 +134,9 @@ namespace MILATOR.Wordwall.Core.Behaviours.Input.Drag
             }
             else
             {
-                if (mtile.IsAnswered)
+                if (markableTile.IsAnswered)
                 {
-                    Game.InvokeObjectEventSound(mtile.IsCorrect ? SoundEnum.ChipMajor : SoundEnum.ChipFail, tile);
+                    Game.InvokeObjectEventSound(markableTile.IsCorrect ? SoundEnum.ChipMajor : SoundEnum.ChipFail, tile);
                 }
             }
         }
