@@ -120,7 +120,7 @@ namespace MILATOR.Wordwall.Core.Behaviours.Input
                     // Wait for the selected delay
                     new ThreadManager(1000 * delayProperty.Value, 1, Toolbox.Threading.ThreadProtectionEnum.Page)
                     {
-                        Execute = (sss, ee) =>
+                        Execute = (s2, e2) =>
                         {
                             // Perform the user-selected Post-Flip Action
                             switch (postFlipAction)
