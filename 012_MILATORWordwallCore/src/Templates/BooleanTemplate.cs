@@ -17,7 +17,7 @@ namespace MILATOR.Wordwall.Core.Templates
         {
             get
             {
-                return 35;
+                return Boolean;
             }
         }
 

@@ -16,7 +16,7 @@ namespace MILATOR.Wordwall.Core.Templates
         private const int maxItemCount = 30;
         private const EntryModeEnum categoryEntryMode = EntryModeEnum.Text;
         private const EntryModeEnum itemEntryMode = EntryModeEnum.EquationOrTextAndImage;
-        public override int TemplateId { get { return 37; } }
+        public override int TemplateId { get { return Categorize; } }
         protected override System.Type ContentDataType { get { return typeof(TwinData); } }
         public override System.Type ContentEditorType
         {

@@ -46,7 +46,7 @@ namespace MILATOR.Wordwall.Core.Templates
             // from matching this template.
             get
             {
-                return 18;
+                return CategoryBrainstorm;
             }
         }
 

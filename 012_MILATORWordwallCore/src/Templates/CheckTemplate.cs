@@ -45,7 +45,7 @@ namespace MILATOR.Wordwall.Core.Templates
             {
                 // The template identifier is a fixed number; changing it would stop existing
                 // content from matching this template.
-                return 34;
+                return Check;
             }
         }
         

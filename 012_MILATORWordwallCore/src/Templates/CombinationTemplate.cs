@@ -26,7 +26,7 @@ namespace MILATOR.Wordwall.Core.Templates
         {
             get
             {
-                return 39;
+                return Combination;
             }
         }
 

@@ -21,7 +21,7 @@ namespace MILATOR.Wordwall.Core.Templates
 
 		private const EntryModeEnum entryMode2 = EntryModeEnum.Integer;
 
-		public override int TemplateId => 43;
+		public override int TemplateId => Conveyor;
 
 		protected override Type ContentDataType => typeof(DoubleData);
 

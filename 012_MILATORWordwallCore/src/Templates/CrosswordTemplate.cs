@@ -19,7 +19,7 @@ namespace MILATOR.Wordwall.Core.Templates
 
 		private const EntryModeEnum cluesEntryMode = EntryModeEnum.Text;
 
-		public override int TemplateId => 11;
+		public override int TemplateId => Crossword;
 
 		protected override Type ContentDataType => typeof(DoubleData);
 

@@ -17,7 +17,7 @@ namespace MILATOR.Wordwall.Core.Templates
         {
             get
             {
-                return 1;
+                return Flip;
             }
         }
 

@@ -18,7 +18,7 @@ namespace MILATOR.Wordwall.Core.Templates
         {
             get
             {
-                return 42;
+                return Graph;
             }
         }
 

@@ -24,7 +24,7 @@ namespace MILATOR.Wordwall.Core.Templates
 
 		private const EntryModeEnum itemsEntryMode = EntryModeEnum.EquationOrTextAndImage;
 
-		public override int TemplateId => 2;
+		public override int TemplateId => Group;
 
 		protected override Type ContentDataType => typeof(GroupData);
 

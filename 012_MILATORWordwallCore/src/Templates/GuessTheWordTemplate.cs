@@ -18,7 +18,7 @@ namespace MILATOR.Wordwall.Core.Templates
 
 		private const EntryModeEnum cluesEntryMode = EntryModeEnum.Text;
 
-		public override int TemplateId => 38;
+		public override int TemplateId => GuessTheWord;
 
 		protected override Type ContentDataType => typeof(DoubleData);
 

@@ -19,7 +19,7 @@ namespace MILATOR.Wordwall.Core.Templates
         private const EntryModeEnum entryMode1 = EntryModeEnum.EquationOrTextAndImage;
         private const EntryModeEnum entryMode2 = EntryModeEnum.Float;
         protected override System.Type ContentDataType { get { return typeof(DoubleData); } }
-        public override int TemplateId { get { return 40; } }
+        public override int TemplateId { get { return HigherOrLower; } }
         public override System.Type ContentEditorType
         {
             get { return typeof(IDoubleEditor); }

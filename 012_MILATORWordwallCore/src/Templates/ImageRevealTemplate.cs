@@ -19,7 +19,7 @@ namespace MILATOR.Wordwall.Core.Templates
 
 		protected override Type ContentDataType => typeof(SingleWithImageData);
 
-		public override int TemplateId => 15;
+		public override int TemplateId => ImageReveal;
 
 		public override Type ContentEditorType => typeof(ISingleWithImageEditor);
 

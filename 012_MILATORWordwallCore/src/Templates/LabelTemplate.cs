@@ -18,7 +18,7 @@ namespace MILATOR.Wordwall.Core.Templates
 
 		private const int MinItemCountWhenConverting = 3;
 
-		public override int TemplateId => 22;
+		public override int TemplateId => Label;
 
 		protected override Type ContentDataType => typeof(SingleWithImageData);
 

@@ -20,7 +20,7 @@ namespace MILATOR.Wordwall.Core.Templates
 
 		private const EntryModeEnum EntryMode2 = EntryModeEnum.Float;
 
-		public override int TemplateId => 31;
+		public override int TemplateId => Maths;
 
 		protected override Type ContentDataType => typeof(DoubleData);
 

@@ -23,7 +23,7 @@ namespace MILATOR.Wordwall.Core.Templates
 
 		private const EntryModeEnum itemEntryMode = EntryModeEnum.SimpleText;
 
-		public override int TemplateId => 36;
+		public override int TemplateId => MissingWord;
 
 		protected override Type ContentDataType => typeof(SoloWithMarkupData);
 

@@ -11,7 +11,7 @@ namespace MILATOR.Wordwall.Core.Templates
     /// </summary>
     public class NewsTemplate : Template
     {
-        public override int TemplateId { get { return 29; } }
+        public override int TemplateId { get { return News; } }
         protected override System.Type ContentDataType { get { return typeof(SoloData); } }
 
         public override System.Type ContentEditorType

@@ -13,7 +13,7 @@ namespace MILATOR.Wordwall.Core.Templates
     {
         private const int maxItemCount = 100;
         private const EntryModeEnum entryMode = EntryModeEnum.EquationOrTextAndImage;
-        public override int TemplateId { get { return 30; } }
+        public override int TemplateId { get { return Number; } }
         protected override System.Type ContentDataType { get { return typeof(SingleData); } }
         public override System.Type ContentEditorType
         {

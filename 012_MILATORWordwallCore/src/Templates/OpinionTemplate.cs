@@ -20,7 +20,7 @@ namespace MILATOR.Wordwall.Core.Templates
 		private const EntryModeEnum itemEntryMode = EntryModeEnum.EquationOrTextAndImage;
 		private const EntryModeEnum descriptorEntryMode = EntryModeEnum.Text;
 
-		public override Int32 TemplateId { get { return 4; }}
+		public override Int32 TemplateId { get { return Opinion; }}
 		protected override Type ContentDataType { get { return typeof(TwinData); }}
 		public override Type ContentEditorType { get { return typeof(ITwinEditor); }}
 		/// <summary>

@@ -10,7 +10,7 @@ namespace MILATOR.Wordwall.Core.Templates
     /// </summary>
     public class PadTemplate : Template
     {
-        public override int TemplateId { get { return 33; } }
+        public override int TemplateId { get { return Pad; } }
         protected override System.Type ContentDataType { get { return typeof(NoWithSingleData); } }
         public override System.Type ContentEditorType { get { return null; } }
         public override void ConfigureContentEditor(IContentEditor editor) { throw new System.NotSupportedException(); }

@@ -14,7 +14,7 @@ namespace MILATOR.Wordwall.Core.Templates
     {
         private const int maxItemCount = 25;
         private const EntryModeEnum entryMode = EntryModeEnum.EquationOrTextAndImage;
-        public override int TemplateId { get { return 25; } }
+        public override int TemplateId { get { return Pairs; } }
         protected override System.Type ContentDataType { get { return typeof(SingleData); } }
         public override System.Type ContentEditorType
         {

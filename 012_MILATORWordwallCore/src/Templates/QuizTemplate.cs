@@ -12,7 +12,7 @@ namespace MILATOR.Wordwall.Core.Templates {
             private const int maxQuestionCount=100;
 
             public override int TemplateId {
-                get { return 5; }
+                get { return Quiz; }
             }
 
             protected override System.Type ContentDataType {

@@ -16,7 +16,7 @@ namespace MILATOR.Wordwall.Core.Templates
         {
             get
             {
-                return 6;
+                return Rank;
             }
         }
 

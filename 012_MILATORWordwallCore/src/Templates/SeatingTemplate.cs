@@ -14,7 +14,7 @@ namespace MILATOR.Wordwall.Core.Templates
     {
         private const int MaxItemCount = 40;
         private const EntryModeEnum EntryMode = EntryModeEnum.TextAndImage;
-        public override int TemplateId { get { return 44; } }
+        public override int TemplateId { get { return Seating; } }
         protected override System.Type ContentDataType { get { return typeof(SeatingData); } }
         public override bool IsShareable { get { return false; } }
 

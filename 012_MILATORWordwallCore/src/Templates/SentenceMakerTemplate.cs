@@ -17,7 +17,7 @@ namespace MILATOR.Wordwall.Core.Templates
 		private const int maxItemCount = 30;
 		private const EntryModeEnum entryMode = EntryModeEnum.SimpleText;
 
-		public override Int32 TemplateId { get { return 9; }}
+		public override Int32 TemplateId { get { return SentenceMaker; }}
 		protected override Type ContentDataType { get { return typeof(SingleData); }}
 		public override Type ContentEditorType { get { return typeof(ISingleEditor); }}
 

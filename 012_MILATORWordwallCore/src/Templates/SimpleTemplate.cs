@@ -21,7 +21,7 @@ namespace MILATOR.Wordwall.Core.Templates
         {
             get
             {
-                return 7;
+                return Simple;
             }
         }
 

@@ -13,7 +13,7 @@ namespace MILATOR.Wordwall.Core.Templates
     {
         private const int maxItemCount = 20;
         private const EntryModeEnum entryMode = EntryModeEnum.EquationOrText;
-        public override int TemplateId { get { return 21; } }
+        public override int TemplateId { get { return Sketch; } }
         protected override System.Type ContentDataType { get { return typeof(SingleData); } }
         public override System.Type ContentEditorType
         {

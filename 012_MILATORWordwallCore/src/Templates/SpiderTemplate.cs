@@ -14,7 +14,7 @@ namespace MILATOR.Wordwall.Core.Templates
 		private const Int32 maxSiblings = 10;
 		private EntryModeEnum entryMode = EntryModeEnum.EquationOrText;
 
-		public override Int32 TemplateId { get { return 20; }}
+		public override Int32 TemplateId { get { return Spider; }}
 		protected override Type ContentDataType { get { return typeof(TreeData); }}
 		public override Type ContentEditorType { get { return typeof(ISpiderEditor); }}
 

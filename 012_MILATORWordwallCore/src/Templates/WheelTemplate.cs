@@ -19,7 +19,7 @@ namespace MILATOR.Wordwall.Core.Templates
         {
             get
             {
-                return 8;
+                return Wheel;
             }
         }
 

@@ -13,7 +13,7 @@ namespace MILATOR.Wordwall.Core.Templates
         {
             get
             {
-                return 41;
+                return WordFinder;
             }
         }
 

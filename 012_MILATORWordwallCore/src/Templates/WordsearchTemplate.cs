@@ -18,7 +18,7 @@ namespace MILATOR.Wordwall.Core.Templates
         {
             get
             {
-                return 10;
+                return Wordsearch;
             }
         }
 
