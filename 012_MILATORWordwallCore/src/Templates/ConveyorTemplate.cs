@@ -86,7 +86,7 @@ namespace MILATOR.Wordwall.Core.Templates
 		/// </summary>
 		public override bool CanImport(int templateId)
 		{
-			if (templateId != 23)
+			if (templateId != OldConveyor)
 			{
 				return false;
 			}
@@ -98,7 +98,7 @@ namespace MILATOR.Wordwall.Core.Templates
 		/// </summary>
 		public override void ConvertImportedData(int templateId)
 		{
-			if (templateId != 23)
+			if (templateId != OldConveyor)
 			{
 				throw new NotImplementedException();
 			}

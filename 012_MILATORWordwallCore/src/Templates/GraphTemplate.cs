@@ -111,8 +111,8 @@ namespace MILATOR.Wordwall.Core.Templates
         public override bool CanImport(int templateId)
         {
             // Only templates 26 and 24 may be imported.
-            if (templateId == 26 ||
-                templateId == 24
+            if (templateId == BarGraph ||
+                templateId == TallyTable
                 )
             {
                 return true;
@@ -125,9 +125,9 @@ namespace MILATOR.Wordwall.Core.Templates
             // Both accepted sources need no conversion, so the data is taken as is.
             switch (templateId)
             {
-                case 26:
+                case BarGraph:
                     break;
-                case 24:
+                case TallyTable:
                     break;
             }
         }

@@ -109,7 +109,7 @@ namespace MILATOR.Wordwall.Core.Templates
         {
             switch (templateId)
             {
-                case 14: return true;
+                case Row: return true;
                 default: return false;
             }
         }
@@ -120,7 +120,7 @@ namespace MILATOR.Wordwall.Core.Templates
             {
                 // Data from template 14 needs no change; any other id throws, so check CanImport
                 // first.
-                case 14: return;
+                case Row: return;
                 default: throw new System.NotSupportedException();
             }
         }

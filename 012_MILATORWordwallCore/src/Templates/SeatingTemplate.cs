@@ -85,7 +85,7 @@ namespace MILATOR.Wordwall.Core.Templates
         {
             switch (templateId)
             {
-                case 12: return true;
+                case OldSeating: return true;
                 default: return false;
             }
         }
@@ -97,7 +97,7 @@ namespace MILATOR.Wordwall.Core.Templates
         {
             switch (templateId)
             {
-                case 12:
+                case OldSeating:
                     var data = (SeatingData)ContentData;
                     ConvertPositionData(data.NameItems);
                     ConvertPositionData(data.PlaceItems);

@@ -73,13 +73,13 @@ namespace MILATOR.Wordwall.Core.Templates
 		/// </summary>
 		public override Boolean CanImport(Int32 templateId)
 		{
-			return templateId == 13;
+			return templateId == WordMaker;
 		}
 
 		public override void ConvertImportedData(Int32 templateId)
 		{
 			// add spaces to digraphs for Sentence maker
-			if (templateId == 13)
+			if (templateId == WordMaker)
 			{
 				foreach (Item item in ContentData.Items)
 				{

@@ -73,9 +73,9 @@ namespace MILATOR.Wordwall.Core.Templates
         {
             switch (templateId)
             {
-                case 28: // anagram
-                case 32: // words
-                case 16:
+                case Pickup: // anagram
+                case Stack: // words
+                case Connect:
                     return true;
             }
 
@@ -84,7 +84,7 @@ namespace MILATOR.Wordwall.Core.Templates
 
         public override void ConvertImportedData(int templateId)
         {
-            if (templateId == 28)
+            if (templateId == Pickup)
             {
                 // An anagram import keeps only the child items of its second entry. It needs at
                 // least two entries, or this throws.
@@ -96,7 +96,7 @@ namespace MILATOR.Wordwall.Core.Templates
             }
 
             //images and text will import fine
-            if (templateId == 32 || templateId == 16)
+            if (templateId == Stack || templateId == Connect)
                 return;
             
             // Reached only if CanImport let through an id with no conversion here.
