@@ -32,9 +32,9 @@ namespace MILATOR.Wordwall.Core.Templates
 			IDoubleEditor doubleEditor = (IDoubleEditor)editor;
 			doubleEditor.ContentData = base.ContentData;
 			doubleEditor.DoubleItems = base.ContentData.Items;
-			doubleEditor.EntryMode1 = EntryModeEnum.EquationOrTextAndImage;
-			doubleEditor.EntryMode2 = EntryModeEnum.Integer;
-			doubleEditor.MaxItemCount = 100;
+			doubleEditor.EntryMode1 = entryMode1;
+			doubleEditor.EntryMode2 = entryMode2;
+			doubleEditor.MaxItemCount = maxItemCount;
 			doubleEditor.Heading1 = MILATOR.Wordwall.Localization.Resources.ContentConveyorItems;
 			doubleEditor.Heading2 = MILATOR.Wordwall.Localization.Resources.ContentConveyorPoints;
 			doubleEditor.IndexType = IndexEnum.Ordinal;
@@ -49,7 +49,7 @@ namespace MILATOR.Wordwall.Core.Templates
 			{
 				// This range check runs first, so the percentage below always divides by at least
 				// 8 items.
-				ValidityEnum itemRangeValidityStatus = GetItemRangeValidityStatus(8, 100);
+				ValidityEnum itemRangeValidityStatus = GetItemRangeValidityStatus(8, maxItemCount);
 				if (itemRangeValidityStatus != 0)
 				{
 					return itemRangeValidityStatus;
@@ -78,7 +78,7 @@ namespace MILATOR.Wordwall.Core.Templates
 
 		public override bool MakeEntryModesCompatibleWithData()
 		{
-			return EntryModeHelper.MakeCompatibleWith(EntryModeEnum.EquationOrTextAndImage, EntryModeEnum.Integer, base.ContentData);
+			return EntryModeHelper.MakeCompatibleWith(entryMode1, entryMode2, base.ContentData);
 		}
 
 		/// <summary>
