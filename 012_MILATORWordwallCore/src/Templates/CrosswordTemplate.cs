@@ -29,13 +29,13 @@ namespace MILATOR.Wordwall.Core.Templates
 		{
 			IDoubleEditor doubleEditor = (IDoubleEditor)editor;
 			doubleEditor.ContentData = base.ContentData;
-			doubleEditor.EntryMode1 = EntryModeEnum.SimpleText;
-			doubleEditor.EntryMode2 = EntryModeEnum.Text;
+			doubleEditor.EntryMode1 = answersEntryMode;
+			doubleEditor.EntryMode2 = cluesEntryMode;
 			doubleEditor.Heading1 = MILATOR.Wordwall.Localization.Resources.ContentCrosswordAnswers;
 			doubleEditor.Heading2 = MILATOR.Wordwall.Localization.Resources.ContentCrosswordClues;
 			doubleEditor.DoubleItems = base.ContentData.Items;
 			doubleEditor.AddItemLabel = MILATOR.Wordwall.Localization.Resources.ContentCrosswordAddItem;
-			doubleEditor.MaxItemCount = 30;
+			doubleEditor.MaxItemCount = maxItemCount;
 			doubleEditor.IndexType = IndexEnum.Ordinal;
 			doubleEditor.Title = null;
 		}
@@ -48,7 +48,7 @@ namespace MILATOR.Wordwall.Core.Templates
 
 		public override bool MakeEntryModesCompatibleWithData()
 		{
-			return EntryModeHelper.MakeCompatibleWith(EntryModeEnum.SimpleText, EntryModeEnum.Text, base.ContentData);
+			return EntryModeHelper.MakeCompatibleWith(answersEntryMode, cluesEntryMode, base.ContentData);
 		}
 
 		public override ValidityEnum ValidityStatus
@@ -56,7 +56,7 @@ namespace MILATOR.Wordwall.Core.Templates
 			get
 			{
 				// Over the editor limit blocks conversion too, with no ValidityError set.
-				if (base.ContentData.Items.Count > 30)
+				if (base.ContentData.Items.Count > maxItemCount)
 				{
 					return ValidityEnum.BlockProgressAndConversion;
 				}
