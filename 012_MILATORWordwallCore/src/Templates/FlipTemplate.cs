@@ -36,8 +36,8 @@ namespace MILATOR.Wordwall.Core.Templates
             var ed = (IDoubleEditor) editor;
             ed.ContentData = ContentData;
             ed.DoubleItems = ContentData.Items;
-            ed.EntryMode1 = EntryModeEnum.EquationOrTextAndImage;
-            ed.EntryMode2 = EntryModeEnum.EquationOrTextAndImage;
+            ed.EntryMode1 = entryMode1;
+            ed.EntryMode2 = entryMode2;
             ed.Heading1 = Resources.ContentFlipFront;
             ed.Heading2 = Resources.ContentFlipBack;
             ed.MaxItemCount = maxItemCount;
@@ -58,8 +58,8 @@ namespace MILATOR.Wordwall.Core.Templates
 
         public override bool MakeEntryModesCompatibleWithData()
         {
-            return EntryModeHelper.MakeCompatibleWith(EntryModeEnum.EquationOrTextAndImage,
-                                                    EntryModeEnum.EquationOrTextAndImage,
+            return EntryModeHelper.MakeCompatibleWith(entryMode1,
+                                                    entryMode2,
                                                     ContentData);
         }
     }
