@@ -39,12 +39,12 @@ namespace MILATOR.Wordwall.Core.Templates
 			groupEditor.AddGroupLabel = MILATOR.Wordwall.Localization.Resources.ContentGroupAddGroup;
 			groupEditor.AddItemLabel = MILATOR.Wordwall.Localization.Resources.ContentGroupAddItem;
 			groupEditor.Title = MILATOR.Wordwall.Localization.Resources.ContentGroupsOfItems;
-			groupEditor.MaxGroupCount = 8;
-			groupEditor.MaxItemsPerGroupCount = 20;
+			groupEditor.MaxGroupCount = maxGroupCount;
+			groupEditor.MaxItemsPerGroupCount = maxItemsPerGroupCount;
 			groupEditor.ItemsIndexType = IndexEnum.Ordinal;
 			groupEditor.GroupIndexType = IndexEnum.Ordinal;
-			groupEditor.ItemsEntryMode = EntryModeEnum.EquationOrTextAndImage;
-			groupEditor.GroupEntryMode = EntryModeEnum.Text;
+			groupEditor.ItemsEntryMode = itemsEntryMode;
+			groupEditor.GroupEntryMode = groupEntryMode;
 			groupEditor.ImageBank = ImageBankEnum.MediumQuality;
 			groupEditor.DefaultHeader = MILATOR.Wordwall.Localization.Resources.ContentGroupDefault;
 		}
@@ -55,7 +55,7 @@ namespace MILATOR.Wordwall.Core.Templates
 			{
 				// Cleared first so a status returned without a message does not show an old one.
 				base.ValidityError = string.Empty;
-				if (base.ContentData.Items.Count > 8)
+				if (base.ContentData.Items.Count > maxGroupCount)
 				{
 					return ValidityEnum.BlockProgressAndConversion;
 				}
@@ -64,7 +64,7 @@ namespace MILATOR.Wordwall.Core.Templates
 				{
 					// Any group over 20 items stops the scan before headings of later groups are
 					// checked.
-					if (item.Items.Count > 20)
+					if (item.Items.Count > maxItemsPerGroupCount)
 					{
 						return ValidityEnum.BlockProgressAndConversion;
 					}
@@ -79,9 +79,9 @@ namespace MILATOR.Wordwall.Core.Templates
 				}
 				// The 2-item minimum is across all groups, so one group with 2 items passes this
 				// step and fails the group count next.
-				if (itemTotal < 2)
+				if (itemTotal < totalMinimumItems)
 				{
-					base.ValidityError = MILATOR.Wordwall.Localization.Resources.MessageValidationMinimumItems.Replace("{0}", 2.ToString());
+					base.ValidityError = MILATOR.Wordwall.Localization.Resources.MessageValidationMinimumItems.Replace("{0}", totalMinimumItems.ToString());
 					return ValidityEnum.BlockProgress;
 				}
 				int num2 = ((base.ContentData.Items.Count < 2) ? 1 : 0);
@@ -110,7 +110,7 @@ namespace MILATOR.Wordwall.Core.Templates
 
 		public override bool MakeEntryModesCompatibleWithData()
 		{
-			return EntryModeHelper.MakeCompatibleWith(EntryModeEnum.Text, EntryModeEnum.EquationOrTextAndImage, base.ContentData);
+			return EntryModeHelper.MakeCompatibleWith(groupEntryMode, itemsEntryMode, base.ContentData);
 		}
 	}
 }
