@@ -84,8 +84,7 @@ namespace MILATOR.Wordwall.Core.Templates
 					base.ValidityError = MILATOR.Wordwall.Localization.Resources.MessageValidationMinimumItems.Replace("{0}", totalMinimumItems.ToString());
 					return ValidityEnum.BlockProgress;
 				}
-				int num2 = ((base.ContentData.Items.Count < 2) ? 1 : 0);
-				if (num2 != 0)
+				if (base.ContentData.Items.Count < 2)
 				{
 					base.ValidityError = MILATOR.Wordwall.Localization.Resources.MessageValidationMinimumGroups.Replace("{0}", "2");
 					return ValidityEnum.BlockProgress;
