@@ -28,13 +28,13 @@ namespace MILATOR.Wordwall.Core.Templates
 		{
 			IDoubleEditor doubleEditor = (IDoubleEditor)editor;
 			doubleEditor.ContentData = base.ContentData;
-			doubleEditor.EntryMode1 = EntryModeEnum.SimpleText;
-			doubleEditor.EntryMode2 = EntryModeEnum.Text;
+			doubleEditor.EntryMode1 = phrasesEntryMode;
+			doubleEditor.EntryMode2 = cluesEntryMode;
 			doubleEditor.Heading1 = MILATOR.Wordwall.Localization.Resources.ContentGuessTheWordPhrases;
 			doubleEditor.Heading2 = MILATOR.Wordwall.Localization.Resources.ContentGuessTheWordClues;
 			doubleEditor.DoubleItems = base.ContentData.Items;
 			doubleEditor.AddItemLabel = MILATOR.Wordwall.Localization.Resources.ContentGuessTheWordAddItem;
-			doubleEditor.MaxItemCount = 30;
+			doubleEditor.MaxItemCount = maxItemCount;
 			doubleEditor.IndexType = IndexEnum.Ordinal;
 			doubleEditor.Title = MILATOR.Wordwall.Localization.Resources.ContentGuessTheWordTitle;
 		}
@@ -62,14 +62,14 @@ namespace MILATOR.Wordwall.Core.Templates
 				}
 				// The minimum of 1 has just been checked, so only the upper limit of 30 can fail
 				// here.
-				return GetItemRangeValidityStatus(1, 30);
+				return GetItemRangeValidityStatus(1, maxItemCount);
 			}
 		}
 
 		public override bool MakeEntryModesCompatibleWithData()
 		{
 			// Only the phrase column is adjusted; clue entry mode is left unchanged.
-			return EntryModeHelper.MakeCompatibleWith(EntryModeEnum.SimpleText, EntryModeEnum.None, base.ContentData);
+			return EntryModeHelper.MakeCompatibleWith(phrasesEntryMode, EntryModeEnum.None, base.ContentData);
 		}
 	}
 }
