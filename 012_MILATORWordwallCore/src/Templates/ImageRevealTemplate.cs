@@ -33,8 +33,8 @@ namespace MILATOR.Wordwall.Core.Templates
 			singleWithImageEditor.ImageItem = ((SingleWithImageData)base.ContentData).ImageItem;
 			singleWithImageEditor.ImageTitle = MILATOR.Wordwall.Localization.Resources.ContentImageRevealImage;
 			singleWithImageEditor.ItemsTitle = MILATOR.Wordwall.Localization.Resources.ContentImageRevealWords;
-			singleWithImageEditor.EntryMode = EntryModeEnum.EquationOrText;
-			singleWithImageEditor.MaxItemCount = 50;
+			singleWithImageEditor.EntryMode = entryMode;
+			singleWithImageEditor.MaxItemCount = maxItemCount;
 			singleWithImageEditor.AddItemLabel = MILATOR.Wordwall.Localization.Resources.ContentImageRevealAdd;
 			singleWithImageEditor.ImageBank = ImageBankEnum.HighQuality;
 			singleWithImageEditor.IndexType = IndexEnum.Ordinal;
@@ -51,7 +51,7 @@ namespace MILATOR.Wordwall.Core.Templates
 		{
 			get
 			{
-				if (((SingleWithImageData)base.ContentData).SingleItems.Count > 50)
+				if (((SingleWithImageData)base.ContentData).SingleItems.Count > maxItemCount)
 				{
 					return ValidityEnum.BlockProgressAndConversion;
 				}
@@ -82,7 +82,7 @@ namespace MILATOR.Wordwall.Core.Templates
 
 		public override bool MakeEntryModesCompatibleWithData()
 		{
-			return EntryModeHelper.MakeCompatibleWith(EntryModeEnum.EquationOrText, EntryModeEnum.None, base.ContentData);
+			return EntryModeHelper.MakeCompatibleWith(entryMode, EntryModeEnum.None, base.ContentData);
 		}
 	}
 }
