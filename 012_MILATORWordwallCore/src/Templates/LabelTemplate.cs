@@ -32,8 +32,8 @@ namespace MILATOR.Wordwall.Core.Templates
 			singleWithImageEditor.ImageItem = ((SingleWithImageData)base.ContentData).ImageItem;
 			singleWithImageEditor.ImageTitle = MILATOR.Wordwall.Localization.Resources.ContentLabelSetImage;
 			singleWithImageEditor.ItemsTitle = MILATOR.Wordwall.Localization.Resources.ContentLabelSetLabels;
-			singleWithImageEditor.EntryMode = EntryModeEnum.EquationOrText;
-			singleWithImageEditor.MaxItemCount = 20;
+			singleWithImageEditor.EntryMode = EntryMode;
+			singleWithImageEditor.MaxItemCount = MaxItemCount;
 			singleWithImageEditor.AddItemLabel = MILATOR.Wordwall.Localization.Resources.ContentLabelAddItem;
 			singleWithImageEditor.ImageBank = ImageBankEnum.HighQuality;
 			singleWithImageEditor.IndexType = IndexEnum.Ordinal;
@@ -52,7 +52,7 @@ namespace MILATOR.Wordwall.Core.Templates
 		{
 			get
 			{
-				if (((SingleWithImageData)base.ContentData).SingleItems.Count > 20)
+				if (((SingleWithImageData)base.ContentData).SingleItems.Count > MaxItemCount)
 				{
 					return ValidityEnum.BlockProgressAndConversion;
 				}
@@ -62,7 +62,7 @@ namespace MILATOR.Wordwall.Core.Templates
 				if (singleWithImageData.ImageItem.Image == null)
 				{
 					base.ValidityError = MILATOR.Wordwall.Localization.Resources.MessageValidationImageRequired;
-					if (((SingleWithImageData)base.ContentData).SingleItems.Count < 3)
+					if (((SingleWithImageData)base.ContentData).SingleItems.Count < MinItemCountWhenConverting)
 					{
 						return ValidityEnum.BlockProgressAndConversion;
 					}
@@ -80,7 +80,7 @@ namespace MILATOR.Wordwall.Core.Templates
 
 		public override bool MakeEntryModesCompatibleWithData()
 		{
-			return EntryModeHelper.MakeCompatibleWith(EntryModeEnum.EquationOrText, EntryModeEnum.None, base.ContentData);
+			return EntryModeHelper.MakeCompatibleWith(EntryMode, EntryModeEnum.None, base.ContentData);
 		}
 	}
 }
