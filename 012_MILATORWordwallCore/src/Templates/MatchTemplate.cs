@@ -37,8 +37,8 @@ namespace MILATOR.Wordwall.Core.Templates
             
             ed.ContentData = ContentData;
             ed.DoubleItems = ContentData.Items;
-            ed.EntryMode1 = EntryModeEnum.EquationOrTextAndImage;
-            ed.EntryMode2 = EntryModeEnum.Text;
+            ed.EntryMode1 = entryMode1;
+            ed.EntryMode2 = entryMode2;
             ed.MaxItemCount = maxItemCount;
             ed.Heading1 = Resources.ContentMatchKeyword;
             ed.Heading2 = Resources.ContentMatchDefinition;
@@ -86,8 +86,8 @@ namespace MILATOR.Wordwall.Core.Templates
 
         public override bool MakeEntryModesCompatibleWithData()
         {
-            return EntryModeHelper.MakeCompatibleWith(EntryModeEnum.EquationOrTextAndImage,
-                                                    EntryModeEnum.Text,
+            return EntryModeHelper.MakeCompatibleWith(entryMode1,
+                                                    entryMode2,
                                                     ContentData);
         }
     }
