@@ -33,11 +33,11 @@ namespace MILATOR.Wordwall.Core.Templates
 			doubleEditor.Toolbar = typeof(IMathsToolbar);
 			doubleEditor.ContentData = base.ContentData;
 			doubleEditor.DoubleItems = base.ContentData.Items;
-			doubleEditor.EntryMode1 = EntryModeEnum.Equation;
-			doubleEditor.EntryMode2 = EntryModeEnum.Float;
+			doubleEditor.EntryMode1 = EntryMode1;
+			doubleEditor.EntryMode2 = EntryMode2;
 			doubleEditor.Heading1 = MILATOR.Wordwall.Localization.Resources.ContentMathsQuestion;
 			doubleEditor.Heading2 = MILATOR.Wordwall.Localization.Resources.ContentMathsAnswer;
-			doubleEditor.MaxItemCount = 50;
+			doubleEditor.MaxItemCount = MaxItemCount;
 			doubleEditor.IndexType = IndexEnum.Ordinal;
 			doubleEditor.ImageBank = ImageBankEnum.DontUse;
 			doubleEditor.AddItemLabel = MILATOR.Wordwall.Localization.Resources.ContentFlipAddItem;
@@ -64,13 +64,13 @@ namespace MILATOR.Wordwall.Core.Templates
 			get
 			{
 				// All limits come from the shared range check; no per-item rules apply.
-				return GetItemRangeValidityStatus(2, 50);
+				return GetItemRangeValidityStatus(2, MaxItemCount);
 			}
 		}
 
 		public override bool MakeEntryModesCompatibleWithData()
 		{
-			return EntryModeHelper.MakeCompatibleWith(EntryModeEnum.Equation, EntryModeEnum.Float, base.ContentData);
+			return EntryModeHelper.MakeCompatibleWith(EntryMode1, EntryMode2, base.ContentData);
 		}
 	}
 }
