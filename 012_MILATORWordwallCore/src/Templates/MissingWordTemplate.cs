@@ -60,9 +60,9 @@ namespace MILATOR.Wordwall.Core.Templates
 					base.ValidityError = string.Format(MILATOR.Wordwall.Localization.Resources.MessageValidationMaximumWords, 100);
 					return ValidityEnum.BlockProgress;
 				}
-				if (missingWordInfo.MarkupWords.Count > 20)
+				if (missingWordInfo.MarkupWords.Count > maxItemCount)
 				{
-					base.ValidityError = string.Format(MILATOR.Wordwall.Localization.Resources.MessageValidationMaximumItems, 20);
+					base.ValidityError = string.Format(MILATOR.Wordwall.Localization.Resources.MessageValidationMaximumItems, maxItemCount);
 					return ValidityEnum.BlockProgress;
 				}
 				if (missingWordInfo.MarkupWords.Count < 2)
