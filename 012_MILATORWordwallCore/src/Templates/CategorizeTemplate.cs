@@ -50,9 +50,8 @@ namespace MILATOR.Wordwall.Core.Templates
         {
             get
             {
-                // Literals 30 and 4 match maxItemCount and maxCategoryCount; exceeding either
-                // blocks both progress and conversion.
-                if (((TwinData)ContentData).PrimaryItems.Count > 30 || ((TwinData)ContentData).SecondaryItems.Count > 4)
+                // Exceeding either limit blocks both progress and conversion.
+                if (((TwinData)ContentData).PrimaryItems.Count > maxItemCount || ((TwinData)ContentData).SecondaryItems.Count > maxCategoryCount)
                     return ValidityEnum.BlockProgressAndConversion;
 
                 // Cleared so a message left by an earlier check does not stay once the limits
@@ -82,7 +81,7 @@ namespace MILATOR.Wordwall.Core.Templates
         {
             // Argument order is items mode then categories mode, matching EntryMode1 and
             // EntryMode2 in the editor.
-            return EntryModeHelper.MakeCompatibleWith(EntryModeEnum.EquationOrTextAndImage, EntryModeEnum.Text, ContentData);
+            return EntryModeHelper.MakeCompatibleWith(itemEntryMode, categoryEntryMode, ContentData);
         }
     }
 }
