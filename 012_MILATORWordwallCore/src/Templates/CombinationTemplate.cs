@@ -90,9 +90,7 @@ namespace MILATOR.Wordwall.Core.Templates
 
         public override bool MakeEntryModesCompatibleWithData()
         {
-            // These modes repeat groupEntryMode and itemsEntryMode; change both together or the
-            // editor and the data can disagree.
-            return EntryModeHelper.MakeCompatibleWith(EntryModeEnum.Text, EntryModeEnum.EquationOrTextAndImage, ContentData);
+            return EntryModeHelper.MakeCompatibleWith(groupEntryMode, itemsEntryMode, ContentData);
         }
     }
 }
