@@ -79,7 +79,7 @@ namespace MILATOR.Wordwall.Core.Templates
 
         public override bool MakeEntryModesCompatibleWithData()
         {
-            return EntryModeHelper.MakeCompatibleWith(EntryModeEnum.Text, EntryModeEnum.EquationOrTextAndImage, ContentData);
+            return EntryModeHelper.MakeCompatibleWith(groupEntryMode, itemsEntryMode, ContentData);
         }
     }
 }
