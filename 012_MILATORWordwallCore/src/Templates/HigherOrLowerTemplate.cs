@@ -102,7 +102,7 @@ namespace MILATOR.Wordwall.Core.Templates
 
         public override bool MakeEntryModesCompatibleWithData()
         {
-            return EntryModeHelper.MakeCompatibleWith(EntryModeEnum.EquationOrTextAndImage, EntryModeEnum.Float, ContentData);
+            return EntryModeHelper.MakeCompatibleWith(entryMode1, entryMode2, ContentData);
         }
 
         public override bool CanImport(int templateId)
