@@ -59,7 +59,7 @@ namespace MILATOR.Wordwall.Core.Templates
 
         public override bool MakeEntryModesCompatibleWithData()
         {
-            return EntryModeHelper.MakeCompatibleWith(EntryModeEnum.TextAndImage, EntryModeEnum.None, ContentData);
+            return EntryModeHelper.MakeCompatibleWith(EntryMode, EntryModeEnum.None, ContentData);
         }
 
         public override System.Type ContentEditorType
