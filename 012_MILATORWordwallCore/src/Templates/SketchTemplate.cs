@@ -43,13 +43,12 @@ namespace MILATOR.Wordwall.Core.Templates
 
         public override ValidityEnum ValidityStatus
         {
-            // Literal 20 matches maxItemCount; change both together.
-            get { return GetItemRangeValidityStatus(1, 20); }
+            get { return GetItemRangeValidityStatus(1, maxItemCount); }
         }
 
         public override bool MakeEntryModesCompatibleWithData()
         {
-            return EntryModeHelper.MakeCompatibleWith(EntryModeEnum.EquationOrText, EntryModeEnum.None, ContentData);
+            return EntryModeHelper.MakeCompatibleWith(entryMode, EntryModeEnum.None, ContentData);
         }
     }
 }
