@@ -37,9 +37,7 @@ namespace MILATOR.Wordwall.Core.Templates
             var ed = (ISingleEditor) editor;
             ed.ContentData = ContentData;
             ed.Items = ContentData.Items;
-            // Same value as the entryMode constant and the first mode passed to
-            // MakeCompatibleWith; keep all three in step.
-            ed.EntryMode = EntryModeEnum.SimpleText;
+            ed.EntryMode = entryMode;
             ed.MaxItemCount = maxItemCount;
             ed.Title = Resources.GameWordsearchContentTitle;
             ed.IndexType = IndexEnum.None;
@@ -49,7 +47,7 @@ namespace MILATOR.Wordwall.Core.Templates
 
         public override bool MakeEntryModesCompatibleWithData()
         {
-            return EntryModeHelper.MakeCompatibleWith(EntryModeEnum.SimpleText, EntryModeEnum.None, ContentData);
+            return EntryModeHelper.MakeCompatibleWith(entryMode, EntryModeEnum.None, ContentData);
         }
 
         public override void Prune()
