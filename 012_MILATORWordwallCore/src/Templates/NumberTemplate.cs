@@ -42,9 +42,8 @@ namespace MILATOR.Wordwall.Core.Templates
 
         public override bool MakeEntryModesCompatibleWithData()
         {
-            // Must stay in step with entryMode above; the second mode is None because single data
-            // has no second column.
-            return EntryModeHelper.MakeCompatibleWith(EntryModeEnum.EquationOrTextAndImage, EntryModeEnum.None, ContentData);
+            // The second mode is None because single data has no second column.
+            return EntryModeHelper.MakeCompatibleWith(entryMode, EntryModeEnum.None, ContentData);
         }
     }
 }
