@@ -42,9 +42,8 @@ namespace MILATOR.Wordwall.Core.Templates
 
         public override bool MakeEntryModesCompatibleWithData()
         {
-            // Keep the first mode equal to entryMode; the second is None because single data has
-            // one column.
-            return EntryModeHelper.MakeCompatibleWith(EntryModeEnum.EquationOrTextAndImage, EntryModeEnum.None, ContentData);
+            // The second mode is None because single data has one column.
+            return EntryModeHelper.MakeCompatibleWith(entryMode, EntryModeEnum.None, ContentData);
         }
     }
 }
