@@ -181,9 +181,7 @@ namespace MILATOR.Wordwall.Core.Templates
 
 		public override Boolean MakeEntryModesCompatibleWithData()
 		{
-			// These modes must match itemEntryMode and descriptorEntryMode; they are repeated here
-			// as literals.
-			return EntryModeHelper.MakeCompatibleWith(EntryModeEnum.EquationOrTextAndImage, EntryModeEnum.Text, ContentData);
+			return EntryModeHelper.MakeCompatibleWith(itemEntryMode, descriptorEntryMode, ContentData);
 		}
 	}
 }
