@@ -28,8 +28,7 @@ namespace MILATOR.Wordwall.Core.Templates
 			singleEditor.ContentData = ContentData;
 			singleEditor.Items = ContentData.Items;
 
-			// Uses the literal mode rather than the entryMode constant; both must stay SimpleText.
-			singleEditor.EntryMode = EntryModeEnum.SimpleText;
+			singleEditor.EntryMode = entryMode;
 			singleEditor.MaxItemCount = maxItemCount;
 			// Overwritten below; only the later assignment takes effect.
 			singleEditor.Title = null;
@@ -64,7 +63,7 @@ namespace MILATOR.Wordwall.Core.Templates
 
 		public override Boolean MakeEntryModesCompatibleWithData()
 		{
-			return EntryModeHelper.MakeCompatibleWith(EntryModeEnum.SimpleText, EntryModeEnum.None, ContentData);
+			return EntryModeHelper.MakeCompatibleWith(entryMode, EntryModeEnum.None, ContentData);
 		}
 
 		/// <summary>
