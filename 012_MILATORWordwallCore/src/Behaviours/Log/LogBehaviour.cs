@@ -487,7 +487,7 @@ namespace MILATOR.Wordwall.Core.Behaviours.Log
                     playerIndex += 1;
                 }
                 // Formatted to one decimal place, so a total of 7 over 3 players gives "2.3".
-                double mean = (double)total / (double)playerCount;
+                double mean = (double)total / playerCount;
                 globalFields.Add(new OptionValue { Tag = "meanawards", Value = string.Format("{0:F1}", mean) });
                 globalFields.Add(new OptionValue { Tag = "bestawards", Value = best.ToString() });
                 if (awardCounts != null)
