@@ -199,7 +199,7 @@ namespace MILATOR.Wordwall.Core.ObjectDatas.Graph
                 if (this.Contains(i))
                 {
                     // When the total is 0 this divides by zero; any missing index is skipped.
-                    retAngle += 360.0 * ((double)this.values[i].Value / (double)this.GetTotal());
+                    retAngle += 360.0 * ((double)this.values[i].Value / this.GetTotal());
                 }
             }
 
