@@ -22,7 +22,7 @@ namespace MILATOR.Wordwall.Core.Games
             {
                 // A zero Height yields infinity or NaN rather than an exception, since this is
                 // floating-point division.
-                return (double)Width / (double)Height;
+                return (double)Width / Height;
             }
 		}
 
