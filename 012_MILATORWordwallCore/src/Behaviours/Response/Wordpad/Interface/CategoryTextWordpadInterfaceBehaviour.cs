@@ -13,8 +13,7 @@ namespace MILATOR.Wordwall.Core.Behaviours.Response.Wordpad.Interface
     {
         public WordwallWordpadInterface CreateInterface()
         {
-            var wordpadGame = new CategoryTextWordpadInterface();
-            return wordpadGame;
+            return new CategoryTextWordpadInterface();
         }
 
         public ChipPanelEnum ChipPanelMode

@@ -28,8 +28,7 @@ namespace MILATOR.Wordwall.Core.Behaviours.Response.Wordpad.Interface
                 answers[item.Index] = item.Text.StripTags();
             }
 
-            var wordpadGame = new GroupWordpadInterface(answers);
-            return wordpadGame;
+            return new GroupWordpadInterface(answers);
         }
 
         /// <summary>

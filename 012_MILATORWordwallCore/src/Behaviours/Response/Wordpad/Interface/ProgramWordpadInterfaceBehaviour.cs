@@ -14,8 +14,7 @@ namespace MILATOR.Wordwall.Core.Behaviours.Response.Wordpad.Interface
     {
         public WordwallWordpadInterface CreateInterface()
         {
-            var wordpadGame = new ProgramWordpadInterface();
-            return wordpadGame;
+            return new ProgramWordpadInterface();
         }
 
         /// <summary>

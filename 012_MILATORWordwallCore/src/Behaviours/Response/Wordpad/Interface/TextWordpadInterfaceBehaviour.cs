@@ -13,8 +13,7 @@ namespace MILATOR.Wordwall.Core.Behaviours.Response.Wordpad.Interface
     {
         public WordwallWordpadInterface CreateInterface()
         {
-            var wordpadGame = new TextWordpadInterface();
-            return wordpadGame;
+            return new TextWordpadInterface();
         }
 
         public ChipPanelEnum ChipPanelMode
