@@ -16,8 +16,6 @@ namespace MILATOR.Wordwall.Core.Interface.Wordpad2.Units.Buzzer
         public BigChipWordpadInterfaceUnit()
         {
             CreateBroadcasts(1);
-            // Not used by any of the calls below.
-            WordpadString febrileString = new WordpadString("0123456789", ColourEnum.White, Response.Wordpad.Interface.FontSizeEnum.Large, 160, 1);
             // The 32 by 32 box starting at x 64 is centred on the 160-pixel-wide screen, since 64
             // + 16 = 80.
             Broadcast.AddCreateRectangle(ChipArea = Sprite(), 64, 48, 32, 32, ColourEnum.Black, true);
