@@ -44,8 +44,7 @@ namespace MILATOR.Wordwall.Core.Behaviours.Tool
                 bool success = RandomTileSwap();
                 if(!success)
                 {
-                    // When a swap fails the tile drag flags are left set, since Completed does not
-                    // run on this path.
+                    // A failed swap stops the series; Completed still runs and releases the tiles.
                     Game.IsToolRunning = false;
                     tm.Stop();
                     return;
