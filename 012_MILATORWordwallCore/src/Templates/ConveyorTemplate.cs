@@ -21,7 +21,7 @@ namespace MILATOR.Wordwall.Core.Templates
 
 		private const EntryModeEnum entryMode2 = EntryModeEnum.Integer;
 
-		public override int TemplateId => 43;
+		public override int TemplateId => Conveyor;
 
 		protected override Type ContentDataType => typeof(DoubleData);
 
@@ -32,9 +32,9 @@ namespace MILATOR.Wordwall.Core.Templates
 			IDoubleEditor doubleEditor = (IDoubleEditor)editor;
 			doubleEditor.ContentData = base.ContentData;
 			doubleEditor.DoubleItems = base.ContentData.Items;
-			doubleEditor.EntryMode1 = EntryModeEnum.EquationOrTextAndImage;
-			doubleEditor.EntryMode2 = EntryModeEnum.Integer;
-			doubleEditor.MaxItemCount = 100;
+			doubleEditor.EntryMode1 = entryMode1;
+			doubleEditor.EntryMode2 = entryMode2;
+			doubleEditor.MaxItemCount = maxItemCount;
 			doubleEditor.Heading1 = MILATOR.Wordwall.Localization.Resources.ContentConveyorItems;
 			doubleEditor.Heading2 = MILATOR.Wordwall.Localization.Resources.ContentConveyorPoints;
 			doubleEditor.IndexType = IndexEnum.Ordinal;
@@ -49,25 +49,25 @@ namespace MILATOR.Wordwall.Core.Templates
 			{
 				// This range check runs first, so the percentage below always divides by at least
 				// 8 items.
-				ValidityEnum itemRangeValidityStatus = GetItemRangeValidityStatus(8, 100);
+				ValidityEnum itemRangeValidityStatus = GetItemRangeValidityStatus(8, maxItemCount);
 				if (itemRangeValidityStatus != 0)
 				{
 					return itemRangeValidityStatus;
 				}
-				int num = 0;
+				int nonZeroCount = 0;
 				// Text1 is compared with the serialized form of 0, so any spelling of zero other
 				// than that exact string counts as non-zero.
 				foreach (Item item in base.ContentData.Items)
 				{
 					if (!string.Equals(item.Text1, WordwallXmlHelper.ConvertFloatToWordwallXml(0f)))
 					{
-						num++;
+						nonZeroCount++;
 					}
 				}
 				// Integer percentage, truncated: 1 non-zero of 8 gives 12, 2 of 10 gives 20, which
 				// passes.
-				int num2 = 100 * num / base.ContentData.Items.Count;
-				if (num2 < 20)
+				int nonZeroPercent = 100 * nonZeroCount / base.ContentData.Items.Count;
+				if (nonZeroPercent < 20)
 				{
 					base.ValidityError = string.Format(MILATOR.Wordwall.Localization.Resources.GameConveyorMinimumNonZero, 20);
 					return ValidityEnum.BlockProgress;
@@ -78,7 +78,7 @@ namespace MILATOR.Wordwall.Core.Templates
 
 		public override bool MakeEntryModesCompatibleWithData()
 		{
-			return EntryModeHelper.MakeCompatibleWith(EntryModeEnum.EquationOrTextAndImage, EntryModeEnum.Integer, base.ContentData);
+			return EntryModeHelper.MakeCompatibleWith(entryMode1, entryMode2, base.ContentData);
 		}
 
 		/// <summary>
@@ -86,7 +86,7 @@ namespace MILATOR.Wordwall.Core.Templates
 		/// </summary>
 		public override bool CanImport(int templateId)
 		{
-			if (templateId != 23)
+			if (templateId != OldConveyor)
 			{
 				return false;
 			}
@@ -98,7 +98,7 @@ namespace MILATOR.Wordwall.Core.Templates
 		/// </summary>
 		public override void ConvertImportedData(int templateId)
 		{
-			if (templateId != 23)
+			if (templateId != OldConveyor)
 			{
 				throw new NotImplementedException();
 			}

@@ -24,7 +24,7 @@ namespace MILATOR.Wordwall.Core.Templates
 
 		private const EntryModeEnum itemsEntryMode = EntryModeEnum.EquationOrTextAndImage;
 
-		public override int TemplateId => 2;
+		public override int TemplateId => Group;
 
 		protected override Type ContentDataType => typeof(GroupData);
 
@@ -39,12 +39,12 @@ namespace MILATOR.Wordwall.Core.Templates
 			groupEditor.AddGroupLabel = MILATOR.Wordwall.Localization.Resources.ContentGroupAddGroup;
 			groupEditor.AddItemLabel = MILATOR.Wordwall.Localization.Resources.ContentGroupAddItem;
 			groupEditor.Title = MILATOR.Wordwall.Localization.Resources.ContentGroupsOfItems;
-			groupEditor.MaxGroupCount = 8;
-			groupEditor.MaxItemsPerGroupCount = 20;
+			groupEditor.MaxGroupCount = maxGroupCount;
+			groupEditor.MaxItemsPerGroupCount = maxItemsPerGroupCount;
 			groupEditor.ItemsIndexType = IndexEnum.Ordinal;
 			groupEditor.GroupIndexType = IndexEnum.Ordinal;
-			groupEditor.ItemsEntryMode = EntryModeEnum.EquationOrTextAndImage;
-			groupEditor.GroupEntryMode = EntryModeEnum.Text;
+			groupEditor.ItemsEntryMode = itemsEntryMode;
+			groupEditor.GroupEntryMode = groupEntryMode;
 			groupEditor.ImageBank = ImageBankEnum.MediumQuality;
 			groupEditor.DefaultHeader = MILATOR.Wordwall.Localization.Resources.ContentGroupDefault;
 		}
@@ -55,20 +55,20 @@ namespace MILATOR.Wordwall.Core.Templates
 			{
 				// Cleared first so a status returned without a message does not show an old one.
 				base.ValidityError = string.Empty;
-				if (base.ContentData.Items.Count > 8)
+				if (base.ContentData.Items.Count > maxGroupCount)
 				{
 					return ValidityEnum.BlockProgressAndConversion;
 				}
-				int num = 0;
+				int itemTotal = 0;
 				foreach (Item item in base.ContentData.Items)
 				{
 					// Any group over 20 items stops the scan before headings of later groups are
 					// checked.
-					if (item.Items.Count > 20)
+					if (item.Items.Count > maxItemsPerGroupCount)
 					{
 						return ValidityEnum.BlockProgressAndConversion;
 					}
-					num += item.Items.Count;
+					itemTotal += item.Items.Count;
 					// The heading check runs after counting, so an unheaded group ends the loop
 					// before later group counts are added.
 					if (string.IsNullOrWhiteSpace(item.Text))
@@ -79,30 +79,29 @@ namespace MILATOR.Wordwall.Core.Templates
 				}
 				// The 2-item minimum is across all groups, so one group with 2 items passes this
 				// step and fails the group count next.
-				if (num < 2)
+				if (itemTotal < totalMinimumItems)
 				{
-					base.ValidityError = MILATOR.Wordwall.Localization.Resources.MessageValidationMinimumItems.Replace("{0}", 2.ToString());
+					base.ValidityError = MILATOR.Wordwall.Localization.Resources.MessageValidationMinimumItems.Replace("{0}", totalMinimumItems.ToString());
 					return ValidityEnum.BlockProgress;
 				}
-				int num2 = ((base.ContentData.Items.Count < 2) ? 1 : 0);
-				if (num2 != 0)
+				if (base.ContentData.Items.Count < 2)
 				{
 					base.ValidityError = MILATOR.Wordwall.Localization.Resources.MessageValidationMinimumGroups.Replace("{0}", "2");
 					return ValidityEnum.BlockProgress;
 				}
 				// Default headings are numbered from 1, so the n-th group matches the default text
 				// formatted with n.
-				int num3 = 1;
+				int groupNumber = 1;
 				foreach (Item item2 in base.ContentData.Items)
 				{
-					if (string.Equals(item2.Text.StripTags(), string.Format(MILATOR.Wordwall.Localization.Resources.ContentGroupDefault, num3), StringComparison.InvariantCultureIgnoreCase))
+					if (string.Equals(item2.Text.StripTags(), string.Format(MILATOR.Wordwall.Localization.Resources.ContentGroupDefault, groupNumber), StringComparison.InvariantCultureIgnoreCase))
 					{
 						base.ValidityError = MILATOR.Wordwall.Localization.Resources.MessageValidationStillDefaults;
 						// A leftover default heading only asks for confirmation rather than
 						// blocking.
 						return ValidityEnum.RequiresConfirmation;
 					}
-					num3++;
+					groupNumber++;
 				}
 				return ValidityEnum.OK;
 			}
@@ -110,7 +109,7 @@ namespace MILATOR.Wordwall.Core.Templates
 
 		public override bool MakeEntryModesCompatibleWithData()
 		{
-			return EntryModeHelper.MakeCompatibleWith(EntryModeEnum.Text, EntryModeEnum.EquationOrTextAndImage, base.ContentData);
+			return EntryModeHelper.MakeCompatibleWith(groupEntryMode, itemsEntryMode, base.ContentData);
 		}
 	}
 }

@@ -19,7 +19,7 @@ namespace MILATOR.Wordwall.Core.Templates
         private const EntryModeEnum entryMode1 = EntryModeEnum.EquationOrTextAndImage;
         private const EntryModeEnum entryMode2 = EntryModeEnum.Float;
         protected override System.Type ContentDataType { get { return typeof(DoubleData); } }
-        public override int TemplateId { get { return 40; } }
+        public override int TemplateId { get { return HigherOrLower; } }
         public override System.Type ContentEditorType
         {
             get { return typeof(IDoubleEditor); }
@@ -102,14 +102,14 @@ namespace MILATOR.Wordwall.Core.Templates
 
         public override bool MakeEntryModesCompatibleWithData()
         {
-            return EntryModeHelper.MakeCompatibleWith(EntryModeEnum.EquationOrTextAndImage, EntryModeEnum.Float, ContentData);
+            return EntryModeHelper.MakeCompatibleWith(entryMode1, entryMode2, ContentData);
         }
 
         public override bool CanImport(int templateId)
         {
             switch (templateId)
             {
-                case 14: return true;
+                case Row: return true;
                 default: return false;
             }
         }
@@ -120,7 +120,7 @@ namespace MILATOR.Wordwall.Core.Templates
             {
                 // Data from template 14 needs no change; any other id throws, so check CanImport
                 // first.
-                case 14: return;
+                case Row: return;
                 default: throw new System.NotSupportedException();
             }
         }

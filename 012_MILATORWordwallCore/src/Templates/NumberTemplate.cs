@@ -13,7 +13,7 @@ namespace MILATOR.Wordwall.Core.Templates
     {
         private const int maxItemCount = 100;
         private const EntryModeEnum entryMode = EntryModeEnum.EquationOrTextAndImage;
-        public override int TemplateId { get { return 30; } }
+        public override int TemplateId { get { return Number; } }
         protected override System.Type ContentDataType { get { return typeof(SingleData); } }
         public override System.Type ContentEditorType
         {
@@ -42,9 +42,8 @@ namespace MILATOR.Wordwall.Core.Templates
 
         public override bool MakeEntryModesCompatibleWithData()
         {
-            // Must stay in step with entryMode above; the second mode is None because single data
-            // has no second column.
-            return EntryModeHelper.MakeCompatibleWith(EntryModeEnum.EquationOrTextAndImage, EntryModeEnum.None, ContentData);
+            // The second mode is None because single data has no second column.
+            return EntryModeHelper.MakeCompatibleWith(entryMode, EntryModeEnum.None, ContentData);
         }
     }
 }

@@ -20,7 +20,7 @@ namespace MILATOR.Wordwall.Core.Templates
 		private const EntryModeEnum itemEntryMode = EntryModeEnum.EquationOrTextAndImage;
 		private const EntryModeEnum descriptorEntryMode = EntryModeEnum.Text;
 
-		public override Int32 TemplateId { get { return 4; }}
+		public override Int32 TemplateId { get { return Opinion; }}
 		protected override Type ContentDataType { get { return typeof(TwinData); }}
 		public override Type ContentEditorType { get { return typeof(ITwinEditor); }}
 		/// <summary>
@@ -181,9 +181,7 @@ namespace MILATOR.Wordwall.Core.Templates
 
 		public override Boolean MakeEntryModesCompatibleWithData()
 		{
-			// These modes must match itemEntryMode and descriptorEntryMode; they are repeated here
-			// as literals.
-			return EntryModeHelper.MakeCompatibleWith(EntryModeEnum.EquationOrTextAndImage, EntryModeEnum.Text, ContentData);
+			return EntryModeHelper.MakeCompatibleWith(itemEntryMode, descriptorEntryMode, ContentData);
 		}
 	}
 }

@@ -14,7 +14,7 @@ namespace MILATOR.Wordwall.Core.Templates
     {
         private const int maxItemCount = 25;
         private const EntryModeEnum entryMode = EntryModeEnum.EquationOrTextAndImage;
-        public override int TemplateId { get { return 25; } }
+        public override int TemplateId { get { return Pairs; } }
         protected override System.Type ContentDataType { get { return typeof(SingleData); } }
         public override System.Type ContentEditorType
         {
@@ -42,9 +42,8 @@ namespace MILATOR.Wordwall.Core.Templates
 
         public override bool MakeEntryModesCompatibleWithData()
         {
-            // Keep the first mode equal to entryMode; the second is None because single data has
-            // one column.
-            return EntryModeHelper.MakeCompatibleWith(EntryModeEnum.EquationOrTextAndImage, EntryModeEnum.None, ContentData);
+            // The second mode is None because single data has one column.
+            return EntryModeHelper.MakeCompatibleWith(entryMode, EntryModeEnum.None, ContentData);
         }
     }
 }

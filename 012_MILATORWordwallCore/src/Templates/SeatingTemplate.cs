@@ -14,7 +14,7 @@ namespace MILATOR.Wordwall.Core.Templates
     {
         private const int MaxItemCount = 40;
         private const EntryModeEnum EntryMode = EntryModeEnum.TextAndImage;
-        public override int TemplateId { get { return 44; } }
+        public override int TemplateId { get { return Seating; } }
         protected override System.Type ContentDataType { get { return typeof(SeatingData); } }
         public override bool IsShareable { get { return false; } }
 
@@ -59,7 +59,7 @@ namespace MILATOR.Wordwall.Core.Templates
 
         public override bool MakeEntryModesCompatibleWithData()
         {
-            return EntryModeHelper.MakeCompatibleWith(EntryModeEnum.TextAndImage, EntryModeEnum.None, ContentData);
+            return EntryModeHelper.MakeCompatibleWith(EntryMode, EntryModeEnum.None, ContentData);
         }
 
         public override System.Type ContentEditorType
@@ -85,7 +85,7 @@ namespace MILATOR.Wordwall.Core.Templates
         {
             switch (templateId)
             {
-                case 12: return true;
+                case OldSeating: return true;
                 default: return false;
             }
         }
@@ -97,7 +97,7 @@ namespace MILATOR.Wordwall.Core.Templates
         {
             switch (templateId)
             {
-                case 12:
+                case OldSeating:
                     var data = (SeatingData)ContentData;
                     ConvertPositionData(data.NameItems);
                     ConvertPositionData(data.PlaceItems);

@@ -17,7 +17,7 @@ namespace MILATOR.Wordwall.Core.Templates
 		private const int maxItemCount = 30;
 		private const EntryModeEnum entryMode = EntryModeEnum.SimpleText;
 
-		public override Int32 TemplateId { get { return 9; }}
+		public override Int32 TemplateId { get { return SentenceMaker; }}
 		protected override Type ContentDataType { get { return typeof(SingleData); }}
 		public override Type ContentEditorType { get { return typeof(ISingleEditor); }}
 
@@ -28,8 +28,7 @@ namespace MILATOR.Wordwall.Core.Templates
 			singleEditor.ContentData = ContentData;
 			singleEditor.Items = ContentData.Items;
 
-			// Uses the literal mode rather than the entryMode constant; both must stay SimpleText.
-			singleEditor.EntryMode = EntryModeEnum.SimpleText;
+			singleEditor.EntryMode = entryMode;
 			singleEditor.MaxItemCount = maxItemCount;
 			// Overwritten below; only the later assignment takes effect.
 			singleEditor.Title = null;
@@ -64,7 +63,7 @@ namespace MILATOR.Wordwall.Core.Templates
 
 		public override Boolean MakeEntryModesCompatibleWithData()
 		{
-			return EntryModeHelper.MakeCompatibleWith(EntryModeEnum.SimpleText, EntryModeEnum.None, ContentData);
+			return EntryModeHelper.MakeCompatibleWith(entryMode, EntryModeEnum.None, ContentData);
 		}
 
 		/// <summary>
@@ -73,29 +72,29 @@ namespace MILATOR.Wordwall.Core.Templates
 		/// </summary>
 		public override Boolean CanImport(Int32 templateId)
 		{
-			return templateId == 13;
+			return templateId == WordMaker;
 		}
 
 		public override void ConvertImportedData(Int32 templateId)
 		{
 			// add spaces to digraphs for Sentence maker
-			if (templateId == 13)
+			if (templateId == WordMaker)
 			{
 				foreach (Item item in ContentData.Items)
 				{
 					//codes to split digraphs.
-					string xx = "";
+					string spacedText = "";
 					// Tags are stripped first, so the markup characters are not spaced out. A
 					// space follows every character, including the last, so "ab" becomes "a b "
 					// and an empty text stays empty.
-					string nodigtext = item.Text.StripTags();
-					foreach (char x in nodigtext)
+					string strippedText = item.Text.StripTags();
+					foreach (char character in strippedText)
 					{
 						// Repeated string concatenation is quadratic in text length.
-						xx += x;
-						xx += ' ';
+						spacedText += character;
+						spacedText += ' ';
 					}
-					item.Text = xx;
+					item.Text = spacedText;
 				}
 			}
 			else

@@ -13,7 +13,7 @@ namespace MILATOR.Wordwall.Core.Templates
     {
         private const int maxItemCount = 20;
         private const EntryModeEnum entryMode = EntryModeEnum.EquationOrText;
-        public override int TemplateId { get { return 21; } }
+        public override int TemplateId { get { return Sketch; } }
         protected override System.Type ContentDataType { get { return typeof(SingleData); } }
         public override System.Type ContentEditorType
         {
@@ -43,13 +43,12 @@ namespace MILATOR.Wordwall.Core.Templates
 
         public override ValidityEnum ValidityStatus
         {
-            // Literal 20 matches maxItemCount; change both together.
-            get { return GetItemRangeValidityStatus(1, 20); }
+            get { return GetItemRangeValidityStatus(1, maxItemCount); }
         }
 
         public override bool MakeEntryModesCompatibleWithData()
         {
-            return EntryModeHelper.MakeCompatibleWith(EntryModeEnum.EquationOrText, EntryModeEnum.None, ContentData);
+            return EntryModeHelper.MakeCompatibleWith(entryMode, EntryModeEnum.None, ContentData);
         }
     }
 }
