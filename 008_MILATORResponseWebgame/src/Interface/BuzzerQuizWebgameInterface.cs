@@ -13,7 +13,7 @@ namespace MILATOR.Response.Webgame.Interface
         /// <summary>
         /// Construct a buzzer quiz game interface.
         /// </summary>
-        public BuzzerQuizWebgameInterface(string prompt, IEnumerable<string> answers, int choice) : base(52)
+        public BuzzerQuizWebgameInterface(string prompt, IEnumerable<string> answers, int choice) : base(WebgameIds.BuzzerQuiz)
         {
             AddOption("prompt", prompt);
             // Each answer is added under the same "answer" name, unlike the array options used

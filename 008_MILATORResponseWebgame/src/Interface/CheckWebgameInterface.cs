@@ -11,7 +11,7 @@ namespace MILATOR.Response.Webgame.Interface
     public class CheckWebgameInterface : WebgameInterface
     {
         public CheckWebgameInterface()
-            : base(140)
+            : base(WebgameIds.Check)
         {
         }
 

@@ -11,7 +11,7 @@ namespace MILATOR.Response.Webgame.Interface
         /// <summary>
         /// Construct a circle game interface.
         /// </summary>
-        public CircleWebgameInterface() : base(100)
+        public CircleWebgameInterface() : base(WebgameIds.Circle)
         {
         }
 

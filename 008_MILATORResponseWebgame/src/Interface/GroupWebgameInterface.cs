@@ -12,7 +12,7 @@ namespace MILATOR.Response.Webgame.Interface
         /// Construct a group game interface.
         /// </summary>
         /// <param name="maxGroup">Maximum number of people per group.</param>
-        public GroupWebgameInterface(int maxGroup) : base(90)
+        public GroupWebgameInterface(int maxGroup) : base(WebgameIds.Group)
         {
             // Sets the largest group size allowed by the host game.
             AddOption("maxgroup", maxGroup);

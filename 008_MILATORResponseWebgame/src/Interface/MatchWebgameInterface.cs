@@ -11,7 +11,7 @@ namespace MILATOR.Response.Webgame.Interface
         /// <summary>
         /// Construct a match game interface.
         /// </summary>
-        public MatchWebgameInterface() : base(70)
+        public MatchWebgameInterface() : base(WebgameIds.Match)
         {
             // Sends the drop-unsorted option as 1; choice submissions are handled by the shared
             // base routine.

@@ -8,7 +8,7 @@ namespace MILATOR.Response.Webgame.Interface
     public class NoWebgameInterface : WebgameInterface
     {
         public NoWebgameInterface()
-            : base(0)
+            : base(WebgameIds.NoGame)
         {
         }
 

@@ -8,7 +8,7 @@ namespace MILATOR.Response.Webgame.Interface
     public class OpinionWebgameInterface : WebgameInterface
     {
         public OpinionWebgameInterface()
-            : base(60)
+            : base(WebgameIds.Opinion)
         {
             this.AddOption("dropunsorted", 0);
         }

@@ -12,7 +12,7 @@ namespace MILATOR.Response.Webgame.Interface
     public class NoAnswerLabelWebgameInterface : WebgameInterface
     {
         public NoAnswerLabelWebgameInterface()
-            : base(151)
+            : base(WebgameIds.NoAnswerLabel)
         {
         }
 
@@ -52,7 +52,7 @@ namespace MILATOR.Response.Webgame.Interface
     public class AnswerLabelWebgameInterface : WebgameInterface
     {
         public AnswerLabelWebgameInterface()
-            : base(150)
+            : base(WebgameIds.AnswerLabel)
         {
         }
 

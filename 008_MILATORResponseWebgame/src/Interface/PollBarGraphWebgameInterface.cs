@@ -11,7 +11,7 @@ namespace MILATOR.Response.Webgame.Interface
         /// <summary>
         /// Construct a bargraph game interface.
         /// </summary>
-        public PollBarGraphWebgameInterface() : base(110)
+        public PollBarGraphWebgameInterface() : base(WebgameIds.PollBarGraph)
         {
         }
 

@@ -10,7 +10,7 @@ namespace MILATOR.Response.Webgame.Interface
     public class PollQuizWebgameInterface : WebgameInterface
     {
         public PollQuizWebgameInterface()
-            : base(50)
+            : base(WebgameIds.PollQuiz)
         {
         }
 

@@ -10,7 +10,7 @@ namespace MILATOR.Response.Webgame.Interface
     public class PollSimpleWebgameInterface : WebgameInterface
     {
         public PollSimpleWebgameInterface()
-            : base(30)
+            : base(WebgameIds.PollSimple)
         {
         }
 

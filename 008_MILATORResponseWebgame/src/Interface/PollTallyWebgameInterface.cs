@@ -12,7 +12,7 @@ namespace MILATOR.Response.Webgame.Interface
         /// <summary>
         /// Constructs a tally poll game intercface.
         /// </summary>
-        public PollTallyWebgameInterface() : base(120)
+        public PollTallyWebgameInterface() : base(WebgameIds.PollTally)
         {
         }
 

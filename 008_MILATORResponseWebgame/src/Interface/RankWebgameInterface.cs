@@ -12,7 +12,7 @@ namespace MILATOR.Response.Webgame.Interface
         /// Construct a rank game interface.
         /// </summary>
         /// <param name="isArbitary">Arbitary sizing of spaces.</param>
-        public RankWebgameInterface(bool isArbitary) : base(80)
+        public RankWebgameInterface(bool isArbitary) : base(WebgameIds.Rank)
         {
             AddOption("dropunsorted", 1);
             // Passed as a bool, unlike dropunsorted, which is sent as the integer 1.

@@ -12,7 +12,7 @@ namespace MILATOR.Response.Webgame.Interface
         /// <summary>
         /// Construct a self quiz game interface.
         /// </summary>
-        public SelfQuizWebgameInterface() : base(51)
+        public SelfQuizWebgameInterface() : base(WebgameIds.SelfQuiz)
         {
         }
 

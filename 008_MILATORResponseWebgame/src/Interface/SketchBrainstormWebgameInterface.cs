@@ -13,7 +13,7 @@ namespace MILATOR.Response.Webgame.Interface
     public class SketchBrainstormWebgameInterface : WebgameInterface
     {
         public SketchBrainstormWebgameInterface(int submitLimit)
-            : base(11)
+            : base(WebgameIds.SketchBrainstorm)
         {
             this.AddOption("maxsubmits", submitLimit);
         }

@@ -17,7 +17,7 @@ namespace MILATOR.Response.Webgame.Interface
         /// <param name="submitLimit">Max number of submits per player per page.</param>
         /// <param name="pages">Number of pages to show.</param>
         /// <param name="titles">Title of each page.</param>
-        public SketchCategoryBrainstormWebgameInterface(int submitLimit, int pages, IEnumerable<string> titles) : base(21)
+        public SketchCategoryBrainstormWebgameInterface(int submitLimit, int pages, IEnumerable<string> titles) : base(WebgameIds.SketchCategoryBrainstorm)
         {
             // The titles are sent as an array option, one entry per page.
             AddOption("maxsubmits", submitLimit);

@@ -14,7 +14,7 @@ namespace MILATOR.Response.Webgame.Interface
         /// <summary>
         /// Construct a sketch game interface.
         /// </summary>
-        public SketchPadWebgameInterface() : base(130)
+        public SketchPadWebgameInterface() : base(WebgameIds.SketchPad)
         {
         }
 

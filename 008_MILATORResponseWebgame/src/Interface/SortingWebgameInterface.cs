@@ -9,7 +9,7 @@ namespace MILATOR.Response.Webgame.Interface
     public class SortingWebgameInterface : WebgameInterface
     {
         public SortingWebgameInterface()
-            : base(160)
+            : base(WebgameIds.Sorting)
         {
             this.AddOption("maxgroup", 0);
             this.AddOption("dropunsorted", 1);

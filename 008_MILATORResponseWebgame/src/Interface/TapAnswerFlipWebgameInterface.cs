@@ -13,7 +13,7 @@ namespace MILATOR.Response.Webgame.Interface
         /// <summary>
         /// Construct a tap answer flip interface.
         /// </summary>
-        public TapAnswerFlipWebgameInterface(bool isCaseSensitive, TapKeyboardEnum keyboard, IEnumerable<string> answers) : base(42)
+        public TapAnswerFlipWebgameInterface(bool isCaseSensitive, TapKeyboardEnum keyboard, IEnumerable<string> answers) : base(WebgameIds.TapAnswerFlip)
         {
             AddOption("case", isCaseSensitive);
             // The keyboard enum is sent as its lowercased name.

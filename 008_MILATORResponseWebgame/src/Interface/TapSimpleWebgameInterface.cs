@@ -12,7 +12,7 @@ namespace MILATOR.Response.Webgame.Interface
         /// <summary>
         /// Construct a tap single choice interface.
         /// </summary>
-        public TapSimpleWebgameInterface() : base(31)
+        public TapSimpleWebgameInterface() : base(WebgameIds.TapSimple)
         {
         }
 

@@ -14,7 +14,7 @@ namespace MILATOR.Response.Webgame.Interface
         /// </summary>
         /// <param name="submitLimit">Max number of submits per player.</param>
         /// <param name="maxChars">Max number of characters per submit.</param>
-        public TextBrainstormWebgameInterface(int submitLimit, int maxChars) : base(10)
+        public TextBrainstormWebgameInterface(int submitLimit, int maxChars) : base(WebgameIds.TextBrainstorm)
         {
             // Option names must match what the host game reads.
             AddOption("maxsubmits", submitLimit);

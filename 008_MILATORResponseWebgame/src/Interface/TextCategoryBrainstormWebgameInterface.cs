@@ -15,7 +15,7 @@ namespace MILATOR.Response.Webgame.Interface
     public class TextCategoryBrainstormWebgameInterface : WebgameInterface
     {
         public TextCategoryBrainstormWebgameInterface(int maxChars, int submitLimit, int pages, IEnumerable<string> titles)
-            : base(20)
+            : base(WebgameIds.TextCategoryBrainstorm)
         {
             this.AddOption("maxsubmits", submitLimit);
             this.AddOption("maxchars", maxChars);
