@@ -16,28 +16,28 @@ namespace MILATOR.Webgames.Shared.Helpers
             switch (webgameId)
             {
                 //  Quiz games
-                case 10: retVal = new TextBrainstormViewModel(options, theme); break;
-                case 11: retVal = new SketchBrainstormViewModel(options, theme); break;
-                case 20: retVal = new TextCategoryBrainstormViewModel(options, theme); break;
-                case 21: retVal = new SketchCategoryBrainstormViewModel(options, theme); break;
-                case 30: retVal = new PollSimpleViewModel(options, theme); break;
-                case 31: retVal = new TapSimpleViewModel(options, theme); break;
-                case 42: retVal = new TapFlipViewModel(options, theme); break;
-                case 50: retVal = new PollQuizViewModel(options, theme); break;
-                case 51: retVal = new SelfQuizViewModel(options, theme); break;
-                case 52: retVal = new BuzzerQuizViewModel(options, theme); break;
-                case 60: retVal = new OpinionViewModel(options, theme); break;
-                case 70: retVal = new MatchViewModel(options, theme); break;
-                case 80: retVal = new RankViewModel(options, theme); break;
-                case 90: retVal = new GroupViewModel(options, theme); break;
-                case 120: retVal = new PollTallyViewModel(options, theme); break;
-                case 130: retVal = new SketchPadViewModel(options, theme); break;
-                case 140: retVal = new CheckViewModel(options, theme); break;
+                case WebgameIds.TextBrainstorm: retVal = new TextBrainstormViewModel(options, theme); break;
+                case WebgameIds.SketchBrainstorm: retVal = new SketchBrainstormViewModel(options, theme); break;
+                case WebgameIds.TextCategoryBrainstorm: retVal = new TextCategoryBrainstormViewModel(options, theme); break;
+                case WebgameIds.SketchCategoryBrainstorm: retVal = new SketchCategoryBrainstormViewModel(options, theme); break;
+                case WebgameIds.PollSimple: retVal = new PollSimpleViewModel(options, theme); break;
+                case WebgameIds.TapSimple: retVal = new TapSimpleViewModel(options, theme); break;
+                case WebgameIds.TapAnswerFlip: retVal = new TapFlipViewModel(options, theme); break;
+                case WebgameIds.PollQuiz: retVal = new PollQuizViewModel(options, theme); break;
+                case WebgameIds.SelfQuiz: retVal = new SelfQuizViewModel(options, theme); break;
+                case WebgameIds.BuzzerQuiz: retVal = new BuzzerQuizViewModel(options, theme); break;
+                case WebgameIds.Opinion: retVal = new OpinionViewModel(options, theme); break;
+                case WebgameIds.Match: retVal = new MatchViewModel(options, theme); break;
+                case WebgameIds.Rank: retVal = new RankViewModel(options, theme); break;
+                case WebgameIds.Group: retVal = new GroupViewModel(options, theme); break;
+                case WebgameIds.PollTally: retVal = new PollTallyViewModel(options, theme); break;
+                case WebgameIds.SketchPad: retVal = new SketchPadViewModel(options, theme); break;
+                case WebgameIds.Check: retVal = new CheckViewModel(options, theme); break;
 
                 //Label games
-                case 150: retVal = new AnswerLabelViewModel(options, theme); break;
-                case 151: retVal = new NoAnswerLabelViewModel(options, theme); break;
-                case 160: retVal = new SortingViewModel(options, theme); break;
+                case WebgameIds.AnswerLabel: retVal = new AnswerLabelViewModel(options, theme); break;
+                case WebgameIds.NoAnswerLabel: retVal = new NoAnswerLabelViewModel(options, theme); break;
+                case WebgameIds.Sorting: retVal = new SortingViewModel(options, theme); break;
 
                 default: throw new ArgumentException("templateId not supported");
             }
