@@ -131,7 +131,7 @@ namespace MILATOR.Webgames.Shared
 
                 /* Calculates the checksum */
                 crc = (UInt16)((crc >> 4) ^ crcTable[temp]);
-                main = (int)((uint)main >> 4);
+                main = (int)((uint)main >> baseShift);
             }
             return crc % baseMod;
         }
