@@ -136,14 +136,14 @@ namespace MILATOR.Webgames.Shared
             return crc % baseMod;
         }
 
-        static int ConvertBaseToInt(string base32)
+        static int ConvertBaseToInt(string encodedText)
         {
             int retVal = 0;
             int power = 1;
 
-            for (int i = 0; i < base32.Length; i++)
+            for (int i = 0; i < encodedText.Length; i++)
             {
-                char character = base32[i];
+                char character = encodedText[i];
 
                 int value = character <= encodeLookupTableUpper ? encodeLookupTable[character] : -1;
                 if (value != -1)
