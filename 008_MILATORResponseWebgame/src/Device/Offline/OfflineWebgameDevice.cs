@@ -31,7 +31,7 @@ namespace MILATOR.Response.Webgame.Device.Offline
         private static Guid appInstance = Guid.NewGuid();
 
         private MILATOR.Response.Webgame.Interface.IWebgameInterface iface;
-        private TcpInfo tcpInfo80 = null;
+        private TcpInfo defaultPortTcpInfo = null;
         private TcpInfo tcpInfo26057 = null;
 
         private UdpClient udpBroadcaster = null;
@@ -499,17 +499,17 @@ namespace MILATOR.Response.Webgame.Device.Offline
                 {
                     if (UseDefaultPort)
                     {
-                        tcpInfo80 = new TcpInfo()
+                        defaultPortTcpInfo = new TcpInfo()
                         {
                             Listener = new TcpListener(IPAddress.Any, 80),
                             Listening = 1,
                             Streaming = 0,
                             Port = 80,
                         };
-                        tcpInfo80.Listener.Server.ReceiveTimeout = 10000;
-                        tcpInfo80.Listener.Server.SendTimeout = 10000;
-                        tcpInfo80.Listener.Start();
-                        tcpInfo80.Listener.BeginAcceptTcpClient(new AsyncCallback(OnTcpListener), tcpInfo80.Listener);
+                        defaultPortTcpInfo.Listener.Server.ReceiveTimeout = 10000;
+                        defaultPortTcpInfo.Listener.Server.SendTimeout = 10000;
+                        defaultPortTcpInfo.Listener.Start();
+                        defaultPortTcpInfo.Listener.BeginAcceptTcpClient(new AsyncCallback(OnTcpListener), defaultPortTcpInfo.Listener);
                         isListening = true;
                     }
                 }
@@ -613,10 +613,10 @@ namespace MILATOR.Response.Webgame.Device.Offline
                     udpBroadcaster = null;
                 }
 
-                if (tcpInfo80 != null)
+                if (defaultPortTcpInfo != null)
                 {
-                    tcpInfo80.Listener.Stop();
-                    tcpInfo80 = null;
+                    defaultPortTcpInfo.Listener.Stop();
+                    defaultPortTcpInfo = null;
                 }
                 if (tcpInfo26057 != null)
                 {
@@ -642,11 +642,11 @@ namespace MILATOR.Response.Webgame.Device.Offline
         }
         private TcpInfo GetTcpInfoFromListener(TcpListener listener)
         {
-            if (tcpInfo80 != null)
+            if (defaultPortTcpInfo != null)
             {
-                if (tcpInfo80.Listener == listener)
+                if (defaultPortTcpInfo.Listener == listener)
                 {
-                    return tcpInfo80;
+                    return defaultPortTcpInfo;
                 }
             }
             if (tcpInfo26057 != null)
