@@ -32,7 +32,7 @@ namespace MILATOR.Response.Webgame.Device.Offline
 
         private MILATOR.Response.Webgame.Interface.IWebgameInterface iface;
         private TcpInfo defaultPortTcpInfo = null;
-        private TcpInfo tcpInfo26057 = null;
+        private TcpInfo wordwallPortTcpInfo = null;
 
         private UdpClient udpBroadcaster = null;
         private Wordwall.View.Toolbox.Threading.ThreadManager udpThreadManager = null;
@@ -522,17 +522,17 @@ namespace MILATOR.Response.Webgame.Device.Offline
                 {
                     if (UseCustomPort)
                     {
-                        tcpInfo26057 = new TcpInfo()
+                        wordwallPortTcpInfo = new TcpInfo()
                         {
                             Listener = new TcpListener(IPAddress.Any, wordwallPort),
                             Listening = 1,
                             Streaming = 0,
                             Port = wordwallPort,
                         };
-                        tcpInfo26057.Listener.Server.ReceiveTimeout = 10000;
-                        tcpInfo26057.Listener.Server.SendTimeout = 10000;
-                        tcpInfo26057.Listener.Start();
-                        tcpInfo26057.Listener.BeginAcceptTcpClient(new AsyncCallback(OnTcpListener), tcpInfo26057.Listener);
+                        wordwallPortTcpInfo.Listener.Server.ReceiveTimeout = 10000;
+                        wordwallPortTcpInfo.Listener.Server.SendTimeout = 10000;
+                        wordwallPortTcpInfo.Listener.Start();
+                        wordwallPortTcpInfo.Listener.BeginAcceptTcpClient(new AsyncCallback(OnTcpListener), wordwallPortTcpInfo.Listener);
                         isListening = true;
                     }
                 }
@@ -618,10 +618,10 @@ namespace MILATOR.Response.Webgame.Device.Offline
                     defaultPortTcpInfo.Listener.Stop();
                     defaultPortTcpInfo = null;
                 }
-                if (tcpInfo26057 != null)
+                if (wordwallPortTcpInfo != null)
                 {
-                    tcpInfo26057.Listener.Stop();
-                    tcpInfo26057 = null;
+                    wordwallPortTcpInfo.Listener.Stop();
+                    wordwallPortTcpInfo = null;
                 }
                 Url = null;
                 isListening = false;
@@ -649,11 +649,11 @@ namespace MILATOR.Response.Webgame.Device.Offline
                     return defaultPortTcpInfo;
                 }
             }
-            if (tcpInfo26057 != null)
+            if (wordwallPortTcpInfo != null)
             {
-                if (tcpInfo26057.Listener == listener)
+                if (wordwallPortTcpInfo.Listener == listener)
                 {
-                    return tcpInfo26057;
+                    return wordwallPortTcpInfo;
                 }
             }
             // Thrown for a listener that is no longer registered, for example after StopListeners.
