@@ -291,25 +291,25 @@ namespace MILATOR.Response.Wordpad.Interface
 
                 switch (characterValue)
                 {
-                    case 10:
+                    case newLineCharacter:
                         position = endPosition;
                         continue;
 
-                    case 126:
+                    case poundSignCharacter:
                         SourceText.Append('£');
                         continue;
 
-                    case 127:
+                    case multiplyCharacter:
                         SourceText.Append('x');
                         continue;
 
-                    case 128:
+                    case divisionCharacter:
                         SourceText.Append('÷');
                         continue;
                 }
                 // Every value below 132 is covered by this test, so bytes up to 131 are appended
                 // as their own char code.
-                if (characterValue == 32 || characterValue < 132 || characterValue == 13 || characterValue == 9)
+                if (characterValue == spaceCharacter || characterValue < 132 || characterValue == returnCharacter || characterValue == tabCharacter)
                     SourceText.Append ((char)characterValue);
 
                 else // must be in the lookup area
@@ -438,30 +438,30 @@ namespace MILATOR.Response.Wordpad.Interface
                     characterStarts[index] = DataStream.Count;
                     switch (character)
                     {
-                        case (char) 10:
+                        case (char) newLineCharacter:
                             DataStreams.Add(DataStream = new List<byte>());
                             appendingPixelWidth = 0;
                             lineStartIndex = index + 1;
                             continue;
 
                         case (char) 163:
-                            DataStream.Add(126);
+                            DataStream.Add(poundSignCharacter);
                             continue;
 
                         case (char) 215:
-                            DataStream.Add(127);
+                            DataStream.Add(multiplyCharacter);
                             continue;
 
                         case (char) 247:
-                            DataStream.Add(128);
+                            DataStream.Add(divisionCharacter);
                             continue;
 
                         case (char) 9632:
-                            DataStream.Add(130);
+                            DataStream.Add(checkedBoxCharacter);
                             continue;
 
                         case (char) 9633:
-                            DataStream.Add(129);
+                            DataStream.Add(uncheckedBoxCharacter);
                             continue;
                     }
 
