@@ -317,13 +317,13 @@ namespace MILATOR.Response.Wordpad.Interface
                     char ch;
 
                     // Bytes at 0xA0 or above index the lookup table directly, starting at 0.
-                    if (characterValue >= 0x9F + 1)						
+                    if (characterValue >= lookup1 + 1)						
                     {
-                        ch = FontHelper.FindCharacterByIndex(characterValue - 0x9F - 1);
+                        ch = FontHelper.FindCharacterByIndex(characterValue - lookup1 - 1);
                         if (ch > 0)
                             SourceText.Append(ch);
                     }
-                    else if (characterValue == 0x9F)
+                    else if (characterValue == lookup1)
                     {
                         characterValue = data[++position];
                         DataStream.Add(characterValue);
@@ -484,7 +484,7 @@ namespace MILATOR.Response.Wordpad.Interface
                         }
                         else if (index2 >= 96 && index2 < 256)
                         {
-                            DataStream.Add(159);
+                            DataStream.Add(lookup1);
                             DataStream.Add((byte) index2);
                         }
                     }
