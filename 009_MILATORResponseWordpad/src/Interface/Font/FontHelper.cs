@@ -533,17 +533,17 @@ namespace MILATOR.Response.Wordpad.Interface.Font
         {
             var result = new byte[5];
 
-            int ix = 0, bix = 0;
+            int ix = 0, bitIndex = 0;
 
             foreach (var c in russianExtendedChars)
             {
                 if (c != 0)
-                    result[ix] |= (byte)(1 << bix);
+                    result[ix] |= (byte)(1 << bitIndex);
 
-                bix++;
-                if (bix == 8)
+                bitIndex++;
+                if (bitIndex == 8)
                 {
-                    bix = 0;
+                    bitIndex = 0;
                     ix++;
                 }
             }
