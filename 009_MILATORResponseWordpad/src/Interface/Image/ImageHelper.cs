@@ -425,9 +425,9 @@ namespace MILATOR.Response.Wordpad.Interface.Image
 				}
 				// Packets grow roughly with area, so each side is scaled by the square root of the
 				// ratio, less an extra margin to avoid near misses.
-				double scale = Math.Sqrt((double)maxPacketCount / (double)packetCount) * shrinkFactor;
-				maxWidth = (int)((double)maxWidth * scale);
-				maxHeight = (int)((double)maxHeight * scale);
+				double scale = Math.Sqrt((double)maxPacketCount / packetCount) * shrinkFactor;
+				maxWidth = (int)(maxWidth * scale);
+				maxHeight = (int)(maxHeight * scale);
 			}
 			return null;
 		}
