@@ -771,8 +771,7 @@ namespace MILATOR.Response.Webgame.Device.Offline
         {
             Assembly assembly = Assembly.GetExecutingAssembly();
             String resourceName = "MILATOR.Response.Webgame.Device.Offline.Resources.Views." + page;
-            Stream stream = assembly.GetManifestResourceStream(resourceName);
-            return stream;
+            return assembly.GetManifestResourceStream(resourceName);
         }
 
         #endregion
