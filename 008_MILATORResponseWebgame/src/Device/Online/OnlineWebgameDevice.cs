@@ -623,8 +623,7 @@ namespace MILATOR.Response.Webgame.Device.Online
         {
             // Builds an HTTP Basic header value: "Basic " followed by the Base64 of
             // "user:password" encoded as ASCII.
-            string result = @"Basic " + Convert.ToBase64String(System.Text.Encoding.ASCII.GetBytes(userName + ":" + password));
-            return result;
+            return @"Basic " + Convert.ToBase64String(System.Text.Encoding.ASCII.GetBytes(userName + ":" + password));
         }
     }
 }
