@@ -291,8 +291,7 @@ namespace MILATOR.Response.Wordpad.Interface.Units
         {
             var fullName = base.ToString();
             var index = fullName.LastIndexOf('.');
-            var result = "[" + fullName.Substring(index + 1) + "]";
-            return result;
+            return "[" + fullName.Substring(index + 1) + "]";
         }
     }
 }
