@@ -291,25 +291,25 @@ namespace MILATOR.Response.Wordpad.Interface
 
                 switch (characterValue)
                 {
-                    case 10:
+                    case newLineCharacter:
                         position = endPosition;
                         continue;
 
-                    case 126:
+                    case poundSignCharacter:
                         SourceText.Append('£');
                         continue;
 
-                    case 127:
+                    case multiplyCharacter:
                         SourceText.Append('x');
                         continue;
 
-                    case 128:
+                    case divisionCharacter:
                         SourceText.Append('÷');
                         continue;
                 }
                 // Every value below 132 is covered by this test, so bytes up to 131 are appended
                 // as their own char code.
-                if (characterValue == 32 || characterValue < 132 || characterValue == 13 || characterValue == 9)
+                if (characterValue == spaceCharacter || characterValue < 132 || characterValue == returnCharacter || characterValue == tabCharacter)
                     SourceText.Append ((char)characterValue);
 
                 else // must be in the lookup area
@@ -317,13 +317,13 @@ namespace MILATOR.Response.Wordpad.Interface
                     char ch;
 
                     // Bytes at 0xA0 or above index the lookup table directly, starting at 0.
-                    if (characterValue >= 0x9F + 1)						
+                    if (characterValue >= lookup1 + 1)						
                     {
-                        ch = FontHelper.FindCharacterByIndex(characterValue - 0x9F - 1);
+                        ch = FontHelper.FindCharacterByIndex(characterValue - lookup1 - 1);
                         if (ch > 0)
                             SourceText.Append(ch);
                     }
-                    else if (characterValue == 0x9F)
+                    else if (characterValue == lookup1)
                     {
                         characterValue = data[++position];
                         DataStream.Add(characterValue);
@@ -438,30 +438,30 @@ namespace MILATOR.Response.Wordpad.Interface
                     characterStarts[index] = DataStream.Count;
                     switch (character)
                     {
-                        case (char) 10:
+                        case (char) newLineCharacter:
                             DataStreams.Add(DataStream = new List<byte>());
                             appendingPixelWidth = 0;
                             lineStartIndex = index + 1;
                             continue;
 
                         case (char) 163:
-                            DataStream.Add(126);
+                            DataStream.Add(poundSignCharacter);
                             continue;
 
                         case (char) 215:
-                            DataStream.Add(127);
+                            DataStream.Add(multiplyCharacter);
                             continue;
 
                         case (char) 247:
-                            DataStream.Add(128);
+                            DataStream.Add(divisionCharacter);
                             continue;
 
                         case (char) 9632:
-                            DataStream.Add(130);
+                            DataStream.Add(checkedBoxCharacter);
                             continue;
 
                         case (char) 9633:
-                            DataStream.Add(129);
+                            DataStream.Add(uncheckedBoxCharacter);
                             continue;
                     }
 
@@ -484,7 +484,7 @@ namespace MILATOR.Response.Wordpad.Interface
                         }
                         else if (index2 >= 96 && index2 < 256)
                         {
-                            DataStream.Add(159);
+                            DataStream.Add(lookup1);
                             DataStream.Add((byte) index2);
                         }
                     }

@@ -31,8 +31,8 @@ namespace MILATOR.Response.Webgame.Device.Offline
         private static Guid appInstance = Guid.NewGuid();
 
         private MILATOR.Response.Webgame.Interface.IWebgameInterface iface;
-        private TcpInfo tcpInfo80 = null;
-        private TcpInfo tcpInfo26057 = null;
+        private TcpInfo defaultPortTcpInfo = null;
+        private TcpInfo wordwallPortTcpInfo = null;
 
         private UdpClient udpBroadcaster = null;
         private Wordwall.View.Toolbox.Threading.ThreadManager udpThreadManager = null;
@@ -499,17 +499,17 @@ namespace MILATOR.Response.Webgame.Device.Offline
                 {
                     if (UseDefaultPort)
                     {
-                        tcpInfo80 = new TcpInfo()
+                        defaultPortTcpInfo = new TcpInfo()
                         {
                             Listener = new TcpListener(IPAddress.Any, 80),
                             Listening = 1,
                             Streaming = 0,
                             Port = 80,
                         };
-                        tcpInfo80.Listener.Server.ReceiveTimeout = 10000;
-                        tcpInfo80.Listener.Server.SendTimeout = 10000;
-                        tcpInfo80.Listener.Start();
-                        tcpInfo80.Listener.BeginAcceptTcpClient(new AsyncCallback(OnTcpListener), tcpInfo80.Listener);
+                        defaultPortTcpInfo.Listener.Server.ReceiveTimeout = 10000;
+                        defaultPortTcpInfo.Listener.Server.SendTimeout = 10000;
+                        defaultPortTcpInfo.Listener.Start();
+                        defaultPortTcpInfo.Listener.BeginAcceptTcpClient(new AsyncCallback(OnTcpListener), defaultPortTcpInfo.Listener);
                         isListening = true;
                     }
                 }
@@ -522,17 +522,17 @@ namespace MILATOR.Response.Webgame.Device.Offline
                 {
                     if (UseCustomPort)
                     {
-                        tcpInfo26057 = new TcpInfo()
+                        wordwallPortTcpInfo = new TcpInfo()
                         {
                             Listener = new TcpListener(IPAddress.Any, wordwallPort),
                             Listening = 1,
                             Streaming = 0,
                             Port = wordwallPort,
                         };
-                        tcpInfo26057.Listener.Server.ReceiveTimeout = 10000;
-                        tcpInfo26057.Listener.Server.SendTimeout = 10000;
-                        tcpInfo26057.Listener.Start();
-                        tcpInfo26057.Listener.BeginAcceptTcpClient(new AsyncCallback(OnTcpListener), tcpInfo26057.Listener);
+                        wordwallPortTcpInfo.Listener.Server.ReceiveTimeout = 10000;
+                        wordwallPortTcpInfo.Listener.Server.SendTimeout = 10000;
+                        wordwallPortTcpInfo.Listener.Start();
+                        wordwallPortTcpInfo.Listener.BeginAcceptTcpClient(new AsyncCallback(OnTcpListener), wordwallPortTcpInfo.Listener);
                         isListening = true;
                     }
                 }
@@ -613,15 +613,15 @@ namespace MILATOR.Response.Webgame.Device.Offline
                     udpBroadcaster = null;
                 }
 
-                if (tcpInfo80 != null)
+                if (defaultPortTcpInfo != null)
                 {
-                    tcpInfo80.Listener.Stop();
-                    tcpInfo80 = null;
+                    defaultPortTcpInfo.Listener.Stop();
+                    defaultPortTcpInfo = null;
                 }
-                if (tcpInfo26057 != null)
+                if (wordwallPortTcpInfo != null)
                 {
-                    tcpInfo26057.Listener.Stop();
-                    tcpInfo26057 = null;
+                    wordwallPortTcpInfo.Listener.Stop();
+                    wordwallPortTcpInfo = null;
                 }
                 Url = null;
                 isListening = false;
@@ -642,18 +642,18 @@ namespace MILATOR.Response.Webgame.Device.Offline
         }
         private TcpInfo GetTcpInfoFromListener(TcpListener listener)
         {
-            if (tcpInfo80 != null)
+            if (defaultPortTcpInfo != null)
             {
-                if (tcpInfo80.Listener == listener)
+                if (defaultPortTcpInfo.Listener == listener)
                 {
-                    return tcpInfo80;
+                    return defaultPortTcpInfo;
                 }
             }
-            if (tcpInfo26057 != null)
+            if (wordwallPortTcpInfo != null)
             {
-                if (tcpInfo26057.Listener == listener)
+                if (wordwallPortTcpInfo.Listener == listener)
                 {
-                    return tcpInfo26057;
+                    return wordwallPortTcpInfo;
                 }
             }
             // Thrown for a listener that is no longer registered, for example after StopListeners.
