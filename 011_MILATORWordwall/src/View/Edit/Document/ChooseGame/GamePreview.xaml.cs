@@ -18,7 +18,7 @@ using MILATOR.Wordwall.View.Play.Themes;
 using MILATOR.Wordwall.View.Toolbox.Threading;
 using MILATOR.Wordwall.View.Toolbox.UI;
 using ThreadPriority = System.Threading.ThreadPriority;
-using our = MILATOR.Wordwall.Localization.Resources;
+using LocalizationResources = MILATOR.Wordwall.Localization.Resources;
 using MILATOR.Wordwall.Core.Exceptions;
 using MILATOR.Wordwall.Toolbox.Xml;
 using MILATOR.Wordwall.View.Play.MenuAndDisplay;
@@ -47,7 +47,7 @@ namespace MILATOR.Wordwall.View.Edit.Document.ChooseGame
         {
             InitializeComponent();
 
-            PreviewWatermark1.Text = PreviewWatermark2.Text = our.GamePreview.ToUpper();
+            PreviewWatermark1.Text = PreviewWatermark2.Text = LocalizationResources.GamePreview.ToUpper();
 
 
             // A click anywhere in the preview gives focus to the scroller so the text and key
@@ -235,9 +235,9 @@ namespace MILATOR.Wordwall.View.Edit.Document.ChooseGame
                 // Show Error
                 MessageWindow win = new MessageWindow();
                 win.Icon = MessageEnum.Stop;
-                win.Heading = our.MessageBadActivityHeading;
+                win.Heading = LocalizationResources.MessageBadActivityHeading;
                 if (exception.ErrorMessage == null)
-                    win.Body = our.MessageBadActivityBodyDefault;
+                    win.Body = LocalizationResources.MessageBadActivityBodyDefault;
                 else
                     win.Body = exception.ErrorMessage;    // Show Warning
                 win.ShowDialog();
