@@ -66,16 +66,16 @@ namespace MILATOR.Wordwall.View.Edit.Editors
 
 			if (this.EnablePins)
 			{
-				bool tmp = ((SingleWithImageData)this.ContentData).HasAnyXY;
+				bool hasPins = ((SingleWithImageData)this.ContentData).HasAnyXY;
 
 				this.ImageCheckPanel.Visibility = Visibility.Visible;
 
 				this.UncheckedTextblock      .Text = MILATOR.Wordwall.Localization.Resources.GameLabelNoAnswers;
 				this.CheckedTextblock.Text        = MILATOR.Wordwall.Localization.Resources.GameLabelMarkable;
 
-				this.Uncheck.IsChecked = !tmp;
-				this.Check  .IsChecked = tmp;
-				this.BackgroundImage.Pins = (tmp) ? this.Items : null;
+				this.Uncheck.IsChecked = !hasPins;
+				this.Check  .IsChecked = hasPins;
+				this.BackgroundImage.Pins = (hasPins) ? this.Items : null;
 				// Turning pins off empties every item's sub-items, so markers already placed are
 				// lost, not just hidden.
 				this.Uncheck.Checked += (s, e) => 
