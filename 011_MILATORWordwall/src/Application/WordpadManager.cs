@@ -292,11 +292,11 @@ namespace MILATOR.Wordwall.Application
 					{
 						// Ceiling of overrun per image tile, plus one. Example: overrun 250 over 4
 						// tiles gives 1 + 253/4 = 64 packets removed from each tile's budget.
-						int val = 1 + (WordpadInterface.PreviousPacketOverrun + (tilesCountWithImages - 1)) / tilesCountWithImages;
+						int packetsRemovedPerTile = 1 + (WordpadInterface.PreviousPacketOverrun + (tilesCountWithImages - 1)) / tilesCountWithImages;
 						int maxPacketCount = GridContentWordpadInterfaceUnit.ActualPacketCount / tilesCountWithImages;
 						// The per-tile budget never drops below one packet, even when the overrun
 						// exceeds the remaining budget.
-						GridContentWordpadInterfaceUnit.MaxPacketCount = Math.Max(1, Math.Min(GridContentWordpadInterfaceUnit.MaxPacketCount, maxPacketCount) - val);
+						GridContentWordpadInterfaceUnit.MaxPacketCount = Math.Max(1, Math.Min(GridContentWordpadInterfaceUnit.MaxPacketCount, maxPacketCount) - packetsRemovedPerTile);
 					}
 					else
 					{
