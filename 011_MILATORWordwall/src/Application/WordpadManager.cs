@@ -304,7 +304,7 @@ namespace MILATOR.Wordwall.Application
 						// split across image tiles. Example: 4 tiles gives (1024 - 100) / 4 = 231
 						// packets each.
 						int num = 100;
-						GridContentWordpadInterfaceUnit.MaxPacketCount = (1024 - num) / tilesCountWithImages;
+						GridContentWordpadInterfaceUnit.MaxPacketCount = (WordpadInterface.MaxBroadcastsCount - num) / tilesCountWithImages;
 						GridContentWordpadInterfaceUnit.ActualPacketCount = 0;
 					}
 				}
