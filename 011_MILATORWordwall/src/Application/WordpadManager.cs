@@ -303,8 +303,7 @@ namespace MILATOR.Wordwall.Application
 						// With no recorded overrun, 100 of 1024 packets are held back and the rest
 						// split across image tiles. Example: 4 tiles gives (1024 - 100) / 4 = 231
 						// packets each.
-						int num = 100;
-						GridContentWordpadInterfaceUnit.MaxPacketCount = (WordpadInterface.MaxBroadcastsCount - num) / tilesCountWithImages;
+						GridContentWordpadInterfaceUnit.MaxPacketCount = (WordpadInterface.MaxBroadcastsCount - 100) / tilesCountWithImages;
 						GridContentWordpadInterfaceUnit.ActualPacketCount = 0;
 					}
 				}
