@@ -32,13 +32,13 @@ namespace MILATOR.Wordwall.View.Edit.Controls.Properties
             if (Localization.Resources.OptionCountDown.Contains("{0}"))
             {
                 var content = Localization.Resources.OptionCountDown;
-                var numpos = content.IndexOf("{0}");
-                CountDownLabel1.Text = content.Substring(0, numpos);
+                var placeholderIndex = content.IndexOf("{0}");
+                CountDownLabel1.Text = content.Substring(0, placeholderIndex);
                 // The "{0}" marker is 3 characters long, so a marker at the very end leaves
                 // CountDownLabel2 empty.
-                if ((numpos + 3) < content.Length)
+                if ((placeholderIndex + 3) < content.Length)
                 {
-                    CountDownLabel2.Text = content.Substring(numpos + 3);
+                    CountDownLabel2.Text = content.Substring(placeholderIndex + 3);
                 }
             }
             else

@@ -27,11 +27,11 @@ namespace MILATOR.Wordwall.View.Edit.Controls.Properties
             if (Localization.Resources.OptionCountDown.Contains("{0}"))
             {
                 var content = Localization.Resources.OptionCountDown;
-                var numpos = content.IndexOf("{0}");
-                CountDownLabel1.Text = content.Substring(0, numpos);
-                if ((numpos + 3) < content.Length)
+                var placeholderIndex = content.IndexOf("{0}");
+                CountDownLabel1.Text = content.Substring(0, placeholderIndex);
+                if ((placeholderIndex + 3) < content.Length)
                 {
-                    CountDownLabel2.Text = content.Substring(numpos + 3);
+                    CountDownLabel2.Text = content.Substring(placeholderIndex + 3);
                 }
             }
             else
