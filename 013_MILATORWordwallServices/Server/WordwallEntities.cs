@@ -77,7 +77,7 @@ namespace MILATOR.Wordwall.Services
     }
 
     /// <summary>
-    /// Capability classes that the device rules name by id. The first commit gives no number for
+    /// Capability classes that the device rules name by id. No number is given for
     /// the Mimio class: it is the row after the five classes CapabilityHelper names.
     /// </summary>
     public enum CapabilityEnum
