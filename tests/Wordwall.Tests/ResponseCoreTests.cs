@@ -17,7 +17,7 @@ using Xunit;
 namespace MILATOR.Wordwall.Tests
 {
     /// <summary>
-    /// The player (006) and the shared webgame model (010) as their callers use them.
+    /// The player (Response.Core) and the shared webgame model (Webgames.Shared) as their callers use them.
     /// </summary>
     public class ResponseCoreTests
     {
