@@ -68,8 +68,7 @@ namespace MILATOR.Wordwall.View.Edit.Community
                     // The lookup goes through the item container, because the check box exists
                     // only in the generated template and not on the data item.
                     var listBoxItem = (ListBoxItem)SubjectsList.ItemContainerGenerator.ContainerFromItem(item);
-                    var c = listBoxItem.TryFindChild<CheckBox>();
-                    return c;
+                    return listBoxItem.TryFindChild<CheckBox>();
                 }
 
             return null;
@@ -82,8 +81,7 @@ namespace MILATOR.Wordwall.View.Edit.Community
                 if (item.Id == id)
                 {
                     var listBoxItem = (ListBoxItem)AgeBandsList.ItemContainerGenerator.ContainerFromItem(item);
-                    var c = listBoxItem.TryFindChild<CheckBox>();
-                    return c;
+                    return listBoxItem.TryFindChild<CheckBox>();
                 }
 
             return null;
