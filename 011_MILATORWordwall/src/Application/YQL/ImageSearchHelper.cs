@@ -45,8 +45,7 @@ namespace MILATOR.Wordwall.Application.YQL
                 using (System.Net.WebResponse resposne = request.GetResponse())
                 {
                     StreamReader reader = new StreamReader(resposne.GetResponseStream());
-                    var r = reader.ReadToEnd();
-                    return r;
+                    return reader.ReadToEnd();
                 }
             }
             catch (Exception ex)
