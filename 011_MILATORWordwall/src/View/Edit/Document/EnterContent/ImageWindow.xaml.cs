@@ -325,8 +325,7 @@ namespace MILATOR.Wordwall.View.Edit.Document.EnterContent
       System.Windows.Forms.Screen currentScreen = System.Windows.Forms.Screen.FromHandle(new System.Windows.Interop.WindowInteropHelper(WordwallApp.TheMainWindow).Handle);
 
       System.Drawing.Rectangle monitorArea = currentScreen.Bounds;
-      Size size = new Size(monitorArea.Width, monitorArea.Height);
-      return size;
+      return new Size(monitorArea.Width, monitorArea.Height);
     }
   }
 }
