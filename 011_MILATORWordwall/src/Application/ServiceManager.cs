@@ -1794,8 +1794,7 @@ namespace MILATOR.Wordwall.Application
         /// </summary>
         private static string GetBasicAuthorizationToken(string userName, string password)
         {
-            string header = "Basic " + Convert.ToBase64String(Encoding.ASCII.GetBytes(userName + ":" + password));
-            return header;
+            return "Basic " + Convert.ToBase64String(Encoding.ASCII.GetBytes(userName + ":" + password));
         }
         #endregion
     }
