@@ -21,10 +21,6 @@ using MILATOR.Wordwall.View.Edit.Controls.Boxes;
 using MILATOR.Wordwall.View.Toolbox.Threading;
 using MILATOR.Wordwall.View.Play.Themes;
 using MILATOR.Wordwall.View.Edit.Controls.Properties;
-using winforms = System.Windows.Forms;
-using forms = System.Windows.Forms;
-using path = System.IO.Path;
-using form = System.Windows.Forms;
 using MILATOR.Wordwall.View.Edit.Controls.Tabs;
 using MILATOR.Wordwall.View.Edit.Controls.Waiting;
 
