@@ -7,8 +7,6 @@ using MILATOR.Wordwall.Localization;
 using MILATOR.Wordwall.Services;
 using MILATOR.Wordwall.View.Edit.Popup;
 using MILATOR.Wordwall.View.Play;
-using MouseButtonEventHandler = System.Windows.Input.MouseButtonEventHandler;
-using MouseButtonEventArgs = System.Windows.Input.MouseButtonEventArgs;
 
 namespace MILATOR.Wordwall.View.Edit.Registration
 {
