@@ -146,7 +146,7 @@ namespace MILATOR.Wordwall.View.Edit.Editors
 
         public override void OnEditCopy()
         {
-            // 1 is passed as the list-editor index for copy and cut.
+            // 1 is the number of additional text columns put on the clipboard by copy and cut.
             OnEditCopy(1);
         }
 
