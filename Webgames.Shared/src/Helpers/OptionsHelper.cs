@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
+using System.Web;
 using MILATOR.Webgames.Shared.ViewModels;
 
 namespace MILATOR.Webgames.Shared.Helpers
@@ -63,7 +64,7 @@ namespace MILATOR.Webgames.Shared.Helpers
                     builder.Append(",");
                 }
 
-                builder.Append("\"" + option.Tag + "\":\"" + EscapeJson(option.Value) + "\"");
+                builder.Append("\"" + option.Tag + "\":\"" + HttpUtility.JavaScriptStringEncode(option.Value) + "\"");
 
                 first = false;
             }
@@ -71,33 +72,6 @@ namespace MILATOR.Webgames.Shared.Helpers
             builder.Append("}");
 
             return builder.ToString();
-        }
-
-        private static string EscapeJson(string text)
-        {
-            if (text == null)
-                return text;
-
-            StringBuilder escaped = new StringBuilder(text.Length);
-            foreach (char c in text)
-            {
-                switch (c)
-                {
-                    case '"':
-                        escaped.Append("\\\"");
-                        break;
-                    case '\\':
-                        escaped.Append("\\\\");
-                        break;
-                    default:
-                        if (c < ' ')
-                            escaped.Append("\\u" + ((int)c).ToString("x4"));
-                        else
-                            escaped.Append(c);
-                        break;
-                }
-            }
-            return escaped.ToString();
         }
 
         /// <summary>
