@@ -450,31 +450,18 @@ namespace MILATOR.Wordwall.Core.Behaviours.Helpers
                 }
             }
 
-            foreach (Player player in game.Register.Players)
-            {
-                if (!selectedPlayers.Contains(player))
-                {
-                    if (results.GetSelections(player) == null)
-                    {
-                        game.InvokeChipEventMoveLeft(player);
-                    }
-                    else
-                    {
-                        game.InvokeChipEventMoveRight(player);
-                    }
-                }
-            }
+            MoveChipsLeftOrRight(game, results, selectedPlayers);
         }
 
         /// <summary>
-        /// Players with a null selection list go left and all others go right. playerToExclude is
+        /// Players with a null selection list go left and all others go right. playersToExclude are
         /// skipped.
         /// </summary>
-        public static void MoveChipsLeftOrRight(WordwallGame game, IWordgameResults results, Player playerToExclude = null)
+        public static void MoveChipsLeftOrRight(WordwallGame game, IWordgameResults results, List<Player> playersToExclude = null)
         {
             foreach (Player player in game.Register.Players)
             {
-                if (player != playerToExclude)
+                if (playersToExclude == null || !playersToExclude.Contains(player))
                 {
                     List<ObjectData> selections = results.GetSelections(player);
                     if (selections == null)
