@@ -51,6 +51,32 @@ namespace MILATOR.Wordwall.Tests
         }
 
         [Fact]
+        public void TheProxyPasswordIsReadButKeptOutOfTheSettingsLog()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "ww-startup-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            File.WriteAllText(Path.Combine(folder, "registry.xml"), "<settings><proxy Proxy_User=\"teacher\" Proxy_Password=\"pencil42\" /></settings>");
+            string oldDirectory = Directory.GetCurrentDirectory();
+            FieldInfo dictionary = typeof(SettingsManager).GetField("registryXmlDictionary", BindingFlags.NonPublic | BindingFlags.Static);
+            try
+            {
+                Directory.SetCurrentDirectory(folder);
+                dictionary.SetValue(null, null);
+
+                Assert.Equal("pencil42", SettingsManager.ProxyPassword);
+                Assert.Equal("teacher", SettingsManager.ProxyUser);
+                Assert.Contains("teacher", SettingsManager.Log);
+                Assert.DoesNotContain("pencil42", SettingsManager.Log);
+            }
+            finally
+            {
+                dictionary.SetValue(null, null);
+                Directory.SetCurrentDirectory(oldDirectory);
+                Directory.Delete(folder, true);
+            }
+        }
+
+        [Fact]
         public void ASecondStartHandsItsCommandLineToTheFirstAndStops()
         {
             string name = "WordwallTest" + Guid.NewGuid().ToString("N");

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Windows;
 using System.Xml;
 using Microsoft.Win32;
@@ -20,7 +21,8 @@ namespace MILATOR.Wordwall.Application
         private const string registryFileName = @"\registry.xml";
 
         /// <summary>
-        /// The full text of every lookup since start-up, including the values read.
+        /// The full text of every lookup since start-up, including the values read; password values
+        /// are hidden.
         /// </summary>
         public static string Log
         {
@@ -55,7 +57,7 @@ namespace MILATOR.Wordwall.Application
 
         private static void AddToLog(string text)
         {
-            log.AppendLine(text);
+            log.AppendLine(Regex.Replace(text, @"(password\s*=\s*)(""[^""]*""|'[^']*'|.*)", "$1[HIDDEN]", RegexOptions.IgnoreCase));
         }
 
         /// <summary>
