@@ -69,8 +69,14 @@ namespace MILATOR.Wordwall.View.Toolbox.Threading
 
             Application.Current.Dispatcher.BeginInvoke(DispatcherPriority.Normal, new Action(() =>
                 {
-                    method();
-                    waitHandle.Set();
+                    try
+                    {
+                        method();
+                    }
+                    finally
+                    {
+                        waitHandle.Set();
+                    }
                 }));
 
             waitHandle.WaitOne();
