@@ -662,14 +662,15 @@ namespace MILATOR.Response.Webgame.Device.Offline
         }
         /// <summary>
         /// Each listener keeps one pending accept. After accepting, another accept is started
-        /// unless the stream count has reached the limit.
+        /// unless the stream count has reached the limit. The counts change before the accept
+        /// ends, so when ending it throws, ManageConcurrencyEnd still begins the next accept.
         /// </summary>
         private TcpClient ManageConcurrencyBegin(IAsyncResult result)
         {
             TcpInfo info = GetTcpInfoFromListener((TcpListener)result.AsyncState);
-            TcpClient client = info.Listener.EndAcceptTcpClient(result);
             info.Listening -= 1;
             info.Streaming += 1;
+            TcpClient client = info.Listener.EndAcceptTcpClient(result);
             bool overloaded = info.Streaming >= concurrentClientLimit;
             if (!overloaded)
             {
