@@ -51,12 +51,11 @@ namespace MILATOR.Wordwall.Application.Sound
         private bool HasReportedPlaySoundError = false;
 
         /// <summary>
-        /// These are shared fields, not locals. A second delayed Play before the first fires
-        /// overwrites them, so both delayed callbacks play the later sound.
+        /// Volumes of the last immediate Play. A delayed Play keeps its own sound and volumes in
+        /// its callback.
         /// </summary>
         float playLeftVolume;
         float playRightVolume;
-        SoundEffect playSoundEffect;
 
         private bool IsInitialized
         {
@@ -335,14 +334,13 @@ namespace MILATOR.Wordwall.Application.Sound
                 }
                 else
                 {
-                    playLeftVolume = volume * (1f - balance);
-                    playRightVolume = volume * balance;
-                    playSoundEffect = sound;
+                    float leftVolume = volume * (1f - balance);
+                    float rightVolume = volume * balance;
 
                     ThreadManager thread = new ThreadManager(ThreadEnum.SingleWorker, sound.Delay);
                     thread.Execute = (sender, e) =>
                     {
-                        this.Play(playSoundEffect, playLeftVolume, playRightVolume);
+                        this.Play(sound, leftVolume, rightVolume);
                     };
                     thread.Start();
                 }
