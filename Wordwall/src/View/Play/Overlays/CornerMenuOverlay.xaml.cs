@@ -64,12 +64,11 @@ namespace MILATOR.Wordwall.View.Play.Overlays
             {
                 MenuGameButton.Visibility = Visibility.Collapsed;
                 InstructionsContainer.Visibility = Visibility.Collapsed;
+                Switcher.Visibility = Visibility.Collapsed;
             }
             else
             {
                 InstructionsContainer.Visibility = (instructions != null && instructions.Count > 0) ? Visibility.Visible : Visibility.Collapsed;
-
-                Switcher.Visibility = Visibility.Collapsed;
 
                 MenuGameButton.Click += (s, e) => UpdateGameMenu();
                 MenuBackButton.Click += (s, e) => UpdateMainMenu();
