@@ -182,7 +182,6 @@ namespace MILATOR.Wordwall.View.Play.Panels.Object
       this.panelSize = new Size(width, height);
 
       // Now we work out the layout of the unsorted area above the sentence.
-      this.unsortedYOffset = this.unsortedPlace.Height + unsortedGap + unsortedLabelHeight;
       double availableSpace = width - unsortedMargin * 2;
       double requiredSpace = tileSize.Width * this.tiles.Count;
       // Rows needed to fit every pool tile within the sentence width. Example: 12 tiles of 150 in
@@ -195,6 +194,7 @@ namespace MILATOR.Wordwall.View.Play.Panels.Object
       requiredSpace = this.unsortedPlace.Width + unsortedMargin * 2;
       this.unsortedPlace.Width = this.unsortedColumns * tileSize.Width + unsortedMargin * 2;
       this.unsortedPlace.Height = this.unsortedRows * tileSize.Height + unsortedMargin * 2;
+      this.unsortedYOffset = this.unsortedPlace.Height + unsortedGap + unsortedLabelHeight;
 
       // Now adjust for horizontal center placement.
       if (requiredSpace > width)
