@@ -94,8 +94,10 @@ namespace MILATOR.Wordwall.View.Play.Panels.Object
             letterPanelWidth = (letterTileWidth * numberOfColumns) + ((numberOfColumns - 1) * LetterGap);
             letterPanelHeight = (letterTileHeight * numberOfRows) + ((numberOfRows - 1) * LetterGap);
 
-            // Answer places are sized from containerWidth and containerHeight as they stand before
-            // TrySplitLayouts sets them, so on the first layout they keep the field defaults.
+            TrySplitLayouts(TrySolutionsBelow, TrySolutionsRight);
+
+            // Answer places are sized from the containerWidth and containerHeight that
+            // TrySplitLayouts has just chosen.
             foreach (var place in places)
             {
                 if (GetData(place).Type == WordFinderEnum.LetterTile)
@@ -109,8 +111,6 @@ namespace MILATOR.Wordwall.View.Play.Panels.Object
                     place.Height = containerHeight;
                 }
             }
-
-            TrySplitLayouts(TrySolutionsBelow, TrySolutionsRight);
 
             if (solutionContainer == null)
             {
