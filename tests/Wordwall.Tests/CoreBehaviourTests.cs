@@ -311,6 +311,25 @@ namespace MILATOR.Wordwall.Tests
         }
 
         [Fact]
+        public void WordsearchWordCluesTakeTheCaseOfTheGridAsTheLowerCaseOptionIsTurnedOffAndOn()
+        {
+            var type = typeof(WordwallGame).Assembly.GetType("MILATOR.Wordwall.Core.Games.Wordsearch.InPlaceWordsearchGame", true);
+            foreach (var lowerCase in new[] { false, true })
+            {
+                // The same words each time, as when the option is changed on the same activity.
+                var game = WordwallGame.Create(type, Content<SingleData>("Apple", "Melon"));
+                MILATOR.Wordwall.Core.GameOptions.GameOption.ParseOption(game.GameOptions, lowerCase.ToString(), "lowercase");
+                MILATOR.Wordwall.Core.GameOptions.GameOption.ParseOption(game.GameOptions, "True", "displayWords");
+                game.ObjectPanels = game.ObjectPanelTypes.Select(t => (IObjectPanel)new Panel()).ToList();
+                game.BuildAllPages(new ThemeCapabilities(), false);
+
+                var words = lowerCase ? new[] { "apple", "melon" } : new[] { "APPLE", "MELON" };
+                Assert.Equal(words.Select(w => "<n>" + w + "</n>"), game.ViewModel.Labels.Select(l => l.Text));
+                Assert.All(game.ViewModel.Tiles, t => Assert.Equal(lowerCase ? t.PrimaryText.ToLower() : t.PrimaryText.ToUpper(), t.PrimaryText));
+            }
+        }
+
+        [Fact]
         public void WheelEngineStartedWithTheGameSpinsAndRevealsTheTileItStopsOn()
         {
             var game = Start("Wheel.ViewWheelGame", Content<SingleData>("a", "b", "c"));

@@ -29,8 +29,8 @@ namespace MILATOR.Wordwall.Core.Behaviours.ObjectPanel
         private bool hasAreaForRemovedWords;
         private WordsearchRevealEnum revealType;
         /// <summary>
-        /// Reused while the concatenated item texts match its Comparison string. Any edit to the
-        /// items forces a new grid.
+        /// Reused while the concatenated item texts and the lower-case flag match its Comparison
+        /// string. Any edit to the items forces a new grid.
         /// </summary>
         private static WordsearchLayout _lastLayout;
 
@@ -103,9 +103,10 @@ namespace MILATOR.Wordwall.Core.Behaviours.ObjectPanel
         /// </summary>
         private void MakeSolution()
         {
-            string comparison = GetComparisonString(Game.ContentData);
+            string comparison = GetComparisonString(Game.ContentData) + lowerCaseProperty.Value;
             // The comparison string is built from the raw item text, before filtering, so a change
-            // to a rejected item also forces a rebuild.
+            // to a rejected item also forces a rebuild. The lower-case flag is part of it because
+            // the word list keeps the casing it was made with.
             if (_lastLayout != null && comparison.Equals(_lastLayout.Comparison))
             {
                 return;
@@ -219,16 +220,15 @@ namespace MILATOR.Wordwall.Core.Behaviours.ObjectPanel
                 return false;
             }
 
-            // The flag is applied opposite to its name here. ConstructGrid recases every tile from
-            // the same flag, so the grid itself is consistent, but the word list built in Build
-            // keeps this casing.
+            // ConstructGrid recases every tile from the same flag, so the word list built in Build
+            // matches the grid.
             if (lowerCaseProperty.Value)
             {
-                word = word.ToUpper();
+                word = word.ToLower();
             }
             else
             {
-                word = word.ToLower();
+                word = word.ToUpper();
             }
 
             return true;
