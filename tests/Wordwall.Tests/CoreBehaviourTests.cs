@@ -330,6 +330,29 @@ namespace MILATOR.Wordwall.Tests
         }
 
         [Fact]
+        public void WordsearchReverseWordsTurnedOffOnTheSameWordsLeavesEveryWordReadingForwards()
+        {
+            var type = typeof(WordwallGame).Assembly.GetType("MILATOR.Wordwall.Core.Games.Wordsearch.InPlaceWordsearchGame", true);
+            WordwallGame game = null;
+            foreach (var reverse in new[] { true, false })
+            {
+                // Ten words, so with reverse words allowed at least one is all but sure to be placed backwards.
+                game = WordwallGame.Create(type, Content<SingleData>("ant", "bee", "cow", "dog", "eel", "fox", "gnu", "hen", "owl", "yak"));
+                MILATOR.Wordwall.Core.GameOptions.GameOption.ParseOption(game.GameOptions, reverse.ToString(), "reverseWords");
+                game.ObjectPanels = game.ObjectPanelTypes.Select(t => (IObjectPanel)new Panel()).ToList();
+                game.BuildAllPages(new ThemeCapabilities(), false);
+            }
+
+            // Read forwards, a word's second letter is right of its first, or straight below it.
+            Assert.All(game.ViewModel.Tiles.Cast<WordsearchTileData>().Where(t => t.IsPartOfWord).GroupBy(t => t.WordIndex), word =>
+            {
+                var first = word.Single(t => t.LetterIndex == 0);
+                var second = word.Single(t => t.LetterIndex == 1);
+                Assert.True(second.GridX > first.GridX || second.GridX == first.GridX && second.GridY > first.GridY);
+            });
+        }
+
+        [Fact]
         public void WheelEngineStartedWithTheGameSpinsAndRevealsTheTileItStopsOn()
         {
             var game = Start("Wheel.ViewWheelGame", Content<SingleData>("a", "b", "c"));

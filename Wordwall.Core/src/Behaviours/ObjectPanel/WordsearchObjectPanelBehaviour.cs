@@ -29,8 +29,8 @@ namespace MILATOR.Wordwall.Core.Behaviours.ObjectPanel
         private bool hasAreaForRemovedWords;
         private WordsearchRevealEnum revealType;
         /// <summary>
-        /// Reused while the concatenated item texts and the lower-case flag match its Comparison
-        /// string. Any edit to the items forces a new grid.
+        /// Reused while the concatenated item texts and the lower-case and reverse-words flags match
+        /// its Comparison string. Any edit to the items forces a new grid.
         /// </summary>
         private static WordsearchLayout _lastLayout;
 
@@ -103,10 +103,10 @@ namespace MILATOR.Wordwall.Core.Behaviours.ObjectPanel
         /// </summary>
         private void MakeSolution()
         {
-            string comparison = GetComparisonString(Game.ContentData) + lowerCaseProperty.Value;
+            string comparison = GetComparisonString(Game.ContentData) + lowerCaseProperty.Value + allowReverseWords.Value;
             // The comparison string is built from the raw item text, before filtering, so a change
-            // to a rejected item also forces a rebuild. The lower-case flag is part of it because
-            // the word list keeps the casing it was made with.
+            // to a rejected item also forces a rebuild. The lower-case and reverse-words flags are
+            // part of it because the word list keeps its casing and the grid its word directions.
             if (_lastLayout != null && comparison.Equals(_lastLayout.Comparison))
             {
                 return;
