@@ -457,5 +457,20 @@ namespace MILATOR.Wordwall.Tests
                 Assert.All(Enumerable.Range(1, 12).SelectMany(n => new[] { n + ".png", n + "i.png" }), name => Assert.Contains("resources/demosketch" + name, names));
             }
         }
+
+        [Fact]
+        public void WebgameAnswerFlipWithUnlimitedFlipsKeepsAWronglyAnsweredTileShown()
+        {
+            var pairs = new DoubleData();
+            pairs.Items.Add(new Item { Text = "2+2", Text1 = "4" });
+            pairs.Items.Add(new Item { Text = "3+3", Text1 = "6" });
+            var game = Start("Flip.WebgameAnswerFlipGame", pairs);
+            // 0 correct answers to flip a tile is shown as "Unlimited".
+            game.GameOptions.Single(o => o.XmlTag == "tileLimit").UntypedValue = 0;
+            Join(game, 1);
+            game.OnWebgameCommandSubmitAnswer(0, "5", false, null, 1);
+
+            Assert.False(game.ViewModel.Tiles[0].IsObscured);
+        }
     }
 }

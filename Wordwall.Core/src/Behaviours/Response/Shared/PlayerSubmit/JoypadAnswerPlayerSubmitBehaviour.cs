@@ -150,9 +150,9 @@ namespace MILATOR.Wordwall.Core.Behaviours.Response.Shared.PlayerSubmit
             int correctCount = results.GetCorrect(tile);
             int incorrectCount = results.GetIncorrect(tile);
             // The test is equality, not at-least, so the obscure status is sent once, on the
-            // answer that brings the count to the limit. With a limit of 0 the count is never 0 at
-            // this point after a correct answer, so tiles stay shown.
-            if (correctCount == tileLimit.Value)
+            // answer that brings the count to the limit. A limit of 0 means unlimited, so tiles
+            // stay shown.
+            if (correctCount == tileLimit.Value && tileLimit.Value != 0)
             {
                 tile.IsObscured = true;
                 Game.InvokeWebgameCommandGameObjectStatus(((IPositionTileData)tile).Position, ObjectStatusEnum.Obscure);
