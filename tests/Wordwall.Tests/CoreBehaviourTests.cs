@@ -472,5 +472,28 @@ namespace MILATOR.Wordwall.Tests
 
             Assert.False(game.ViewModel.Tiles[0].IsObscured);
         }
+
+        [Fact]
+        public void WhackCountdownTimerTicksAreTheSecondsSpent()
+        {
+            var groups = new GroupData();
+            groups.Items.Add(new Item { Text = "True", Index = 0 });
+            groups.Items.Add(new Item { Text = "False", Index = 1 });
+            groups.AddItem(0).Text = "2+2=4";
+            groups.AddItem(1).Text = "2+2=5";
+            var game = Start("Boolean.WhackBooleanGame", groups);
+            // The 30 second countdown is started, stopped and ticked twice by hand; the game-over
+            // menu shows the ticks as the time taken.
+            var flags = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic;
+            var proxy = typeof(WordwallGame).GetField("timerBehaviour", flags).GetValue(game);
+            var timer = proxy.GetType().GetField("behaviour", flags).GetValue(proxy);
+            timer.GetType().GetMethod("Start").Invoke(timer, null);
+            timer.GetType().GetMethod("Stop").Invoke(timer, null);
+            timer.GetType().GetProperty("IsPaused").SetValue(timer, false);
+            timer.GetType().GetMethod("Tick", flags).Invoke(timer, null);
+            timer.GetType().GetMethod("Tick", flags).Invoke(timer, null);
+
+            Assert.Equal(2, typeof(WordwallGame).GetProperty("TimerTicks", flags).GetValue(game));
+        }
     }
 }

@@ -28,6 +28,10 @@ namespace MILATOR.Wordwall.Core.Behaviours.Timer
         /// Remaining seconds for count-down timers, elapsed seconds for count-up.
         /// </summary>
         protected int seconds;
+        /// <summary>
+        /// The seconds the running ticker started from.
+        /// </summary>
+        private int startSeconds;
         private ThreadManager tm;
         public abstract bool IsExpired { get; }
 
@@ -61,7 +65,8 @@ namespace MILATOR.Wordwall.Core.Behaviours.Timer
         /// </summary>
         public int Ticks
         {
-            get { return this.seconds; }
+            // A count-down's seconds are those left, so its ticks are counted from the start.
+            get { return IsCountDown ? this.startSeconds - this.seconds : this.seconds; }
         }
 
         /// <summary>
@@ -78,6 +83,7 @@ namespace MILATOR.Wordwall.Core.Behaviours.Timer
             // Stopping any previous ticker first keeps two tickers from decrementing the same
             // count.
             Stop();
+            startSeconds = seconds;
             // Ticks once per 1000 ms with an effectively unlimited repeat count; ticks run under a
             // lock.
             tm = new ThreadManager(1000, Int32.MaxValue, ThreadProtectionEnum.Game);
