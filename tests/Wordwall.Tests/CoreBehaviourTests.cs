@@ -495,5 +495,16 @@ namespace MILATOR.Wordwall.Tests
 
             Assert.Equal(2, typeof(WordwallGame).GetProperty("TimerTicks", flags).GetValue(game));
         }
+
+        [Fact]
+        public void ResultsGraphHasOnePanelForEachGraphView()
+        {
+            var graph = new DoubleWithLabelsData();
+            graph.AddItem().Text = "Red";
+            graph.AddItem().Text = "Blue";
+            var game = WordwallGame.CreateResultGraph(graph);
+
+            Assert.Equal(new[] { "IBarGraphObjectPanel", "IPieChartObjectPanel", "ITallyObjectPanel" }, game.ObjectPanelTypes.Select(t => t.Name).ToArray());
+        }
     }
 }

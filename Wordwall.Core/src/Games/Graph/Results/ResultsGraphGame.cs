@@ -1,5 +1,4 @@
 using MILATOR.Wordwall.Core.Behaviours.Build;
-using MILATOR.Wordwall.Core.Behaviours.ObjectPanel;
 
 namespace MILATOR.Wordwall.Core.Games.Graph.Results
 {
@@ -15,7 +14,6 @@ namespace MILATOR.Wordwall.Core.Games.Graph.Results
         {
             base.InitializeBehaviours();
             AddBehaviour(new GraphDataBuildBehaviour(graphData, false));
-            AddBehaviour(new BarGraphObjectPanelBehaviour(graphData));
         }
 
         /// <summary>
