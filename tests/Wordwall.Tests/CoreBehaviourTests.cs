@@ -506,5 +506,22 @@ namespace MILATOR.Wordwall.Tests
 
             Assert.Equal(new[] { "IBarGraphObjectPanel", "IPieChartObjectPanel", "ITallyObjectPanel" }, game.ObjectPanelTypes.Select(t => t.Name).ToArray());
         }
+
+        [Fact]
+        public void SortRankWithACorrectOrderStartsTheTilesShuffled()
+        {
+            var ranks = new SingleWithCheckData();
+            ranks.Items[0].Text = "one";
+            foreach (var text in new[] { "two", "three", "four" })
+            {
+                ranks.AddItem().Text = text;
+            }
+            // Unchecked is the editor's "Correct order (marked)": the items are given in order.
+            ranks.IsChecked = false;
+            var game = Start("Rank.SortRankGame", ranks);
+
+            var tiles = game.ViewModel.Tiles.Cast<ListSortTileData>().ToList();
+            Assert.NotEqual(tiles.Select(t => t.CorrectAnswerPosition).ToArray(), tiles.Select(t => t.InitialUnsortedPosition).ToArray());
+        }
     }
 }

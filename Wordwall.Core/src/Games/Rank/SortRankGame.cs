@@ -24,8 +24,8 @@ namespace MILATOR.Wordwall.Core.Games.Rank
         {
             base.InitializeBehaviours();
 
-            // Only an arbitrary ordering is shuffled; otherwise tiles start in order.
-            AddBehaviour(new Behaviours.ObjectPanel.ListSortObjectPanelBehaviour(LabelAlignEnum.Left, FaceEnum.Front, isArbitary == true ? ShuffleEnum.Shuffle  : ShuffleEnum.DontShuffle, IndexEnum.Rank));
+            // Only a fixed ordering is shuffled; with any order the tiles start as entered.
+            AddBehaviour(new Behaviours.ObjectPanel.ListSortObjectPanelBehaviour(LabelAlignEnum.Left, FaceEnum.Front, isArbitary == true ? ShuffleEnum.DontShuffle : ShuffleEnum.Shuffle, IndexEnum.Rank));
 
             AddBehaviour(new Behaviours.Tool.Restart.MultiRestartToolBehaviour(
                 new Behaviours.Tool.Restart.RestartableRestartToolBehaviour(),
