@@ -499,5 +499,71 @@ namespace MILATOR.Wordwall.Tests
                 Assert.All(Enumerable.Range(1, 12).SelectMany(n => new[] { n + ".png", n + "i.png" }), name => Assert.Contains("resources/demosketch" + name, names));
             }
         }
+
+        [Fact]
+        public void WebgameAnswerFlipWithUnlimitedFlipsKeepsAWronglyAnsweredTileShown()
+        {
+            var pairs = new DoubleData();
+            pairs.Items.Add(new Item { Text = "2+2", Text1 = "4" });
+            pairs.Items.Add(new Item { Text = "3+3", Text1 = "6" });
+            var game = Start("Flip.WebgameAnswerFlipGame", pairs);
+            // 0 correct answers to flip a tile is shown as "Unlimited".
+            game.GameOptions.Single(o => o.XmlTag == "tileLimit").UntypedValue = 0;
+            Join(game, 1);
+            game.OnWebgameCommandSubmitAnswer(0, "5", false, null, 1);
+
+            Assert.False(game.ViewModel.Tiles[0].IsObscured);
+        }
+
+        [Fact]
+        public void WhackCountdownTimerTicksAreTheSecondsSpent()
+        {
+            var groups = new GroupData();
+            groups.Items.Add(new Item { Text = "True", Index = 0 });
+            groups.Items.Add(new Item { Text = "False", Index = 1 });
+            groups.AddItem(0).Text = "2+2=4";
+            groups.AddItem(1).Text = "2+2=5";
+            var game = Start("Boolean.WhackBooleanGame", groups);
+            // The 30 second countdown is started, stopped and ticked twice by hand; the game-over
+            // menu shows the ticks as the time taken.
+            var flags = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic;
+            var proxy = typeof(WordwallGame).GetField("timerBehaviour", flags).GetValue(game);
+            var timer = proxy.GetType().GetField("behaviour", flags).GetValue(proxy);
+            timer.GetType().GetMethod("Start").Invoke(timer, null);
+            timer.GetType().GetMethod("Stop").Invoke(timer, null);
+            timer.GetType().GetProperty("IsPaused").SetValue(timer, false);
+            timer.GetType().GetMethod("Tick", flags).Invoke(timer, null);
+            timer.GetType().GetMethod("Tick", flags).Invoke(timer, null);
+
+            Assert.Equal(2, typeof(WordwallGame).GetProperty("TimerTicks", flags).GetValue(game));
+        }
+
+        [Fact]
+        public void ResultsGraphHasOnePanelForEachGraphView()
+        {
+            var graph = new DoubleWithLabelsData();
+            graph.AddItem().Text = "Red";
+            graph.AddItem().Text = "Blue";
+            var game = WordwallGame.CreateResultGraph(graph);
+
+            Assert.Equal(new[] { "IBarGraphObjectPanel", "IPieChartObjectPanel", "ITallyObjectPanel" }, game.ObjectPanelTypes.Select(t => t.Name).ToArray());
+        }
+
+        [Fact]
+        public void SortRankWithACorrectOrderStartsTheTilesShuffled()
+        {
+            var ranks = new SingleWithCheckData();
+            ranks.Items[0].Text = "one";
+            foreach (var text in new[] { "two", "three", "four" })
+            {
+                ranks.AddItem().Text = text;
+            }
+            // Unchecked is the editor's "Correct order (marked)": the items are given in order.
+            ranks.IsChecked = false;
+            var game = Start("Rank.SortRankGame", ranks);
+
+            var tiles = game.ViewModel.Tiles.Cast<ListSortTileData>().ToList();
+            Assert.NotEqual(tiles.Select(t => t.CorrectAnswerPosition).ToArray(), tiles.Select(t => t.InitialUnsortedPosition).ToArray());
+        }
     }
 }
