@@ -18,8 +18,8 @@ namespace MILATOR.Wordwall.Core.Games.Rank
         {
             base.InitializeBehaviours();
 
-            // Shuffled only when isArbitary is set; otherwise tiles keep their given order.
-            AddBehaviour(new Behaviours.ObjectPanel.ListObjectPanelBehaviour(LabelAlignEnum.Left, FaceEnum.Front, isArbitary == true ? ShuffleEnum.Shuffle : ShuffleEnum.DontShuffle, IndexEnum.Rank));
+            // Only a fixed ordering is shuffled; with any order the tiles start as entered.
+            AddBehaviour(new Behaviours.ObjectPanel.ListObjectPanelBehaviour(LabelAlignEnum.Left, FaceEnum.Front, isArbitary == true ? ShuffleEnum.DontShuffle : ShuffleEnum.Shuffle, IndexEnum.Rank));
 
             AddBehaviour(new Behaviours.Tool.Restart.MultiRestartToolBehaviour(
                 new Behaviours.Tool.Restart.RestartableRestartToolBehaviour(),
