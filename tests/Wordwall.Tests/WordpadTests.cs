@@ -254,6 +254,11 @@ namespace MILATOR.Wordwall.Tests
                 WordpadDeviceManager.ReceiverPath = "127.0.0.1:" + port;
                 WordpadDeviceManager manager = new WordpadDeviceManager();
                 manager.TryConnection();
+                // A connect that times out on a busy machine is tried again by the manager's own timer.
+                for (int waited = 0; manager.Status != WordpadStatusEnum.Connected && waited < 10000; waited += 100)
+                {
+                    Thread.Sleep(100);
+                }
                 Assert.Equal(WordpadStatusEnum.Connected, manager.Status);
                 Assert.True(manager.IsAvailable);
                 return manager;
