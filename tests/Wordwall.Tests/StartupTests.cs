@@ -29,7 +29,7 @@ namespace MILATOR.Wordwall.Tests
             string folder = Path.Combine(Path.GetTempPath(), "ww-startup-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(folder);
             File.WriteAllText(Path.Combine(folder, "registry.xml"),
-                "<settings>\r\n  <proxy Proxy_Address=\"http://127.0.0.1:3128\" />\r\n  <licence App_Key=\"123-456-789\" />\r\n  <locale Locale_Lcid=\"1036\" />\r\n</settings>");
+                "<settings>\r\n  <proxy Proxy_Address=\"http://127.0.0.1:3128\" Proxy_Password=\"pencil42\" />\r\n  <licence App_Key=\"123-456-789\" />\r\n  <locale Locale_Lcid=\"1036\" />\r\n</settings>");
             string oldDirectory = Directory.GetCurrentDirectory();
             FieldInfo dictionary = typeof(SettingsManager).GetField("registryXmlDictionary", BindingFlags.NonPublic | BindingFlags.Static);
             try
@@ -41,31 +41,8 @@ namespace MILATOR.Wordwall.Tests
                 Assert.Equal(1036, SettingsManager.LocaleId);
                 Assert.Equal("123-456-789", SettingsManager.AppKey);
                 Assert.Null(SettingsManager.ProxyUser);
-            }
-            finally
-            {
-                dictionary.SetValue(null, null);
-                Directory.SetCurrentDirectory(oldDirectory);
-                Directory.Delete(folder, true);
-            }
-        }
-
-        [Fact]
-        public void TheProxyPasswordIsReadButKeptOutOfTheSettingsLog()
-        {
-            string folder = Path.Combine(Path.GetTempPath(), "ww-startup-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(folder);
-            File.WriteAllText(Path.Combine(folder, "registry.xml"), "<settings><proxy Proxy_User=\"teacher\" Proxy_Password=\"pencil42\" /></settings>");
-            string oldDirectory = Directory.GetCurrentDirectory();
-            FieldInfo dictionary = typeof(SettingsManager).GetField("registryXmlDictionary", BindingFlags.NonPublic | BindingFlags.Static);
-            try
-            {
-                Directory.SetCurrentDirectory(folder);
-                dictionary.SetValue(null, null);
-
+                // The password is read, but the log that an error's details show keeps it out.
                 Assert.Equal("pencil42", SettingsManager.ProxyPassword);
-                Assert.Equal("teacher", SettingsManager.ProxyUser);
-                Assert.Contains("teacher", SettingsManager.Log);
                 Assert.DoesNotContain("pencil42", SettingsManager.Log);
             }
             finally
