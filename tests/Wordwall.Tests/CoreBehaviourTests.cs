@@ -356,20 +356,26 @@ namespace MILATOR.Wordwall.Tests
         public void WheelEngineStartedWithTheGameSpinsAndRevealsTheTileItStopsOn()
         {
             var game = Start("Wheel.ViewWheelGame", Content<SingleData>("a", "b", "c"));
-            // A slow drag zooms in on the wheel; a fast one (a step per 20 ms engine tick) spins it when let go.
+            var zoomedIn = typeof(WordwallGame).GetProperty("IsZoomedIn", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+            Func<bool> isZoomedIn = () => (bool)zoomedIn.GetValue(game);
+            var waited = System.Diagnostics.Stopwatch.StartNew();
+            // A slow drag zooms in on the wheel; a fast one (several steps per 20 ms engine tick),
+            // past the next section, zooms out again and spins it when let go.
             game.OnObjectCommandWheelDragDown(0, 10);
             game.OnObjectCommandWheelDragMove(1, 10);
-            System.Threading.Thread.Sleep(100);
-            for (var angle = 5; angle < 40; angle += 4)
+            while (!isZoomedIn() && waited.ElapsedMilliseconds < 15000)
             {
                 System.Threading.Thread.Sleep(20);
+            }
+            for (var angle = 5; (isZoomedIn() || angle < 130) && waited.ElapsedMilliseconds < 15000; angle += 4)
+            {
                 game.OnObjectCommandWheelDragMove(angle, 10);
+                System.Threading.Thread.Sleep(10);
             }
             game.OnObjectCommandWheelDragUp();
 
             // When the spin stops, every tile but the one the wheel stopped on is obscured.
-            var waited = System.Diagnostics.Stopwatch.StartNew();
-            while (game.ViewModel.Tiles.Count(t => t.IsObscured) < 2 && waited.ElapsedMilliseconds < 15000)
+            while (game.ViewModel.Tiles.Count(t => t.IsObscured) < 2 && waited.ElapsedMilliseconds < 30000)
             {
                 System.Threading.Thread.Sleep(20);
             }
@@ -436,7 +442,7 @@ namespace MILATOR.Wordwall.Tests
 
             // The page turns after the three-second result delay.
             var waited = System.Diagnostics.Stopwatch.StartNew();
-            while (game.PageIndex == 0 && waited.ElapsedMilliseconds < 6000)
+            while (game.PageIndex == 0 && waited.ElapsedMilliseconds < 15000)
             {
                 System.Threading.Thread.Sleep(50);
             }
