@@ -75,6 +75,24 @@ namespace MILATOR.Wordwall.Tests
             return content;
         }
 
+        /// <summary>
+        /// Group content from "group:entry:entry" texts, entries added as the editor adds them.
+        /// </summary>
+        static GroupData Groups(params string[] groups)
+        {
+            var content = new GroupData();
+            for (var i = 0; i < groups.Length; i++)
+            {
+                var texts = groups[i].Split(':');
+                content.Items.Add(new Item { Text = texts[0], Index = i });
+                foreach (var text in texts.Skip(1))
+                {
+                    content.AddItem(i).Text = text;
+                }
+            }
+            return content;
+        }
+
         static void Join(WordwallGame game, params int[] players)
         {
             foreach (var player in players)
@@ -197,16 +215,7 @@ namespace MILATOR.Wordwall.Tests
             }
             // Positions are one-based (0 leaves a tile unsorted).
             yield return new object[] { "Match.WebgameMatchGame", pairs, new Func<TileData, int>(t => ((ListSortTileData)t).CorrectAnswerPosition + 1), 3 };
-            var groups = new GroupData();
-            foreach (var group in new[] { "fruit:apple:pear", "veg:leek" })
-            {
-                var item = new Item { Text = group.Split(':')[0] };
-                foreach (var member in group.Split(':').Skip(1))
-                {
-                    item.Items.Add(new Item { Text = member });
-                }
-                groups.Items.Add(item);
-            }
+            var groups = Groups("fruit:apple:pear", "veg:leek");
             // Groups are zero-based (-1 leaves a tile unsorted).
             yield return new object[] { "Group.WebgameGroupGame", groups, new Func<TileData, int>(t => ((GroupListSortTileData)t).CorrectGroup), 2 };
         }
@@ -298,14 +307,7 @@ namespace MILATOR.Wordwall.Tests
         [Fact]
         public void SortGroupWithABlankFirstEntryInAGroupBuildsATileForEachFilledEntry()
         {
-            var groups = new GroupData();
-            groups.Items.Add(new Item { Text = "A", Index = 0 });
-            groups.Items.Add(new Item { Text = "B", Index = 1 });
-            groups.AddItem(0).Text = "";
-            groups.AddItem(0).Text = "x";
-            groups.AddItem(1).Text = "y";
-            groups.AddItem(1).Text = "z";
-            var game = Start("Group.SortGroupGame", groups);
+            var game = Start("Group.SortGroupGame", Groups("A::x", "B:y:z"));
 
             Assert.Equal(new[] { "x", "y", "z" }, game.ViewModel.Tiles.Select(t => t.PrimaryText).OrderBy(t => t).ToArray());
         }
@@ -524,12 +526,7 @@ namespace MILATOR.Wordwall.Tests
         [Fact]
         public void WhackCountdownTimerTicksAreTheSecondsSpent()
         {
-            var groups = new GroupData();
-            groups.Items.Add(new Item { Text = "True", Index = 0 });
-            groups.Items.Add(new Item { Text = "False", Index = 1 });
-            groups.AddItem(0).Text = "2+2=4";
-            groups.AddItem(1).Text = "2+2=5";
-            var game = Start("Boolean.WhackBooleanGame", groups);
+            var game = Start("Boolean.WhackBooleanGame", Groups("True:2+2=4", "False:2+2=5"));
             // The 30 second countdown is started, stopped and ticked twice by hand; the game-over
             // menu shows the ticks as the time taken.
             var flags = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic;
