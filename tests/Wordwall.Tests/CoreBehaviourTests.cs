@@ -102,6 +102,11 @@ namespace MILATOR.Wordwall.Tests
             }
         }
 
+        static ProgressEnum Progress(WordwallGame game)
+        {
+            return (ProgressEnum)typeof(WordwallGame).GetProperty("Progress", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(game);
+        }
+
         static Item Question(string text, params string[] answers)
         {
             var question = new Item { Text = text };
@@ -521,6 +526,50 @@ namespace MILATOR.Wordwall.Tests
             game.OnWebgameCommandSubmitAnswer(0, "5", false, null, 1);
 
             Assert.False(game.ViewModel.Tiles[0].IsObscured);
+        }
+
+        [Fact]
+        public void WordpadAnswerFlipPlayerWhoGoesOutLastWithNextEndsTheGame()
+        {
+            var pairs = new DoubleData();
+            pairs.Items.Add(new Item { Text = "2+2", Text1 = "4" });
+            var game = Start("Flip.WordpadAnswerFlipGame", pairs);
+            game.BuildZoneMap();
+            var player = game.Register.CreateWordpadPlayer(null, game.ZoneMap.Start);
+            player.ChipId = 1;
+            game.OnWordpadCommandStart(player);
+            player.CurrentZone = game.ZoneMap.FindZone(game.ViewModel.Tiles[0]);
+            game.OnPlayerCommandSubmitText(player, "4", 0);
+            // Every tile is answered, so Next takes the only player out.
+            game.OnWordpadCommandNext(player);
+
+            Assert.NotEqual(ProgressEnum.Play, Progress(game));
+        }
+
+        [Fact]
+        public void WebgameAnswerFlipPlayerWhoLeavesAfterGoingOutIsCountedOnce()
+        {
+            var pairs = new DoubleData();
+            pairs.Items.Add(new Item { Text = "2+2", Text1 = "4" });
+            pairs.Items.Add(new Item { Text = "3+3", Text1 = "6" });
+            var game = Start("Flip.WebgameAnswerFlipGame", pairs);
+            game.GameOptions.Single(o => o.XmlTag == "correctLimit").UntypedValue = 1;
+            Join(game, 1, 2);
+            game.OnWebgameCommandSubmitAnswer(0, "4", true, null, 1);
+            // Player 1 is out after one right answer, and then leaves; player 2 still plays.
+            game.OnWebgameCommandSubmitChoice(-1, null, 1);
+
+            Assert.Equal(ProgressEnum.Play, Progress(game));
+        }
+
+        [Fact]
+        public void SketchTimeoutAfterSuccessLeavesTheToolsFree()
+        {
+            var game = Start("Sketch.ViewSketchGame", Content<SingleData>("Cat", "Dog"));
+            game.OnGameSuccess();
+            game.OnGameTimeout();
+
+            Assert.False(game.IsToolRunning);
         }
 
         [Fact]

@@ -39,14 +39,12 @@ namespace MILATOR.Wordwall.Core.Behaviours.GameOver
 
         private void OnGameOver(GameStatusEnum gameStatus)
         {
-            // IsToolRunning is set before the PostGameOver guard. A repeat call returns with it
-            // still true until OnThemeEventGameOverComplete clears it.
-            Game.IsToolRunning = true;
-
-            // Guards against running the reveal twice, for example success after a timeout.
+            // Guards against running the reveal twice, for example success after a timeout. A
+            // repeat call leaves IsToolRunning as the first call left it.
             if (Game.Progress == ProgressEnum.PostGameOver)
                 return;
 
+            Game.IsToolRunning = true;
             Game.Progress = ProgressEnum.PostGameOver;
 
             // Positions are renumbered before the fronts are shown, so tiles show in list order.

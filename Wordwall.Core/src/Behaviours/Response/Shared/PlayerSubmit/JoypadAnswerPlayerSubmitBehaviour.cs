@@ -52,12 +52,13 @@ namespace MILATOR.Wordwall.Core.Behaviours.Response.Shared.PlayerSubmit
             if (player == null)
                 return;
 
-            // A choice of -1 means the player has left: they are marked out and counted, and the
-            // whole game is then tested for its end.
+            // A choice of -1 means the player has left: they are marked out and counted, unless
+            // already out, and the whole game is then tested for its end.
             if (choice == -1)
             {
+                if (results.GetGameOver(player) == false)
+                    results.GameOverCount++;
                 results.SetGameOver(player, true);
-                results.GameOverCount++;
                 Game.InvokeChipEventMoveOff(player);
                 TestGameOver();
             }
@@ -92,7 +93,7 @@ namespace MILATOR.Wordwall.Core.Behaviours.Response.Shared.PlayerSubmit
                     if (wasHighScoreTransferred)
                     {
                         Game.InvokeWebgameCommandGameStatus(GameStatusEnum.InTheLead, player);
-                        if (priorLead != null)
+                        if (priorLead is WebgamePlayer)
                             Game.InvokeWebgameCommandGameStatus(GameStatusEnum.LostTheLead, (WebgamePlayer)priorLead);
                     }
                     isNewHighScorer = true;
@@ -175,8 +176,8 @@ namespace MILATOR.Wordwall.Core.Behaviours.Response.Shared.PlayerSubmit
             if (player.CurrentZone.IsLobby)
                 return;
 
-            // Short-circuit: the whole-game test runs only when this player is not already out.
-            bool gameOver = TestGameOver(player) || TestGameOver();
+            // Both tests run, so the player who goes out last also ends the game.
+            bool gameOver = TestGameOver(player) | TestGameOver();
             if (!gameOver)
             {
                 // lastTileZone is set only on a submit, so Next expects the player to have
