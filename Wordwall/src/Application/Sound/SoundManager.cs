@@ -257,10 +257,13 @@ namespace MILATOR.Wordwall.Application.Sound
         }
 
         /// <summary>
-        /// Only mono voices are disposed here. The device is disposed before the sounds and voices.
+        /// Only mono voices are disposed here. The sounds and voices are disposed before the device.
         /// </summary>
         public static void Dispose()
         {
+            instance.DisposeSounds();
+            instance.DisposeVoices();
+
             if (instance.masteringVoice != null)
             {
                 instance.masteringVoice.Dispose();
@@ -270,9 +273,6 @@ namespace MILATOR.Wordwall.Application.Sound
             {
                 instance.device.Dispose();
             }
-
-            instance.DisposeSounds();
-            instance.DisposeVoices();
         }
 
         private void DisposeVoices()
