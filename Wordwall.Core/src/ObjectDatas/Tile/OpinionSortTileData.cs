@@ -51,8 +51,8 @@ namespace MILATOR.Wordwall.Core.ObjectDatas.Tile
         }
 
         /// <summary>
-        /// Trades every placement field, including the average, so the average goes with the slot,
-        /// not the tile.
+        /// Trades every placement field. The average stays with the tile, as it is its item's own
+        /// rating.
         /// </summary>
         public override bool Swap(TileData otherTile)
         {
@@ -61,10 +61,6 @@ namespace MILATOR.Wordwall.Core.ObjectDatas.Tile
             var position = this.PositionOnScale;
             this.PositionOnScale = otherOpinionSortTile.PositionOnScale;
             otherOpinionSortTile.PositionOnScale = position;
-            
-            var average = this.AveragePositionOnScale;
-            this.AveragePositionOnScale = otherOpinionSortTile.AveragePositionOnScale;
-            otherOpinionSortTile.AveragePositionOnScale = average;
 
             var row = this.Row;
             this.Row = otherOpinionSortTile.Row;
