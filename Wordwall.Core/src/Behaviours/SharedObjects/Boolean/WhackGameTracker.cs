@@ -16,11 +16,11 @@ namespace MILATOR.Wordwall.Core.Behaviours.SharedObjects.Boolean
             // Gameplay is disabled before the event fires, so handlers already see
             // IsCurrentlyDisabled as true; only EnableGameplay clears it.
             IsCurrentlyDisabled = true;
-            OnIncorrectAnswer(EventArgs.Empty);
 
-            // The count rises after the event is raised, so handlers reading GetAnswerStats see
-            // the previous incorrect total.
+            // The count rises before the event is raised, so handlers reading GetAnswerStats see
+            // the new incorrect total.
             incorrectAnswers++;
+            OnIncorrectAnswer(EventArgs.Empty);
         }
 
         public void CorrectAnswerGiven()
