@@ -351,8 +351,9 @@ namespace MILATOR.Wordwall.View.Play.Controls
 
             isHoldAborted[path.DeviceId] = false;
 
-            // The timer callback reads isHoldAborted, so lifting or drifting before HoldDuration
-            // keeps the press as a drawing stroke.
+            // The timer callback reads isHoldAborted and the device's active stroke, so lifting or
+            // drifting before HoldDuration keeps the press as a drawing stroke, even when the
+            // device presses again.
             var timer = new ThreadManager(ThreadEnum.DispatchToMain, HoldDuration, 1);
 
             timer.Object = new EraserStartData() { Id = deviceId, Point = position, Stroke = path };
@@ -365,7 +366,7 @@ namespace MILATOR.Wordwall.View.Play.Controls
 
                 if (isHoldAborted.TryGetValue(data.Stroke.DeviceId, out test) == true)
                 {
-                    if (test == true)
+                    if (test == true || activeStrokes.ContainsValue(data.Stroke) == false)
                     {
                         return;
                     }
