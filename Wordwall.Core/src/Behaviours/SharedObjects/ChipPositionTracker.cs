@@ -8,7 +8,7 @@ namespace MILATOR.Wordwall.Core.Behaviours.SharedObjects
 		}
 
 		/// <summary>
-		/// Any state other than Left becomes Left.
+		/// InBays becomes OnChoices, and OnChoices becomes InBays.
 		/// </summary>
 		public void Toggle()
 		{

@@ -918,8 +918,8 @@ namespace MILATOR.Wordwall.View.Play.Layers
         /// </summary>
         public void AnimateOut(Action onAnimateFinished = null)
         {
-            // These handlers are added and never removed, so each call adds another one that will
-            // run on every later PositionReached.
+            // The engine clears its PositionReached handlers once they have run, so each handler
+            // runs for one arrival only.
             viewportEngine.PositionReached += delegate {
                 if (onAnimateFinished != null)
                     onAnimateFinished();
