@@ -76,6 +76,19 @@ namespace MILATOR.Wordwall.Tests
         }
 
         /// <summary>
+        /// Pair content from "text:answer" texts.
+        /// </summary>
+        static DoubleData Pairs(params string[] pairs)
+        {
+            var content = new DoubleData();
+            foreach (var pair in pairs)
+            {
+                content.Items.Add(new Item { Text = pair.Split(':')[0], Text1 = pair.Split(':')[1] });
+            }
+            return content;
+        }
+
+        /// <summary>
         /// Group content from "group:entry:entry" texts, entries added as the editor adds them.
         /// </summary>
         static GroupData Groups(params string[] groups)
@@ -189,11 +202,7 @@ namespace MILATOR.Wordwall.Tests
         [Fact]
         public void SortMatchTileDraggedToItsPlaceIsMarkedAndRevealAnswersSortsTheRest()
         {
-            var pairs = new DoubleData();
-            foreach (var pair in new[] { "cat:kitten", "dog:puppy", "cow:calf" })
-            {
-                pairs.Items.Add(new Item { Text = pair.Split(':')[0], Text1 = pair.Split(':')[1] });
-            }
+            var pairs = Pairs("cat:kitten", "dog:puppy", "cow:calf");
             var game = Start("Match.SortMatchGame", pairs);
             var tiles = game.ViewModel.Tiles.Cast<ListSortTileData>().ToList();
             var place = game.ViewModel.Places.OfType<ListSortPlaceData>().Single(p => !p.IsUnsorted && p.AnswerPosition == tiles[0].CorrectAnswerPosition);
@@ -213,11 +222,7 @@ namespace MILATOR.Wordwall.Tests
         /// </summary>
         public static IEnumerable<object[]> MatchedGames()
         {
-            var pairs = new DoubleData();
-            foreach (var pair in new[] { "cat:kitten", "dog:puppy", "cow:calf" })
-            {
-                pairs.Items.Add(new Item { Text = pair.Split(':')[0], Text1 = pair.Split(':')[1] });
-            }
+            var pairs = Pairs("cat:kitten", "dog:puppy", "cow:calf");
             // Positions are one-based (0 leaves a tile unsorted).
             yield return new object[] { "Match.WebgameMatchGame", pairs, new Func<TileData, int>(t => ((ListSortTileData)t).CorrectAnswerPosition + 1), 3 };
             var groups = Groups("fruit:apple:pear", "veg:leek");
@@ -419,9 +424,7 @@ namespace MILATOR.Wordwall.Tests
         [Fact]
         public void WebgameTypedAnswersAreLoggedPerTileAndRanked()
         {
-            var pairs = new DoubleData();
-            pairs.Items.Add(new Item { Text = "2+2", Text1 = "4" });
-            pairs.Items.Add(new Item { Text = "3+3", Text1 = "6" });
+            var pairs = Pairs("2+2:4", "3+3:6");
             var game = Start("Flip.WebgameAnswerFlipGame", pairs);
             Join(game, 1, 2);
             game.OnWebgameCommandSubmitAnswer(0, "4", true, null, 1);
@@ -516,9 +519,7 @@ namespace MILATOR.Wordwall.Tests
         [Fact]
         public void WebgameAnswerFlipWithUnlimitedFlipsKeepsAWronglyAnsweredTileShown()
         {
-            var pairs = new DoubleData();
-            pairs.Items.Add(new Item { Text = "2+2", Text1 = "4" });
-            pairs.Items.Add(new Item { Text = "3+3", Text1 = "6" });
+            var pairs = Pairs("2+2:4", "3+3:6");
             var game = Start("Flip.WebgameAnswerFlipGame", pairs);
             // 0 correct answers to flip a tile is shown as "Unlimited".
             game.GameOptions.Single(o => o.XmlTag == "tileLimit").UntypedValue = 0;
@@ -531,8 +532,7 @@ namespace MILATOR.Wordwall.Tests
         [Fact]
         public void WordpadAnswerFlipPlayerWhoGoesOutLastWithNextEndsTheGame()
         {
-            var pairs = new DoubleData();
-            pairs.Items.Add(new Item { Text = "2+2", Text1 = "4" });
+            var pairs = Pairs("2+2:4");
             var game = Start("Flip.WordpadAnswerFlipGame", pairs);
             game.BuildZoneMap();
             var player = game.Register.CreateWordpadPlayer(null, game.ZoneMap.Start);
@@ -549,9 +549,7 @@ namespace MILATOR.Wordwall.Tests
         [Fact]
         public void WebgameAnswerFlipPlayerWhoLeavesAfterGoingOutIsCountedOnce()
         {
-            var pairs = new DoubleData();
-            pairs.Items.Add(new Item { Text = "2+2", Text1 = "4" });
-            pairs.Items.Add(new Item { Text = "3+3", Text1 = "6" });
+            var pairs = Pairs("2+2:4", "3+3:6");
             var game = Start("Flip.WebgameAnswerFlipGame", pairs);
             game.GameOptions.Single(o => o.XmlTag == "correctLimit").UntypedValue = 1;
             Join(game, 1, 2);
